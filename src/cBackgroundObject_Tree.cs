@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no behaviour of its own.
+/// </summary>
+public class cBackgroundObject_Tree : MonoBehaviour
+{
+	void Start ()
+	{
+		
+	}
+	
+	void Update ()
+	{
+		
+	}
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// Coin whose reward is given once per save via cSavedSwitch, but which can be touched again on
+/// later visits for the effect only.
+/// </summary>
+public class cMapObjectType_CollectableItem : cMapObjectType
+{
+	private const float mAlphaVal_ForAlreadyCollected = 0.6f;
+
+	private const string ANIM_IDLE = "idle";
+
+	private const string ANIM_COLLECT = "collect";
+
+	private const string ANIM_IDLE_ALREADYGOT = "idle_AlreadyGot";
+
+	private const string ANIM_COLLECT_ALREADYGOT = "collect_AlreadyGot";
+
+	private const string ANIM_INVISIBLE = "invisible";
+
+	public DBItemTQ.item mItem;
+
+	[Range(1f, 5f)]
+	public int mCollectableCoinIndex = 1;
+
+	public int mQuantity = 1;
+
+	private cSavedSwitch mSavedSwitch;
+
+	private bool mHasGotSinceAwake;
+
+	public bool hasAwoke;
+
+	public void Start()
+	{
+		if (!cCore.mHasLoadedAppResources)
+		{
+			return;
+		}
+		mSavedSwitch = GetComponent<cSavedSwitch>();
+		if (mSavedSwitch != null && mSavedSwitch.mHasBeenActivated__)
+		{
+			mSpineHelper.play("idle_AlreadyGot", loop: true);
+			// Already-collected coins are drawn semi-transparent.
+			mSpineHelper.mSkeleton.A = 0.6f;
+		}
+		// mCollectableCoinIndex is 1-based (range 1..5); GUI and level arrays use index - 1.
+		cGUIModule_CollectableCoin.notify_InitCoin(this, mCollectableCoinIndex - 1);
+	}
+
+	public override string getInteractionDescription(cEntity sourceEntity)
+	{
+		return "Open";
+	}
+
+	public override bool interaction_CanInteractWith(cEntity e)
+	{
+		return interaction_CanInteractWithOnCollision(e);
+	}
+
+	public override bool interaction_CanInteractWithOnCollision(cEntity e)
+	{
+		return !mHasGotSinceAwake;
+	}
+
+	public override void interaction_ProcessInteractionOnCollision(cEntity e, bool isAlternativeInteraction)
+	{
+		if (mHasGotSinceAwake)
+		{
+			return;
+		}
+		// Set first so repeated collisions in the same session cannot collect twice.
+		mHasGotSinceAwake = true;
+		bool flag = true;
+		// Inventory reward only when a saved switch exists and was not yet set; without a
+		// cSavedSwitch no item is ever given.
+		if (mSavedSwitch != null && !mSavedSwitch.mHasBeenActivated__)
+		{
+			flag = false;
+			cItemData safe = DBItem.getSafe(mItem);
+			if (safe != null)
+			{
+				e.mInventory.addItem(safe, mQuantity);
+			}
+			mSavedSwitch.SetValue(val: true);
+		}
+		cLevelData cLevelData2 = cLevelManager.mCurrentLevelData;
+		// Bounds check guards against a coin index beyond the level's coin array.
+		if (cLevelData2 != null && mCollectableCoinIndex - 1 < cLevelData2.mCoinGot___KindaNeededAsPatchedInForLevelProgress.Length)
+		{
+			cLevelData2.mCoinGot___KindaNeededAsPatchedInForLevelProgress[mCollectableCoinIndex - 1] = true;
+		}
+		PlaySFX(isKeyFrameOverride: false);
+		cGUIModule_CollectableCoin.notify_CollectCoin(this);
+		mSpineHelper.play(flag ? "collect" : "collect_AlreadyGot");
+	}
+
+	public override void missle_ProcessHit(cMissle m, out bool shouldDestroyAfter)
+	{
+		shouldDestroyAfter = false;
+	}
+}

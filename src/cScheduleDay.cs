@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class cScheduleDay {
+	public cScheduleHour[] mScheduleHour;
+
+	/// <summary>
+	/// Holds a day's hour entries. They may be null when given no argument.
+	/// </summary>
+	public cScheduleDay(cScheduleHour[] scheduleHourIn = null) {
+		mScheduleHour = scheduleHourIn;
+	}
+
+
+}
