@@ -98,7 +98,7 @@ public class DBAchievement
     /// Runs once per session; the platform unlock call repeats each session even when already
     /// saved. saveGame is not read.
     /// </summary>
-    public static void processAchievement(cAchievementData achievementIn, bool saveGame)
+    public static void processAchievement(cAchievementData achievementIn, bool saveGame = true)
     {
         if (achievementIn == null || achievementIn.mHasBeenAchieved_ThisSession)
         {

@@ -240,7 +240,7 @@ public class DBCharacterTQ : DBCharacter
     /// </summary>
     public static cCharacterData crBoss(ref cCharacterData refIn, string nameIn, cEntityData entityDataIn = null, int mapIndex = 0, int xIn = 0, int yIn = 0, int aiTypeOverrideIn = -1, cPOIData belongToRegion = null, string dialogueChapterNameIn = null)
     {
-        return cr(ref refIn, nameIn, entityDataIn, (int)cEntity.base_type.BOSS, mapIndex, xIn, yIn, aiTypeOverrideIn, belongToRegion, dialogueChapterNameIn, false, 0, null, -1, null);
+        return cr(ref refIn, nameIn, entityDataIn, DBCharacter.BASETYPE_BOSS, mapIndex, xIn, yIn, aiTypeOverrideIn, belongToRegion, dialogueChapterNameIn, false, 0, null, -1, null);
     }
 
     /// <summary>

@@ -122,7 +122,7 @@ public class cGUIModule_Cutscene : MonoBehaviour
         base.gameObject.SetActive(false);
     }
     //
-    public void setActive(bool valIn, bool immediately)
+    public void setActive(bool valIn, bool immediately = false)
     {
         // Repeat requests for the same state are ignored unless immediate, which lets an immediate
         // call force the state again.

@@ -1,4 +1,3 @@
-using Ink.Runtime;
 using UnityEngine;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.U2D;
 using Spine;
-using DarkTonic.MasterAudio;
 
 
 public class DBEntity

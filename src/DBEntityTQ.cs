@@ -1,12 +1,7 @@
 using UnityEngine;
 
 using static cInventory;
-using static DBTileTQ;
-using static cItemSelector;
 using static cAction;
-using static cSkillSnapShot;
-using static cGameData;
-using static cMap;
 
 public class DBEntityTQ : DBEntity{
 

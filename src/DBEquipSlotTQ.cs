@@ -1,6 +1,4 @@
 using static DBSkillTQ;
-using static DBSpellTQ;
-using static DBBuffTQ;
 
 public class DBEquipSlotTQ : DBEquipSlot{
 

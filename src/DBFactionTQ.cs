@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using static cSkillManager;
 
 
 public class DBFactionTQ : DBFaction{

@@ -1,6 +1,3 @@
-using static DBFishingAreaData;
-using static DBTileTQ;
-using static cItemSelector;
 
 public class DBFishingAreaTQ : DBFishingArea{
 

@@ -208,12 +208,12 @@ public class DBItemTQ : DBItem
 
         cColor col_None = new cColor(true, 245, 245, 245, 255);
 
-        cElement rPhysical = DBElementTQ.rPhysical;
-        cElement rFire = DBElementTQ.rFire;
-        cElement rIce = DBElementTQ.rIce;
-        cElement rEarth = DBElementTQ.rEarth;
-        cElement rDark = DBElementTQ.rDark;
-        cElement rLight = DBElementTQ.rLight;
+        cElementData rPhysical = DBElementTQ.rPhysical;
+        cElementData rFire = DBElementTQ.rFire;
+        cElementData rIce = DBElementTQ.rIce;
+        cElementData rEarth = DBElementTQ.rEarth;
+        cElementData rDark = DBElementTQ.rDark;
+        cElementData rLight = DBElementTQ.rLight;
 
         int a = 0;
 

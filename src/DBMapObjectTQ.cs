@@ -78,13 +78,13 @@ partial class DBMapObjectTQ : DBMapObject
             case 35: isStoppingRaycast = true; break;
             case 36: isStoppingRaycast = true; break;
 
-            case MOBBASE_WORKSTATION_COOKING: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_ALCHEMY: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_SMELTING: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_WEAPONSMITH: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_ARMOURSMITH: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_JEWELSMITH: isStoppingRaycast = true; break;
-            case MOBBASE_WORKSTATION_MAGICWEAVING: isStoppingRaycast = true; break;
+            case BASETYPE_COOKER: isStoppingRaycast = true; break;
+            case BASETYPE_ALCHEMYBENCH: isStoppingRaycast = true; break;
+            case BASETYPE_SMELTING: isStoppingRaycast = true; break;
+            case BASETYPE_WEAPONSMITH: isStoppingRaycast = true; break;
+            case BASETYPE_ARMOURSMITH: isStoppingRaycast = true; break;
+            case BASETYPE_JEWELCRAFT: isStoppingRaycast = true; break;
+            case BASETYPE_MAGICWEAVING: isStoppingRaycast = true; break;
 
             case 45: isStoppingRaycast = true; break;
             case 46: isStoppingRaycast = true; break;
@@ -193,25 +193,25 @@ partial class DBMapObjectTQ : DBMapObject
         // argument. For other types it returns null and leaves refSkillData unchanged.
         switch (moIn.mBaseType)
         {
-            case MOBBASE_WORKSTATION_COOKING:
+            case BASETYPE_COOKER:
                 refSkillData = DBSkillTQ.rCraft_Cooking;
                 return w.mModule_Cooking;
-            case MOBBASE_WORKSTATION_ALCHEMY:
+            case BASETYPE_ALCHEMYBENCH:
                 refSkillData = DBSkillTQ.rCraft_Alchemy;
                 return w.mModule_Alchemy;
-            case MOBBASE_WORKSTATION_SMELTING:
+            case BASETYPE_SMELTING:
                 refSkillData = DBSkillTQ.rCraft_Smelting;
                 return w.mModule_Smelting;
-            case MOBBASE_WORKSTATION_WEAPONSMITH:
+            case BASETYPE_WEAPONSMITH:
                 refSkillData = DBSkillTQ.rCraft_WeaponSmith;
                 return w.mModule_WeaponSmith;
-            case MOBBASE_WORKSTATION_ARMOURSMITH:
+            case BASETYPE_ARMOURSMITH:
                 refSkillData = DBSkillTQ.rCraft_ArmourSmith;
                 return w.mModule_ArmourSmith;
-            case MOBBASE_WORKSTATION_JEWELSMITH:
+            case BASETYPE_JEWELCRAFT:
                 refSkillData = DBSkillTQ.rCraft_JewelSmith;
                 return w.mModule_JewelCraft;
-            case MOBBASE_WORKSTATION_MAGICWEAVING:
+            case BASETYPE_MAGICWEAVING:
                 refSkillData = DBSkillTQ.rCraft_MagicWeaving;
                 return w.mModule_MagicWeaving;
             default: break;

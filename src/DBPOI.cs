@@ -157,7 +157,7 @@ public class cPOIData {
             if (newAmbienceRegionIn_CanBeNull == null || !newAmbienceRegionIn_CanBeNull.mBehaviour_WeatherOverrideEnabled) { 
                 // Weather is randomised only when the next region has no weather override of its
                 // own.
-                cWeatherManager.state_RandomiseNow_NormalOrRainOnly(immediately);
+                cWeatherManager.state_RandomiseNow_NormalOrRainOnly(immediately, false, true);
             }
         }
         if (mBehaviour_LightingDarknessValEnabled) {
@@ -180,7 +180,7 @@ public class cPOIData {
         }
 
         if (mBehaviour_WeatherOverrideEnabled) {
-            cWeatherManager.state_SetWeather(  mBehaviour_WeatherOverrideState, cUtil.randomFloat (mBehaviour_WeatherOverrideSeverityMin, mBehaviour_WeatherOverrideSeverityMax), true, immediately);
+            cWeatherManager.state_SetWeather(  mBehaviour_WeatherOverrideState, cUtil.randomFloat (mBehaviour_WeatherOverrideSeverityMin, mBehaviour_WeatherOverrideSeverityMax), true, immediately, true, false);
         }
         if (mBehaviour_LightingDarknessValEnabled) {
             DBPOI.mDarknessValFromRegion_0IsNone = mBehaviour_LightingDarknessVal;
@@ -235,7 +235,7 @@ public class cPOIData {
 		return this;
 	}
 
-	public cPOIData discovery_AddXYWHArea (int mapIndex, int x, int y, int w, int h, bool setWorldMapCursorPositionAtCentre) {
+	public cPOIData discovery_AddXYWHArea (int mapIndex, int x, int y, int w, int h, bool setWorldMapCursorPositionAtCentre = false) {
 		mDiscovery_Enabled = true;
         discovery_GetNextItem().setAsBoundary(mapIndex, x, y, w, h);
 
@@ -458,7 +458,7 @@ public class DBPOI : MonoBehaviour {
     public static void discovery_SyncFromMapPosition_RequestLowPriority() {
         discovery_SyncFromMapPosition_RequestLowPriority_FlagBool = true;
     }
-    public static void discovery_SyncFromMapPosition( cMapPosition mapPositionIn, bool isFromWalkingAroundLookingForBoundaries, bool doBehaviourImmediately, bool clearPreivousPOI) {
+    public static void discovery_SyncFromMapPosition( cMapPosition mapPositionIn, bool isFromWalkingAroundLookingForBoundaries, bool doBehaviourImmediately, bool clearPreivousPOI = true) {
 
         if (clearPreivousPOI) {
             mCurrentlyInsideRegion = null;

@@ -19,7 +19,7 @@ public class DBProjectile
 	}
 
 	//------------------------------------------
-	static public void setArraySize(int sizeIn, int unqiuePrefabDataSizeIn, GameObject defaultPrefabIn)
+	static public void setArraySize(int sizeIn, int unqiuePrefabDataSizeIn = 1, GameObject defaultPrefabIn = null)
 	{
 		// Each array is only created while it is still null, so later calls keep the existing data
 		// and ignore the new sizes.

@@ -14,6 +14,15 @@ public class DBQuestSO : ScriptableObject
     public bool clickToValidate;
 
     /// <summary>
+    /// One member per quest asset type (cQuest_NewGameTutorial, cQuest_Tinker_1), in database order.
+    /// </summary>
+    public enum quest
+    {
+        NewGameTutorial,
+        Tinker_1,
+    }
+
+    /// <summary>
     /// The initial size matches the number of quest enum values, so each enum value owns the slot
     /// at its own index.
     /// </summary>

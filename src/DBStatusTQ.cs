@@ -219,7 +219,7 @@ public class DBStatusTQ : DBStatus
                                     float entityAlphaMod = 0, 
                                     float strengthMult_Max = -1)
     {
-        cr(ref skillIn, cLanguage.STATUS_LANGUAGE, cStatusData.cStatusDataTypeEnum.aAction,
+        cr(ref skillIn, cLanguage.STATUS_LANGUAGE, DBStatus.TYPE_TICKBASEDACTION,
                 numberOfTicksIn,
                 tickDurationIn,
                 actionPerTickIn,
@@ -249,7 +249,7 @@ public class DBStatusTQ : DBStatus
                                     bool isPermanent = false,
                                     float strengthMult_Max = -1)
     {
-        cr(ref skillIn, cLanguage.STATUS_LANGUAGE, cStatusData.cStatusDataTypeEnum.aBuffOverTime,
+        cr(ref skillIn, cLanguage.STATUS_LANGUAGE, DBStatus.TYPE_BUFFBASED,
                 numberOfTicksIn,
                 tickDurationIn,
                 null,

@@ -200,23 +200,23 @@ public class DBSwitchTQ : DBSwitch
 
     public void crS(int indexIn, int mapIndexIn, int tileX, int tileY, bool isPermanent = true, cLock lockIn = null, cAction onActivated = null, cAction onDeactivated = null)
     {
-        DBSwitch.cr(indexIn, isPermanent: isPermanent, onActivated: onActivated, onDeactivated: onDeactivated, lockIn: lockIn);
+        DBSwitch.cr(indexIn, isPermanentIn: isPermanent, action_OnActivateIn: onActivated, action_OnDeactivateIn: onDeactivated, lockIn: lockIn);
     }
 
     public void crOrb(int indexIn, int mapIndexIn, int tileX, int tileY, cPOIData linkedPOIIn, cFlag flagIn, cLock lockIn = null, cAction onActivated = null, cAction onDeactivated = null)
     {
-        DBSwitch.cr(indexIn, onActivated: onActivated, onDeactivated: onDeactivated, lockIn: lockIn, flagIn: flagIn, linkedPOIIn: linkedPOIIn);
+        DBSwitch.cr(indexIn, action_OnActivateIn: onActivated, action_OnDeactivateIn: onDeactivated, lockIn: lockIn, flagIn: flagIn, belongToPOIData: linkedPOIIn);
     }
 
     public void crAbilityCoin(int amountToGive, int indexIn, int mapIndexIn, int tileX, int tileY, cPOIData linkedPOIIn, cAction onActivated = null, cAction onDeactivated = null)
     {
-        DBSwitch.cr(indexIn, onActivated: onActivated, onDeactivated: onDeactivated, linkedPOIIn: linkedPOIIn).mAbilityCoinsToGive = amountToGive;
+        DBSwitch.cr(indexIn, action_OnActivateIn: onActivated, action_OnDeactivateIn: onDeactivated, belongToPOIData: linkedPOIIn).mAbilityCoinsToGive = amountToGive;
     }
 
 
     public cSwitchData crEvent(int indexIn, int mapIndexIn, int tileX, int tileY, cAction onActivated = null, cLock lockIn = null )
     {
-        return DBSwitch.cr(indexIn, onActivated: onActivated, lockIn: lockIn);
+        return DBSwitch.cr(indexIn, action_OnActivateIn: onActivated, lockIn: lockIn);
     }
 
     /// <summary>

@@ -1490,6 +1490,8 @@ public class cAIManagerTQ : cAIManager
 		enemyGeneric_StayStill_NoGravity,
 		npcStoodStill_NoGravity,
 		npcStoodStill_LookAtPlayer_NoGravity,
-		partyHM_FollowPlayer
+		partyHM_FollowPlayer,
+		door,
+		passengerPlaceHolder
 	}
 }

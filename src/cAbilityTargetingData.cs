@@ -92,7 +92,7 @@ public class cAbilityTargetingData
         // creature-party members, then living saved players other than the source.
         if (mRuleOVERRIDE == RULEOVERRIDE_JUSTGET_PARTY_ALIVE_ONLY)
         {
-            cPlayer playerData = sourceEntityIn.mPlayerData;
+            cPlayerData playerData = sourceEntityIn.mPlayerData;
             if (playerData != null)
             {
                 for (int partyIndex = 0; partyIndex < playerData.mCreatureParty_EntityList_Total; partyIndex++)

@@ -1,4 +1,3 @@
-using SimpleJSON;
 using UnityEngine;
 
 
@@ -144,7 +143,7 @@ public class cActionManager {
 	public static cActionManager mInstance;
 
 	//+++: SCRIPTS
-	public static bool processAction(cAction actionIn,cEntity entityIn,cPlayer playerIn=null,cCharacterData characterIn=null,float strengthMultIn=1f,cEntity sourceEntityIn=null,cItem sourceItemIn=null,cItemData sourceItemDataIn=null){
+	public static bool processAction(cAction actionIn,cEntity entityIn=null,cPlayer playerIn=null,cCharacterData characterIn=null,float strengthMultIn=1f,cEntity sourceEntityIn=null,cItem sourceItemIn=null,cItemData sourceItemDataIn=null){
 		if(actionIn==null){ return false;}
 		if(actionIn.mActionIndex==0){ return false;}
 		

@@ -117,7 +117,7 @@ public class cBackgroundObject_Cloud : MonoBehaviour
 		mCurrentState = STATE_IDLE;
 
 		if ( mSpineHelper != null )
-			mSpineHelper.play( "idle" , loop: true , trackIndex: 0 );
+			mSpineHelper.play( "idle" , loop: true , trackIn: 0 );
 
 	}
 
@@ -129,7 +129,7 @@ public class cBackgroundObject_Cloud : MonoBehaviour
 			return;
 
 		mCurrentState = STATE_BLINK;
-		mSpineHelper.play( "blink" , loop: false , trackIndex: SPINETRACK_EYES );
+		mSpineHelper.play( "blink" , loop: false , trackIn: SPINETRACK_EYES );
 
 		// Roughly 1.4 s before another blink can be rolled once idle again.
 		mTimeSinceBlinking = 1.4f ;
@@ -145,9 +145,9 @@ public class cBackgroundObject_Cloud : MonoBehaviour
 		mCurrentState = STATE_BLOW;
 
 		if ( isAngryIn )
-			mSpineHelper.play( "blowAngry" , loop: false , trackIndex: 0 );
+			mSpineHelper.play( "blowAngry" , loop: false , trackIn: 0 );
 		else
-			mSpineHelper.play( "blow" , loop: false , trackIndex: 0 );
+			mSpineHelper.play( "blow" , loop: false , trackIn: 0 );
 
 		// Roughly 4.4 s before another blow can be rolled.
 		mTimeSinceBlow = 4.4f ;

@@ -87,7 +87,7 @@ public class cBackgroundObject_SimpleFace : MonoBehaviour
 			return;
 
 		mCurrentState = STATE_IDLE;
-		mSpineHelper.play( "idle" , loop: true , trackIndex: 0 );
+		mSpineHelper.play( "idle" , loop: true , trackIn: 0 );
 
 	}
 
@@ -99,7 +99,7 @@ public class cBackgroundObject_SimpleFace : MonoBehaviour
 			return;
 
 		mCurrentState = STATE_BLINK;
-		mSpineHelper.play( "blink" , loop: false , trackIndex: SPINEANIMTRACK_EYES );
+		mSpineHelper.play( "blink" , loop: false , trackIn: SPINEANIMTRACK_EYES );
 
 		mTimeSinceBlinking = 1.4f ;
 	}
@@ -113,7 +113,7 @@ public class cBackgroundObject_SimpleFace : MonoBehaviour
 
 		mCurrentState = STATE_FADE_IN_TO_VISIBLE;
 
-		mSpineHelper.play( "fadeInToVisible" , loop: false , trackIndex: 0 );
+		mSpineHelper.play( "fadeInToVisible" , loop: false , trackIn: 0 );
 
 	}
 
@@ -126,7 +126,7 @@ public class cBackgroundObject_SimpleFace : MonoBehaviour
 
 		mCurrentState = STATE_FADE_OUT_TO_INVISIBLE;
 
-		mSpineHelper.play( "fadeOutToInvisible" , loop: false , trackIndex: 0 );
+		mSpineHelper.play( "fadeOutToInvisible" , loop: false , trackIn: 0 );
 
 	}
 

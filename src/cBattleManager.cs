@@ -749,7 +749,7 @@ public class cBattleManager {
 
             //automoving is used across the game, we must retuurn speed must be fast enough to look responsive and not have the entity sitting around in the centre of the conflict.
             et.automove_Get(true).set(
-                    cAutomove.enumAction.done,
+                    cEntityExtension_Automove.TYPE_WALKTO,
                     et.mBattleData.mBattlePositionInRoom,
                     ANIMATION_WALKTOCENTRE_RETURN_SPEEDMULT * (mCurrentTurn.mMovementSpeed < 0 ? 1f / mCurrentTurn.mMovementSpeed * 0.95f : 1f), 1f, null, true, null, false);
         }
@@ -992,7 +992,7 @@ public class cBattleManager {
                         Vector3 result = (mCurrentBattleRoomData.mT_CameraCentre.transform.position + mCurrentTurn.transform.position) * 0.5f;
 
                         mCurrentTurn.automove_Get(true).set(
-                                cAutomove.enumAction.walkPointA,
+                                cEntityExtension_Automove.TYPE_WALKTO,
                                 result,
                                 ANIMATION_WALKTOCENTRE_SPEEDMULT * (mCurrentTurn.mMovementSpeed < 0 ? 1f / mCurrentTurn.mMovementSpeed * 0.95f : 1f), 1f, null, true, null, true);
                     }

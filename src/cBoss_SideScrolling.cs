@@ -256,7 +256,7 @@ public class cBoss_SideScrolling : MonoBehaviour {
     }
 
     public string GetName() {
-        if (m_CharacterEnum == DBCharacterTQ.characterEnum.none) return "";
+        if (m_CharacterEnum == DBCharacterTQ.characterEnum.Null) return "";
         return DBCharacter.get(m_CharacterEnum).ToString(); 
     }
 

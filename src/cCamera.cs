@@ -19,8 +19,8 @@ public class cCamera : MonoBehaviour
 	/// </summary>
 	private static cEntity[] mFollowTargetEntity_Array = new cEntity[3]; //grow as needed
 	private static GameObject mFollowTarget_TemporaryOverride = null;
-	private static cPercChanger mPercChanger_FollowX = new cPercChanger(0f, 0f, cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME);
-	private static cPercChanger mPercChanger_FollowY = new cPercChanger(0f, 0f, cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME);
+	private static cPercChanger mPercChanger_FollowX = new cPercChanger(0f, 0f, cGameSettings.CAMERA_LERPSPEED);
+	private static cPercChanger mPercChanger_FollowY = new cPercChanger(0f, 0f, cGameSettings.CAMERA_LERPSPEED);
 	private static float mPixelPerfect_FramesSinceAwake = 0;
 	private static float mPixelPerfect_OriginalCamH = 0f;
 	public static cMapPosition mMapPosition = null;
@@ -425,8 +425,8 @@ public class cCamera : MonoBehaviour
 		}
 		if(mFollowTargetEntity_Total > 0 || mFollowTarget_FixedPosition != null)
 		{
-			mPercChanger_FollowX.mDampeningTime = cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME;
-			mPercChanger_FollowY.mDampeningTime = cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME;
+			mPercChanger_FollowX.mDampeningTime = cGameSettings.CAMERA_LERPSPEED;
+			mPercChanger_FollowY.mDampeningTime = cGameSettings.CAMERA_LERPSPEED;
 
 			if(cDialogueManager.mDialogue_CameraFollowTarget.mIsActive && cDialogueManager.mDialogue_CameraFollowTarget.mFollowGameObject != null)
 			{
@@ -447,8 +447,8 @@ public class cCamera : MonoBehaviour
 				mPercChanger_FollowY.setTarget(startFollowY);
 				// Dialogue speed multiplier divides the dampening time, so 2 reaches the target
 				// twice as fast; a value of 0 would make the time infinite.
-				mPercChanger_FollowX.mDampeningTime = cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME * (1f / cDialogueManager.mDialogue_CameraFollowTarget.mSpeedMult);
-				mPercChanger_FollowY.mDampeningTime = cGameSettings.CAMERA_FOLLOW_DAMPEN_TIME * (1f / cDialogueManager.mDialogue_CameraFollowTarget.mSpeedMult);
+				mPercChanger_FollowX.mDampeningTime = cGameSettings.CAMERA_LERPSPEED * (1f / cDialogueManager.mDialogue_CameraFollowTarget.mSpeedMult);
+				mPercChanger_FollowY.mDampeningTime = cGameSettings.CAMERA_LERPSPEED * (1f / cDialogueManager.mDialogue_CameraFollowTarget.mSpeedMult);
 			}
 			else //Normal behavior:
 			{

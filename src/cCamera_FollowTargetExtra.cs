@@ -44,7 +44,7 @@ public class cCamera_FollowTargetExtra {
         mFollowGameObject = null;
     }
     //---------------------------
-    public void set( GameObject followGameObjectIn, bool setActiveNow ) {
+    public void set( GameObject followGameObjectIn, bool setActiveNow = true ) {
         mFollowGameObject = followGameObjectIn;
         if ( setActiveNow ) {
             setActive( true );

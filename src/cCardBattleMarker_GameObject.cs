@@ -63,7 +63,7 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 		return flag;
 	}
 
-	public void request_Show(cCard_GameObject belongToCard, cCardBattleMarker_GameObject competitorMarker, int sourceStatIndex, Vector3 autoMoveTargetPositionIn, bool isWinner, bool isVerticalComparison)
+	public void request_Show(cCard_GameObject belongToCard, cCardBattleMarker_GameObject competitorMarker, int sourceStatIndex, Vector3 autoMoveTargetPositionIn, bool isWinner, bool isVerticalComparison = false)
 	{
 		this.mLinkedCard = belongToCard;
 		this.mBattleMarker_Competitor = competitorMarker;

@@ -197,7 +197,7 @@ public class cCardDeck_GameObject : MonoBehaviour
         }
     }
 
-    public void animation_HideAll(bool immediately)
+    public void animation_HideAll(bool immediately = false)
     {
         for (int n = 0; n < mCards.Length; n++)
         {

@@ -634,7 +634,7 @@ public class cCardGameManager
          cGameSaveManager.saveCurrentGame_NEW_New(true, false, false); 
    }
 
-   public static bool game_RequestPickCard(cCardDeck_GameObject deckIn, cCard_GameObject cardIn, cPlayer sourcePlayer, bool wasFromMouseClick)
+   public static bool game_RequestPickCard(cCardDeck_GameObject deckIn, cCard_GameObject cardIn, cPlayer sourcePlayer, bool wasFromMouseClick = false)
    {
      if ((mIsClosing))
        return false;
@@ -677,7 +677,7 @@ public class cCardGameManager
      return true;
    }
 
-   public static bool game_RequestChooseCardSlot(cCardSlot_GameObject cardSlotIn, cPlayer sourcePlayer, cCharacterData sourceCharacter)
+   public static bool game_RequestChooseCardSlot(cCardSlot_GameObject cardSlotIn, cPlayer sourcePlayer, cCharacterData sourceCharacter = null)
    {
      if ((mIsClosing))
        return false;

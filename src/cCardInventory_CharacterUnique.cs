@@ -23,7 +23,7 @@ public class cCardInventory_CharacterUnique : cCardInventory
 
 	public bool mHasBeenBeaten;
 
-	public cCardInventory_CharacterUnique(cCharacterData belongToCharacter, int aiLevelIn, cCardData[] cardsIn)
+	public cCardInventory_CharacterUnique(cCharacterData belongToCharacter, int aiLevelIn, params cCardData[] cardsIn)
 	{
 		this.mBelongTo_Character = belongToCharacter;
 		this.mAILevel = aiLevelIn;

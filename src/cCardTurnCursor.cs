@@ -28,12 +28,12 @@ public class cCardTurnCursor : MonoBehaviour
 		this.mSpineHelper = new cSpineHelper(this.mSkeletonGraphic, new Spine.AnimationState.TrackEntryEventDelegate(this.anim_HandleEvent));
 	}
 
-	public void animation_Show(bool immediately)
+	public void animation_Show(bool immediately = false)
 	{
 		this.mCanvasFader.requestVisible(immediately, 0.6f, 0f);
 	}
 
-	public void animation_Hide(bool immediately)
+	public void animation_Hide(bool immediately = false)
 	{
 		this.mCanvasFader.requestHidden(immediately, 0.3f);
 	}
@@ -61,7 +61,7 @@ public class cCardTurnCursor : MonoBehaviour
 	{
 	}
 
-	public void movement_GoTo_LocalPosition(Vector3 posIn, bool immediately)
+	public void movement_GoTo_LocalPosition(Vector3 posIn, bool immediately = false)
 	{
 		if (immediately)
 		{

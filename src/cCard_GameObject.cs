@@ -87,7 +87,7 @@ public class cCard_GameObject : MonoBehaviour
 		mCanvasFader.requestVisible(immediately);
 	}
 
-	public void animation_Hide(bool immediately, bool setState_NotPartOfGame)
+	public void animation_Hide(bool immediately, bool setState_NotPartOfGame = true)
 	{
 		mCanvasFader.requestHidden(immediately);
 
@@ -134,7 +134,7 @@ public class cCard_GameObject : MonoBehaviour
 	[NonSerialized] public cPercChanger mPercChanger_AutomoveX = new cPercChanger(0, 2, 0.25f);
 	[NonSerialized] public cPercChanger mPercChanger_AutomoveY = new cPercChanger(0, 2, 0.35f);
 
-	public void movement_GoTo(Vector3 posIn, bool isLocalPosition, bool immediately)
+	public void movement_GoTo(Vector3 posIn, bool isLocalPosition, bool immediately = false)
 	{
 		if (immediately)
 		{
@@ -205,7 +205,7 @@ public class cCard_GameObject : MonoBehaviour
 	/// A non-immediate rotation acts as a wobble: rotation_Update turns the card to this angle and
 	/// then back to 0.
 	/// </summary>
-	public void rotation_Set(float degreesIn, bool immediately)
+	public void rotation_Set(float degreesIn, bool immediately = false)
 	{
 		if (immediately)
 		{
@@ -508,7 +508,7 @@ public class cCard_GameObject : MonoBehaviour
 
 	//useHighContrastFrames is for card picker in multiplayer
 	public void syncToCard_FromCardPicker(int cardObjectIndexInContainerArrayIn,
-		bool useHighContrastFrames, bool showCrossCantSelect)
+		bool useHighContrastFrames, bool showCrossCantSelect = false)
 	{
 		if (mCardData == null)
 		{

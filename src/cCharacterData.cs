@@ -38,8 +38,8 @@ public class cCharacterData
     public cSchedule mSchedule = null;
     public bool mSchedule_Ignore = false;
     public bool mSchedule_Ignore_DefaultNewGame = false;
-    public int mScheduleState_Current = DBCharacter.ScheduleState.DEFAULT;
-    public int mScheduleState_Default = DBCharacter.ScheduleState.DEFAULT;
+    public int mScheduleState_Current = cSchedule.STATE_NORMAL;
+    public int mScheduleState_Default = cSchedule.STATE_NORMAL;
 
     public cWaypointCurrentlyFollowing mWaypointCurrentlyFollowing = null;
 
@@ -49,8 +49,8 @@ public class cCharacterData
 
     public int mSkinColorIndex = -1;
 
-    public int mResolvedAIType = DBAI.AIType.NONE;
-    public int mResolvedAIType_DefaultNewGame = DBAI.AIType.NONE;
+    public int mResolvedAIType = cAIManager.AITYPE_INACTIVE;
+    public int mResolvedAIType_DefaultNewGame = cAIManager.AITYPE_INACTIVE;
 
     public bool mHasSpokenTo_Once = false;
 
@@ -218,7 +218,7 @@ public class cCharacterData
     /// <summary>
     /// Index into each card array that selects its normal-shiny variant.
     /// </summary>
-    static int CARD_SHINY = DBItemTQ.ShinyType.A_NORMAL;
+    static int CARD_SHINY = DBCard.RARITY_NORMAL;
 
 
     //-------------------

@@ -11,7 +11,7 @@ using UnityEngine;
 public class cCharacterNewData
 {
     [HideInInspector]
-    public DBCharacterTQ.characterEnum m_Enum = DBCharacterTQ.characterEnum.NONE;
+    public DBCharacterTQ.characterEnum m_Enum = DBCharacterTQ.characterEnum.Null;
 
     [HideInInspector]
     public string name = "hello2";

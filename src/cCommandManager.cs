@@ -70,7 +70,7 @@ public class cCommandManager
             {
                 if( DBCharacter.mData[i] != null )
                 {
-                    if (DBCharacter.mData[i].mEntityState_Current == cEntityState.STATE_DEAD)
+                    if (DBCharacter.mData[i].mEntityState_Current == cEntityPlaceholder.STATE_DEAD)
                     {
                         cGameChanger.death_RespawnCharacter(DBCharacter.mData[i], 1);
                     }
@@ -146,7 +146,7 @@ public class cCommandManager
     /// Picks one random active equipment item for the slot whose skill matches and whose level is
     /// near the target; returns null if none qualify.
     /// </summary>
-    public static cItem util_FindItemsOfTypeAndLevel(cInventory inv, int equipSlotIndex, int level, cSkillData[] skillData)
+    public static cItem util_FindItemsOfTypeAndLevel(cInventory inv, int equipSlotIndex, int level, params cSkillData[] skillData)
     {
         if( mWorkingItemArray == null )
         {

@@ -155,29 +155,29 @@ public class cDia : MonoBehaviour
     public bool character_IsAtWork()
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
-               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.AtWork_Idle;
+               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_ATWORK;
     }
 
     public bool character_IsAtHome()
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
-               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.AtHome_Idle;
+               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_ATHOME;
     }
 
     public bool character_IsAtLeisure()
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
-               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.AtLeisure_Idle;
+               cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_ATLEISURE;
     }
 
     public bool character_IsWalking_InGeneral()
     {
-        // Counts being lost as walking, along with the three schedule trips.
+        // Counts generic waypoint walking as walking, along with the three schedule trips.
         return cDialogueManager.mSource_TalkingToCharacter != null &&
-               (cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.GoSchedule_GoToHome ||
-                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.GoSchedule_GoToWork ||
-                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.GoSchedule_GoToLeisure ||
-                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cCharacter.state.GoSchedule_Lost
+               (cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_HOME ||
+                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_WORK ||
+                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_LEISURE ||
+                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current == cSchedule.STATE_WALKING_WAYPOINT_GENERIC
                );
     }
 
@@ -185,21 +185,21 @@ public class cDia : MonoBehaviour
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current ==
-               cCharacter.state.GoSchedule_GoToHome;
+               cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_HOME;
     }
 
     public bool character_IsWalking_ToWork()
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current ==
-               cCharacter.state.GoSchedule_GoToWork;
+               cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_WORK;
     }
 
     public bool character_IsWalking_ToLeisure()
     {
         return cDialogueManager.mSource_TalkingToCharacter != null &&
                cDialogueManager.mSource_TalkingToCharacter.mScheduleState_Current ==
-               cCharacter.state.GoSchedule_GoToLeisure;
+               cSchedule.STATE_WALKING_WAYPOINT_TOWARDS_LEISURE;
     }
 
     //CREATURES

@@ -1,5 +1,3 @@
-using Sirenix.OdinInspector;
-using TorriRa;
 using UnityEngine;
 
 /// <summary>

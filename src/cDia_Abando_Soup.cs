@@ -1,5 +1,3 @@
-using Sirenix.OdinInspector;
-using TorriRa;
 
 /// <summary>
 /// Soup ingredient quest. A visit hands in at most one item, checking wing, then eye, then mirror,

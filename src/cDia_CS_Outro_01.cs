@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// First ending scene; the completion achievement is requested as the dialogue is built.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Second ending scene: Uzzu is invited to join the team.

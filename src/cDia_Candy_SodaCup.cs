@@ -1,5 +1,3 @@
-using Sirenix.OdinInspector;
-using TorriRa;
 
 /// <summary>
 /// Soda cup quest with three coloured bubbles, handed in one at a time in the order blue, pink,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 public class cDia_Crystal_MissingFriend : cDia__BrilalorHelper {
 

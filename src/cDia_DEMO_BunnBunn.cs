@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using Spine.Unity;
-using Ez;
 
 /// <summary>
 /// Builds BunnBunn's world-map dialogue: the first world-map check that matches picks the branch,

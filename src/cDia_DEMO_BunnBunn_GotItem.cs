@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using Spine.Unity;
-using Ez;
 using System.Linq;
 
 /// <summary>

@@ -34,7 +34,7 @@ public class cDia_DEMO_EndingCutscene_01 : cDia__BrilalorHelper {
 
         // The box is hidden and the script waits before the cutscene event, so the event does not
         // start over visible text.
-        hideDialogueBox(instantHide: true, waitToHide: true);
+        hideDialogueBox(hidePortraitsToo: true, fadeCutsceneCanvasFader: true);
 
         wait(0.4f);
         addCutsceneEvent_Attached(null);

@@ -29,14 +29,14 @@ public class cDia_DEMO_EndingCutscene_02 : cDia__BrilalorHelper {
         add(uzzu, emo_normal, "They are currently putting my plan into action as we speak.");
         add(uzzu, emo_shout, "Try to stop them, I dare you!");
 
-        hideDialogueBox(instantHide: true, waitToHide: true);
+        hideDialogueBox(hidePortraitsToo: true, fadeCutsceneCanvasFader: true);
         // A short pause with no box splits the speech into two beats.
         wait(0.2f);
 
         add(uzzu, emo_normal, "Until next time, pest!");
         
         // Hide and wait again before the cutscene event so it starts on a clear screen.
-        hideDialogueBox(instantHide: true, waitToHide: true);
+        hideDialogueBox(hidePortraitsToo: true, fadeCutsceneCanvasFader: true);
         wait(0.4f);
         addCutsceneEvent_Attached(null);
     }

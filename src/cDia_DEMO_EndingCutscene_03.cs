@@ -22,7 +22,7 @@ public class cDia_DEMO_EndingCutscene_03 : cDia__BrilalorHelper {
         addNarrate("Thank you so much for playing the Flewfie's Adventure Demo!");
         addNarrate("Join the cosmic crew for the full adventure later this year, featuring more worlds to explore, fun, action and story!");
         addNarrate("We look forward to seeing you in the full version of the game!");
-        hideDialogueBox(instantHide: true, waitToHide: true);
+        hideDialogueBox(hidePortraitsToo: true, fadeCutsceneCanvasFader: true);
 
         wait(0.4f);
     }

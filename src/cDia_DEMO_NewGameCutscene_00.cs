@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Runs at the start of a new game: shows the intro cutscene once, then gives one-time hints on

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// First intro scene: the snail's discovery, then control goes back to the cutscene.

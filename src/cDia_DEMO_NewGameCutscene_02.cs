@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Second intro scene, with avatar frames 0, 1 and 2 for talking, happy and sad.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Third intro scene: the energy leaks and draws in Uzzu.

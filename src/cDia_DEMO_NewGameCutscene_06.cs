@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Sixth intro scene, where every speaker uses frame 2 (sad).

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 /// <summary>
 /// Last intro scene, where Uzzu leaves; unlike the others it ends without

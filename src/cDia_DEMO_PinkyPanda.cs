@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using Spine.Unity;
-using Ez;
 
 /// <summary>
 /// PinkyPanda's dialogue: ladder quest in Cutemellow, cup quest in the crystal world, and fixed

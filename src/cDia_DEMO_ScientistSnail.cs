@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using TMPro;
 using Spine.Unity;
-using Ez;
 
 /// <summary>
 /// Scientist Snail's dialogue. The intro runs first, then the thank-you right after the potion,

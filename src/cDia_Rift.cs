@@ -41,7 +41,7 @@ public class cDia_Rift : cDia__BrilalorHelper {
             
             //Pull player back
             addNarrate("A strange rift forces you back...").action_Set(
-                cAction.crEntityMoveTo(cDialogueManager.mSource_PlayerEntity, m_MoveToPosition, 1f, DBLocomotionTQ.Flying_move, false));
+                cAction.crEntityMoveTo(cDialogueManager.mSource_PlayerEntity, m_MoveToPosition, 1f, (int)cEntityExtension_Automove.TIMEOUT_WALK_5s, false));
             // Returns before hasDoneAlready is set, so each later entry tests the switch again.
             return;
         }

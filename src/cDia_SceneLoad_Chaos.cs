@@ -24,12 +24,12 @@ public class cDia_SceneLoad_Chaos : cDia__BrilalorHelper {
             playerInv.addItem(DBItemTQ.item.ufo_Bullet_16, 1, false, true);
             playerInv.addItem(DBItemTQ.item.ufo_Glass_16,1,false,true);
 
-            // Each part goes to its own slot: antenna to Boots, body to SpaceShipShell, bullet and
-            // glass to the hover-select slots.
-            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Antenna_16)), playerEntity, (int)cInventory.enumEquippable.Boots, true, true, true);
-            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Body_16)), playerEntity, (int)cInventory.enumEquippable.SpaceShipShell, true, true, true);
-            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Bullet_16)), playerEntity, (int)cInventory.enumEquippable.HoverSelect_BulletBackground, true, true, true);
-            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Glass_16)), playerEntity, (int)cInventory.enumEquippable.HoverSelect_Glass, true, true, true);
+            // Each part goes to its own slot: antenna, body, bullet and glass to the ufo slots of the
+            // same names.
+            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Antenna_16)), playerEntity, (int)DBEquipSlotTQ.enumEquipSlot.ufo_Antenna, true, true, true);
+            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Body_16)), playerEntity, (int)DBEquipSlotTQ.enumEquipSlot.ufo_Body, true, true, true);
+            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Bullet_16)), playerEntity, (int)DBEquipSlotTQ.enumEquipSlot.ufo_Bullet, true, true, true);
+            cGameChanger.equip_RequestEquipItem_NEW(playerInv.findFirstItemWithItemData(DBItem.get(DBItemTQ.item.ufo_Glass_16)), playerEntity, (int)DBEquipSlotTQ.enumEquipSlot.ufo_Glass, true, true, true);
 
             //Dialogue
 

@@ -1,6 +1,4 @@
 using System;
-using Sirenix.OdinInspector;
-using TorriRa;
 
 /// <summary>
 /// Radio dialogue in the world selector. Each visit plays at most one branch, chosen by the first

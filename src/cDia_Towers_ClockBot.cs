@@ -1,5 +1,4 @@
 using UnityEngine;
-using DecimalInterpolation;
 
 public class cDia_Towers_ClockBot : cDia__BrilalorHelper {
 

@@ -16,7 +16,7 @@ public class cDia_Tutorial_Fairy_1 : cDia__BrilalorHelper
         add("Did you know that your " + Get_Spaceship() + " can shoot bullets?");
         // Keypad is checked before touch, so a touch device last used with mouse and keys still
         // gets the mouse instruction.
-        if (player.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.enumInputMethodType.keypad)
+        if (player.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_MOUSEKB)
         {
             add("Press and Hold the <i>Left Mouse Button</i> to shoot in the direction of your cursor!");
         }

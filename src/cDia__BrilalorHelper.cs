@@ -22,19 +22,19 @@ public class cDia__BrilalorHelper : cDia {
         if (cPlayer.getMainPlayer() == null)
             return false;
 
-        return cPlayer.getMainPlayer().mInputManager_Mem.mMostRecentlyUsedInputMethod == (int)cInput.enumInputType.Touch;
+        return cPlayer.getMainPlayer().mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH;
     }
 
     /// <summary>
     /// The plural flag picks the word form; the colour is the same for both.
     /// </summary>
-    public string Get_Coin(bool plural) {
+    public string Get_Coin(bool plural = false) {
         return plural ? cTextCol.gold("Special Coins") : cTextCol.gold("Special Coin");
     }
     public string Get_Heart(bool plural) {
         return plural ? cTextCol.pink("Hearts") : cTextCol.pink("Heart");
     }
-    public string Get_BunDrop(bool plural) {
+    public string Get_BunDrop(bool plural = false) {
         return plural ? cTextCol.gold("Bundrops") : cTextCol.gold("Bundrop");
     }
     public string Get_Health() { return cTextCol.green("Health"); }

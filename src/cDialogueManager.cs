@@ -291,7 +291,7 @@ public class cDialogueManager
         cDia.mDiaNode_CurrentPlaying = choiceNode;
 
         //Set finished.
-        if (choiceNode.mType == cDiaNode.TYPE_DIALOGUE || choiceNode.mType == cDiaNode.TYPE_NARRATION)
+        if (choiceNode.mType == cDiaNode.TYPE_NORMAL || choiceNode.mType == cDiaNode.TYPE_NARRATE)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true;
         }
@@ -352,7 +352,7 @@ public class cDialogueManager
 
         cAudioSFX.play(cd.m_Sfx);
 
-        if (cd.mType == cDiaNode.TYPE_DIALOGUE || cd.mType == cDiaNode.TYPE_NARRATION)
+        if (cd.mType == cDiaNode.TYPE_NORMAL || cd.mType == cDiaNode.TYPE_NARRATE)
         {
             choice_Clear(true);
             
@@ -418,7 +418,7 @@ public class cDialogueManager
             // service window is shown.
             dia_HandleComplete(true);
         }
-        else if (cd.mType == cDiaNode.TYPE_BANKSERVICE)
+        else if (cd.mType == cDiaNode.TYPE_BANK)
         {
             cGameChanger.bank_Request(mSource_PlayerEntity);
 
@@ -427,7 +427,7 @@ public class cDialogueManager
 
             dia_HandleComplete(true);
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_PROCESS_QUEUE_ONLY)
+        else if (cd.mType == cDiaNode.TYPE_PROCESSACTIONSSOFAR)
         {
             //Process the QUEUE.
             if (mDia_Current.mActionsToProcess_Total > 0)
@@ -448,7 +448,7 @@ public class cDialogueManager
             mDia_Current.mHasFinishedWithCurrentNode = true;
             dia_Flow_RequestContinue();
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_WITH_DYNAMIC_DIA_REPLACEMENT)
+        else if (cd.mType == cDiaNode.TYPE_DIACONSTRUCTIONFUNCTION)
         {
             cDiaNode popup;
             // The generated node replaces the current one without being marked finished, so
@@ -462,7 +462,7 @@ public class cDialogueManager
 
             dia_Flow_RequestContinue();
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_WAIT)
+        else if (cd.mType == cDiaNode.TYPE_WAIT)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true; //This will auto-transition to next node on completion of this one.
             mDia_Current.actionsToProcess_AddQueued_DONTUSETHISFROMDIALOGUECONSTRUCT(cd.mAction);
@@ -476,7 +476,7 @@ public class cDialogueManager
                 cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_DIALOGUEOPEN, false);
             }
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_CLOSE_DIALOGUE)
+        else if (cd.mType == cDiaNode.TYPE_HIDEDIALOGUEBOX)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true;
 
@@ -501,7 +501,7 @@ public class cDialogueManager
             getWindow().request_Hide(null);
             state_Set(STATE_WAITING_FOR_DIALOGUE_WINDOW_TO_FULLY_CLOSE);
         }
-        else if (cd.mType == cDiaNode.TYPE_GIVEITEM)
+        else if (cd.mType == cDiaNode.TYPE_CUTSCENE_EVENT)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true;
             mDia_Current.actionsToProcess_AddQueued_DONTUSETHISFROMDIALOGUECONSTRUCT(cd.mAction);
@@ -513,7 +513,7 @@ public class cDialogueManager
                 dia_Flow_RequestContinue();
             }
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_CUTSCENE_PLAY)
+        else if (cd.mType == cDiaNode.TYPE_CUTSCENE_EVENT_ATTACHED)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true;
             mDia_Current.actionsToProcess_AddQueued_DONTUSETHISFROMDIALOGUECONSTRUCT(cd.mAction);
@@ -528,7 +528,7 @@ public class cDialogueManager
                 cWindow_Cutscene.mSpecificClassInstance.request(c);
             }
         }
-        else if (cd.mType == cDiaNode.TYPE_EVENT_SCRIPTABLE_ACTION_PLAY)
+        else if (cd.mType == cDiaNode.TYPE_SCRIPTABLEACTION_ATTACHED)
         {
             mDia_Current.mHasFinishedWithCurrentNode = true;
             mDia_Current.actionsToProcess_AddQueued_DONTUSETHISFROMDIALOGUECONSTRUCT(cd.mAction);
@@ -573,7 +573,7 @@ public class cDialogueManager
         string portrait = "";
         cCharacterData chara = null;
 
-        if (cd.mType == cDiaNode.TYPE_NARRATION)
+        if (cd.mType == cDiaNode.TYPE_NARRATE)
         {
             // The window treats this as a marker for narration, not as a speaker's name.
             speaker = "NARRATE";

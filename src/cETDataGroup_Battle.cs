@@ -42,6 +42,6 @@ public class cETDataGroup_Battle    {
     public bool m_ZoomCameraOnJoinBattleFromFormChange;
     public DBCharacterTQ.characterEnum m_AsCharacter;
 
-    public DBAudioSFX_SO.enumEntity m_SFX_FormChange_OnNewEntity = DBAudioSFX_SO.enumEntity.none;
-    public DBAudioSFX_SO.enumEntity m_SFX_Death = DBAudioSFX_SO.enumEntity.none;
+    public DBAudioSFX_SO.enumEntity m_SFX_FormChange_OnNewEntity = DBAudioSFX_SO.enumEntity.NONE;
+    public DBAudioSFX_SO.enumEntity m_SFX_Death = DBAudioSFX_SO.enumEntity.NONE;
 }

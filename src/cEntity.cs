@@ -292,7 +292,7 @@ public class cEntity : MonoBehaviour
             // replay the death animation when re-entering scope.
             if (placeholderIn != null && placeholderIn.mCharacterData != null)
             {
-                if (placeholderIn.mCurrentState == cEntityState.DEAD)
+                if (placeholderIn.mCurrentState == cEntityPlaceholder.STATE_DEAD)
                 {
                     if (placeholderIn.mCharacterData.mDeath_CanBeRevived)
                     {
@@ -415,7 +415,7 @@ public class cEntity : MonoBehaviour
     /// spawn point; later inits move back to it, so respawns always start from the original
     /// position.
     /// </summary>
-    public bool initFromNewData_EntityType(cEntityType entityTypeIn, bool setActiveNow, bool isFirstTimeSpawning)
+    public bool initFromNewData_EntityType(cEntityType entityTypeIn, bool setActiveNow, bool isFirstTimeSpawning = true)
     {
         mLinkedEntityType = entityTypeIn;
         if (isFirstTimeSpawning)
@@ -764,7 +764,7 @@ public class cEntity : MonoBehaviour
     /// target or path from its old location. The idle reset is skipped for dead entities so their
     /// death pose stays.
     /// </summary>
-    public void resetFromJustTeleported(bool resetInteruptTrack)
+    public void resetFromJustTeleported(bool resetInteruptTrack = true)
     {
         automove_Delete();
 
@@ -849,7 +849,7 @@ public class cEntity : MonoBehaviour
     /// <summary>
     /// returns if the owned object is active
     /// </summary>
-    public bool isOK(bool includeDeath)
+    public bool isOK(bool includeDeath = true)
     {
         if (mIsActive == false) { return false; }
 
@@ -872,7 +872,7 @@ public class cEntity : MonoBehaviour
     {
 
         return (mExtension_Mount != null && mExtension_Mount.mCurrentMount != null &&
-            (mExtension_Mount.mState == cEntityExtension_Mount.ENUM_STATE.IN_MOUNT_READY_TO_MOVE)) ?
+            (mExtension_Mount.mState == cEntityExtension_Mount.MOUNTSTATE_ACTIVE)) ?
             true : false;
 
     }
@@ -881,21 +881,21 @@ public class cEntity : MonoBehaviour
     {
 
         return (mExtension_Mount != null && mExtension_Mount.mCurrentMount != null &&
-            (mExtension_Mount.mState == cEntityExtension_Mount.ENUM_STATE.EXITING_MOUNT || mExtension_Mount.mState == cEntityExtension_Mount.ENUM_STATE.IN_MOUNT_READY_TO_MOVE)) ?
+            (mExtension_Mount.mState == cEntityExtension_Mount.MOUNTSTATE_EXITING || mExtension_Mount.mState == cEntityExtension_Mount.MOUNTSTATE_ACTIVE)) ?
             true : false;
 
     }
 
     /// <summary>
-    /// Player entities use only respawn protection and the PvP summoning state and skip every other
-    /// rule. Doors, passenger placeholders, inline characters, turret placement and mount
-    /// transitions are always immortal.
+    /// Player entities use only respawn protection and the not-yet-unlocked waiting state and skip
+    /// every other rule. Doors, passenger placeholders, inline characters, the boss waiting for
+    /// dialogue and mount transitions are always immortal.
     /// </summary>
     public bool isImmortal()
     {
         if (mPlayerData != null)
         {
-            return (mPlayerData.mImmortalAfterRespawn > 0 || mPlayerData.mPlayerState == cDataPerPlayer.PLAYERSTATE_PVP_SUMMONING) ? true : false;
+            return (mPlayerData.mImmortalAfterRespawn > 0 || mPlayerData.mPlayerState == cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET) ? true : false;
         }
         else if (mEntityData.mAIType == (int)cAIManagerTQ.aiType.door)
         {
@@ -912,7 +912,7 @@ public class cEntity : MonoBehaviour
                 return true;
             }
 
-            if (mAI_SubRoutine == cAIManagerTQ.subRoutine_placingTurrent)
+            if (mAI_SubRoutine == cAIManagerTQ.SUBROUTINE_ENEMY_BOSS_IMMORTAL_WAITINGFORDIALOGUE)
             {
                 return true;
             }
@@ -1247,7 +1247,7 @@ public class cEntity : MonoBehaviour
         {
             // With no character linked the targeting name is used; otherwise the character's
             // ToString.
-            return (this as cEntityType).mBattleData.m_AsCharacter == DBCharacterTQ.characterEnum.NULL
+            return (this as cEntityType).mBattleData.m_AsCharacter == DBCharacterTQ.characterEnum.Null
             ? (this as cEntityType).mBattleData.mTargettingName
             : DBCharacter.get((this as cEntityType).mBattleData.m_AsCharacter).ToString();
         }
@@ -1307,7 +1307,7 @@ public class cEntity : MonoBehaviour
         }
         else if (this is cEntityType)
         {
-            return (this as cEntityType).mBattleData.m_AsCharacter == DBCharacterTQ.characterEnum.NULL 
+            return (this as cEntityType).mBattleData.m_AsCharacter == DBCharacterTQ.characterEnum.Null 
                 ? null 
                 : DBCharacter.get((this as cEntityType).mBattleData.m_AsCharacter);
         }
@@ -2137,7 +2137,7 @@ public class cEntity : MonoBehaviour
     /// the nomral movement>
     /// NOTE: ONLY initially returns if (!createIfNull)
     /// </summary>
-    public cEntityExtension_Automove automove_Get(bool createIfNull)
+    public cEntityExtension_Automove automove_Get(bool createIfNull = true)
     {
         if (mExtension_Automove == null)
         {
@@ -2643,7 +2643,7 @@ public class cEntity : MonoBehaviour
     /// Resets buff fields before the base recalc, then applies active status buffs on top, so
     /// stacking starts from a clean base each time.
     /// </summary>
-    public void recalc_Entity(bool resyncGUIIfOpen)
+    public void recalc_Entity(bool resyncGUIIfOpen = true)
     {
         mBuff_IsConfused = false;
         mBuff_MovementSpeed = 1;
@@ -2700,19 +2700,19 @@ public class cEntity : MonoBehaviour
 
         switch (buffIn.mType)
         {
-            case cBuffType.MOVEMENTSPEED:
+            case cBuff.TYPE_MOVEMENT:
                 mBuff_MovementSpeed += buffIn.mAmount * multIn;
                 // Movement speed never drops below 0.05, so slows cannot freeze an entity.
                 mBuff_MovementSpeed = Mathf.Max(mBuff_MovementSpeed, 0.05f);
                 break;
-            case cBuffType.MAXHP:
+            case cBuff.TYPE_HPMULT:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mEquipBuffTotal_HPMult += buffIn.mAmount * multIn;
                 }
                 break;
 
-            case cBuffType.ATTACK //i though elementattack was deprecated, but its not
+            case cBuff.TYPE_ELEMENTAL_MOD_ATTACK //i though elementattack was deprecated, but its not
                 :
                 if (isWeaponIn == false && mPlayerData != null)
                 {
@@ -2721,7 +2721,7 @@ public class cEntity : MonoBehaviour
                     mPlayerData.mElementStats_Attack.mStat[buffIn.mCustomInt1] += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.DEFENCE //i though elementattack was deprecated, but its not
+            case cBuff.TYPE_ELEMENTAL_MOD_DEFENCE //i though elementattack was deprecated, but its not
                 :
                 if (mPlayerData != null)
                 {
@@ -2730,13 +2730,13 @@ public class cEntity : MonoBehaviour
 
                 break;
 
-            case cBuffType.ATTACKMULT: //i though elementattack was deprecated, but its not
+            case cBuff.TYPE_ELEMENTAL_MULT_ATTACK: //i though elementattack was deprecated, but its not
                 if (isWeaponIn == false && mPlayerData != null)
                 {
                     mPlayerData.mElementStats_Attack.mStat_MULT[buffIn.mCustomInt1] += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.DEFENCEMULT: //i though elementattack was deprecated, but its not
+            case cBuff.TYPE_ELEMENTAL_MULT_DEFENCE: //i though elementattack was deprecated, but its not
                 if (mPlayerData != null)
                 {
                     mPlayerData.mElementStats_Defence.mStat_MULT[buffIn.mCustomInt1] += buffIn.mAmount * multIn;
@@ -2744,41 +2744,41 @@ public class cEntity : MonoBehaviour
                 }
 
                 break;
-            case cBuffType.EXPGAIN:
+            case cBuff.TYPE_EXP_BOOST:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mBuff_EXPGainMult += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.SKILLEXPGAIN:
+            case cBuff.TYPE_SKILLEXP_BOOST:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mBuff_SkillEXPGainMult += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.CONFUSED:
+            case cBuff.TYPE_HIDDEN_STATUSONLY_CONFUSION:
                 mBuff_IsConfused = true;
                 break;
-            case cBuffType.STEALTH:
+            case cBuff.TYPE_HIDDEN_STATUSONLY_STEALTH:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mBuff_StealthValue += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.SPELL_ATTACKMULT:
+            case cBuff.TYPE_SPELL_ATTACK_UP:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mBuff_Spell_AttackMult_FromStatusOrEquip += buffIn.mAmount * multIn;
                 }
                 break;
-            case cBuffType.ABILITY_CRAFTMANSHIPMULT:
+            case cBuff.TYPE_CRAFT_CHANCE_BUFF:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mBuff_Ability_CraftmanshipMult += buffIn.mAmount * multIn;
                 }
                 break;
 
-            case cBuffType.ALLOW_HIT_FRIENDLY_NPCS:
+            case cBuff.TYPE_KILLFRIENDLYNPC:
                 if (mPlayerData != null)
                 {
                     mPlayerData.mAllowHitFriendlyNPCs = true;
@@ -2786,7 +2786,7 @@ public class cEntity : MonoBehaviour
                 break;
 
 
-            case cBuffType.NULL:
+            case cBuff.TYPE_NULL:
                 break;
 
             default:

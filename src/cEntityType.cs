@@ -50,7 +50,7 @@ public class cEntityType : cEntity
         // The entity is initialised before the data is applied, so the data pass sees a freshly
         // spawned entity.
         initFromJustSpawned(true);
-        initFromNewData_EntityType(this, doRigidbody: true, doColldier: true);
+        initFromNewData_EntityType(this, true, true);
     }
 
     public void OnValidate()

@@ -21,14 +21,14 @@ public class cEntityType_Battle : cEntityType
     {
         if (!cCore.mHasLoadedAppResources)
             return;
-        if (mBattleData != null && mBattleData.m_AsCharacter!= DBCharacterTQ.characterEnum.none)
+        if (mBattleData != null && mBattleData.m_AsCharacter!= DBCharacterTQ.characterEnum.Null)
             DBCharacter.m_CharacterData_CurrentCharactersOnScene_AsBattle.Add(this);
     }
 
     public void OnDestroy()
     {
         // Same condition as Start, so only entities that were added get removed.
-        if (mBattleData != null && mBattleData.m_AsCharacter != DBCharacterTQ.characterEnum.none)
+        if (mBattleData != null && mBattleData.m_AsCharacter != DBCharacterTQ.characterEnum.Null)
             DBCharacter.m_CharacterData_CurrentCharactersOnScene_AsBattle.Remove(this);
     }
 }

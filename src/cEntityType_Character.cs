@@ -18,7 +18,7 @@ public class cEntityType_Character : cEntityType
 
         // The lock is checked against the first saved player entity, so the save must hold at
         // least one.
-        if (mShowOnMapIfUnlocked && mShowOnMapIfUnlocked.isLocked(cGameSaveManager.mPlayerEntitiesInGameSave[0], dispPhrase: false))
+        if (mShowOnMapIfUnlocked && mShowOnMapIfUnlocked.isLocked(cGameSaveManager.mPlayerEntitiesInGameSave[0], processNowIfLocked: false))
         {
             gameObject.SetActive(false);
         }

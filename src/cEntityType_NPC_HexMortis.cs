@@ -13,7 +13,7 @@ public class cEntityType_NPC_HexMortis : cEntityType
 
         // Hides the NPC while its unlock condition is still locked, checked against the first
         // saved player entity.
-        if (mShowOnMapIfUnlocked && mShowOnMapIfUnlocked.isLocked(cGameSaveManager.mPlayerEntitiesInGameSave[0], dispPhrase: false))
+        if (mShowOnMapIfUnlocked && mShowOnMapIfUnlocked.isLocked(cGameSaveManager.mPlayerEntitiesInGameSave[0], processNowIfLocked: false))
         {
             gameObject.SetActive(false);
         }

@@ -88,7 +88,7 @@ public class cFadeManager : MonoBehaviour
 	/// <summary>
 	/// Clears any pending to-black callback so a stale one cannot fire.
 	/// </summary>
-	public static void request_FadeFromBlack_AsssumedAlreadyBlack(float speedMultIn, cAction action_OnFadeFromBlackComplete = null, bool setCurrentToBlack = true)
+	public static void request_FadeFromBlack_AsssumedAlreadyBlack(float speedMultIn = 1f, cAction action_OnFadeFromBlackComplete = null, bool setCurrentToBlack = true)
 	{
 		cFadeManager.mIsActive = true;
 		cFadeManager.mAction_OnFadedToBlackComplete = null;

@@ -75,23 +75,23 @@ public class cFishingGameLure : MonoBehaviour
         cMapPresenterTile myMapTileData = c.gameObject.GetComponent<cMapPresenterTile>();
         if (myMapTileData)
         {
-            if (mLinkedFishingGameData.mCurrentState == (int)eFishingGameState.CASTING_DOING_CAST) 
+            if (mLinkedFishingGameData.mCurrentState == cFishingGameManager.STATE_CASTING_DOINGCAST) 
             {
                 // During a cast only land fails. Docks and bridges can be flown over.
-                if ((myMapTileData.mCurrentLinkedTerrainData != null) && (myMapTileData.mCurrentLinkedTerrainData.mBaseType == (int)eMapTileTerrainBaseType.LAND))
+                if ((myMapTileData.mCurrentLinkedTerrainData != null) && (myMapTileData.mCurrentLinkedTerrainData.mBaseType == DBTerrain.BASETYPE_WALL))
                 {
                     cFishingGameManager.deactivate_Now(mLinkedFishingGameData, cLanguage.FISHING_FAILED_LURE_HIT_WALL);
                 }
             }
-            else if (mLinkedFishingGameData.mCurrentState == (int)eFishingGameState.FISH_FIGHT)
+            else if (mLinkedFishingGameData.mCurrentState == cFishingGameManager.STATE_CATCHING)
             {
                 // Tiles with no terrain data never fail the fight.
                 if (myMapTileData.mCurrentLinkedTerrainData != null)
                 {
                     // In a fight, docks and bridges also end the game, unlike during the cast.
-                    if ((myMapTileData.mCurrentLinkedTerrainData.mBaseType == (int)eMapTileTerrainBaseType.LAND) ||
-                        (myMapTileData.mCurrentLinkedTerrainData.mBaseType == (int)eMapTileTerrainBaseType.DOCK) ||
-                        (myMapTileData.mCurrentLinkedTerrainData.mBaseType == (int)eMapTileTerrainBaseType.BRIDGE))
+                    if ((myMapTileData.mCurrentLinkedTerrainData.mBaseType == DBTerrain.BASETYPE_WALL) ||
+                        (myMapTileData.mCurrentLinkedTerrainData.mBaseType == DBTerrain.BASETYPE_GROUND) ||
+                        (myMapTileData.mCurrentLinkedTerrainData.mBaseType == DBTerrain.BASETYPE_GROUND))
                     {
                         cFishingGameManager.deactivate_Now(mLinkedFishingGameData, cLanguage.FISHING_FAILED_LURE_HIT_TERRAIN);
                     }

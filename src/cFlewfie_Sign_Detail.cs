@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using TMPro;
 
 public class cFlewfie_Sign_Detail : MonoBehaviour
@@ -44,8 +43,8 @@ public class cFlewfie_Sign_Detail : MonoBehaviour
 				}
 				else if(data.completion_IsComplete())
 				{
-					// With switch type one, plain completion counts as full completion.
-					if(m_LinkedPortal.m_BundropSwitch == cBundropSwitch_Type.one)
+					// With no bundrop switch (Null), plain completion counts as full completion.
+					if(m_LinkedPortal.m_BundropSwitch == DBSwitchTQ.GlobalSwitch.Null)
 					{
 						status = stausOfPortal.complete_Full;
 					}

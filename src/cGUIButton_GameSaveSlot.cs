@@ -135,7 +135,7 @@ public class cGUIButton_GameSaveSlot : cGUIButton
     }
 
     //anim events
-    public void anim_HandleEvent(TrackEntry trackEntry, Event e)
+    public void anim_HandleEvent(TrackEntry trackEntry, Spine.Event e)
     {
 
     }

@@ -350,7 +350,7 @@ public class cGUIButton_InvSlot : cGUIButton
     }
 
     //cItem (for equipment)
-    public void setFromItem(cItem i, cMoreIndepthData playerDataIn, bool forceSetQuantityInItem = false)
+    public void setFromItem(cItem i, cMoreIndepthData playerDataIn = null, bool forceSetQuantityInItem = false)
     {
 
         // mLinkedItem is not changed here, so it may still refer to whatever was set earlier.

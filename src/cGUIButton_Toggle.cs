@@ -14,7 +14,7 @@ public class cGUIButton_Toggle : cGUIButton
     private float mSwitchPosition_LeftX;
     private float mSwitchPosition_RightX;
     public cGUIButton_Toggle(cWindow parentWindowIn, GameObject gameObjectIn,
-        Transform transformLeftOverride = null, Transform transformRightOverride = null) : base(parentWindowIn, gameObjectIn, eButtonDisplayStrategy.STRETCH_ITSELF)
+        Transform transformLeftOverride = null, Transform transformRightOverride = null) : base(parentWindowIn, gameObjectIn)
     {
         // A "switch" child is required; without it Find returns null and the next line throws.
         Transform t = mGameObject.transform.Find("switch");

@@ -353,11 +353,11 @@ public class cGUIManager : MonoBehaviour
             
             // The open flags are only raised here; window_Remove recomputes them from the rest of
             // the stack.
-            if (windowIn.mWindowType == cWindow.eWindowType.NONCRITICAL)
+            if (windowIn.mWindowType == cWindow.WINDOWTYPE_NONCRITICAL)
             {
                 mWindowContainer_AreAnyNonCriticalWindowsOpen = true;
             }
-            else if (windowIn.mWindowType == cWindow.eWindowType.CRITICAL)
+            else if (windowIn.mWindowType == cWindow.WINDOWTYPE_CRITICAL)
             {
                 mWindowContainer_AreAnyCriticalWindowsOpen = true;
                 cFadeManager.notify_CriticalWindow_Open();
@@ -376,7 +376,7 @@ public class cGUIManager : MonoBehaviour
             if (windowIn.mIsActive)
             {
                 // Passive notifications leave the two-player window layout alone unless forced.
-                if (windowIn.mUsePlayerWindowCollectionScaling != null && (windowIn.mWindowType != cWindow.eWindowType.PASSIVE_NOTIFICATION_ONLY || windowIn.mForceAffect2PlayerwindowEvenIfPassive))
+                if (windowIn.mUsePlayerWindowCollectionScaling != null && (windowIn.mWindowType != cWindow.WINDOWTYPE_PASSIVE || windowIn.mForceAffect2PlayerwindowEvenIfPassive))
                 {
                     windowIn.mUsePlayerWindowCollectionScaling.setWindowsAreOpenFromWindowJustSetActive(windowIn);
                     cPlayerWindowCollection.staticContainer_SetFullscreenOrSmall();
@@ -464,11 +464,11 @@ public class cGUIManager : MonoBehaviour
             else
             {
                 // Assumes no null gaps below the total; a null entry throws here.
-                if (mWindowContainer[i].mWindowType == cWindow.eWindowType.NONCRITICAL)
+                if (mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_NONCRITICAL)
                 {
                     mWindowContainer_AreAnyNonCriticalWindowsOpen = true;
                 }
-                else if (mWindowContainer[i].mWindowType == cWindow.eWindowType.CRITICAL)
+                else if (mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_CRITICAL)
                 {
                     mWindowContainer_AreAnyCriticalWindowsOpen = true;
                 }

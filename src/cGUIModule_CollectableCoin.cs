@@ -104,7 +104,7 @@ public class cGUIModule_CollectableCoin : MonoBehaviour
 
     //////////
 
-    public bool hasGotCoin(bool atStartOfLevel)
+    public bool hasGotCoin(bool atStartOfLevel = false)
     {
         if (mIsOnMainWindow)
         {

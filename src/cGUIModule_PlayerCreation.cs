@@ -1,5 +1,4 @@
 using System;
-using com.spacepuppy;
 using Spine.Unity;
 using Spine;
 using UnityEngine;
@@ -571,14 +570,14 @@ public class cGUIModule_PlayerCreation : MonoBehaviour
             if (cCore.isInMainMenu())
             {
                 cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(clickInfoIn.mSourcePlayer, cLanguage.GUI_PLAYERCREATE_ENTER_CHARACTER_NAME, 
-                    new cAction( (int)eAction.playerCreation_enterName_mainMenu,0 )
+                    new cAction( cActionManager.ACTION_GAMESTATE_MAINMENU_PLAYERCREATION_SETNAME,0 )
                     , null, cLanguage.GUI_PLAYERCREATE_ENTER_CHARACTER_NAME_TITLE, mPlayer_Name,
                     1, 14);
             }
             else
             {
                 cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(clickInfoIn.mSourcePlayer, cLanguage.GUI_PLAYERCREATE_ENTER_CHARACTER_NAME, 
-                    new cAction( (int)eAction.playerCreation_enterName_inGame, 0)
+                    new cAction( cActionManager.GAME_APPEARANCE_EDIT_SETNAME, 0)
                 , null, cLanguage.GUI_PLAYERCREATE_ENTER_CHARACTER_NAME_TITLE, mPlayer_Name,
                 1, 14);
             }

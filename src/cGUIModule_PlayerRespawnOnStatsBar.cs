@@ -1,6 +1,4 @@
 using System;
-using com.spacepuppy;
-using com.spacepuppy.Cameras;
 using Spine.Unity;
 using Spine;
 using TMPro;

@@ -8,6 +8,7 @@ using TMPro;
 /// </summary>
 public class cGUIPageSystem
 {
+	public const int PAGE_INDEX_MAIN = 0; //The first page, where a menu shows its main content
 	private cWindow mParentWindow;
 
 	public TextMeshProUGUI mText_Page;
@@ -81,7 +82,7 @@ public class cGUIPageSystem
 		}
 	}
 
-	public void setText( string stringIn, bool addPageCountToThis )
+	public void setText( string stringIn, bool addPageCountToThis = false )
 	{
 		if (mText_Page != null)
 		{

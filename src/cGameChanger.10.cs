@@ -320,7 +320,7 @@ public partial class cGameChanger {
 
     // Teleport
 
-    static public void teleport_SendEntityTo(cEntity e, Vector3 posIn, bool playQuickEffect)
+    static public void teleport_SendEntityTo(cEntity e, Vector3 posIn, bool playQuickEffect = false)
     {
         e.transform.position = posIn;
         // The mount is moved to the same position so the rider and mount do not separate.
@@ -647,12 +647,12 @@ public partial class cGameChanger {
     #endregion
 
     #region Switch
-    public static void switch_ProcessSwitch(cEntity sourceEntityIn, cMapObjectType moIn, bool activated = true) {
+    public static void switch_ProcessSwitch(cEntity sourceEntityIn, cMapObjectType moIn, bool changed = true) {
         // An unchanged value returns early, so linked objects are not notified again.
-        if (moIn.switch_IsActivated() == activated) {
+        if (moIn.switch_IsActivated() == changed) {
             return;
         }
-        moIn.switch_SetValue(activated, true);
+        moIn.switch_SetValue(changed, true);
         moIn.switch_NotifySwitchValueChanged(false);
         cMapObjectType[] mapObjectsAffectedList = null;
         if (moIn is cMapObjectType_Button) {
@@ -663,7 +663,7 @@ public partial class cGameChanger {
         if (mapObjectsAffectedList != null) {
             for (int i = 0; i < mapObjectsAffectedList.Length; i++) {
                 if (mapObjectsAffectedList[i] != null) {
-                    mapObjectsAffectedList[i].switch_SetValue(activated, true);
+                    mapObjectsAffectedList[i].switch_SetValue(changed, true);
                     mapObjectsAffectedList[i].switch_NotifySwitchValueChanged(false);
                 }
             }
@@ -713,10 +713,10 @@ public partial class cGameChanger {
         }
         return false;
     }
-    public static bool switch_Process_SetState_(DBSwitchTQ.GlobalSwitch indexIn, bool isActiveIn, cEntity sourceEntityIn) {
+    public static bool switch_Process_SetState_(DBSwitchTQ.GlobalSwitch indexIn, bool isActiveIn, cEntity sourceEntityIn = null) {
         return switch_Process_SetState_((int)indexIn, isActiveIn, sourceEntityIn);
     }
-    public static bool switch_Process_SetState_(int indexIn, bool isActiveIn, cEntity sourceEntityIn) {
+    public static bool switch_Process_SetState_(int indexIn, bool isActiveIn, cEntity sourceEntityIn = null) {
         cUtil.log("Processing switch setState=" + isActiveIn);
         cSwitchData sData = DBSwitch.getSafeIndex(indexIn);
         if (sData == null) {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using uTools;
 using UnityEngine.SceneManagement;
-using DarkTonic.MasterAudio;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 
@@ -21,7 +19,7 @@ public partial class cGameChanger
         // once rather than one attribute at a time.
         player.mCurrentlyControllingEntity.recalc_Entity(true);
     }
-    public static void attributes_GiveAllPlayerEntities(int attributeType, int amount, bool showMessage, bool syncGUI)
+    public static void attributes_GiveAllPlayerEntities(int attributeType, int amount, bool showMessage = true, bool syncGUI = true)
     {
         bool isMessageOnceOnly = false;
         for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
@@ -31,7 +29,7 @@ public partial class cGameChanger
             if (attributes_Give(cGameSaveManager.mPlayerEntitiesInGameSave[i], attributeType, amount, showMessage && !isMessageOnceOnly, syncGUI)) isMessageOnceOnly = true;
         }
     }
-    public static bool attributes_Give(cEntity eIn, int attributeType, int amount, bool showMessage, bool syncGUI)
+    public static bool attributes_Give(cEntity eIn, int attributeType, int amount, bool showMessage = true, bool syncGUI = true)
     {
         // Only indices 0 to 4 are accepted, and a null entity or an out-of-range index returns
         // false without changing anything.
@@ -488,7 +486,7 @@ public partial class cGameChanger
     public static void creatureParty_PromoteEntityToFullPartyMember(cEntity e, cEntity playerEntity)
     {
     }
-    public static void creatureParty_RespawnParty(cPlayerData p, bool showMessage)
+    public static void creatureParty_RespawnParty(cPlayerData p, bool showMessage = true)
     {
         if (p == null || p.mCreatureParty_EntityList_Total <= 0) return;
         bool setMessage = false;
@@ -563,7 +561,7 @@ public partial class cGameChanger
         clone.setAsCreatureParty(c.mEntityData, DBFactionTQ.rCreatureSameTeam, c);
         clone.mMapPosition.set(p.mLinkedEntity.mMapPosition);
         clone.mEntityData = c.mEntityData;
-        clone.initFromNewData();
+        clone.initFromNewData(null, true, true);
         clone.mStatHP_ = c.mStatHP_Stored;
         // Added to the party before it leaves storage, and the GUI is synced with the storage
         // record so the manage window can follow it to the new entity.

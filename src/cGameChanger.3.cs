@@ -52,7 +52,7 @@ public partial class cGameChanger {
             if( cGameSaveManager.mPlayerEntitiesInGameSave[e] != null &&
                 cGameSaveManager.mPlayerEntitiesInGameSave[e].mIsActive &&
                 cGameSaveManager.mPlayerEntitiesInGameSave[e].mIsDead == false &&
-                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerState == cPlayerDataSource.PLAYER_STATE_NORMAL &&
+                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY &&
                 cGameSaveManager.mPlayerEntitiesInGameSave[e].mControlledByPlayer == null )
             {
                 return cGameSaveManager.mPlayerEntitiesInGameSave[e];
@@ -74,14 +74,14 @@ public partial class cGameChanger {
 
         // Assumes sourcePlayer is controlling an entity with player data; there is no null check
         // on mCurrentlyControllingEntity here.
-        if( sourcePlayer.mCurrentlyControllingEntity.mPlayerData.mPlayerType == cPlayerDataSource.PLAYERTYPE_FLECTCHER_TAMED )
+        if( sourcePlayer.mCurrentlyControllingEntity.mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION )
         {
             if( sourcePlayer.isMainPlayer() )
             {
-                return cGameSaveManager.playerEntity_GetFromPlayerType( cPlayer.TYPE_MAIN_PLAYER );
+                return cGameSaveManager.playerEntity_GetFromPlayerType( cPlayerData.TYPE_MAIN_PLAYER );
             } else
             {
-                return cGameSaveManager.playerEntity_GetFromPlayerType( cPlayer.TYPE_MEMBER_PLAYER );
+                return cGameSaveManager.playerEntity_GetFromPlayerType( cPlayerData.TYPE_PLAYER_2 );
             }
             
         } else
@@ -101,8 +101,8 @@ public partial class cGameChanger {
         {
             if( cGameSaveManager.mPlayerEntitiesInGameSave[e] != null &&
                 cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData != null &&
-                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerType == cPlayerDataSource.PLAYERTYPE_FLECTCHER_TAMED &&
-                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerState == cPlayerDataSource.PLAYER_STATE_LOCKED )
+                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION &&
+                cGameSaveManager.mPlayerEntitiesInGameSave[e].mPlayerData.mPlayerState == cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET )
             {
                 target = cGameSaveManager.mPlayerEntitiesInGameSave[e];
                 break;
@@ -117,7 +117,7 @@ public partial class cGameChanger {
 
         // Switching to the normal state is what makes the companion count as unlocked for the
         // switch and follow checks elsewhere.
-        target.mPlayerData.setPlayerState( cPlayerDataSource.PLAYER_STATE_NORMAL );
+        target.mPlayerData.setPlayerState( cPlayerData.STATE_ACTIVE_IN_PARTY );
 
         // Fresh start, so make sure to set the new teleport position.
         target.mPlayerData.mSpawnPosition.set( sourcePlayer.mCurrentlyControllingEntity.mPlayerData.mSpawnPosition );
@@ -137,7 +137,7 @@ public partial class cGameChanger {
     /// modal box from the player menu, otherwise as a log line, and only when showErrorMessages is
     /// set.
     /// </summary>
-    public static void companion_ToggleControlling( cPlayer sourcePlayer , bool isFromPlayerMenu , bool showErrorMessages , bool isFromDeath )
+    public static void companion_ToggleControlling( cPlayer sourcePlayer , bool isFromPlayerMenu , bool showErrorMessages = true , bool isFromDeath = false )
     {
         if( sourcePlayer == null )
             return;
@@ -174,7 +174,7 @@ public partial class cGameChanger {
         }
 
         // Dead or still-locked companions cannot be taken over.
-        if( newTarget.mIsDead == true || newTarget.mPlayerData.mPlayerState == cPlayerDataSource.PLAYER_STATE_LOCKED )
+        if( newTarget.mIsDead == true || newTarget.mPlayerData.mPlayerState == cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET )
         {
             if( showErrorMessages == true )
                 if( isFromPlayerMenu == true )
@@ -218,12 +218,12 @@ public partial class cGameChanger {
         // of the swap.
         if( newTarget.mIsActive == true )
         {
-            newTarget.mPlayerData.setPlayerState( cPlayerDataSource.PLAYER_STATE_NORMAL );
+            newTarget.mPlayerData.setPlayerState( cPlayerData.STATE_ACTIVE_IN_PARTY );
         }
 
         if( currentlyControlling.mIsActive == true )
         {
-            currentlyControlling.mPlayerData.setPlayerState( cPlayerDataSource.PLAYER_STATE_NORMAL );
+            currentlyControlling.mPlayerData.setPlayerState( cPlayerData.STATE_ACTIVE_IN_PARTY );
         }
 
         newTarget.resetFromJustTeleported( false );
@@ -310,7 +310,7 @@ public partial class cGameChanger {
         if( otherEntity == null || otherEntity.mIsDead == true ) // Allow going to locked entities 
             return;
 
-        otherEntity.mPlayerData.setPlayerState( cPlayerDataSource.PLAYER_STATE_NORMAL );
+        otherEntity.mPlayerData.setPlayerState( cPlayerData.STATE_ACTIVE_IN_PARTY );
 
         // Teleport to main character. Nice visual.
         cEntity currentEntity = sourcePlayer.mCurrentlyControllingEntity;
@@ -417,7 +417,7 @@ public partial class cGameChanger {
         cWindow_Message_Entry err = null;
 
 
-        if( w.mRecipeResolvedCurrent.mType == cRecipe.TYPE_RECIPE )
+        if( w.mRecipeResolvedCurrent.mType == DBRecipe.BASETYPE_GENERIC )
         {
             for( int x = 0; x < w.mRecipeResolvedCurrent.mIngredients.Length; x++ )
             {
@@ -445,7 +445,7 @@ public partial class cGameChanger {
                     w.mItemDataSlots.mItemDataSlot[x] = null;
                 }
             }
-        } else if( w.mRecipeResolvedCurrent.mType == cRecipe.TYPE_BULK )
+        } else if( w.mRecipeResolvedCurrent.mType == DBRecipe.BASETYPE_POINTSBASED )
         {
             for( int x = 0; x < w.mItemDataSlots.mCurrentTotalSlots; x++ )
             {
@@ -479,7 +479,7 @@ public partial class cGameChanger {
 
         cItemData dat = null;
 
-        if( w.mRecipeResolvedCurrent.mType == cRecipe.TYPE_RECIPE )
+        if( w.mRecipeResolvedCurrent.mType == DBRecipe.BASETYPE_GENERIC )
         {
             for( int x = 0; x < w.mItemDataSlots.mCurrentTotalSlots; x++ )
             {
@@ -500,7 +500,7 @@ public partial class cGameChanger {
                     i.removeQuantity( dat , w.mItemDataSlots.mJustBeforeCraft_BakedQuantitiesToUseForCrafting[x] , false , false );
                 }
             }
-        } else if( w.mRecipeResolvedCurrent.mType == cRecipe.TYPE_BULK )
+        } else if( w.mRecipeResolvedCurrent.mType == DBRecipe.BASETYPE_POINTSBASED )
         {
             for( int x = 0; x < w.mItemDataSlots.mCurrentTotalSlots; x++ )
             {

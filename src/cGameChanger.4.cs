@@ -45,7 +45,7 @@ public partial class cGameChanger
 			{
 				continue;
 			}
-			if(i.mPlayerData.mPlayerState != cPlayerData_SPrefab.mPlayerState_e.Companion_Alive)
+			if(i.mPlayerData.mPlayerState != cPlayerData.STATE_ACTIVE_IN_PARTY)
 			{
 				continue;
 			}
@@ -193,12 +193,12 @@ public partial class cGameChanger
 		if(playDeathAnimIn)
 		{
 			cCharacterData characterData = deadEntityIn.getCharacter();
-			int placeholderState = cPlaceholder_SPrefab.mPlaceholderState_Absent;
+			int placeholderState = cEntityPlaceholder.STATE_DEAD;
 			if(characterData != null)
 			{
 				if(characterData.mDeath_CanBeRevived)
 				{
-					placeholderState = cPlaceholder_SPrefab.mPlaceholderState_Inactive_CanBeReactivated;
+					placeholderState = cEntityPlaceholder.STATE_DEAD_BUTCANBEREVIVED;
 				}
 				characterData.mEntityState_Current = placeholderState;
 				poi_NotifyCharacterStateChanged(characterData, characterData.mBelongsToRegion);
@@ -277,7 +277,7 @@ public partial class cGameChanger
 					//prevent interacting with dead body
 					deadEntityIn.mCollider.enabled = false;
 				}
-				if((deadEntityIn as cEntityType).mBattleData.m_SFX_Death != DBAudioSFX_SO.enumEntity.INVALID)
+				if((deadEntityIn as cEntityType).mBattleData.m_SFX_Death != DBAudioSFX_SO.enumEntity.NONE)
 				{
 					cAudioSFX.play((deadEntityIn as cEntityType).mBattleData.m_SFX_Death, 1f, deadEntityIn.transform);
 				}
@@ -368,7 +368,7 @@ public partial class cGameChanger
 				if(i != null && i != deadEntityIn && !i.mIsDead)
 				{
 					//companion alive, player could also be alive
-					if(i.mControlledByPlayer != null || i.mPlayerData.mPlayerState == cPlayerData_SPrefab.mPlayerState_e.Companion_Alive)
+					if(i.mControlledByPlayer != null || i.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY)
 					{
 						resetAlivePlayersToo = true;
 
@@ -400,7 +400,7 @@ public partial class cGameChanger
 				cAudioMusic.playDeathMusic();
 				cAudioSFX.play(DBAudioSFX_SO.enumEntity.Player_AllPlayersDead);
 				float deathScreenTimeMultiplier = crystalBean_ShowRequestIfPossible(deadEntityIn) ? 0.9f : 1f;
-				cFadeManager.request_FadeToBlack(0.9f *  deathScreenTimeMultiplier, new cAction(cAction.cAction_CustomEvent_Death_WindowRespawn, 0), null, true);
+				cFadeManager.request_FadeToBlack(0.9f *  deathScreenTimeMultiplier, new cAction(cActionManager.GAME_PLAYER_RESPAWNALLPLAYERS_FROMDEATHSCREENFADE, 0), null, true);
 
 				//Update the icon on the gui to however many respawns left
 				cGUIModule_PlayerRespawnOnStatsBar.Notify_AllPlayersDead();
@@ -474,7 +474,7 @@ public partial class cGameChanger
 
 		if(!playDeathAnimIn)
 		{
-			deadEntityIn.animation_UnityAnimationHelper_FinishedAnimation(cEntity_SPrefab.mAnimRequest_Death);
+			deadEntityIn.animation_UnityAnimationHelper_FinishedAnimation(cEntity.ANIMATION_UNITYEVENTID_DEATHCOMPLETE);
 		}
 	}
 
@@ -508,7 +508,7 @@ public partial class cGameChanger
 			//enemy or semi fixed npc's
 			if(e.hasCharacterData())
 			{
-				if(e.getCharacter().mType == 4 || e.getCharacter().mEntityState_Current == cPlaceholder_SPrefab.mPlaceholderState_Absent)
+				if(e.getCharacter().mType == 4 || e.getCharacter().mEntityState_Current == cEntityPlaceholder.STATE_DEAD)
 				{
 					e.setActive(false);
 				}
@@ -656,7 +656,7 @@ public partial class cGameChanger
 				i = cGameSaveManager.mPlayerEntitiesInGameSave[iPlayerEntity];
 				if(i.mPlayerData != null)
 				{
-					if(i.mPlayerData.mPlayerState == cPlayerData_SPrefab.mPlayerState_e.Companion_Alive)
+					if(i.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY)
 					{
 						//do minimal syncing for when companion is revived on their own
 						i.syncPlayer_EntityNameAndHPBarFromChange();
@@ -721,7 +721,7 @@ public partial class cGameChanger
 
 	public static void death_RespawnCharacter( cCharacterData c, float recoverAmountIn = 1.0f)
 	{
-		c.mEntityState_Current = cPlaceholder_SPrefab.mPlaceholderState_Real;
+		c.mEntityState_Current = cEntityPlaceholder.STATE_ALIVE;
 		c.mJustRevived_TimeLeftTillFullyComeToTerms = cGameSettings.CHARACTER_JUSTRESPAWNED_TIMETOCOMETOTERMS;
 
 		poi_NotifyCharacterStateChanged(c, c.mBelongsToRegion);
@@ -734,7 +734,7 @@ public partial class cGameChanger
 			return;
 		}
 		
-		c.mEntityState_Current = cPlaceholder_SPrefab.mPlaceholderState_Real;
+		c.mEntityState_Current = cEntityPlaceholder.STATE_ALIVE;
 
 		cEntity leader = c.mCreatureParty_BelongToPartyLeader;
 		if(leader == null)

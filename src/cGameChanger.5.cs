@@ -1,15 +1,8 @@
-using TQ.Map;
 using System;
 using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using TQ.BattleMechanics;
-using TQ.BattleMechanics.Progress;
-using TQ.BattleMechanics.Status;
-using TQ.Audio;
-using TQ.Structures.Item;
-using TQ.BattleMechanics.Skill;
 
 public partial class cGameChanger
 {
@@ -145,7 +138,7 @@ public partial class cGameChanger
                 }
 
                 //bank special case
-                if (otherPlayer.mPlayerWindow != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mIsActive && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mCurrentSyncedInventory != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mCurrentSyncedInventory.mIsBank && talkingToCharacter.mSubType == DBPersonType.enumSubType.Member_Bank)
+                if (otherPlayer.mPlayerWindow != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mIsActive && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mCurrentSyncedInventory != null && otherPlayer.mPlayerWindow.mWindow_Inventory_Other.mCurrentSyncedInventory.mIsBank && talkingToCharacter.mSubType == DBCharacter.SUBTYPE_BANKER)
                 {
                     bank_Request(p.mCurrentlyControllingEntity);
                     return;
@@ -211,7 +204,7 @@ public partial class cGameChanger
         {
             cEntity e = cGameSaveManager.mPlayerEntitiesInGameSave[i];
 
-            if (e != null && e.mIsActive && e.mIsDead == false && e.mPlayerData != null && e.mPlayerData.mPlayerState == DBPlayer.enumPlayerState.ControllingCharacter)
+            if (e != null && e.mIsActive && e.mIsDead == false && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY)
             {
                 cQuickEffect_DragonWing.request(e.transform.position, e.transform, e.mSortingGroup.sortingOrder + 1);
             }
@@ -263,7 +256,7 @@ public partial class cGameChanger
         // hit heal nothing and hurt nothing.
         if (tmpAmount >= 0f)
         {
-            modifyHP(eIn, -tmpAmount, ref tmpHPAfter, sourceEntityIn: sourceEntityIn, hasImmunityFrames: true, hideGUIFromHit: hideGUIFromHit);
+            modifyHP(eIn, -tmpAmount, ref tmpHPAfter, sourceEntityIn: sourceEntityIn, createMapTextIn: true, hideGUIFromHit: hideGUIFromHit);
         }
 
         // tmpHPAfter stays 0 when no damage was applied, so this branch also runs for a skipped
@@ -365,7 +358,7 @@ public partial class cGameChanger
         if (totalPowerGems > numBuffSlots_Free)
         {
             string gemsWillBeWastedMessage;
-            tmpErrorWindow = cWindow_Message.mSpecificClassInstance.reqNew_YES_NO_NotYet(w.mLinkedPlayer, cLanguage.CRAFT_ENCHANTMENT_WARNING_TOOMANYGEMS(numBuffSlots_Free, out gemsWillBeWastedMessage), new cAction(cAction.enumType.Menu_Enchanting_Confirm_FinalizeCraft), null, gemsWillBeWastedMessage);
+            tmpErrorWindow = cWindow_Message.mSpecificClassInstance.reqNew_YES_NO_NotYet(w.mLinkedPlayer, cLanguage.CRAFT_ENCHANTMENT_WARNING_TOOMANYGEMS(numBuffSlots_Free, out gemsWillBeWastedMessage), new cAction(cActionManager.GAME_ENCHANTING_FINALFULFIL), null, gemsWillBeWastedMessage);
 
             for (int i = 0; i < numBuffSlots_Free; i++)
             {
@@ -575,7 +568,7 @@ public partial class cGameChanger
         return true;
     }
 
-    public static bool equip_RequestEquipItem(cItem itemIn, cEntity entityIn, int equipSlotIndexIn, bool attemptToFindFreeSlotIfNotSpecified, bool autoSyncAllPossibleGUINow, bool showErrorMessage, bool doSecondaryFunctionIfAlreadyEquipped = false)
+    public static bool equip_RequestEquipItem(cItem itemIn, cEntity entityIn, int equipSlotIndexIn = -1, bool attemptToFindFreeSlotIfNotSpecified = true, bool autoSyncAllPossibleGUINow = true, bool showErrorMessage = true, bool doSecondaryFunctionIfAlreadyEquipped = false)
     {
         if (entityIn.mPlayerData == null)
         {
@@ -971,7 +964,7 @@ public partial class cGameChanger
             // Stats are recalculated first so the refill below uses the new level's maximum HP, MP
             // and SP.
             pIn.mLinkedEntity.recalc_Entity();
-            modifyHP(pIn.mLinkedEntity, pIn.mLinkedEntity.mStatTHP, sourceEntity: null, showHP: true, hideGUI: true);
+            modifyHP(pIn.mLinkedEntity, pIn.mLinkedEntity.mStatTHP, sourceEntityIn: null, createMapTextIn: true, hideGUIFromHit: true);
             modifyMP(pIn.mLinkedEntity, pIn.mStatTMP);
             modifySP(pIn.mLinkedEntity, pIn.mStatTSP);
 

@@ -88,7 +88,7 @@ public partial class cGameChanger {
     }
   }
 
-  public static void item_ClickContext_FromInventoryOnly_RequestProcess(cWindow_Equipment w, cItem itemIn, cPlayer p, bool keyPress_WasJoypad) {
+  public static void item_ClickContext_FromInventoryOnly_RequestProcess(cWindow_Equipment w, cItem itemIn, cPlayer p, bool keyPress_WasJoypad = false) {
     if (itemIn == null) { return; }
     if (itemIn.mQuantity <= 0L || itemIn.mPooled_IsActive == false) { return; }
     if (w != null) {
@@ -102,7 +102,7 @@ public partial class cGameChanger {
     }
   }
 
-  public static void item_ClickContext_FromInventoryOnly_RequestProcess(cWindow_Inventory w, cItem itemIn, cPlayer p, bool keyPress_WasJoypad) {
+  public static void item_ClickContext_FromInventoryOnly_RequestProcess(cWindow_Inventory w, cItem itemIn, cPlayer p, bool keyPress_WasJoypad = false) {
     if (itemIn == null) { return; }
     if (itemIn.mQuantity <= 0L || itemIn.mPooled_IsActive == false) { return; }
     // In the player's own window, the click does different things depending on which other window
@@ -161,13 +161,13 @@ public partial class cGameChanger {
         if (p.mPlayerWindow.mWindow_Inventory_Other != null && p.mPlayerWindow.mWindow_Inventory_Other.mIsActive == true) { return "Give item"; }
         if (p.mPlayerWindow.mWindow_Crafting != null && p.mPlayerWindow.mWindow_Crafting.mIsActive == true) { return "Place item"; }
                         if (p.mPlayerWindow.mWindow_Enchanting != null && p.mPlayerWindow.mWindow_Enchanting.mIsActive == true) {
-                          if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_ForEnchanting) {
+                          if (itemDataIn.mBaseType == DBItem.BASETYPE_POWERGEM) {
                             return "Use Gem";
                           } else if (itemDataIn.isEquipment() == true) {
                             return "Enchant item";
           } else { return cTextCol.grey("Incompatible"); }
         }
-        if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_ForEnchanting) { return "Enchant"; }
+        if (itemDataIn.mBaseType == DBItem.BASETYPE_POWERGEM) { return "Enchant"; }
 				if (itemIn != null && itemIn.mNeedsToBeIdentified == true) { return "Identify"; }
         if (itemDataIn.isEquipment() == true) {
           if (itemIn != null && itemIn.mEquippedToSlot >= 0) {
@@ -208,7 +208,7 @@ public partial class cGameChanger {
   public static void item_NotifyJustReceived(cInventory inv, cItem itemIn, long quantityOverrideIn, int contextIn = 0) {
     if (itemIn == null || inv == null || inv.mBelongTo_Entity == null) { return; }
     //Add to quest log - if applicable.
-    if (itemIn.mItemData.mBaseType == MPDefaultItemBaseType.Quest) {
+    if (itemIn.mItemData.mBaseType == DBItem.BASETYPE_QUEST) {
       cActionManager.processAction(itemIn.mItemData.mOnReceiveAction, inv.mBelongTo_Entity, null, null);
     }
     //Add to message log.
@@ -254,7 +254,7 @@ public partial class cGameChanger {
 		if (itemDataIn == null) { return false; }
     // Usable and bait types run directly from their data, with no inventory lookup. Every other
     // type must be found in the inventory first.
-    if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_Usable || itemDataIn.mBaseType == MPDefaultItemBaseType.Object_FishingBaitUsable) {
+    if (itemDataIn.mBaseType == DBItem.BASETYPE_SYSTEMBUTTON || itemDataIn.mBaseType == DBItem.BASETYPE_AMMO) {
       return item_RequestUseItem_Sub(null, itemDataIn, eIn);
     } else {
       if (eIn.mInventory == null) { return false; }
@@ -337,8 +337,8 @@ public partial class cGameChanger {
 		// game, and any other item is refused with a message.
 		if (eIn.isFishing() == true) { 
 			cAudioSFX.play(DBAudioSFX_SO.enumItem.Item_CannotUse);
-			if (itemDataIn.mBaseType != MPDefaultItemBaseType.Object_FishingBaitUsable) {
-				if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_Usable) {
+			if (itemDataIn.mBaseType != DBItem.BASETYPE_AMMO) {
+				if (itemDataIn.mBaseType == DBItem.BASETYPE_SYSTEMBUTTON) {
 					cFishingGameManager.deactivate_Now(eIn.mPlayerData.mFishingGameData, cLanguage.FISHING_FAILED_CANCELLED); 
 				} else {
 					cVisualLogManager.addGeneric(cLanguage.FISHING_CANT_USE_ITEMS_WHILST_FISHING);
@@ -347,11 +347,11 @@ public partial class cGameChanger {
 			}
 		}
     //Other, more generic item types.
-    if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_Usable || itemDataIn.mBaseType == MPDefaultItemBaseType.Object_FishingBaitUsable) {
+    if (itemDataIn.mBaseType == DBItem.BASETYPE_SYSTEMBUTTON || itemDataIn.mBaseType == DBItem.BASETYPE_AMMO) {
 			return cActionManager.processAction(itemDataIn.mOnUseAction, eIn, eIn != null ? eIn.mControlledByPlayer : null, null);
     } else if (itemDataIn.mItemNewData.mBattle_UseBattleItem != null && itemDataIn.mItemNewData.mBattle_UseBattleItem.mTargetting != null && itemDataIn.mItemNewData.mBattle_UseBattleItem.mTargetting.m_CanUseOutsideOfBattle == true) {
       return item_RequestUseItem_Sub___NewFromMS(itemIn, itemDataIn, itemDataIn.mItemNewData.mBattle_UseBattleItem, eIn);
-    } else if (itemDataIn.mBaseType == MPDefaultItemBaseType.Object_Consumable) {
+    } else if (itemDataIn.mBaseType == DBItem.BASETYPE_CONSUMABLE) {
 			if (itemDataIn.mOnUseAction == null) { cAudioSFX.play(DBAudioSFX_SO.enumItem.Item_CannotUse); return false; }
 			if (cActionManager.processAction(itemDataIn.mOnUseAction, eIn, eIn != null ? eIn.mControlledByPlayer : null, null, 1f, eIn, itemIn, itemDataIn) == true) {
 				item_ResetCooldown(itemDataIn, eIn);
@@ -361,7 +361,7 @@ public partial class cGameChanger {
 				cAudioSFX.play(DBAudioSFX_SO.enumItem.Item_CannotUse);
 				return false;
 			}
-    } else if (itemIn != null && itemDataIn.mBaseType == MPDefaultItemBaseType.Object_ForEnchanting) {
+    } else if (itemIn != null && itemDataIn.mBaseType == DBItem.BASETYPE_POWERGEM) {
       enchant_RequestWindow(itemIn, eIn);
       return true;
     } else if (itemDataIn.isEquipment() == true) {
@@ -376,7 +376,7 @@ public partial class cGameChanger {
       }
     }
     // This check is reached only when no earlier branch returned, which includes an un-equip.
-    if (itemDataIn.mBaseType == MPDefaultItemBaseType.Trap) {
+    if (itemDataIn.mBaseType == DBItem.BASETYPE_ITEMTRAP) {
       itemMap_SpawnOntoGround(eIn.mMapPosition, itemDataIn, 1, true, true, true, true, eIn);
       item_ResetCooldown(itemDataIn, eIn);
       cAudioSFX.play(itemDataIn.mItemNewData.m_SFX_OnUse);

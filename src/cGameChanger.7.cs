@@ -325,7 +325,7 @@ public partial class cGameChanger {
         if (eSource != null) {
             bool found = false;
             foreach (cEntity e in cGameSaveManager.mPlayerEntitiesInGameSave) {
-                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.cPlayerState.FollowingSoleEntity) {
+                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY) {
                     teleport_SendEntityTo(e, eSource.mMapPosition.mX, eSource.mMapPosition.mY, e.mMapPosition.mMapIndex);
                     found = true;
                 }
@@ -342,7 +342,7 @@ public partial class cGameChanger {
         if (eSource != null) {
             bool found = false;
             foreach (cEntity e in cGameSaveManager.mPlayerEntitiesInGameSave) {
-                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.cPlayerState.FollowingSoleEntity) {
+                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY) {
                     teleport_SendEntityTo(e, eSource.mMapPosition.mX, eSource.mMapPosition.mY, e.mMapPosition.mMapIndex);
                     found = true;
                 }
@@ -379,7 +379,7 @@ public partial class cGameChanger {
         if (eSource != null) {
             bool found = false;
             foreach (cEntity e in cGameSaveManager.mPlayerEntitiesInGameSave) {
-                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.cPlayerState.FollowingSoleEntity) {
+                if (e != null && e != eSource && e.mIsActive && !e.mIsDead && e.mPlayerData != null && e.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY) {
                     teleport_SendEntityTo(e, eSource.mMapPosition.mX, eSource.mMapPosition.mY, e.mMapPosition.mMapIndex);
                     found = true;
                 }
@@ -393,7 +393,7 @@ public partial class cGameChanger {
         teleport_SendAllPlayerEntitiesTo(result.mX, result.mY, result.mMapIndex, positionIn, true, true, true, 1.0f, true, 0.25f, 0, 0, false, false);
     }
 
-    public static void level_SetAsComplete(cLevelData l, bool is100Percent) {
+    public static void level_SetAsComplete(cLevelData l, bool is100Percent = false) {
         if (l == null)
             return;
 
@@ -428,7 +428,7 @@ public partial class cGameChanger {
         var p = e != null ? e.mPlayerData : null;
         return lock_DONTCALLMANUALLY_RequestUnlock_Attempt_ReturnTrueForUnlock(lockIn, e, p, false, ref mLock_WorkingErrorString);
     }
-    public static bool lock_RequestUnlock_ReturnTrueForUnlocked(cLock lockIn, cEntity e, bool JUST_CHECKING, bool autoShowLockHelpIfCant) {
+    public static bool lock_RequestUnlock_ReturnTrueForUnlocked(cLock lockIn, cEntity e, bool JUST_CHECKING = false, bool autoShowLockHelpIfCant = false) {
         return lock_RequestUnlock_ReturnTrueForUnlocked(lockIn, e, JUST_CHECKING, autoShowLockHelpIfCant, ref mLock_WorkingErrorString);
     }
     /// <summary>
@@ -479,7 +479,7 @@ public partial class cGameChanger {
                 result = false;
         }
 
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.LevelRequirement) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_PLAYER_LEVEL) {
             if (p == null)
                 return false;
             if (p.mLevel < lockIn.mRequirementInt1)
@@ -488,7 +488,7 @@ public partial class cGameChanger {
                 lock_zDONTCALLMANUALLY_ProcessUnlock(lockIn, e);
             return result;
         }
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.ItemKey) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_ITEM_REQUIREMENT) {
             if (e == null || e.mInventory == null)
                 return false;
             if (e.mInventory.getQuantity(DBItem.getSafe(lockIn.mRequirementInt1)) < lockIn.mRequirementInt2)
@@ -498,7 +498,7 @@ public partial class cGameChanger {
             return result;
         }
 
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.LevelCompletion) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_STAGE_COMPLETE) {
             if (!DBLevel.getSafe(lockIn.mRequirementInt1).completion_IsComplete())
                 return false;
             if (!JUST_CHECKING)
@@ -508,7 +508,7 @@ public partial class cGameChanger {
 
 
 
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.AbilityPoints) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_ABILITYCOINCOST) {
             if (p == null) return false;
 
             // With CHEAT_IMMORTAL on, this check is skipped, and the coins are still removed
@@ -531,7 +531,7 @@ public partial class cGameChanger {
         }
 
 
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.Attribute) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_ATTRIBUTE_REQUIREMENT) {
             if (p == null || p.mAttribute_Total[lockIn.mRequirementInt1] < lockIn.mRequirementInt2) {
                 if (errorStringIn != "")
                     errorStringIn += "\n";
@@ -543,7 +543,7 @@ public partial class cGameChanger {
             return result;
         }
 
-        if (lockIn.mLockType == (int)DBLock_SO.enumLockType.Skill) {
+        if (lockIn.mLockType == cLock.LOCKTYPE_PLAYER_SKILL_LEVEL) {
             if (p == null || p.mSkill[lockIn.mRequirementInt1].mLevel < lockIn.mRequirementInt2) {
                 if (errorStringIn != "")
                     errorStringIn += "\n";
@@ -609,7 +609,7 @@ public partial class cGameChanger {
     public static void mount_RequestEnter(cPlayer p, cEntity sourceRidingOnEntity, bool isFromManualPlayerRequest) {
 
     }
-    public static void mount_RequestEnter(cEntity e, cMapObjectType_MountStation sourceMapObject, bool isFromManualPlayerRequest) {
+    public static void mount_RequestEnter(cEntity e, cMapObjectType_MountStation sourceMapObject, bool isFromManualPlayerRequest = true) {
         var m = mount_GetSlow(e);
         if (m == null) {
             cUtil.log("Could not find mount!");

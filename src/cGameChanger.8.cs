@@ -26,7 +26,7 @@ public partial class cGameChanger
         //---
         otherPlayer.mCurrentlyControllingEntity.automove_Get(true).set(0, tMount.transform.position, 1.6f, 4f, null, true);
         otherPlayer.mCurrentlyControllingEntity.mountExtension_Get().setMount(tMount);
-        otherPlayer.mCurrentlyControllingEntity.mountExtension_Get().setState(cEntityExtension_Mount.STATE_ENTERING);
+        otherPlayer.mCurrentlyControllingEntity.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_ENTERING);
         otherPlayer.movement_ResetMovementPhysics();
         //--
         otherPlayer.mCurrentlyControllingEntity.animation_PlayMount_Entering();        
@@ -36,7 +36,7 @@ public partial class cGameChanger
     /// Begins getting off a mount. With a docking station, the rider walks to a point 2.6 units
     /// above the station and the exit finishes later. Without one, the exit finishes at once.
     /// </summary>
-    public static void mount_RequestExit(cEntity e, cMapObjectType_MountStation moDockingStation, bool autoDoAutoMove = true, bool checkOtherPlayers = true)
+    public static void mount_RequestExit(cEntity e, cMapObjectType_MountStation moDockingStation = null, bool autoDoAutoMove = true, bool checkOtherPlayers = true)
     {
         if (e.mExtension_Mount == null) { return; }
         //---
@@ -65,12 +65,12 @@ public partial class cGameChanger
             //--
             Vector2 tAutomove_Target = moDockingStation.transform.position;
             tAutomove_Target.y += 2.6f;
-            e.automove_Get(true).set(cAutoMove.MODE_REGULAR_POINT, tAutomove_Target, 0.65f, 2f, new cAction(cActions.ACTION_FSM_UP, 0, 0, null, 0, 1f, null), true);
-            e.mountExtension_Get().setState(cEntityExtension_Mount.STATE_EXITING);            
+            e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, tAutomove_Target, 0.65f, 2f, new cAction(cActionManager.GAME_MOUNT_EXIT_FINISHEDUAOTMOVE, 0, 0, null, 0, 1f, null), true);
+            e.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_EXITING);            
         }
         else //Immediate...don't think this is being used atm
         {
-            e.mountExtension_Get().setState(cEntityExtension_Mount.STATE_EXITING);
+            e.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_EXITING);
             mount_RequestExit_FinishedAutoMove(e, autoDoAutoMove);
         }
     }
@@ -90,7 +90,7 @@ public partial class cGameChanger
         {
             tExtension_Mount.mCurrentMount.anim_Set_PowerDown();
             tExtension_Mount.mCurrentMount.mRigidBody2D.velocity = Vector3.zero;
-            e.mountExtension_Get().setState(cEntityExtension_Mount.STATE_POWERING_DOWN);
+            e.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_EXITING_STOP);
         }
         else if (tExtension_Mount.mCurrentMount_MapObject != null)
         {
@@ -101,7 +101,7 @@ public partial class cGameChanger
         {
             Vector2 tAutomove_Target = e.transform.position;
             tAutomove_Target.y += 1.5f;
-            e.automove_Get(true).set(cAutoMove.MODE_REGULAR_POINT, tAutomove_Target, 0.7f, 2f, null, true);
+            e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, tAutomove_Target, 0.7f, 2f, null, true);
         }
         // A dead entity skips the exit animation and finishes the exit straight away.
         if (e.mIsDead)
@@ -165,7 +165,7 @@ public partial class cGameChanger
                 if (cPlayer.mStaticContainer_Array[i] != null && cPlayer.mStaticContainer_Array[i].mIsActive_)
                 {
                     cEntity tOtherPlayerEntity = cPlayer.mStaticContainer_Array[i].mCurrentlyControllingEntity;
-                    if (tOtherPlayerEntity!=null && tOtherPlayerEntity!=e && tOtherPlayerEntity.isOK() && tOtherPlayerEntity.mPlayerData.mPlayerState== cPlayerData.PLAYERSTATE_ALIVE)
+                    if (tOtherPlayerEntity!=null && tOtherPlayerEntity!=e && tOtherPlayerEntity.isOK() && tOtherPlayerEntity.mPlayerData.mPlayerState== cPlayerData.STATE_ACTIVE_IN_PARTY)
                     {
                         pForceOtherMountIntoOffscreen = true;
                         break;
@@ -242,7 +242,7 @@ public partial class cGameChanger
         }        
         // The target is the centre of the neighbouring tile: the tile index plus 0.5 on each axis,
         // converted to Unity space.
-        e.automove_Get(true).set(cAutoMove.MODE_MINECART, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 1.356f, 1f, null, true);
+        e.automove_Get(true).set(cEntityExtension_Automove.TYPE_MINECART, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 1.356f, 1f, null, true);
         //-
         return true;
     }
@@ -325,14 +325,14 @@ public partial class cGameChanger
             var pAutomove = e.mExtension_Automove;
             // When the minecart automove already exists, only its target is updated, which keeps
             // it moving between tiles. A fresh automove is built only when that one is gone.
-            if (pAutomove != null && pAutomove.mType == cAutoMove.MODE_MINECART)
+            if (pAutomove != null && pAutomove.mType == cEntityExtension_Automove.TYPE_MINECART)
             {
                 e.mExtension_Automove.setTarget_AsAnUpdate(cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 1f);
             }
             else
             {
                 cUtil.log(cTextCol.red("ERROR! Minecart called findNextTarget, but its destroyed!!?"));
-                e.automove_Get(true).set(cAutoMove.MODE_MINECART, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 1.356f, 1f, null, true);
+                e.automove_Get(true).set(cEntityExtension_Automove.TYPE_MINECART, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 1.356f, 1f, null, true);
             }
             return true;
         } else { 
@@ -388,7 +388,7 @@ public partial class cGameChanger
                 }
             }
         }
-        e.automove_Get(true).set(cAutoMove.MODE_REGULAR_POINT, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 0.7f, 2f, null, true);
+        e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, cMapPosition.convertMapPositionToUnityPosition(tTargetTileX + 0.5f, tTargetTileY + 0.5f), 0.7f, 2f, null, true);
     }
 
     /// <summary>
@@ -397,7 +397,7 @@ public partial class cGameChanger
     /// </summary>
     public static void mount_MinecartHelper_SetMinecartAsAboutToMove(cMapObject mo, bool isMovingIn)
     {
-        cMapManager.bake_HandleMapObject_Changed_Or_ComeIntoScope_Collision_AlreadyChecked_SetAs(mo, isMovingIn ? cMapManager.MAP_TYPE_MO_MOUNTSTATION_OCCUPIED : cMapManager.MAP_TYPE_MO_MOUNTSTATION_READY);
+        cMapManager.bake_HandleMapObject_Changed_Or_ComeIntoScope_Collision_AlreadyChecked_SetAs(mo, isMovingIn ? DBTerrain.COLLISION_WALL : DBTerrain.COLLISION_NORMAL_GROUND);
         //---
         if (!isMovingIn)
         {
@@ -549,7 +549,7 @@ public partial class cGameChanger
                 else if (pPlayer.isMainPlayer())
                 {
                     if (cUtil.isConsole()) { cUtil.log("TODO: No controller for player 1!"); }
-                    else if (pPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPADS)
+                    else if (pPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD)
                     {
                         if (cUtil.isMobile()) { pPlayer.mInputManager_Mem.setMostRecentlyUsedInputMethod_Touch(); }
                         else if (cUtil.isPC() && pPlayer.mInputManager_Mem.mHasKeyboardAndMouse) { pPlayer.mInputManager_Mem.setMostRecentlyUsedInputMethod_MouseKB(); }
@@ -565,7 +565,7 @@ public partial class cGameChanger
         // An active main player without a joypad gets a reassign message.
         if (pPlayer1 != null && pPlayer1.mIsActive_ && pPlayer1.mInputManager_Mem.mJoypadWrapper.mJoypadDevice == null)
         {
-            cWindow_SuperMessage.request(cWindow_SuperMessage.ID_P1_NEEDS_REASSIGN, ""); //Joypad removed player1
+            cWindow_SuperMessage.request(cWindow_SuperMessage.TYPE_MAINPLAYER_LOSTJOYPAD, ""); //Joypad removed player1
         }
     }
     

@@ -393,7 +393,7 @@ public partial class cGameChanger
 		safe.mDiscovery_HasDiscovered = true;
 		if (safe.mDiscovery_ShowMessageOnDiscovery)
 		{
-			cVisualLogManager.addGeneric(cLanguage.poi_Discover(safe), null);
+			cVisualLogManager.addGeneric(cLanguage.poi_Discover(safe));
 		}
 		if (DBAchievement.mInstance != null)
 		{
@@ -486,7 +486,7 @@ public partial class cGameChanger
 			return false;
 		}
 		cGameChanger.questSet(q, questStartIDOVerride_IfNot0, sourceEntity);
-		cVisualLogManager.addQuestStarted(q, null);
+		cVisualLogManager.addQuestStarted(q);
 		return true;
 	}
 

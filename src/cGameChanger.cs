@@ -480,7 +480,7 @@ public partial class cGameChanger //modify game data while providing cool effect
         }
     }
     //
-    public static void ability_GiveCoin_SpecificPlayer(int amount, cEntity e, bool syncGUINow)
+    public static void ability_GiveCoin_SpecificPlayer(int amount, cEntity e, bool syncGUINow = true)
     {
         if (amount == 0 || e == null || e.mPlayerData == null) { return; }
         //

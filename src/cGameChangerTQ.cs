@@ -153,7 +153,7 @@ public class cGameChangerTQ : cGameChanger
         cSpineHelper spine,
         DBItemTQ.item itemIn)
     {
-        if (itemIn == DBItemTQ.item.index0_None)
+        if (itemIn == DBItemTQ.item.none)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___HAT, SPINE_ATTACHMENT_BLANK);
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___EAR_F, SPINE_ATTACHMENT_BLANK);
@@ -274,7 +274,7 @@ public class cGameChangerTQ : cGameChanger
         cSpineHelper spine,
         DBItemTQ.item itemIn)
     {
-        if (itemIn == DBItemTQ.item.index0_None)
+        if (itemIn == DBItemTQ.item.none)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___BODY, SPINE_ATTACHMENT_BLANK);
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___CAPE, SPINE_ATTACHMENT_BLANK);
@@ -492,7 +492,7 @@ public class cGameChangerTQ : cGameChanger
     }
     /// <summary>
     /// Slot index i is cast straight to enumEquipSlot, so equip slot order must match that enum. An
-    /// empty slot passes 0, which the item handlers treat as index0_None.
+    /// empty slot passes 0, which the item handlers treat as item.none.
     /// </summary>
     public static void applyUFO_AppearanceFromEnterStage(
         cMoreIndepthData modIn,
@@ -515,7 +515,7 @@ public class cGameChangerTQ : cGameChanger
         cSpineHelper spine,
         DBItemTQ.item itemIn)
     {
-        if (itemIn == DBItemTQ.item.index0_None)
+        if (itemIn == DBItemTQ.item.none)
         {
             //  I actually have a skin for no item!
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___ANTENNA, "s_Hat_UFO_00");
@@ -601,7 +601,7 @@ public class cGameChangerTQ : cGameChanger
         string vPlus2 = "";
         if (isForPlayer2)
             vPlus2 = "_P2";
-        if (itemIn == DBItemTQ.item.index0_None)
+        if (itemIn == DBItemTQ.item.none)
         {
             //  I actually have a skin for no item!
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___BODY, "s_UFO_Base_00" + vPlus2);
@@ -698,96 +698,96 @@ public class cGameChangerTQ : cGameChanger
         cSpineHelper spine,
         DBItemTQ.item itemIn)
     {
-        if (itemIn == DBItemTQ.item.index0_None)
+        if (itemIn == DBItemTQ.item.none)
         {
             //  I actually have a skin for no item!
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_00");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_00", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_00", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_01)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_01");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_01", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_01", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_02)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_06");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_06", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_06", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_03)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_03");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_03", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_03", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_04)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_24");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_24", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_24", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_05)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_25");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_25", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_25", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_06)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_15");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_15", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_15", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_07)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_04");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_04", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_04", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_08)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_13");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_13", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_13", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_09)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_14");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_14", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_14", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_10)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_16");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_11", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_11", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_11)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_11");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_16", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_16", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_12)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_17");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_17", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_17", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_13)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_19");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_19", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_19", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_14)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_22");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_05", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_05", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_15)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "s_UFO_Top_Overlay_05");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_22", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "s_UFO_Top_22", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_16)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "uzzuUFO_TopOverlay_00");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "uzzuUFO_Top_00", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "uzzuUFO_Top_00", null, false);
         }
         else if (itemIn == DBItemTQ.item.ufo_Glass_17)
         {
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_1, "uzzuUFO_TopOverlay_01");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "uzzuUFO_Top_01", false);
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_MOUNT___GLASS_2, "uzzuUFO_Top_01", null, false);
         }
     }
     /// <summary>
@@ -1365,7 +1365,7 @@ public class cGameChangerTQ : cGameChanger
     /// Unequipping restores the slot's empty skin. Hair is reshown only when the unequip did not
     /// come from an equip request, presumably because an equip request follows with its own skin.
     /// </summary>
-    public static void equip_EnsureEquipmentIsFineAndSyncedToSpine_FromUnEquip(cEntity entityIn, int affectedSlotIn, bool wasFromEquipRequest)
+    public static void equip_EnsureEquipmentIsFineAndSyncedToSpine_FromUnEquip(cEntity entityIn, int affectedSlotIn, bool wasFromEquipRequest = false)
     {
         //  Remove Hair!
         if (DBItem.mSpineManualSkin_EmptyEquip != null && DBItem.mSpineManualSkin_EmptyEquip[affectedSlotIn] != null)

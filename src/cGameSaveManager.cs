@@ -137,7 +137,7 @@ public class cGameSaveManager
         
     }
     //@ fn_other
-    public static cEntity playerEntity_Get(int indexIn, bool createIfNull)
+    public static cEntity playerEntity_Get(int indexIn = 0, bool createIfNull = false)
     {
         if (createIfNull == true)
         {
@@ -148,7 +148,7 @@ public class cGameSaveManager
         }
         return mPlayerEntitiesInGameSave[indexIn];
     }
-    public static cEntity playerEntity_GetSafe(int indexIn, bool createIfNull)
+    public static cEntity playerEntity_GetSafe(int indexIn, bool createIfNull = false)
     {
         if (indexIn < 0 || indexIn >= mPlayerEntitiesInGameSave.Length) return null;
         if (createIfNull == true)
@@ -246,7 +246,7 @@ public class cGameSaveManager
         return false;
     }
 
-    public static cEntity playerEntity_GetFirstAlivePlayer_MustBeControlledByPlayer(cEntity exceptThis)
+    public static cEntity playerEntity_GetFirstAlivePlayer_MustBeControlledByPlayer(cEntity exceptThis = null)
     {
         for (int i = 0; i < mPlayerEntitiesInGameSave.Length; i++)
         {
@@ -274,7 +274,7 @@ public class cGameSaveManager
     /// Returns the companion only when it is of player type 3 and player state is not 0.
     /// mustBeUnlocked also rejects state 4.
     /// </summary>
-    public static cEntity playerEntity_GetFirstCompanionEntity(bool mustBeAlive, bool mustBeUnlocked, bool mustBeAcitve)
+    public static cEntity playerEntity_GetFirstCompanionEntity(bool mustBeAlive = false, bool mustBeUnlocked = false, bool mustBeAcitve = false)
     {
         if (mPlayerEntitiesInGameSave_Companion != null)
         {
@@ -331,7 +331,7 @@ public class cGameSaveManager
 
     //@ saveCurrentGame;
     //@ fn_save
-    public static bool saveCurrentGame_NEW_New(bool showSaveAnimation, bool savingAsNewGame = false, bool hardForceSave = false)
+    public static bool saveCurrentGame_NEW_New(bool showSaveAnimation = true, bool savingAsNewGame = false, bool hardForceSave = false)
     {
         cUtil.log(cTextCol.gold("--------------------------------------------------------------------------------"));
         cUtil.log(cTextCol.gold("Saving game"));

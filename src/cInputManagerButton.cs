@@ -10,7 +10,7 @@ public class cInputManagerButton : cData
 	/// <summary>
 	/// updateTypeIn takes one of the UPDATETYPE_ constants. A null container skips registration.
 	/// </summary>
-	public cInputManagerButton(int joypadIndex, cInputManager inputManagerIn, string inputNameIn, cDataContainer containerIn, int updateTypeIn = 0)
+	public cInputManagerButton(int joypadIndex, cInputManager inputManagerIn, string inputNameIn, cDataContainer containerIn = null, int updateTypeIn = 0)
 	{
 		this.mLinkedInputManager = inputManagerIn;
 		this.mInputName = inputNameIn;
@@ -2112,6 +2112,25 @@ public class cInputManagerButton : cData
 	public const int UPDATETYPE_HARDCODED_JOYPADKEY = 6;
 
 	public const int UPDATETYPE_INACTIVE = 100;
+
+	/// <summary>
+	/// Raw joypad button numbers for setMapping_AsKeyIndex (UPDATETYPE_HARDCODED_JOYPADKEY):
+	/// button n is KeyCode.Joystick(pad)Button(n).
+	/// </summary>
+	public const int JOYPADCORE_BUTTON_0 = 0;
+	public const int JOYPADCORE_BUTTON_1 = 1;
+	public const int JOYPADCORE_BUTTON_2 = 2;
+	public const int JOYPADCORE_BUTTON_3 = 3;
+	public const int JOYPADCORE_BUTTON_4 = 4;
+	public const int JOYPADCORE_BUTTON_5 = 5;
+	public const int JOYPADCORE_BUTTON_6 = 6;
+	public const int JOYPADCORE_BUTTON_7 = 7;
+	public const int JOYPADCORE_BUTTON_8 = 8;
+	public const int JOYPADCORE_BUTTON_9 = 9;
+	public const int JOYPADCORE_BUTTON_10 = 10;
+	public const int JOYPADCORE_BUTTON_11 = 11;
+	public const int JOYPADCORE_BUTTON_13 = 13;
+	public const int JOYPADCORE_BUTTON_14 = 14;
 
 	/// <summary>
 	/// The axis branches use the 0.7 literal directly, so changing this constant does not change

@@ -158,7 +158,7 @@ public class cInteractionManager : MonoBehaviour
                 syncInteractionWindow_Sub(mCurrentEntry, null, canToggleTemp);
                 if (canToggleTemp)
                 {
-                    cGUIModule_MobileInteraction.sync_Add(cLanguage.INTERACTION_TOGGLE, cGUIModule_MobileInteraction.BUTTON_TYPE_SWITCH);
+                    cGUIModule_MobileInteraction.sync_Add(cLanguage.INTERACTION_TOGGLE, cGUIModule_MobileInteraction.TYPE_TOGGLE);
                 }
             }
         }
@@ -198,7 +198,7 @@ public class cInteractionManager : MonoBehaviour
                 }
                 else
                 {
-                    cGUIModule_MobileInteraction.sync_Add(cLanguage.GUI_INTERACTION_RIDE_MOUNT + entry.mEntity.getName_CharacterNameIfPossible(), cGUIModule_MobileInteraction.BUTTON_TYPE_NORMAL);
+                    cGUIModule_MobileInteraction.sync_Add(cLanguage.GUI_INTERACTION_RIDE_MOUNT + entry.mEntity.getName_CharacterNameIfPossible(), cGUIModule_MobileInteraction.TYPE_MAIN_INTERACTION);
                 }
             }
             else if (!cGameChangerTQ.interaction_SyncInteractionWindow_Entity_Extra(w, entry.mEntity, canToggleTemp))
@@ -211,7 +211,7 @@ public class cInteractionManager : MonoBehaviour
                 }
                 else
                 {
-                    cGUIModule_MobileInteraction.sync_Add(s, cGUIModule_MobileInteraction.BUTTON_TYPE_NORMAL);
+                    cGUIModule_MobileInteraction.sync_Add(s, cGUIModule_MobileInteraction.TYPE_MAIN_INTERACTION);
                 }
             }
         }
@@ -223,7 +223,7 @@ public class cInteractionManager : MonoBehaviour
             }
             else
             {
-                cGUIModule_MobileInteraction.sync_Add(entry.mMapObject.getInteractionDescription(mBelongToEntity), cGUIModule_MobileInteraction.BUTTON_TYPE_NORMAL);
+                cGUIModule_MobileInteraction.sync_Add(entry.mMapObject.getInteractionDescription(mBelongToEntity), cGUIModule_MobileInteraction.TYPE_MAIN_INTERACTION);
             }
         }
         else if (entry.mMapItem != null)
@@ -236,7 +236,7 @@ public class cInteractionManager : MonoBehaviour
                 }
                 else
                 {
-                    cGUIModule_MobileInteraction.sync_Add("Pick up " + entry.mMapItem.mLinkedItem.mItemData.getName(), cGUIModule_MobileInteraction.BUTTON_TYPE_NORMAL);
+                    cGUIModule_MobileInteraction.sync_Add("Pick up " + entry.mMapItem.mLinkedItem.mItemData.getName(), cGUIModule_MobileInteraction.TYPE_MAIN_INTERACTION);
                 }
             }
         }
@@ -397,21 +397,21 @@ public class cInteractionManager : MonoBehaviour
     #region interaction (mostly for npcs rn)
     public void interaction_RequestProcess_FromMobileButton(int interactionTypeIn)
     {
-        if (interactionTypeIn == cGUIModule_MobileInteraction.BUTTON_TYPE_NORMAL)
+        if (interactionTypeIn == cGUIModule_MobileInteraction.TYPE_MAIN_INTERACTION)
         {
             interaction_RequestProcess(false);
         }
-        else if (interactionTypeIn == cGUIModule_MobileInteraction.BUTTON_TYPE_INTERACTION)
+        else if (interactionTypeIn == cGUIModule_MobileInteraction.TYPE_ALTERNATE)
         {
             interaction_RequestProcess(true);
         }
-        else if (interactionTypeIn == cGUIModule_MobileInteraction.BUTTON_TYPE_SWITCH)
+        else if (interactionTypeIn == cGUIModule_MobileInteraction.TYPE_TOGGLE)
         {
             requestToggle();
         }
     }
 
-    public void interaction_RequestProcess(bool isAlternativeInteraction)
+    public void interaction_RequestProcess(bool isAlternativeInteraction = false)
     {
         if (mCurrentEntry == null)
         {

@@ -27,7 +27,7 @@ public class cItem {
 
 
 	//CONSTRUCTOR
-	public cItem(cInventory parentInventoryIn, int indexIn) {
+	public cItem(cInventory parentInventoryIn = null, int indexIn = 0) {
 		mInventory_Linked                              = parentInventoryIn;
 		mIndexInContainer                              = indexIn;
 	}

@@ -67,22 +67,22 @@ public class cJoypadDevice
     mAxisName_CombatY = "Joypad_"+mJoypadIndexID+"_CombatY";
     
     // Up and down share one axis, split by sign; left and right below use the same scheme.
-    mButton_DPad_U = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadY", mButtonContainer, cInputManagerButton.FLAG_AXIS_POS);
-    mButton_DPad_D = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadY", mButtonContainer, cInputManagerButton.FLAG_AXIS_NEG);
+    mButton_DPad_U = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadY", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE);
+    mButton_DPad_D = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadY", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
     
-    mButton_DPad_L = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadX", mButtonContainer, cInputManagerButton.FLAG_AXIS_POS);
-    mButton_DPad_R = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadX", mButtonContainer, cInputManagerButton.FLAG_AXIS_NEG);
+    mButton_DPad_L = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadX", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE);
+    mButton_DPad_R = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_DPadX", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
     
     // These four turn the movement stick into button presses for GUI navigation. Left is the
     // negative X direction and right is positive.
-    mButton_Analog_GUINAV_U = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveY", mButtonContainer, cInputManagerButton.FLAG_AXIS_FAKEBUTTON_POS);
-    mButton_Analog_GUINAV_D = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveY", mButtonContainer, cInputManagerButton.FLAG_AXIS_FAKEBUTTON_NEG);
+    mButton_Analog_GUINAV_U = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveY", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
+    mButton_Analog_GUINAV_D = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveY", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
     
-    mButton_Analog_GUINAV_L = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveX", mButtonContainer, cInputManagerButton.FLAG_AXIS_FAKEBUTTON_NEG);
-    mButton_Analog_GUINAV_R = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveX", mButtonContainer, cInputManagerButton.FLAG_AXIS_FAKEBUTTON_POS);
+    mButton_Analog_GUINAV_L = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveX", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
+    mButton_Analog_GUINAV_R = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_MoveX", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
     
-    mButton_L2_ = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_L2", mButtonContainer, cInputManagerButton.FLAG_AXIS);
-    mButton_R2_ = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_R2", mButtonContainer, cInputManagerButton.FLAG_AXIS);
+    mButton_L2_ = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_L2", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS);
+    mButton_R2_ = new cInputManagerButton(mJoypadIndexID, null, "Joypad_"+mJoypadIndexID+"_R2", mButtonContainer, cInputManagerButton.UPDATETYPE_AXIS);
     
     // Face and shoulder buttons are bound by raw button number, not by axis name.
     mButton_Start = new cInputManagerButton(mJoypadIndexID, mButtonContainer, 7);     //https://docs.unity3d.com/Manual/OpenVR-Input.html
@@ -142,7 +142,7 @@ public class cJoypadDevice
     {
       if (p != null)
       {
-        cPlayer_InputManager pInputCache = p.mInputManager_Mem;
+        cInputManager pInputCache = p.mInputManager_Mem;
         cJoypadWrapper pWrapper = pInputCache.mJoypadWrapper;
         if (handleOldJPNow)
         {
@@ -158,7 +158,7 @@ public class cJoypadDevice
         {
           if (mAssignedPlayer != null)
           {
-            cPlayer_InputManager pInputCache = mAssignedPlayer.mInputManager_Mem;
+            cInputManager pInputCache = mAssignedPlayer.mInputManager_Mem;
             cJoypadWrapper pWrapper = pInputCache.mJoypadWrapper;
             if (pWrapper.mJoypadDevice != null)
             {
@@ -171,7 +171,7 @@ public class cJoypadDevice
 
     if (p != null)
     {
-      cPlayer_InputManager pInputCache = p.mInputManager_Mem;
+      cInputManager pInputCache = p.mInputManager_Mem;
       cJoypadWrapper pWrapper = pInputCache.mJoypadWrapper;
 
       mAssignedPlayer = p;
@@ -213,7 +213,7 @@ public class cJoypadDevice
     {
       if (mAssignedPlayer != null)
       {
-        cPlayer_InputManager pInputCache = mAssignedPlayer.mInputManager_Mem;
+        cInputManager pInputCache = mAssignedPlayer.mInputManager_Mem;
         cJoypadWrapper pWrapper = pInputCache.mJoypadWrapper;
         pWrapper.mJoypadDevice = null;
         pWrapper.setIsUsingJoypad(false);
@@ -462,10 +462,10 @@ public class cJoypadDevice
     mAxisName_CombatY = "JoypadCore_"+pID+"_Axis_4";
     mAxisSignMult_CombatY = -1;    
     
-    mButton_DPad_U.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_6", cInputManagerButton.FLAG_AXIS_POS);
-    mButton_DPad_D.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_6", cInputManagerButton.FLAG_AXIS_NEG);
-    mButton_DPad_L.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_5", cInputManagerButton.FLAG_AXIS_POS);
-    mButton_DPad_R.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_5", cInputManagerButton.FLAG_AXIS_NEG);
+    mButton_DPad_U.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_6", cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE);
+    mButton_DPad_D.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_6", cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
+    mButton_DPad_L.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_5", cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE);
+    mButton_DPad_R.setMapping_AsAxis("JoypadCore_"+pID+"_Axis_5", cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
     mButton_Start.setMapping_AsKeyIndex(10);
     mButton_Select.setMapping_AsKeyIndex(9);
     mButton_Cross.setMapping_AsKeyIndex(0);

@@ -315,10 +315,10 @@ public class cJoypadExtension_Button {
 	public cJoypadExtension_Button setL(cGUIButton b, cGUIButton b2, cGUIButton b3, cGUIButton b4) { mButtonL = new cGUIButton[]{b, b2, b3, b4}; return this; }
 	public cJoypadExtension_Button setR(cGUIButton b, cGUIButton b2, cGUIButton b3, cGUIButton b4) { mButtonR = new cGUIButton[]{b, b2, b3, b4}; return this; }
 	
-	public cJoypadExtension_Button setU(cGUIButton[] b = null) { mButtonU = b; return this; }
-	public cJoypadExtension_Button setD(cGUIButton[] b = null) { mButtonD = b; return this; }
-	public cJoypadExtension_Button setL(cGUIButton[] b = null) { mButtonL = b; return this; }
-	public cJoypadExtension_Button setR(cGUIButton[] b = null) { mButtonR = b; return this; }
+	public cJoypadExtension_Button setU(params cGUIButton[] b) { mButtonU = b; return this; }
+	public cJoypadExtension_Button setD(params cGUIButton[] b) { mButtonD = b; return this; }
+	public cJoypadExtension_Button setL(params cGUIButton[] b) { mButtonL = b; return this; }
+	public cJoypadExtension_Button setR(params cGUIButton[] b) { mButtonR = b; return this; }
 	
 	public cJoypadExtension_Button setU(cWindow[] w, cGUIButton[] b = null) { mTravelToWindowU = w; mButtonU = b; return this; }
 	public cJoypadExtension_Button setD(cWindow[] w, cGUIButton[] b = null) { mTravelToWindowD = w; mButtonD = b; return this; }

@@ -128,7 +128,7 @@ public class cJoypadWrapper
 			return false;
 		}
 		// Combat aiming from the stick only counts while the joypad is the input method last used.
-		if (mLinkedInputManager.mMostRecentlyUsedInputMethod != cInputManager.enumInputMethod.Joypad)
+		if (mLinkedInputManager.mMostRecentlyUsedInputMethod != cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD)
 		{
 			return false;
 		}
@@ -172,7 +172,7 @@ public class cJoypadWrapper
 		// A window takes the cursor only when it has joypad support and is either a critical
 		// pauser or no critical window is open, so a non-critical window cannot pull focus from a
 		// critical one.
-		if (mIsUsingJoypad && mJoypadDevice != null && !(w == null) && w.mExtension_Joypad != null && (w.mWindowType == cWindow.enumWindowType.PlayerCriticalPauser || !cGUIManager.mWindowContainer_AreAnyCriticalWindowsOpen))
+		if (mIsUsingJoypad && mJoypadDevice != null && !(w == null) && w.mExtension_Joypad != null && (w.mWindowType == cWindow.WINDOWTYPE_CRITICAL || !cGUIManager.mWindowContainer_AreAnyCriticalWindowsOpen))
 		{
 			mGUINav_CurrentWindow = w;
 			mGUINav_CurrentButton = mGUINav_CurrentWindow.joypad_GetDefaultButtonFromJoypadComeIntoScope(false, false);
@@ -249,8 +249,8 @@ public class cJoypadWrapper
 			{
 				// Snap to hidden, then fade up to 0.7 over 0.15 s, so each showing starts from
 				// invisible rather than part-way through an older fade.
-				mGUINav_CanvasFader.requestHidden(isImmediate: true, 1f);
-				mGUINav_CanvasFader.requestVisible(isImmediate: false, 0.7f, 0.15f);
+				mGUINav_CanvasFader.requestHidden(immediately: true, 1f);
+				mGUINav_CanvasFader.requestVisible(immediately: false, 0.7f, 0.15f);
 				guiNav_SetCursorAtCurrentButton();
 				// The cursor is placed straight on its target when shown, so it does not glide in
 				// from wherever it was last left.
@@ -490,7 +490,7 @@ public class cJoypadWrapper
 				return false;
 			}
 			inputButton.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: true, isDrag: false, isRightClick: false, isEscKey: false, isPrimaryModifierKeyHeld: false, isSecondaryModifierKeyHeld: false);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: true, drag: false, triangle: false, cancel: false, L1: false, R1: false);
 			return mGUINav_CurrentButton.mParentWindow.button_ProcessClickFromJoypad(mGUINav_CurrentButton, clickInfoIn);
 		}
 		inputButton = mJoypadDevice.getButton_GUINav_Drag();
@@ -502,14 +502,14 @@ public class cJoypadWrapper
 				return false;
 			}
 			inputButton.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: false, isDrag: true, isRightClick: false, isEscKey: false, isPrimaryModifierKeyHeld: false, isSecondaryModifierKeyHeld: false);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: false, drag: true, triangle: false, cancel: false, L1: false, R1: false);
 			return mGUINav_CurrentButton.mParentWindow.button_ProcessClickFromJoypad(mGUINav_CurrentButton, clickInfoIn);
 		}
 		inputButton = mJoypadDevice.getButton_GUINav_Cancel();
 		if (inputButton.mIsFreshPress)
 		{
 			inputButton.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: false, isDrag: false, isRightClick: false, isEscKey: true, isPrimaryModifierKeyHeld: false, isSecondaryModifierKeyHeld: false);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: false, drag: false, triangle: false, cancel: true, L1: false, R1: false);
 			mGUINav_CurrentButton.mParentWindow.button_HandleCancelOrBackRequest(clickInfoIn);
 			// Cancel always counts as handled, whatever the window does with it.
 			return true;
@@ -517,19 +517,19 @@ public class cJoypadWrapper
 		if (mJoypadDevice.mButton_R1_.mIsFreshPress)
 		{
 			mJoypadDevice.mButton_R1_.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: false, isDrag: false, isRightClick: false, isEscKey: false, isPrimaryModifierKeyHeld: false, isSecondaryModifierKeyHeld: true);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: false, drag: false, triangle: false, cancel: false, L1: false, R1: true);
 			return mGUINav_CurrentButton.mParentWindow.button_ProcessClickFromJoypad(mGUINav_CurrentButton, clickInfoIn);
 		}
 		if (mJoypadDevice.mButton_L1_.mIsFreshPress)
 		{
 			mJoypadDevice.mButton_L1_.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: false, isDrag: false, isRightClick: false, isEscKey: false, isPrimaryModifierKeyHeld: true, isSecondaryModifierKeyHeld: false);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: false, drag: false, triangle: false, cancel: false, L1: true, R1: false);
 			return mGUINav_CurrentButton.mParentWindow.button_ProcessClickFromJoypad(mGUINav_CurrentButton, clickInfoIn);
 		}
 		if (mJoypadDevice.mButton_Triangle.mIsFreshPress)
 		{
 			mJoypadDevice.mButton_Triangle.flagDownFreshPressOrRelease();
-			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, isClick: false, isDrag: false, isRightClick: true, isEscKey: false, isPrimaryModifierKeyHeld: false, isSecondaryModifierKeyHeld: false);
+			clickInfoIn.setAsJoypad__(this, mGUINav_CurrentPosition, submit: false, drag: false, triangle: true, cancel: false, L1: false, R1: false);
 			return mGUINav_CurrentButton.mParentWindow.button_ProcessClickFromJoypad(mGUINav_CurrentButton, clickInfoIn);
 		}
 		return false;

@@ -153,7 +153,7 @@ public class cLOADER
                     cEntity eCompanion = cGameSaveManager.mPlayerEntitiesInGameSave_Companion;
                     if (eCompanion != null)
                     {
-                        eCompanion.mPlayerData.mPlayerState = cPlayerData.states.PETWILD;
+                        eCompanion.mPlayerData.mPlayerState = cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET;
                     }
                 }
                 else if (reader.BaseStream.Position >= reader.BaseStream.Length)
@@ -162,7 +162,7 @@ public class cLOADER
                     cEntity eCompanion = cGameSaveManager.mPlayerEntitiesInGameSave_Companion;
                     if (eCompanion != null)
                     {
-                        eCompanion.mPlayerData.mPlayerState = cPlayerData.states.PETWILD;
+                        eCompanion.mPlayerData.mPlayerState = cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET;
                     }
                 }
                 else
@@ -196,11 +196,11 @@ public class cLOADER
                             load_BinaryContent_PlayerEntity(reader,
                                     false, vOtherPlayerEntity, true, true, vNum);
 
-                            // A loaded companion starts inactive in the PETWILD state.
-                            if (vOtherPlayerEntity.mPlayerData.mPlayerType == cPlayerData.playerTypeVal.COMPANION)
+                            // A loaded companion starts inactive in the STATE_WAITING_ON_MAP_NOTUNLOCKEDYET state.
+                            if (vOtherPlayerEntity.mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION)
                             {
                                 vOtherPlayerEntity.setActive(false);
-                                vOtherPlayerEntity.mPlayerData.setPlayerState(cPlayerData.states.PETWILD);
+                                vOtherPlayerEntity.mPlayerData.setPlayerState(cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET);
                             }
                         }
                         else
@@ -208,7 +208,7 @@ public class cLOADER
                             if (vOtherPlayerEntity != null)
                             {
                                 vOtherPlayerEntity.setActive(false);
-                                vOtherPlayerEntity.mPlayerData.setPlayerState(cPlayerData.states.EMPTY_NOTUSED);
+                                vOtherPlayerEntity.mPlayerData.setPlayerState(cPlayerData.STATE_INACTIVE_NOTPARTOFGAME);
                             }
                         }
                     }

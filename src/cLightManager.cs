@@ -32,7 +32,7 @@ public class cLightManager
     }
 
     //Returns if it is possible to shade the current room(if not, returns false)
-    public static bool setColor(Color colIn, bool doSoftTransition)
+    public static bool setColor(Color colIn, bool doSoftTransition = true)
     {
         mWorkingColor.set(colIn);
         return setColor(mWorkingColor, doSoftTransition);

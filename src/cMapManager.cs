@@ -86,7 +86,7 @@ public class cMapManager : MonoBehaviour
     /// Out of bounds counts as collision. Inside the grid, a tile collides unless its final
     /// collision type equals the given type exactly.
     /// </summary>
-    public static bool getTileSafe_IsCollision(int x, int y, byte sourceCollisionTypeIn)
+    public static bool getTileSafe_IsCollision(int x, int y, byte sourceCollisionTypeIn = DBTerrain.COLLISION_NORMAL_GROUND)
     {        
         return 
         (
@@ -120,7 +120,7 @@ public class cMapManager : MonoBehaviour
 
         if
         (
-            mWorkingTile_Ref.mBakedCollisionType_Final == cIsoPath.mCONSTANT_TileCollisionType_Blocker &&
+            mWorkingTile_Ref.mBakedCollisionType_Final == DBTerrain.COLLISION_WALL &&
             mWorkingTile_Ref.mIsThereAGateHere_OpenOrClosed
         )
         {
@@ -177,7 +177,7 @@ public class cMapManager : MonoBehaviour
             mTileData[x, y].mIsLOSBlack == false
         )
         {
-            return mTileData[x, y].mTerrainData.mBaseType == DBTerrain.mCONSTANT_BaseType_Wall;
+            return mTileData[x, y].mTerrainData.mBaseType == DBTerrain.BASETYPE_WALL;
         }
 
         return true;
@@ -199,8 +199,8 @@ public class cMapManager : MonoBehaviour
                 mTileData[x, y].mIsLOSBlack == false
             )
             {
-                if(mTileData[x, y].mTerrainData.mBaseType == DBTerrain.mCONSTANT_BaseType_Wall) { return true; }
-                if(mTileData[x, y].mTerrainData.mBaseType == DBTerrain.mCONSTANT_BaseType_Liquid) { return true; }
+                if(mTileData[x, y].mTerrainData.mBaseType == DBTerrain.BASETYPE_WALL) { return true; }
+                if(mTileData[x, y].mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER) { return true; }
                 return false;
             }
         }
@@ -229,7 +229,7 @@ public class cMapManager : MonoBehaviour
             mWorkingTile_Ref = mTileData[x, y];
             if(mWorkingTile_Ref.mTerrainData != null)
             {
-                return mWorkingTile_Ref.mTerrainData.mBaseType == DBTerrain.mCONSTANT_BaseType_Pit;
+                return mWorkingTile_Ref.mTerrainData.mBaseType == DBTerrain.BASETYPE_PIT;
             }
         }
 
@@ -255,7 +255,7 @@ public class cMapManager : MonoBehaviour
         cTile tileTemp = getTileSafe((int)mo.mMapPosition.mX, (int)mo.mMapPosition.mY);
         if(tileTemp == null) { return; }
 
-        tileTemp.mBakedCollisionType_Final = mo.mLinkedPlaceholder.mCurrentState == cMapObjectPlaceholder.STATE_ALIVE ? cIsoPath.mCONSTANT_TileCollisionType_Blocker : tileTemp.mBakedCollisionType_BaseFromMapLoad;
+        tileTemp.mBakedCollisionType_Final = mo.mLinkedPlaceholder.mCurrentState == cMapObjectPlaceholder.STATE_ALIVE ? DBTerrain.COLLISION_WALL : tileTemp.mBakedCollisionType_BaseFromMapLoad;
     }
 
     public static void bake_HandleMapObject_Changed_Or_ComeIntoScope_Collision_AlreadyChecked_SetAs(cMapObject mo, byte collisIn)
@@ -353,7 +353,7 @@ public class cMapManager : MonoBehaviour
         mChangingMapWithFade_TargetMapPosition = new cMapPosition();
         mChangingMapWithFade_TargetMapPosition.set(tileXIn, tileYIn, mapIndexIn);
         //actual post load process is called from below method
-        cFadeManager.request_FadeToBlack(1.0f, new cAction(cActionType.mCONSTANT_FadeIn, 0, cAction.mCONSTANT_FLOAT_ForceProcessImmediately));
+        cFadeManager.request_FadeToBlack(1.0f, new cAction(cActionManager.GAME_RPG_CHANGEMAPREQUESTFULFIL, 0, cAction.mCONSTANT_FLOAT_ForceProcessImmediately));
 
         //fade music to silence
         cAudioMusic.fade_RequestFadeToSilent(false, fadeSpeedMultIn * 1.30f);
@@ -429,7 +429,7 @@ public class cMapManager : MonoBehaviour
 
                         // A terrain byte with no matching terrain entry falls back to a blocking
                         // tile, so unknown terrain is never walkable.
-                        tempT.mBakedCollisionType_BaseFromMapLoad = tempT.mTerrainData != null ? tempT.mTerrainData.mCollisionTypeBYTE : cIsoPath.mCONSTANT_TileCollisionType_Blocker;
+                        tempT.mBakedCollisionType_BaseFromMapLoad = tempT.mTerrainData != null ? tempT.mTerrainData.mCollisionTypeBYTE : DBTerrain.COLLISION_WALL;
                         tempT.mBakedCollisionType_Final = tempT.mBakedCollisionType_BaseFromMapLoad;
                         
                         // Track and gate flags are cleared here because the tile objects are
@@ -475,16 +475,16 @@ public class cMapManager : MonoBehaviour
                     // so every id in a map file must resolve here.
                     switch(tempMO.mMapObjectData.mFlipType)
                     {
-                        case cMapObjectData.mCONSTANT_FlipType_False:
+                        case DBMapObject.FLIPTYPE_ORIGINAL_ONLY:
                             tempMO.mFlipScale.x = mFlipScale_NotFlipped.x;
                             break;
-                        case cMapObjectData.mCONSTANT_FlipType_True:
+                        case DBMapObject.FLIPTYPE_FLIPPED:
                             tempMO.mFlipScale.x = mFlipScale_Flipped.x;
                             break;
-                        case cMapObjectData.mCONSTANT_FlipType_Random:
+                        case DBMapObject.FLIPTYPE_RANDOM:
                             tempMO.mFlipScale.x = cUtil.randomBool() ? mFlipScale_Flipped.x : mFlipScale_NotFlipped.x;
                             break;
-                        case cMapObjectData.mCONSTANT_FlipType_SpecificSplit:
+                        case DBMapObject.FLIPTYPE_LOAD_FROM_FILE:
                             // Only the SpecificSplit flip type stores a boolean in the file; the
                             // other cases read nothing, so the stream layout depends on the
                             // object's flip type.
@@ -522,11 +522,11 @@ public class cMapManager : MonoBehaviour
                             if
                             (
                                 tempT != null &&
-                                tempMO.mMapObjectData.mBaseType != DBTerrain.mCONSTANT_BaseType_Wall &&
-                                tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.mCONSTANT_BaseType_Wall
+                                tempMO.mMapObjectData.mBaseType != DBTerrain.BASETYPE_WALL &&
+                                tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.BASETYPE_WALL
                             )
                             {
-                                tempT.mBakedCollisionType_Final = cIsoPath.mCONSTANT_TileCollisionType_Blocker;
+                                tempT.mBakedCollisionType_Final = DBTerrain.COLLISION_WALL;
                             }
                         }
                         else
@@ -544,10 +544,10 @@ public class cMapManager : MonoBehaviour
                                 if
                                 (
                                     tempT != null &&
-                                    tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.mCONSTANT_BaseType_Wall
+                                    tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.BASETYPE_WALL
                                 )
                                 {
-                                    tempT.mBakedCollisionType_Final = cIsoPath.mCONSTANT_TileCollisionType_Blocker;
+                                    tempT.mBakedCollisionType_Final = DBTerrain.COLLISION_WALL;
                                 }
                             }
                         }
@@ -619,11 +619,11 @@ public class cMapManager : MonoBehaviour
                                 if
                                 (
                                     tempT != null &&
-                                    tempMO.mMapObjectData.mBaseType != DBTerrain.mCONSTANT_BaseType_Wall &&
-                                    tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.mCONSTANT_BaseType_Wall
+                                    tempMO.mMapObjectData.mBaseType != DBTerrain.BASETYPE_WALL &&
+                                    tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.BASETYPE_WALL
                                 )
                                 {
-                                    tempT.mBakedCollisionType_Final = cIsoPath.mCONSTANT_TileCollisionType_Blocker;
+                                    tempT.mBakedCollisionType_Final = DBTerrain.COLLISION_WALL;
                                 }
                             }
                             else
@@ -636,10 +636,10 @@ public class cMapManager : MonoBehaviour
                                     if
                                     (
                                         tempT != null &&
-                                        tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.mCONSTANT_BaseType_Wall
+                                        tempT.mBakedCollisionType_BaseFromMapLoad != DBTerrain.BASETYPE_WALL
                                     )
                                     {
-                                        tempT.mBakedCollisionType_Final = cIsoPath.mCONSTANT_TileCollisionType_Blocker;
+                                        tempT.mBakedCollisionType_Final = DBTerrain.COLLISION_WALL;
                                     }
                                 }
                             }
@@ -702,7 +702,7 @@ public class cMapManager : MonoBehaviour
             {
                 // A fast-travel object is spawned for every teleport point on this map, with the
                 // point's index stored as the flag so the object can find its point again.
-                if (DBPOI.mData[i].mType == DBPOI.mCONSTANT_Type_TeleportToWorld && DBPOI.mData[i].mMapPosition_NonDiscovery.mMapIndex == mCurrentMapIndex)
+                if (DBPOI.mData[i].mType == DBPOI.BASETYPE_FASTTRAVEL && DBPOI.mData[i].mMapPosition_NonDiscovery.mMapIndex == mCurrentMapIndex)
                 {
                     spawnMapObjectPlaceholder_Manual(DBMapObject.mDefaultFastTravel, DBPOI.mData[i].mMapPosition_NonDiscovery, i).mFlipScale = mFlipScale_NotFlipped;
                 }

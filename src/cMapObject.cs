@@ -146,7 +146,7 @@ public class cMapObject : MonoBehaviour
         // Trees are re-randomised only when this pooled object gets different data than it held
         // before. Rebinding to the same data keeps its earlier child offsets, so they don't drift
         // further each time it is reused.
-        if(mMapObjectData != placeholderIn.mMapObjectData && placeholderIn.mMapObjectData.mBaseType == DBMapObject.dBASETYPE_TREE)
+        if(mMapObjectData != placeholderIn.mMapObjectData && placeholderIn.mMapObjectData.mBaseType == DBMapObject.BASETYPE_TREE)
         { 
         mMapObjectData = this.mLinkedPlaceholder.mMapObjectData; 
         tree_Randomise(); 
@@ -200,7 +200,7 @@ public class cMapObject : MonoBehaviour
         {
             mSpriteRenderer.sprite = mMapObjectData.resolveSprite(cUtil.randomFloat(0, 1));
 
-            if (mMapObjectData.mBaseType == DBMapObject.dBASETYPE_ARROW_TRAP)
+            if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_TRAP)
             {
                 mSpriteRenderer.color = new Color(mSpriteRenderer.color.r, mSpriteRenderer.color.g, mSpriteRenderer.color.b, 1);
             }
@@ -228,7 +228,7 @@ public class cMapObject : MonoBehaviour
         state_SyncFromJustComeIntoScope(true);
 
         // Line-of-sight baking is only redone for objects that actually block vision.
-        if (mMapObjectData.mVisibleBlockType != DBMapObject.dBLOCKTYPE_NONE)
+        if (mMapObjectData.mVisibleBlockType != DBMapObject.VISIBLEBLOCKTYPE_NONE)
         {
             cLOSManager.bake_HandleMapObject_Changed_Or_ComeIntoScope(this);
         }

@@ -37,7 +37,7 @@ public class cMapObjectType : cMapObject
 		switch_NotifySwitchValueChanged(true);
 	}
 
-	public void PlaySFX(bool fromPosition)
+	public void PlaySFX(bool fromPosition = true)
 	{
 		// Plays only when near the camera's view, using a scope multiplier of 1.1.
 		if (cCamera.isInCameraScope(base.transform.position, 1.1f))
@@ -65,7 +65,7 @@ public class cMapObjectType : cMapObject
 	{
 	}
 
-	public virtual void interaction_ProcessInteractionOnCollision(cEntity e, bool isAlternativeInteraction)
+	public virtual void interaction_ProcessInteractionOnCollision(cEntity e, bool isAlternativeInteraction = false)
 	{
 	}
 

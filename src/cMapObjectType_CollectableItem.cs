@@ -82,7 +82,7 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 			{
 				e.mInventory.addItem(safe, mQuantity);
 			}
-			mSavedSwitch.SetValue(val: true);
+			mSavedSwitch.SetValue(true, true);
 		}
 		cLevelData cLevelData2 = cLevelManager.mCurrentLevelData;
 		// Bounds check guards against a coin index beyond the level's coin array.
@@ -90,7 +90,7 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 		{
 			cLevelData2.mCoinGot___KindaNeededAsPatchedInForLevelProgress[mCollectableCoinIndex - 1] = true;
 		}
-		PlaySFX(isKeyFrameOverride: false);
+		PlaySFX(fromPosition: false);
 		cGUIModule_CollectableCoin.notify_CollectCoin(this);
 		mSpineHelper.play(flag ? "collect" : "collect_AlreadyGot");
 	}

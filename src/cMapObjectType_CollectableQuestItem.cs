@@ -28,10 +28,10 @@ public class cMapObjectType_CollectableQuestItem : cMapObjectType
 		}
 		if (DBSwitch.hasBeenActivatedSafe(m_SwitchOnCollect))
 		{
-			setActive(b: false);
+			setActive(valIn: false);
 		}
 		m_UnityAnimHelper = new cUnityAnimationHelper(m_Animator);
-		m_UnityAnimHelper.play("questItemIdle", loop: true);
+		m_UnityAnimHelper.play("questItemIdle", dontPlayIfAlreadyPlaying: true);
 	}
 
 	public override string getInteractionDescription(cEntity sourceEntity)
@@ -57,9 +57,9 @@ public class cMapObjectType_CollectableQuestItem : cMapObjectType
 		}
 		// Guards against collecting twice before the object is hidden or reloaded.
 		mHasGotSinceAwake = true;
-		cGameChanger.switch_Process_SetState_(m_SwitchOnCollect, val: true, e);
-		PlaySFX(isKeyFrameOverride: false);
-		m_UnityAnimHelper.play("questItemCollect", loop: false);
+		cGameChanger.switch_Process_SetState_(m_SwitchOnCollect, isActiveIn: true, e);
+		PlaySFX(fromPosition: false);
+		m_UnityAnimHelper.play("questItemCollect", dontPlayIfAlreadyPlaying: false);
 		if (!string.IsNullOrEmpty(m_DisplayString))
 		{
 			cWindow_QuickMessage.request(m_DisplayString);

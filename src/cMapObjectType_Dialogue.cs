@@ -38,8 +38,8 @@ public class cMapObjectType_Dialogue : cMapObjectType
 	{
 		if (mDialogue != null)
 		{
-			// With no entity the main player speaks; characterEnum.None passes no character.
-			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.None) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
+			// With no entity the main player speaks; characterEnum.Null passes no character.
+			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.Null) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
 		}
 	}
 
@@ -65,11 +65,11 @@ public class cMapObjectType_Dialogue : cMapObjectType
 		// of this object's.
 		if (m_ProcessAsSpeakToEntity != null)
 		{
-			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.None) ? null : DBCharacter.getSafe(mAsCharacter), m_ProcessAsSpeakToEntity.GetComponent<cDia>(), m_ProcessAsSpeakToEntity);
+			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.Null) ? null : DBCharacter.getSafe(mAsCharacter), m_ProcessAsSpeakToEntity.GetComponent<cDia>(), m_ProcessAsSpeakToEntity);
 		}
 		else if (mDialogue != null)
 		{
-			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.None) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
+			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.Null) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
 		}
 	}
 

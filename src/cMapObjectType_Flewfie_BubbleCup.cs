@@ -43,7 +43,7 @@ public class cMapObjectType_Flewfie_BubbleCup : cMapObjectType
 	{
 		if (mDialogue != null)
 		{
-			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.None) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
+			cGameChanger.dialogue_ReqestFromInteraction_((e != null) ? e.mControlledByPlayer : cPlayer.getMainPlayer(), (mAsCharacter == DBCharacterTQ.characterEnum.Null) ? null : DBCharacter.getSafe(mAsCharacter), mDialogue);
 		}
 	}
 

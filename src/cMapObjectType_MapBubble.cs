@@ -36,7 +36,7 @@ public class cMapObjectType_MapBubble : cMapObjectType
 		{
 			if (mSavedSwitch.mHasBeenActivated__)
 			{
-				setActive(b: false);
+				setActive(valIn: false);
 			}
 			else
 			{
@@ -73,7 +73,7 @@ public class cMapObjectType_MapBubble : cMapObjectType
 			// The tutorial message and map window show only for the first bubble popped.
 			if (!DBSwitch.hasBeenActivated(DBSwitchTQ.GlobalSwitch.Intro_Tutorial_ShowFullMap))
 			{
-				cGameChanger.switch_Process_SetState_(DBSwitchTQ.GlobalSwitch.Intro_Tutorial_ShowFullMap, val: true, null);
+				cGameChanger.switch_Process_SetState_(DBSwitchTQ.GlobalSwitch.Intro_Tutorial_ShowFullMap, isActiveIn: true, null);
 				cWindow_Fullmap.mSpecificClassInstance.setActive_Context_Normal(cPlayer.getMainPlayer());
 				cWindow_Message.mSpecificClassInstance.reqNew_OK(cPlayer.getMainPlayer(), "Once you pop a map bubble, you can press the \"Map\" button to see a layout of the whole stage!");
 			}

@@ -153,7 +153,7 @@ public class cMapObjectType_Portal : cMapObjectType
 
 
         //. Subtle hint
-        if (!mProcessOnCollision && (cWindow_PortalProgressIndicator.mSpecificClassInstance != null) && m_BundropSwitch != DBSwitchTQ.GlobalSwitch.NULL && cLevelManager.mCurrentLevelData != null)
+        if (!mProcessOnCollision && (cWindow_PortalProgressIndicator.mSpecificClassInstance != null) && m_BundropSwitch != DBSwitchTQ.GlobalSwitch.Null && cLevelManager.mCurrentLevelData != null)
         {
             if (cLevelManager.mCurrentLevelData.isTopdown())
             {

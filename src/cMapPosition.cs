@@ -121,7 +121,7 @@ public class cMapPosition {
 	/// Axis-aligned box test, not a circle. Both axes must be within range, and the range is
 	/// inclusive.
 	/// </summary>
-	public bool isInRange(cMapPosition mapPositionIn, float tilesX, float tilesY){
+	public bool isInRange(cMapPosition mapPositionIn, float tilesX = 0.5f, float tilesY = 0.5f){
 		if (cUtil.getPositiveFloat(mapPositionIn.mX - mX) > tilesX ) {return false;}
 		if (cUtil.getPositiveFloat(mapPositionIn.mY - mY) > tilesY ) {return false;}
 		return true;

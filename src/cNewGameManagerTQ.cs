@@ -110,8 +110,8 @@ public class cNewGameManagerTQ : cNewGameManager
             this.reset_PlayerEntity(e);
 
             e.mPlayerData.mPlayerName = PLAYER1_DEFAULT_NAME;
-            e.mPlayerData.setPlayerType((int)cPlayer.enumPlayerType.PLAYER1);
-            e.mPlayerData.setPlayerState((int)cPlayer.enumPlayerCharacterState.PLAYING4PLAYER1);
+            e.mPlayerData.setPlayerType(cPlayerData.TYPE_MAIN_PLAYER);
+            e.mPlayerData.setPlayerState(cPlayerData.STATE_ACTIVE_IN_PARTY);
 
             // Creation-screen values are copied only when the screen and its module exist;
             // otherwise player 1 keeps the defaults set above.
@@ -126,8 +126,8 @@ public class cNewGameManagerTQ : cNewGameManager
             this.reset_PlayerEntity(e);
             e.mPlayerData.mPlayerName = PLAYER2_DEFAULT_NAME_FIRSTTIMEACTIVATED_DECTED_DONTCHANGETHIS;
             cGUIModule_PlayerCreation.setupEntityAsRandom(e.mPlayerData);
-            e.mPlayerData.setPlayerType((int)cPlayer.enumPlayerType.PLAYER2);
-            e.mPlayerData.setPlayerState((int)cPlayer.enumPlayerCharacterState.PLAYING4PLAYER2);
+            e.mPlayerData.setPlayerType(cPlayerData.TYPE_PLAYER_2);
+            e.mPlayerData.setPlayerState(cPlayerData.STATE_BENCHED_AND_HIDDEN);
             this.newGame_Create_Sub_SetupEntity(e);
 
             e = cGameSaveManager.playerEntity_Get((int)cPlayer.enumPlayerIndex.COMPANION, true);
@@ -136,8 +136,8 @@ public class cNewGameManagerTQ : cNewGameManager
             cGUIModule_PlayerCreation.setupEntityAsRandom(e.mPlayerData);
             // The companion entity is also kept in its own save-manager slot.
             cGameSaveManager.mPlayerEntitiesInGameSave_Companion = e;
-            e.mPlayerData.setPlayerType((int)cPlayer.enumPlayerType.COMPANION);
-            e.mPlayerData.setPlayerState((int)cPlayer.enumPlayerCharacterState.COMPANION_WITHPLAYER);
+            e.mPlayerData.setPlayerType(cPlayerData.TYPE_AI_COMPANION);
+            e.mPlayerData.setPlayerState(cPlayerData.STATE_ACTIVE_IN_PARTY);
             this.newGame_Create_Sub_SetupEntity(e, this.NEWGAME_COMPANION_STARTINGPOSITION);
 
 

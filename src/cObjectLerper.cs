@@ -54,7 +54,7 @@ public class cObjectLerper : MonoBehaviour
     {
     }
 
-    public void Set(bool valIn, bool immediately)
+    public void Set(bool valIn, bool immediately = false)
     {
         m_PercChanger_Value.setTarget(valIn ? 1f : 0f);
 

@@ -148,7 +148,7 @@ public class cObjectPooler_Object : MonoBehaviour {
     public void setIsBeingUsed( bool valIn) {
         mIsBeingUsed = valIn;
     }
-    public void setGameObjectActive(bool valIn, bool setBeingUsedToo) {
+    public void setGameObjectActive(bool valIn, bool setBeingUsedToo = true) {
 
         if (mTrailRenderer != null) {
             // The trail is cleared so that reactivating the object does not draw a streak from its

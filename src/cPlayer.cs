@@ -29,6 +29,12 @@ public class cPlayer
     public static int mStaticContainer_TotalPlayers = 0;
     public static bool m2PlayerModeActive = false;
 
+    /// <summary>
+    /// Slots of cGameSaveManager.mPlayerEntitiesInGameSave: player 1's entity, player 2's entity,
+    /// then the companion.
+    /// </summary>
+    public enum enumPlayerIndex { PLAYER1 = 0, PLAYER2 = 1, COMPANION = 2 }
+
 
     public cPlayer(int playerIndexIn)
     {
@@ -132,7 +138,7 @@ public class cPlayer
         if (mCurrentlyControllingEntity != null && mCurrentlyControllingEntity.mPlayerData != null)
         {
             // The companion is found by the entity's player type, not by player index.
-            return (mCurrentlyControllingEntity.mPlayerData.mPlayerType == ePlayerType.PLAYER_2);
+            return (mCurrentlyControllingEntity.mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION);
         }
         return false;
     }

@@ -715,9 +715,9 @@ public class cPlayerData : cMoreIndepthData    //Player
         //Abilities/Buffs - #COMBINE_FROM_ABILITIESANDBUFFS
         for (int a = 0; a < DBAbility.mTotal; a++)
         {
-            // Only unlocked entries of the ability base type contribute. Potencies are added to
+            // Only unlocked entries of the passive base type contribute. Potencies are added to
             // multipliers that were reset to 1.0 above, so two +0.1 boosts give 1.2, not 1.21.
-            if (DBAbility.mData[a].mBaseType != DBAbility.TYPE_ABILITY || mAbilityLocked[a])
+            if (DBAbility.mData[a].mBaseType != DBAbility.BASETYPE_PASSIVE || mAbilityLocked[a])
             {
                 continue;
             }
@@ -725,21 +725,21 @@ public class cPlayerData : cMoreIndepthData    //Player
             //
             switch (DBAbility.mData[a].mSubType)
             {
-                case DBAbility.SUBTYPE_BOOST_HP: { mBuff_Ability_HPMult += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_BOOST_ATK: { mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_BOOST_DEF: { mElementStats_Defence.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_THP_MULT: { mBuff_Ability_HPMult += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_PHYSICAL_ATTACK_MULT: { mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_PHYSICAL_DEFENCE_MULT: { mElementStats_Defence.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += DBAbility.mData[a].mPotency; break; }
                 // Movement speed is only added to here and is never reset in this method. It
                 // relies on the entity's own reset, otherwise repeated recalcs would stack.
-                case DBAbility.SUBTYPE_BOOST_SPD: { mLinkedEntity.mBuff_MovementSpeed += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_BOOST_CAPTURING: { mBuff_Ability_Creature_CapturingMult += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_BOOST_RAISING: { mBuff_Ability_Creature_RaisingMult += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_BOOST_CRAFMANSHIP: { mBuff_Ability_CraftmanshipMult += DBAbility.mData[a].mPotency; break; }
-                case DBAbility.SUBTYPE_IDENTIFY_ITEMS: { mAutoIdentifyItems = true; break; }
+                case DBAbility.PASSIVETYPE_MOVEMENT_SPEED: { mLinkedEntity.mBuff_MovementSpeed += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_CREATURE_CAPTURING: { mBuff_Ability_Creature_CapturingMult += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_CREATURE_RAISING: { mBuff_Ability_Creature_RaisingMult += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_CRAFTMANSHIP: { mBuff_Ability_CraftmanshipMult += DBAbility.mData[a].mPotency; break; }
+                case DBAbility.PASSIVETYPE_AUTOIDENTIFY: { mAutoIdentifyItems = true; break; }
             }
         }
 
         //Movement
-        mLinkedEntity.mBuff_MovementSpeed += mAttribute_Total[cAttribute.INDEX_DEXTERITY] * cGameSettings.PLAYER_MOVEMENT_MULTFROMDEX;
+        mLinkedEntity.mBuff_MovementSpeed += mAttribute_Total[cGameSettings.ATTRIBUTE_DEX] * cGameSettings.PLAYER_MOVEMENT_MULTFROMDEX;
 
         //Calc power level as player
         Recalc_EquipNew();
@@ -776,7 +776,7 @@ public class cPlayerData : cMoreIndepthData    //Player
     //
     private void recalcAsPlayer_AddWeaponAttackBuff(cBuff b, cItemData itemDataIn, bool isMainWeapon, bool isBaseAttack)
     {
-        if (b.mType == cBuff.TYPE_ELEMENTALATTACK_FROM_BASE)
+        if (b.mType == cBuff.TYPE_ELEMENTAL_MOD_ATTACK)
         {
             //Damage Base for the weapon. Uses (currently) unique formula both for player and AI.
             float a = cFormulaManagerTQ.towardsAttack_Attributes_MeleeAndRanged_ItemBasedAttack_CalcAttributesContribution(this, itemDataIn, DBElement.getSafe(b.mCustomInt1));
@@ -788,7 +788,7 @@ public class cPlayerData : cMoreIndepthData    //Player
             mCurrentWeaponHitData.addElementStat(b.mCustomInt1, b.mAmount * (1.0f + a + s), isMainWeapon);
         }
 
-        else if (b.mType == cBuff.TYPE_ELEMENTALATTACK_FROM_BASE_MULT)
+        else if (b.mType == cBuff.TYPE_ELEMENTAL_MULT_ATTACK)
         {
             mCurrentWeaponHitData.addElementStat_MULT(b.mCustomInt1, b.mAmount, isMainWeapon);
         }

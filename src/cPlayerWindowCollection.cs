@@ -367,7 +367,7 @@ public class cPlayerWindowCollection : MonoBehaviour
     /// includeWindowIn may be null. Then only the player inventory opens, and the null entry in the
     /// exception list matches nothing.
     /// </summary>
-    public void requestWindow_Inventory(cWindow includeWindowIn)
+    public void requestWindow_Inventory(cWindow includeWindowIn = null)
     {
         this.closeAll_PlayerMenuType_Windows(new cWindow[]
         {
@@ -615,7 +615,7 @@ public class cPlayerWindowCollection : MonoBehaviour
     /// The guard flag is held for the whole loop, so windows closed here do not trigger
     /// closeNotify's fallback to the player menu. A null exceptThese closes every menu-type window.
     /// </summary>
-    public void closeAll_PlayerMenuType_Windows(cWindow[] exceptThese)
+    public void closeAll_PlayerMenuType_Windows(cWindow[] exceptThese = null)
     {
         this.mControl_TemporarilyIgnoreAllCloseNotifications = true;
 
@@ -890,7 +890,7 @@ public class cPlayerWindowCollection : MonoBehaviour
             this.mWindow_Hotbar.setHotbar(this.mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData.mHotbarMain);
         }
     }
-    public void sync_FromCompanionStateChanged(bool immediately)
+    public void sync_FromCompanionStateChanged(bool immediately = false)
     {
         if (this.mWindow_PlayerMenu != null)
         {
@@ -923,7 +923,7 @@ public class cPlayerWindowCollection : MonoBehaviour
     /// Stats are synced twice here, once directly and once through the companion sync. Callers can
     /// pass immediately to skip animation.
     /// </summary>
-    public void sync_SyncAllPlayerWindows_Everything(bool immediately)
+    public void sync_SyncAllPlayerWindows_Everything(bool immediately = false)
     {
         if (mLinkedPlayer == null) { return; }
         this.sync_SyncAllPlayerWindows_JustThoseRelatedToItems();

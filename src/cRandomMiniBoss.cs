@@ -90,7 +90,7 @@ public class cRandomMiniBoss {
         if (p.mCurrentState != 1)
             return false;
 
-        if (p.mEntityData.mAIType != cAIType.enumType.Basic_Hover && p.mEntityData.mAIType != cAIType.enumType.Basic_Static)
+        if (p.mEntityData.mAIType != (int)cAIManagerTQ.aiType.enemyGeneric_StayStill_NoGravity && p.mEntityData.mAIType != (int)cAIManagerTQ.aiType.enemyGeneric_StayStill)
             return false;
 
         if (!p.mEntityData.mHuntingJournal_IncludedInHuntingJournal)

@@ -90,13 +90,13 @@ public class cSAVER
         writer.Write(cGameSaveManager.mPlayerEntitiesInGameSave.Length);
         for (int i = 1; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
         {
-            // Null slots, the main player itself, and EMPTY_NOTUSED entries are written as false
+            // Null slots, the main player itself, and STATE_INACTIVE_NOTPARTOFGAME entries are written as false
             // with no payload.
             if (cGameSaveManager.mPlayerEntitiesInGameSave[i] != null
                 && cGameSaveManager.mPlayerEntitiesInGameSave[i] != playerEntityForSave)
             {
                 if (cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData != null
-                        && cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerState != cPlayerData.states.EMPTY_NOTUSED)
+                        && cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerState != cPlayerData.STATE_INACTIVE_NOTPARTOFGAME)
                 {
                     writer.Write(true);
 

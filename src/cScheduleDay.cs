@@ -9,6 +9,9 @@ public class cScheduleDay {
 	public cScheduleDay(cScheduleHour[] scheduleHourIn = null) {
 		mScheduleHour = scheduleHourIn;
 	}
+	public cScheduleDay(cScheduleHour scheduleHourIn, cScheduleHour scheduleHourIn2) {
+		mScheduleHour = new cScheduleHour[] { scheduleHourIn, scheduleHourIn2 };
+	}
 
 
 }

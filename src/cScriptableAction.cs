@@ -11,7 +11,7 @@ public class cScriptableAction : MonoBehaviour
         return "Empty action";
     }
 
-    public virtual bool process(cEntity sourceEntity, cPlayer sourcePlayer = null, cEntity targetEntity_IfApplicable = null, cBoss_SideScrolling hitBoss = null, Transform sourceTransform_Override = null, cMissle sourceMissle = null)
+    public virtual bool process(cEntity sourceEntity = null, cPlayer sourcePlayer = null, cEntity targetEntity_IfApplicable = null, cBoss_SideScrolling hitBoss = null, Transform sourceTransform_Override = null, cMissle sourceMissle = null)
     {
         return true;
     }

@@ -18,9 +18,9 @@ public class cScriptableAction_SetGlobalSwitch : cScriptableAction
         cMissle sourceMissle                                  = null
     )
     {
-        // noGlobalSwitches is the unset value; leaving the field at it makes the action do
+        // Null is the unset value; leaving the field at it makes the action do
         // nothing.
-        if (m_Switch != DBSwitchTQ.GlobalSwitch.noGlobalSwitches)
+        if (m_Switch != DBSwitchTQ.GlobalSwitch.Null)
         {
             cGameChanger.switch_Process_SetState_(m_Switch, m_SetAsActive, sourceEntity );
         }

@@ -185,7 +185,7 @@ public class cSpineHelper
     /// <summary>
     /// Plays animation and returns total animation time result
     /// </summary>
-    public float play(String animNameIn, bool loopIn, int trackIn = 0, bool dontPlayIfAlreadyPlaying = true, bool forceSkipToEnd = false, bool clearQueueNow = true, float speedIn = 1f, bool SETASCANNOTBEINTERUPED = false, float mixSpeedMult = 1f, bool dontPlayIfLastPlayedWasThis = false)
+    public float play(String animNameIn, bool loop = false, int trackIn = 0, bool dontPlayIfAlreadyPlaying = true, bool forceSkipToEnd = false, bool clearQueueNow = true, float speedIn = 1f, bool SETASCANNOTBEINTERUPED = false, float mixSpeedMult = 1f, bool dontPlayIfLastPlayedWasThis = false)
     {
 
         // Grows the name array to cover the track index.
@@ -229,8 +229,8 @@ public class cSpineHelper
             }
         }
 
-        if (this.mSkeleton_Animation != null) t = this.mSkeleton_Animation.AnimationState.SetAnimation(trackIn, animNameIn, loopIn);
-        else t = this.mSkeleton_Graphic.AnimationState.SetAnimation(trackIn, animNameIn, loopIn);
+        if (this.mSkeleton_Animation != null) t = this.mSkeleton_Animation.AnimationState.SetAnimation(trackIn, animNameIn, loop);
+        else t = this.mSkeleton_Graphic.AnimationState.SetAnimation(trackIn, animNameIn, loop);
 
         if (SETASCANNOTBEINTERUPED) this.mTrackEntry_CannotBeInteruptedBool[trackIn] = true;
         t.m_DAWNENGINE_CurrentRequestedTimeScale = speedIn;
@@ -253,11 +253,11 @@ public class cSpineHelper
         return t.Animation.Duration;
     }
 
-    public void queue(String animNameIn, bool loopIn, int trackIn = 0)
+    public void queue(String animNameIn, bool loop = true, int trackIn = 0)
     {
         // A delay of -0.1 starts the queued animation 0.1 seconds before the current one ends.
-        if (this.mSkeleton_Animation != null) this.mSkeleton_Animation.AnimationState.AddAnimation(trackIn, animNameIn, loopIn, 0 - 0.1f);
-        else this.mSkeleton_Graphic.AnimationState.AddAnimation(trackIn, animNameIn, loopIn, 0 - 0.1f);
+        if (this.mSkeleton_Animation != null) this.mSkeleton_Animation.AnimationState.AddAnimation(trackIn, animNameIn, loop, 0 - 0.1f);
+        else this.mSkeleton_Graphic.AnimationState.AddAnimation(trackIn, animNameIn, loop, 0 - 0.1f);
     }
 
     public void clearTrack(int indexIn)

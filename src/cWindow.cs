@@ -113,6 +113,10 @@ public class cWindow : MonoBehaviour
     public const byte AUDIOTYPE_BACK = 4;           //No \ Back. // Cancel
     public const byte AUDIOTYPE_SAVEGAME = 5;
 
+    //Button text label (autoCreateText of button_CreateFromUIImageTransform)
+    public const int BUTTONTYPE_NONE = -1;      //No text label
+    public const int BUTTONTYPE_EXTERNAL = 0;   //Text label on child 0, set from outside with setText
+
     public virtual void fullyInit()
     {
     }

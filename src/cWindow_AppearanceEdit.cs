@@ -25,7 +25,7 @@ public class cWindow_AppearanceEdit : cWindow
 		// The last window to wake becomes the static instance; OnDestroy clears it only if it
 		// still points to this window.
 		mSpecificClassInstance = this;
-		mWindowType = (int)cWindowManager.WINDOW_TYPE.APPEARANCE;
+		mWindowType = cWindow.WINDOWTYPE_CRITICAL;
 	}
 
 
@@ -48,8 +48,8 @@ public class cWindow_AppearanceEdit : cWindow
 
 		backdrop_Create(((RectTransform)transform.Find("backdrop")));
 
-		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, (int)cAudio.EPathGUI1.CANCEL_2);
-		mButton_Submit = button_CreateFromUIImageTransform(transform.Find("buttonSubmit"), null, -1, (int)cAudio.EPathGUI1.SELECT_1);
+		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+		mButton_Submit = button_CreateFromUIImageTransform(transform.Find("buttonSubmit"), null, -1, cWindow.AUDIOTYPE_CONFIRM);
 		// Consoles hide the close button, so leaving goes through the back request instead.
 		if (cUtil.isConsole() == true)
 		{

@@ -76,7 +76,7 @@ public class cWindow_Battle : cWindow
         mOriginalLocalScale = transform.localScale;
 
         mSpecificClassInstance = this;
-        mWindowType = (int)eWindowType.OtherInfo;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
     void Start()

@@ -18,7 +18,7 @@ public class cWindow_BattleStats : cWindow
         mOriginalLocalScale = transform.localScale;
 
         mSpecificClassInstance = this;
-        mWindowType = (int)eWindowType.OtherInfo;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     void Start()

@@ -21,7 +21,7 @@ public class cWindow_BattleTurn : cWindow
         //
         mSpecificClassInstance = this;
         //
-        mWindowType = kWindowType.HUDPartial;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
     private void Start()
     {

@@ -21,7 +21,7 @@ public class cWindow_BattleWin : cWindow
         //
         mSpecificClassInstance = this;
         //
-        mWindowType = kWindowType.Modal;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
     private void Start()
     {

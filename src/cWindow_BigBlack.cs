@@ -13,7 +13,7 @@ public class cWindow_BigBlack : cWindow
         //
         mSpecificClassInstance = this;
         //
-        mWindowType = kWindowType.HUDFull;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
     private void Start()
     {

@@ -17,7 +17,7 @@ public class cWindow_BossHP : cWindow
         //
         mSpecificClassInstance = this;
         //
-        mWindowType = kWindowType.HUDFull;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
     private void Start()
     {

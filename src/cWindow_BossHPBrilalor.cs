@@ -20,7 +20,7 @@ public class cWindow_BossHPBrilalor : cWindow
         //
         mSpecificClassInstance = this;
         //
-        mWindowType = kWindowType.HUDFull;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
     private void Start()
     {

@@ -122,7 +122,7 @@ public class cWindow_CardGame : cWindow
 		mSpecificClassInstance	= this;
 
         // MAIN BACKGROUND
-        mWindowType = (int)cWindow.eWindowType.eGenericFull;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	//-------------------------------------------------------------------------
@@ -151,7 +151,7 @@ public class cWindow_CardGame : cWindow
 
         // Close button.
         mButton_Close				= button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, 
-                                        (int)cGUIButton.eKeyHintIconFlag.eClose_Esc);	
+                                        cWindow.AUDIOTYPE_BACK);	
 
         // Game message popup.
         mUnityAnimationHelper_GameMessage = new cUnityAnimationHelper(mGameMessage_Animator);
@@ -337,7 +337,7 @@ public class cWindow_CardGame : cWindow
 		// BEST : The 98% version :  WILL ADJUST THINGS SECTION BY SECTION IF REQUIRED.
 
 		// Add mapping to THIS window itself.
-		joypad_CreateExtension( (int)cJoypadExtension.eExtendFlags.eIsParentMap );
+		joypad_CreateExtension( cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED );
 
 		// Close button
         // Create an override to this simple direction change.
@@ -425,7 +425,7 @@ public class cWindow_CardGame : cWindow
 
     // BATTLE MARKERS =============================================================
     //-------------------------------------------------------------------------
-    public cCardBattleMarker_GameObject battleMarker_FindFree(cCardBattleMarker_GameObject ignoreThisOne)
+    public cCardBattleMarker_GameObject battleMarker_FindFree(cCardBattleMarker_GameObject ignoreThisOne = null)
     {
         // We would prefer they were BOTH completely inactive.
         for (int i = 0; i < mBattleMarkers.Length; i++)
@@ -439,7 +439,7 @@ public class cWindow_CardGame : cWindow
         // We would prefer they were hiding.
         for (int i = 0; i < mBattleMarkers.Length; i++)
         {
-            if ((mBattleMarkers[i] != ignoreThisOne) && (mBattleMarkers[i].mState_Current == cCardBattleMarker_GameObject.eState_Hide))
+            if ((mBattleMarkers[i] != ignoreThisOne) && (mBattleMarkers[i].mState_Current == cCardBattleMarker_GameObject.STATE_HIDING))
             {
                 return mBattleMarkers[i];
             }
@@ -517,7 +517,7 @@ public class cWindow_CardGame : cWindow
 
     // CANT PLACE HOLDERS (IN SLOTS) ==============================================
     //-------------------------------------------------------------------------
-    public void                         cantPlaceHolders_SetAllHidden(bool immediately)
+    public void                         cantPlaceHolders_SetAllHidden(bool immediately = false)
     {
         if (mCantPlace_CanvasFaders == null)
         {  
@@ -561,7 +561,7 @@ public class cWindow_CardGame : cWindow
         mRematch_Button_Cancel.setActive(true);
     }
     //-------------------------------------------------------------------------
-    public void                         rematch_Hide(bool immediately)
+    public void                         rematch_Hide(bool immediately = false)
     {
         mRematch_CanvasFader_Main.requestHidden(immediately, 1.0f);
         mRematch_Button_Confirm.setActive(false);
@@ -632,7 +632,7 @@ public class cWindow_CardGame : cWindow
             mTakeACard_CanvasFader_TextBody.requestFade();
     }
     //-------------------------------------------------------------------------
-    public void                         takeACard_Hide(bool immediately)
+    public void                         takeACard_Hide(bool immediately = false)
     {
         mTakeACard_CanvasFader_Main.requestHidden(immediately, 1.0f);
         mTakeACard_Button_Confirm.setActive(false);
@@ -642,7 +642,7 @@ public class cWindow_CardGame : cWindow
 
 	// SYNCRONISATION ==============================================================
 	//-------------------------------------------------------------------------
-	public void							sync(bool hasJustOpened)
+	public void							sync(bool hasJustOpened = false)
 	{
 		// Does nothing for an inactive window, so setup is deferred until the window is first
 		// shown.
@@ -687,8 +687,8 @@ public class cWindow_CardGame : cWindow
         // Bundrop and Glop are recognised as enum ranges, so they depend on the enum keeping those
         // members in order with the others in between.
         bool isBundrop = (characterData_Player2 != null) &&
-            (characterData_Player2.mCharacterNewData.m_Enum >= DBCharacterTQ.characterEnum.Bundrop_1) &&
-            (characterData_Player2.mCharacterNewData.m_Enum <= DBCharacterTQ.characterEnum.Bundrop_9);
+            (characterData_Player2.mCharacterNewData.m_Enum >= DBCharacterTQ.characterEnum.Bundrop_1_1) &&
+            (characterData_Player2.mCharacterNewData.m_Enum <= DBCharacterTQ.characterEnum.Bundrop_6_5);
 
         bool isGlop = (characterData_Player2 != null) &&
                 (characterData_Player2.mCharacterNewData.m_Enum >= DBCharacterTQ.characterEnum.Glop_Card_1) &&
@@ -841,9 +841,9 @@ public class cWindow_CardGame : cWindow
             {
                 if (clickInfoIn.mIsMouse)
                 {
-                    // Mouse clicks state that the button was released in this click; the result is
+                    // Mouse clicks state that the pick came from a mouse click; the result is
                     // not used.
-                    if (cCardGameManager.game_RequestPickCard(d, d.mCards[i], clickInfoIn.mSourcePlayer, mouseButtonReleasedThisClick: true))
+                    if (cCardGameManager.game_RequestPickCard(d, d.mCards[i], clickInfoIn.mSourcePlayer, wasFromMouseClick: true))
                     {
                     }
                 }
@@ -871,8 +871,8 @@ public class cWindow_CardGame : cWindow
             cCardGamePlayer player = cCardGameManager.getCardGamePlayerFromPlayerOrCharacter(mLinkedPlayer, null);
             if (player != null && player == cCardGameManager.mCurrentGame_CurrentTurnPlayer)
             {
-                cCard_GameObject cgo1 = player.mDeck.getCard_WhichHasState(cCard_GameObject.eState_Active);
-                if (cgo1 != null && (cCardGameManager.mState_Current == cCardGameManager.eState_CardChoose_1_Player))
+                cCard_GameObject cgo1 = player.mDeck.getCard_WhichHasState(cCard_GameObject.STATE_HASBEENSELECTEDFROMDECK_ABOUTOTPLACE);
+                if (cgo1 != null && (cCardGameManager.mState_Current == cCardGameManager.STATE_PLAY_GAME))
                 {
                     player.mDeck.animation_PutCardBackInDeck(cgo1);
 
@@ -884,7 +884,7 @@ public class cWindow_CardGame : cWindow
 
             // Outside card choosing, the joypad cancel is ignored so the game is not quit by
             // mistake; other cancel sources still quit below.
-            if (cCardGameManager.mState_Current != cCardGameManager.eState_CardChoose_1_Player)
+            if (cCardGameManager.mState_Current != cCardGameManager.STATE_PLAY_GAME)
             {
                 // outside of choosing a card the B button does nothing here.
                 return;
@@ -893,7 +893,7 @@ public class cWindow_CardGame : cWindow
 
         // If the back button of a js controller is pushed, we want to kill this window (like anyu normal).
         sfx_PlayGenericBack();        
-        cCardGameManager.request_Quit(bByEscapeOrRightButton: true);
+        cCardGameManager.request_Quit(checkForForfeit: true);
     }
     //-------------------------------------------------------------------------
 	override public void				button_HandleNewHoverFromJoypad(cGUIButton bIn, Vector2 positionIn)

@@ -91,7 +91,7 @@ public class cWindow_CardSelection : cWindow
         // inactive. Start deactivates it until a setActive call opens it.
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = eWindowType.card_selection;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     private void Start()
@@ -112,10 +112,10 @@ public class cWindow_CardSelection : cWindow
         windowPosition_Set();
         backdrop_Create(transform.Find("backdrop"));
 
-		mButton_Close = button_CreateFromUIImageTransform(mMenuPanel_QuitButton, null, 0, (int)eButtonSFX.negative);
+		mButton_Close = button_CreateFromUIImageTransform(mMenuPanel_QuitButton, null, 0, cWindow.AUDIOTYPE_BACK);
 
-		mAcceptCards_Button_P1 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P1, null, 0, (int)eButtonSFX.positive);
-		mAcceptCards_Button_P2 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P2, null, 0, (int)eButtonSFX.positive);
+		mAcceptCards_Button_P1 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P1, null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		mAcceptCards_Button_P2 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P2, null, 0, cWindow.AUDIOTYPE_CONFIRM);
 
         mMenuPanel_Button = new cGUIButton[mMenuPanel_ButtonTransforms.Length];
 		mMenuPanel_ButtonIDs = new int[mMenuPanel_ButtonTransforms.Length];
@@ -141,16 +141,16 @@ public class cWindow_CardSelection : cWindow
 
 		// Deck Picker.
 		int totalDecks = mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren.Length;
-		// Each deck button transform must have at least DECKSIZE_MAX child card objects; GetChild
+		// Each deck button transform must have at least MAX_CARDS_IN_DECK child card objects; GetChild
 		// throws otherwise.
-		mDeckPicker_CardArray = new cCard_GameObject[totalDecks, cDeckPlayer.DECKSIZE_MAX];
+		mDeckPicker_CardArray = new cCard_GameObject[totalDecks, cCardGameManager.MAX_CARDS_IN_DECK];
 		mDeckPicker_Button = new cGUIButton[totalDecks];
 		mDeckPicker_ClearDeck_Button = new cGUIButton[totalDecks];
 		for (int d = 0; d < totalDecks; d++)
 		{
 			mDeckPicker_ClearDeck_Button[d] = button_CreateFromUIImageTransform(mDeckPicker_ClearDeck_ButtonTransform[d]);
 			mDeckPicker_Button[d] = button_CreateFromUIImageTransform(mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren[d]);
-			for (int cardIn = 0; cardIn < cDeckPlayer.DECKSIZE_MAX; cardIn++)
+			for (int cardIn = 0; cardIn < cCardGameManager.MAX_CARDS_IN_DECK; cardIn++)
 			{
 				// The deck card objects are initialised with the deck index d as their id, not the
 				// card position.
@@ -180,7 +180,7 @@ public class cWindow_CardSelection : cWindow
 	{
 		mLinkedCardPlayer = cardPlayer;
 		mLinkedPlayer = cardPlayer.getPlayer();
-		setActive_OverrideWindowType(true, true, eWindowType.card_selection);
+		setActive_OverrideWindowType(true, true, cWindow.WINDOWTYPE_CRITICAL);
 
         // Calling getPlayer() first means a null cardPlayer throws before this null check is
         // reached.
@@ -192,7 +192,7 @@ public class cWindow_CardSelection : cWindow
 	{
 		mLinkedCardPlayer = null;
 		mLinkedPlayer = player;
-		setActive_OverrideWindowType(true, true, eWindowType.card_selection__from_player_menu);
+		setActive_OverrideWindowType(true, true, cWindow.WINDOWTYPE_NONCRITICAL);
 	}
 
 	public cCardInventory_Player getCardInventory_Player()
@@ -222,7 +222,7 @@ public class cWindow_CardSelection : cWindow
 		if (mLinkedCardPlayer != null)
 		{
 			// Currently in game.
-			for (int t = DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL - 1; t >= 0; t--)
+			for (int t = cCardGameManager.MAX_RARITY_LEVELS - 1; t >= 0; t--)
 			{
 				if (cardInventory.canUseAnotherCardOfThisType(DBCard.get(cardIn.mIndexInDatabase + t), mLinkedCardPlayer.mDeck))
 				{ bestFound = DBCard.get(cardIn.mIndexInDatabase + t); break; }
@@ -231,7 +231,7 @@ public class cWindow_CardSelection : cWindow
 		else
 		{
 			// Select via Player Menu.
-			for (int t = DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL - 1; t >= 0; t--)
+			for (int t = cCardGameManager.MAX_RARITY_LEVELS - 1; t >= 0; t--)
 			{
 				if (cardInventory.getQuantityOwned(DBCard.get(cardIn.mIndexInDatabase + t)) > 0)
 				{ bestFound = DBCard.get(cardIn.mIndexInDatabase + t); break; }
@@ -408,7 +408,7 @@ public class cWindow_CardSelection : cWindow
 		}
 
 		// Syncs.
-		if (mLinkedCardPlayer.mDeck.mPickingCards_TotalPicked >= cDeckPlayer.DECKSIZE_MIN)
+		if (mLinkedCardPlayer.mDeck.mPickingCards_TotalPicked >= cCardGameManager.MAX_CARDS_IN_DECK)
 		{
 			bool soundFX = false;
 			if (mLinkedCardPlayer.isCardPlayer1())
@@ -459,7 +459,7 @@ public class cWindow_CardSelection : cWindow
 		mCardPicker_CanvasFader_Main.requestHidden(true);
 	}
 
-	public void cardPicker_SyncGrid(bool flashMainCanvasFader, cCard_GameObject flashThisOneOnlyIn = null) // Can be null.
+	public void cardPicker_SyncGrid(bool flashMainCanvasFader = false, cCard_GameObject flashThisOneOnlyIn = null) // Can be null.
 	{
 		cCardInventory_Player cardInventory = getCardInventory_Player();
 		if (cardInventory == null)
@@ -537,7 +537,7 @@ public class cWindow_CardSelection : cWindow
 		int baseIndex = mCardPicker_CurrentCardData.getBaseCard_Rarity0().mIndexInDatabase;
 		int tierCurrent = mCardPicker_CurrentCardData.mBaseRarity;
 
-		for (int t = 0; t < DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL; t++)
+		for (int t = 0; t < cCardGameManager.MAX_RARITY_LEVELS; t++)
 		{
 			// Stepping by +1 past the last tier wraps to 0. Stepping by -1 below 0 clamps to 0
 			// rather than wrapping to the top tier. The loop runs at most once per tier, and if no
@@ -545,7 +545,7 @@ public class cWindow_CardSelection : cWindow
 			tierCurrent += modValueIn;
 			if (tierCurrent < 0)
 			{ tierCurrent = 0; }
-			if (tierCurrent >= DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL)
+			if (tierCurrent >= cCardGameManager.MAX_RARITY_LEVELS)
 			{ tierCurrent = 0; }
 
 			if (cardInventory.getQuantityOwned(DBCard.get(baseIndex + tierCurrent)) > 0)
@@ -589,7 +589,7 @@ public class cWindow_CardSelection : cWindow
 				// How many different rarities of the same card do we own?
 				int isSameCardDifferentRarity = 0;
                 cCardData cardBase = mCardPicker_CurrentCardData.getBaseCard_Rarity0();
-                for (int t = 0; t < DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL; t++)
+                for (int t = 0; t < cCardGameManager.MAX_RARITY_LEVELS; t++)
 				{
 					// This counts owned tiers of this card family. The rarity arrows only appear
 					// when two or more tiers are owned, since a single one has nothing to cycle
@@ -684,7 +684,7 @@ public class cWindow_CardSelection : cWindow
 			lnkDeck = cardInventory.mDeckPreset[deckIndex];
 			if (lnkDeck != null && lnkDeck.mHasData)
 			{
-				for (int cardIndex = 0; cardIndex < cDeckPlayer.DECKSIZE_MAX; cardIndex++)
+				for (int cardIndex = 0; cardIndex < cCardGameManager.MAX_CARDS_IN_DECK; cardIndex++)
 				{
 					py1 = mDeckPicker_CardArray[deckIndex, cardIndex];
 					// Slots past the preset's card count get null data and are hidden.
@@ -698,7 +698,7 @@ public class cWindow_CardSelection : cWindow
 			}
 			else
 			{
-				for (int cardIndex = 0; cardIndex < cDeckPlayer.DECKSIZE_MAX; cardIndex++)
+				for (int cardIndex = 0; cardIndex < cCardGameManager.MAX_CARDS_IN_DECK; cardIndex++)
 				{ mDeckPicker_CardArray[deckIndex, cardIndex].gameObject.SetActive(false); }
 				mDeckPicker_ClearDeck_Button[deckIndex].setActive(false);
 				mDeckPicker_DeckEmptyText[deckIndex].enabled = true;
@@ -754,10 +754,10 @@ public class cWindow_CardSelection : cWindow
 			acceptCards_ForceSync();
 
 			// Sync grid layout (ie set pages).
-			int cardPages = ((DBCard.mTotal / DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL) / mCardPicker_CardContainer.Length);
+			int cardPages = ((DBCard.mTotal / cCardGameManager.MAX_RARITY_LEVELS) / mCardPicker_CardContainer.Length);
 			// If the family count is not a whole multiple of the grid size, one more page is added
 			// for the leftover families.
-			if ((DBCard.mTotal / DBCard.DATABASE_TIERSPERCARDTYPE_TOTAL) % mCardPicker_CardContainer.Length != 0)
+			if ((DBCard.mTotal / cCardGameManager.MAX_RARITY_LEVELS) % mCardPicker_CardContainer.Length != 0)
 			{ cardPages += 1; }
 			mCardPicker_PageSystem.setMaxPages(cardPages);
 

@@ -21,7 +21,7 @@ public class cWindow_Corners_Blood : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = eWindowType.jWindow2;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
         mEnsureWithinSafeZone = false;
         // Starts hidden; it is shown only through request.
         gameObject.SetActive(false);

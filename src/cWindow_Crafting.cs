@@ -216,7 +216,7 @@ public class cWindow_Crafting : cWindow {
 	}
 	
 	public void setActive_AsResumeCrafting () {
-		this.setActive(true, doAnimations_IN: true);
+		this.setActive(true, notifyJoypad: true);
 		this.syncFull(false);
 	}
 	
@@ -446,7 +446,7 @@ public class cWindow_Crafting : cWindow {
 	
 	private void joypad_SetupMapping () {
 		// Joypad mapping.
-		this.joypad_CreateExtension (0.0f);
+		this.joypad_CreateExtension (0);
 		
 		//From: Close.
 		this.mButton_Close.joypad_CreateExtension ().setU (this.mButton_Cancel)
@@ -792,10 +792,10 @@ public class cWindow_Crafting : cWindow {
 		if (this.mRecipeResolvedCurrent != null) {
 			//Recalculate craft points.
 			bool wasCraftUsingAnyRegardlessWizardStaff = false;
-			recipePoints = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem_Total (this.mItemDataSlots, this.mRecipeResolvedCurrent.mIngredients_PointsBased_ItemCraftType_Priority, tSkillData, out wasCraftUsingAnyRegardlessWizardStaff);
+			recipePoints = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem_Total (this.mItemDataSlots, this.mRecipeResolvedCurrent.mIngredients_PointsBased_ItemCraftType_Priority, tSkillData, ref wasCraftUsingAnyRegardlessWizardStaff);
 		} else {
 			//Find a new one.
-			this.mRecipeResolvedCurrent = DBRecipe.findFromItemArrayData (this.mItemDataSlots, this.mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData, this.mRelatedSkillData,  tSkillData, out recipePoints);
+			this.mRecipeResolvedCurrent = DBRecipe.findFromItemArrayData (this.mItemDataSlots, this.mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData, this.mRelatedSkillData,  tSkillData, ref recipePoints);
 		}
 
 		// The quantity goes back to 1 whenever the resolved recipe changes or none is found, so an
@@ -845,7 +845,7 @@ public class cWindow_Crafting : cWindow {
 		
 		//Ingredients.
 		bool doAnyIngredientsExist = false;
-		cRecipeHelper.sync_EnsureHasRightAmountOfIngredients (this, this.mRecipeResolvedCurrent, doHasEnoughIngredients, out doAnyIngredientsExist);
+		cRecipeHelper.sync_EnsureHasRightAmountOfIngredients (this, this.mRecipeResolvedCurrent, doHasEnoughIngredients, ref doAnyIngredientsExist);
 		
 		//Buttons.
 		cUtil.log("Can do it=" + doHasEnoughIngredients.ToString() + ", chanceOfSuccess =" + chanceOfSuccess.ToString ());
@@ -979,7 +979,7 @@ public class cWindow_Crafting : cWindow {
 		
 		//Continue.
 		if (bIn == this.mButton_Close) {
-			this.setActive (false, doAnimations_IN: true);
+			this.setActive (false, notifyJoypad: true);
 			this.sfx_PlayGenericBack();
 			return true;
 		} else if (bIn == this.mButton_Confirm) {
@@ -1058,7 +1058,7 @@ public class cWindow_Crafting : cWindow {
 	}
 	
 	public override void button_HandleCancelOrBackRequest (cClickInfo clickInfoIn) {
-		this.setActive (false, doAnimations_IN: true);
+		this.setActive (false, notifyJoypad: true);
 		this.sfx_PlayGenericBack();
 	}
 

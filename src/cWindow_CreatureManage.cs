@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LibAlnenixH;
-using DataSystem;
 using TMPro;
 
 //Creature party data for selecting a creature. Moving them in the party data. Release from service.
@@ -12,19 +10,19 @@ public class cWindow_CreatureManage : cWindow {
     private TextMeshProUGUI mText_Level;
     private TextMeshProUGUI mText_DeadLabel;
 
-    private IGM.cGUIButton mButton_Close;
-    private IGM.cGUIButton mButton_RemoveFromParty;
-    private IGM.cGUIButton mButton_AddToParty;
-    private IGM.cGUIProgressBar mProgressBar_LevelEXP;
+    private cGUIButton mButton_Close;
+    private cGUIButton mButton_RemoveFromParty;
+    private cGUIButton mButton_AddToParty;
+    private cGUIProgressBar mProgressBar_LevelEXP;
 
     private Image mImage_EntitySprite;
 
-    [NonSerialized] public DataSystem.cEntity mCurrentlySyncedEntity;
+    [NonSerialized] public cEntity mCurrentlySyncedEntity;
     public cCreatureParty mCurrentlySyncedCreatureStorage;
 
     public UnityEngine.Transform mTransform_EditNameButton_Settable;
     public TMPro.TextMeshProUGUI mText_EntityName;
-    private IGM.cGUIButton mButton_EditName; //Should change the name of creature
+    private cGUIButton mButton_EditName; //Should change the name of creature
 
     private GameObject mModule_Stats;
     private TextMeshProUGUI mModule_Stats_HP;
@@ -44,7 +42,7 @@ public class cWindow_CreatureManage : cWindow {
     /// </summary>
     private void Awake() {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = WINDOW_TYPE_MINORMALLOC;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
 
@@ -72,12 +70,12 @@ public class cWindow_CreatureManage : cWindow {
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"), null);
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, IGM.cGUIButton.ON_MOUSEUP);
-        mButton_RemoveFromParty = button_CreateFromUIImageTransform(transform.Find("buttonRemoveFromParty"), null, 0, IGM.cGUIButton.ON_MOUSEUP);
-        mButton_AddToParty = button_CreateFromUIImageTransform(transform.Find("buttonAddToParty"), null, -1, IGM.cGUIButton.ON_MOUSE_INSIDE);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_RemoveFromParty = button_CreateFromUIImageTransform(transform.Find("buttonRemoveFromParty"), null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_AddToParty = button_CreateFromUIImageTransform(transform.Find("buttonAddToParty"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
         // The edit-name button is optional: it exists only when a transform is assigned in the
         // inspector. Later code null-checks mButton_EditName for this reason.
-        if (mTransform_EditNameButton_Settable) mButton_EditName = button_CreateFromUIImageTransform(mTransform_EditNameButton_Settable, null, -1, IGM.cGUIButton.ON_MOUSE_INSIDE);
+        if (mTransform_EditNameButton_Settable) mButton_EditName = button_CreateFromUIImageTransform(mTransform_EditNameButton_Settable, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
 
         //Title
         Transform tfThisTransformTemp = transform.Find("imgNamebar/text"); if (tfThisTransformTemp) mText_Title = tfThisTransformTemp.GetComponent<TextMeshProUGUI>();
@@ -87,7 +85,7 @@ public class cWindow_CreatureManage : cWindow {
         if (tfThisTransformTemp) {
             // The lookups in this block are not null-checked one by one. If "entityTitle" exists,
             // every child path must exist too, or fullyInit throws partway through.
-            mProgressBar_LevelEXP = tfThisTransformTemp.Find("expBarMask/expBar").GetComponent<IGM.cGUIProgressBar>();
+            mProgressBar_LevelEXP = tfThisTransformTemp.Find("expBarMask/expBar").GetComponent<cGUIProgressBar>();
 
             mText_Level = tfThisTransformTemp.Find("level/text").GetComponent<TextMeshProUGUI>();
 
@@ -127,7 +125,7 @@ public class cWindow_CreatureManage : cWindow {
     /// The synced entity and the synced storage record are mutually exclusive; setting one clears
     /// the other. sync checks the entity first.
     /// </summary>
-    public void setSyncedEntity(DataSystem.cEntity e, bool setActiveNow) {
+    public void setSyncedEntity(cEntity e, bool setActiveNow) {
         mCurrentlySyncedEntity = e;
         mCurrentlySyncedCreatureStorage = null;
         // Requesting the window may activate it, and onActivated syncs too. The sync below still
@@ -179,7 +177,7 @@ public class cWindow_CreatureManage : cWindow {
 
 
     //joypad_GetDefaultButtonFromJoypadComeIntoScope
-    public override IGM.cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false) {
+    public override cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false) {
         // Joypad focus goes to the first active button in this order: edit name, add,
         // remove/delete, then close. Close is the fallback because sync never hides it.
         if (
@@ -328,7 +326,7 @@ public class cWindow_CreatureManage : cWindow {
     //
     //
     //Button commands    
-    public override bool button_HandleClick(IGM.cGUIButton bIn, cClickInfo clickInfoIn) {
+    public override bool button_HandleClick(cGUIButton bIn, cClickInfo clickInfoIn) {
         // L1/R1 are left unhandled here, unlike the party window, where they turn pages.
         if (clickInfoIn.mJoypad != null) {
             if (clickInfoIn.mJoypad_L1) return false;
@@ -346,7 +344,7 @@ public class cWindow_CreatureManage : cWindow {
         if (bIn == mButton_AddToParty) {
             // The party cap is checked before asking the game to move the creature; on success
             // this window closes.
-            if (mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData.mCreatureParty_EntityList_Total >= cCreatureParty.CREATURES_IN_PLAYERS_PARTY_MAX) {
+            if (mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData.mCreatureParty_EntityList_Total >= cGameSettings.CREATURE_PARTY_MAXPARTYSIZE) {
                 cWindow_QuickMessage.request("Cannot add any more creatures to party!");
             } else {
                 cGameChanger.creatureParty_RequestAddToParty(mCurrentlySyncedCreatureStorage);
@@ -395,7 +393,7 @@ public class cWindow_CreatureManage : cWindow {
     /// <summary>
     /// Intentionally empty: joypad hover needs no reaction in this window.
     /// </summary>
-    public override void button_HandleNewHoverFromJoypad(IGM.cGUIButton bIn, Vector2 positionIn) {
+    public override void button_HandleNewHoverFromJoypad(cGUIButton bIn, Vector2 positionIn) {
         //No mouse cursor, do nothing.
     }
 }

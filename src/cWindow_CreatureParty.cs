@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LibAlnenixH;
-using DataSystem;
 using TMPro;
 
 //Creature party data for selecting a creature. Moving them in the party data. Release from service.
@@ -13,8 +11,8 @@ public class cWindow_CreatureParty_Sub {
     public GameObject mMainGameObject;
 
     //Buttons
-    public IGM.cGUIButton mButton_Main;
-    public IGM.cGUIButton mButton_Manage;
+    public cGUIButton mButton_Main;
+    public cGUIButton mButton_Manage;
 
     //Display
     public TextMeshProUGUI mText_Name;
@@ -41,7 +39,7 @@ public class cWindow_CreatureParty_Sub {
         if (mEntitySprite != null) {
             // A dead creature gets the shared dead sprite, and the return skips the species
             // sprite.
-            if (e.mIsDead) { mEntitySprite.sprite = DataSystem.DBEntity.mSprite_CreatureGUIOnly_Dead; return; }
+            if (e.mIsDead) { mEntitySprite.sprite = DBEntity.mSprite_CreatureGUIOnly_Dead; return; }
             mEntitySprite.sprite = e.mEntityData.mSprite_GUIOnly;
         }
     }
@@ -60,7 +58,7 @@ public class cWindow_CreatureParty_Sub {
         }
 
         if (mEntitySprite != null) {
-            if (c.mStatHP_Stored <= 0) { mEntitySprite.sprite = DataSystem.DBEntity.mSprite_CreatureGUIOnly_Dead; return; }
+            if (c.mStatHP_Stored <= 0) { mEntitySprite.sprite = DBEntity.mSprite_CreatureGUIOnly_Dead; return; }
             mEntitySprite.sprite = c.mEntityData.mSprite_GUIOnly;
         }
     }
@@ -73,16 +71,16 @@ public class cWindow_CreatureParty : cWindow {
     private TextMeshProUGUI mText_Title;
     private Image mImage_SubBackground;
 
-    private IGM.cGUIButton mButton_Close;
+    private cGUIButton mButton_Close;
 
     //Use to toggle between player party / PC storage
     private cGUIPageSystem mPageSystem = new cGUIPageSystem();
 
-    private IGM.cGUIButton mButton_MoveAll;
+    private cGUIButton mButton_MoveAll;
     public UnityEngine.Transform mT_Button_MoveAll;
 
     //Use to have it fade when recalcing info
-    public IGM.cGUIModule_CanvasGroupFader mCanvasFaderOnPageTurn;
+    public cGUIModule_CanvasGroupFader mCanvasFaderOnPageTurn;
 
     //Note that this can actually handle more than the party size. 
     public cWindow_CreatureParty_Sub[] mCreaturePartyData;
@@ -103,7 +101,7 @@ public class cWindow_CreatureParty : cWindow {
 
     private void Awake() {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = WINDOW_TYPE_MINORMALLOC;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
 
@@ -125,8 +123,8 @@ public class cWindow_CreatureParty : cWindow {
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"), null);
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, IGM.cGUIButton.ON_MOUSEUP);
-        mButton_MoveAll = button_CreateFromUIImageTransform(mT_Button_MoveAll, null, -1, IGM.cGUIButton.ON_MOUSE_INSIDE);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_MoveAll = button_CreateFromUIImageTransform(mT_Button_MoveAll, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
 
         //Init buttons and the canvas...
         mPageSystem.initFromWindowFullyInit(this, mCanvasFaderOnPageTurn);
@@ -142,9 +140,9 @@ public class cWindow_CreatureParty : cWindow {
         cWindow_CreatureParty_Sub cpToTest = null;
         // There is one slot per party place, so every storage page also shows this many creatures.
         // The container needs at least that many children in the same order, or GetChild fails.
-        mCreaturePartyData = new cWindow_CreatureParty_Sub[cCreatureParty.CREATURES_IN_PLAYERS_PARTY_MAX];
+        mCreaturePartyData = new cWindow_CreatureParty_Sub[cGameSettings.CREATURE_PARTY_MAXPARTYSIZE];
         Transform tfContainer = transform.Find("container");
-        for (int i = 0; i < cCreatureParty.CREATURES_IN_PLAYERS_PARTY_MAX; i++) {
+        for (int i = 0; i < cGameSettings.CREATURE_PARTY_MAXPARTYSIZE; i++) {
             // Slot children must include mainBox, manage, entitySprite, name and level. These are
             // not null-checked.
             tfThisTransformTemp = tfContainer.GetChild(i);
@@ -152,8 +150,8 @@ public class cWindow_CreatureParty : cWindow {
             mCreaturePartyData[i] = cpToTest;
 
             cpToTest.mMainGameObject = tfThisTransformTemp.gameObject;
-            cpToTest.mButton_Main = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("mainBox"), null, -1, IGM.cGUIButton.ON_MOUSE_INSIDE);
-            cpToTest.mButton_Manage = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("manage"), null, -1, IGM.cGUIButton.ON_MOUSE_INSIDE);
+            cpToTest.mButton_Main = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("mainBox"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+            cpToTest.mButton_Manage = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("manage"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
 
             cpToTest.mEntitySprite = tfThisTransformTemp.Find("entitySprite").GetComponent<Image>();
             cpToTest.mText_Name = tfThisTransformTemp.Find("name").GetComponent<TextMeshProUGUI>();
@@ -206,7 +204,7 @@ public class cWindow_CreatureParty : cWindow {
 
 
     //joypad_GetDefaultButtonFromJoypadComeIntoScope
-    public override IGM.cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false) {
+    public override cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false) {
         // Default focus is the first slot's manage button when it is active. On an empty page it
         // falls back to page-next.
         if (
@@ -345,7 +343,7 @@ public class cWindow_CreatureParty : cWindow {
     //
     //
     //Button commands    
-    public override bool button_HandleClick(IGM.cGUIButton bIn, cClickInfo clickInfoIn) {
+    public override bool button_HandleClick(cGUIButton bIn, cClickInfo clickInfoIn) {
         //Handle joypad button press before->after typical button handle
         if (clickInfoIn.mJoypad != null) {
             // Shoulder buttons turn pages before any button handling. If the focused slot is now
@@ -420,7 +418,7 @@ public class cWindow_CreatureParty : cWindow {
     }
 
 
-    public override void button_HandleNewHoverFromJoypad(IGM.cGUIButton bIn, Vector2 positionIn) {
+    public override void button_HandleNewHoverFromJoypad(cGUIButton bIn, Vector2 positionIn) {
         //No mouse cursor, do nothing.
     }
 }

@@ -28,7 +28,7 @@ public class cWindow_Customizer : cWindow
         //is used by cGameChanger::showGameUIOrDialogue as needed to resctore scale after shrink effect
         mOriginalLocalScale = transform.localScale;
 
-        mWindowType = enumWindowType.popupWindow;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     void Start()

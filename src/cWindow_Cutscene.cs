@@ -40,7 +40,7 @@ public class cWindow_Cutscene : cWindow
         //Set Singleton
         mSpecificClassInstance = this;
 
-        mWindowType = enumWindowType.staticWindow;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     void Start()

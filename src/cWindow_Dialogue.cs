@@ -758,7 +758,7 @@ public class cWindow_Dialogue : cWindow {
 		}
 	}
 
-	public bool request_Dialogue(ref string textIn, bool hasChoices) {
+	public bool request_Dialogue(ref string textIn, bool hasChoices = false) {
 		this.fullyInit();
 		this.setActive(true, true);		
 		// The TMP target has to be chosen before currentText_Set, because Set clears
@@ -794,7 +794,7 @@ public class cWindow_Dialogue : cWindow {
 		return this.skin_Request_ReturnFalseIfNeedToWait(0);
 	}
 
-	public void skin_ChangeNow(int skinIndexIn, bool playDialogueMgr) {
+	public void skin_ChangeNow(int skinIndexIn, bool playDialogueMgr = true) {
 		this.mSpineHelper_DialogueBox.setSkin(skinIndexIn.ToString());
 		this.mSkin_Current = skinIndexIn;
 

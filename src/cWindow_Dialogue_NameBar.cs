@@ -1,9 +1,7 @@
-using Coffee.SoftMaskForUGUI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static cHapticManager.enumSignals;
 
 /// <summary>
 /// Holds the speaker name text and fades its canvas group in slowly and out quickly.

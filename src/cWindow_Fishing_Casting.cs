@@ -12,7 +12,7 @@ public class cWindow_Fishing_Casting : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = cWindowType.passive;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
         // Passive windows are normally left alone by the two-player window logic; this flag makes
         // this one take part anyway.
         mForceAffect2PlayerwindowEvenIfPassive = true;

@@ -50,7 +50,7 @@ public class cWindow_Fishing_Catching : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = cWindowType.pickOne;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
     void Start()
     {
@@ -128,7 +128,7 @@ public class cWindow_Fishing_Catching : cWindow
         // a catch.
         if ((isFirstTime == true) && (mGameObject_JoyPadButtonsMainGameObject != null))
         {
-            if (cUtil.isConsole() || (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.cAllowedInputMethod.keyboardMouse))
+            if (cUtil.isConsole() || (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_MOUSEKB))
             {
                 mGameObject_JoyPadButtonsMainGameObject.SetActive(true);
 
@@ -155,7 +155,7 @@ public class cWindow_Fishing_Catching : cWindow
             mImage_Fish.sprite = fishingGameData.mMinigame_Catching_FishItemData.mItemNewData.mSprite;
         }
         //line
-        if (fishingGameData.mMinigame_Catching_FishState == cFishingGameData.cCatchingFishState.catching_waitForEntityToPullOnFish)
+        if (fishingGameData.mMinigame_Catching_FishState == cFishingGameManager.FISHSTATE_RESTING)
         {
             mImage_Line_Taught.enabled = false;
             mImage_Line_Slack.enabled = true;
@@ -179,7 +179,7 @@ public class cWindow_Fishing_Catching : cWindow
         // above.
         if (mImage_Line_Taught.enabled == true)
         {
-            if (fishingGameData.mMinigame_Catching_FishState == cFishingGameData.cCatchingFishState.catching_maxTension)
+            if (fishingGameData.mMinigame_Catching_FishState == cFishingGameManager.FISHSTATE_DEADLOCK)
             {
                 // At maximum tension the taut line flickers toward red: green and blue follow the
                 // flicker alpha while red stays at 1.
@@ -260,7 +260,7 @@ public class cWindow_Fishing_Catching : cWindow
         }
 
         //fish move horizontal
-        if (fishingGameData.mMinigame_Catching_FishState == cFishingGameData.cCatchingFishState.catching_caught)
+        if (fishingGameData.mMinigame_Catching_FishState == cFishingGameManager.FISHSTATE_COMPLETE)
         {
             // Once the fish is caught, it slides toward the completion point at a fixed speed and
             // stops within the auto-move distance check. This check also stops a division by zero

@@ -13,7 +13,7 @@ public class cWindow_Fishing_WaitingForBite : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = cWindowType.passive;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     void Start()
@@ -97,11 +97,11 @@ public class cWindow_Fishing_WaitingForBite : cWindow
         }
 
         // Any state other than these two leaves the text as it was.
-        if (fishingGameData.mCurrentState == cFishingGameData.cGameState.waitingForBite_notPulled)
+        if (fishingGameData.mCurrentState == cFishingGameManager.STATE_WAITING_FOR_BITE)
         {
             mText_Reel.text = "Reel";
         }
-        else if (fishingGameData.mCurrentState == cFishingGameData.cGameState.waitingForBite_pulled)
+        else if (fishingGameData.mCurrentState == cFishingGameManager.STATE_LURE_BIT)
         {
             mText_Reel.text = cLanguage.FISHING_BUTTON_WAITINFORBITE_PULL;
         }

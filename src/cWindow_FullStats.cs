@@ -25,7 +25,7 @@ public class cWindow_FullStats : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = cWindowType.pickOne;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
     void Start()
     {

@@ -293,7 +293,7 @@ public class cWindow_Fullmap : cWindow
     }
     void joypad_SetupMapping()
     {
-        this.joypad_CreateExtension(cGUIWindowJoypadExtensionType.STRICT_UPDOWN_MANUAL);
+        this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
         
         this.mButton_Close.joypad_CreateExtension(0.8f, 0.6f);
 

@@ -16,8 +16,8 @@ public class cWindow_Hotbar : cWindow
 		{
 			cWindow_Hotbar.mSpecificClassInstance = this;
 		}
-		// Noncritical and persistent, so it stays open alongside other windows.
-		mWindowType = cGlobals.WINDOW_TYPE.NONCRIT_PERSIST;
+		// Passive and persistent, so it stays open alongside other windows.
+		mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 	}
 
 	public override void fullyInit()

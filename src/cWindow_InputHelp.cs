@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Corner panel that lists the buttons relevant to the current situation for the main player only.
-/// Noncritical and persistent.
+/// Passive and persistent.
 /// </summary>
 public class cWindow_InputHelp : cWindow
 {
@@ -11,7 +11,7 @@ public class cWindow_InputHelp : cWindow
 	{
 		this.mOriginalLocalScale = base.transform.localScale;
 		cWindow_InputHelp.mSpecificClassInstance = this;
-		this.mWindowType = cGlobals.WINDOW_TYPE.NONCRIT_PERSIST;
+		this.mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 		// All helper rows start hidden. m_TotalVisible tracks how many are in use.
 		for (int i = 0; i < this.m_InputHelpers.Length; i++)
 		{

@@ -13,7 +13,7 @@ public class cWindow_InteractionDescription : cWindow
 		this.mOriginalLocalScale = base.transform.localScale;
 		// Starts hidden until setCurrentText activates it.
 		this.gameObject.SetActive(false);
-		this.mWindowType = cGlobals.WINDOW_TYPE.NONCRIT_PERSIST;
+		this.mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 	}
 
 	private void Start()

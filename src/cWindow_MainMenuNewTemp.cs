@@ -105,7 +105,7 @@ public class cWindow_MainMenuNewTemp : cWindow
 			this.setActive(false, true);
 			// Closes this menu first and hands control to the save-slot window to pick a slot for
 			// the new game.
-			cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.state_Set(cWindow_MainMenu_GameSaveSlots.state.newGame_ShowPickGameSaveSlot);
+			cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_CHOOSE_GAME_SAVE);
 			return true;
 		}
 		else if (bIn == this.m_Button_Exit)

@@ -71,7 +71,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
 
         this.mOriginalLocalScale = this.transform.localScale;
         mSpecificClassInstance = this;
-        this.mWindowType = cWindow.Enum_WindowType.DEFAULT;
+        this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 
         //Turn off the debug text initially on mainmenu no matter what
         if(mText_DebugString != null)
@@ -134,7 +134,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
                                       i,
                                       null,
                                       ((trans.GetChild(0).GetComponent<CanvasGroup>() != null) ? trans.GetChild(0) : null),
-                                      Enum_button_groupType.NONE);
+                                      cWindow.AUDIOTYPE_NONE);
         }
 
         Transform buttonCentreSlot = transform.Find("buttonSlot_Centre");
@@ -149,16 +149,16 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         mButton_Options     = this.button_CreateFromUIImageTransform(this.transform.Find("options"));
         mButton_Back        = this.button_CreateFromUIImageTransform(this.transform.Find("back"), 
                                                                      null,
-                                                                     Enum_button_groupType.NONE,
-                                                                     Enum_button_layoutType.ANCHOR_BOTTOM_LEFT);
+                                                                     0,
+                                                                     cWindow.AUDIOTYPE_BACK);
         mButton_EnterGame   = this.button_CreateFromUIImageTransform(this.transform.Find("enterGame"),
                                                                      null,
-                                                                     Enum_button_groupType.NONE,
-                                                                     Enum_button_layoutType.ANCHOR_BOTTOM_RIGHT);
+                                                                     0,
+                                                                     cWindow.AUDIOTYPE_CONFIRM);
         mButton_DeleteSave  = this.button_CreateFromUIImageTransform(this.transform.Find("deleteSave"),
                                                                      null,
-                                                                     Enum_button_groupType.NONE,
-                                                                     Enum_button_layoutType.ANCHOR_BOTTOM_LEFT);
+                                                                     0,
+                                                                     cWindow.AUDIOTYPE_BACK);
         Transform exitTrans = this.transform.Find("exitGame");
         if( exitTrans != null )
         {

@@ -105,9 +105,9 @@ public class cWindow_Message : cWindow
 		mPositionAnchorY = 0.45f;
 		windowPosition_Set();
 		backdrop_Create(base.transform.Find("backdrop"));
-		mButton_No = button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), (Transform)null, 0, 4);
-		mButton_Yes = button_CreateFromUIImageTransform(base.transform.Find("buttonSubmit"), (Transform)null, 0, 3);
-		mButton_OK = button_CreateFromUIImageTransform(base.transform.Find("buttonOK"), (Transform)null, 0, 3);
+		mButton_No = button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, 0, 4);
+		mButton_Yes = button_CreateFromUIImageTransform(base.transform.Find("buttonSubmit"), null, 0, 3);
+		mButton_OK = button_CreateFromUIImageTransform(base.transform.Find("buttonOK"), null, 0, 3);
 		Transform child = base.transform.Find("imageContext");
 		if ((Object)(object)child != (Object)null)
 		{
@@ -116,7 +116,7 @@ public class cWindow_Message : cWindow
 		child = base.transform.Find("stringInputField");
 		if ((Object)(object)child != (Object)null)
 		{
-			mButton_StringInput = button_CreateFromUIImageTransform(child, (Transform)null, 0, 1);
+			mButton_StringInput = button_CreateFromUIImageTransform(child, null, 0, 1);
 		}
 		child = base.transform.Find("imgNamebar/text");
 		if ((Object)(object)child != (Object)null)
@@ -304,7 +304,7 @@ public class cWindow_Message : cWindow
 		{
 			if (cWindow_Message_Entry.mStaticContainer[i] != null && cWindow_Message_Entry.mStaticContainer[i].mIsActive && cWindow_Message_Entry.mStaticContainer[i].mSourcePlayer == p)
 			{
-				cWindow_Message_Entry.mStaticContainer[i].setActive(aValue: false);
+				cWindow_Message_Entry.mStaticContainer[i].setActive(valIn: false);
 			}
 		}
 		if (mWindowMessageEntry_Current != null && mWindowMessageEntry_Current.mSourcePlayer == p)
@@ -342,11 +342,11 @@ public class cWindow_Message : cWindow
 		{
 			if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
 			{
-				mOnScreenKeyboardModule.setActive(aValue: false);
+				mOnScreenKeyboardModule.setActive(valIn: false);
 			}
 			// The keyboard is turned off before the entry is released, so it does not stay open
 			// for the next message.
-			mWindowMessageEntry_Current.setActive(aValue: false);
+			mWindowMessageEntry_Current.setActive(valIn: false);
 			mWindowMessageEntry_Current = null;
 		}
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findNextInQueue();
@@ -356,7 +356,7 @@ public class cWindow_Message : cWindow
 		}
 		else
 		{
-			setActive(aValue: false, animateTransitionToo: true);
+			setActive(valIn: false, notifyJoypad: true);
 		}
 	}
 
@@ -386,7 +386,7 @@ public class cWindow_Message : cWindow
 		{
 			for (int i = 0; i < mButton_InvSlot.Length; i++)
 			{
-				mButton_InvSlot[i].setActive(aValue: false);
+				mButton_InvSlot[i].setActive(valIn: false);
 			}
 			return;
 		}
@@ -401,14 +401,14 @@ public class cWindow_Message : cWindow
 		{
 			if (j < itemTotalIn)
 			{
-				mButton_InvSlot[j].setActive(aValue: true);
+				mButton_InvSlot[j].setActive(valIn: true);
 				mButton_InvSlot[j].mLinkedItem = itemArrayIn[j];
 				mButton_InvSlot[j].setFromItem(itemArrayIn[j], null, true);
 				mButton_InvSlot[j].mRectTransform.localPosition = new Vector2(startX + (float)j * slotSpacing, mButton_InvSlot[j].mRectTransform.localPosition.y);
 			}
 			else
 			{
-				mButton_InvSlot[j].setActive(aValue: false);
+				mButton_InvSlot[j].setActive(valIn: false);
 			}
 		}
 		// Once item slots are visible, the buttons switch to a nearest-button search so the joypad
@@ -444,21 +444,21 @@ public class cWindow_Message : cWindow
 		mAction_No = actionOnNoPressedIn;
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: false);
+			mButton_OK.setActive(valIn: false);
 		}
 		if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: true);
+			mButton_Yes.setActive(valIn: true);
 			mButton_Yes.setText(ref cLanguage.GUI_MESSAGE_YES_NO_YESBUTTONTITLE);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: true);
+			mButton_No.setActive(valIn: true);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
-			mProgressBarWAIT.setActive(aValue: false);
+			mProgressBarWAIT.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
 		{
@@ -487,11 +487,11 @@ public class cWindow_Message : cWindow
 		}
 		// The window is activated before the keyboard is set up, so the keyboard and its joypad
 		// focus are set on a visible window.
-		setActive(aValue: true, animateTransitionToo: true);
+		setActive(valIn: true, notifyJoypad: true);
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null && allowStringInput)
 		{
 			mOnScreenKeyboardModule.setAboutToUse(stringInput_StartingString, stringInputType, stringInputMaxChars);
-			mOnScreenKeyboardModule.setActive(aValue: true);
+			mOnScreenKeyboardModule.setActive(valIn: true);
 			// The keyboard takes more room, so the window is pushed higher than the default 0.05.
 			requestComplete(0.1f);
 			setJoypadGUINav(p);
@@ -501,7 +501,7 @@ public class cWindow_Message : cWindow
 		{
 			if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 			{
-				mOnScreenKeyboardModule.setActive(aValue: false);
+				mOnScreenKeyboardModule.setActive(valIn: false);
 			}
 			requestComplete(0.05f);
 			setJoypadGUINav(p);
@@ -539,25 +539,25 @@ public class cWindow_Message : cWindow
 		// If there is no OK button, Yes stands in for it with the OK caption.
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: true);
+			mButton_OK.setActive(valIn: true);
 			mButton_OK.setText(ref cLanguage.GUI_MESSAGE_OK_YESBUTTONTITLE);
 			if (mButton_Yes != null)
 			{
-				mButton_Yes.setActive(aValue: false);
+				mButton_Yes.setActive(valIn: false);
 			}
 		}
 		else if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: true);
+			mButton_Yes.setActive(valIn: true);
 			mButton_Yes.setText(ref cLanguage.GUI_MESSAGE_OK_YESBUTTONTITLE);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: false);
+			mButton_No.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
-			mProgressBarWAIT.setActive(aValue: false);
+			mProgressBarWAIT.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
 		{
@@ -569,11 +569,11 @@ public class cWindow_Message : cWindow
 		}
 		if (mButton_StringInput != null)
 		{
-			mButton_StringInput.setActive(aValue: false);
+			mButton_StringInput.setActive(valIn: false);
 		}
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
 		{
@@ -609,19 +609,19 @@ public class cWindow_Message : cWindow
 		mAction_No = null;
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: false);
+			mButton_OK.setActive(valIn: false);
 			if (mButton_Yes != null)
 			{
-				mButton_Yes.setActive(aValue: false);
+				mButton_Yes.setActive(valIn: false);
 			}
 		}
 		else if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: false);
+			mButton_Yes.setActive(valIn: false);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: false);
+			mButton_No.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
@@ -637,11 +637,11 @@ public class cWindow_Message : cWindow
 		}
 		if (mButton_StringInput != null)
 		{
-			mButton_StringInput.setActive(aValue: false);
+			mButton_StringInput.setActive(valIn: false);
 		}
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
 		{
@@ -685,19 +685,19 @@ public class cWindow_Message : cWindow
 		mAction_No = null;
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: false);
+			mButton_OK.setActive(valIn: false);
 		}
 		if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: false);
+			mButton_Yes.setActive(valIn: false);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: false);
+			mButton_No.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
-			mProgressBarWAIT.setActive(aValue: false);
+			mProgressBarWAIT.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
 		{
@@ -705,11 +705,11 @@ public class cWindow_Message : cWindow
 		}
 		if (mButton_StringInput != null)
 		{
-			mButton_StringInput.setActive(aValue: false);
+			mButton_StringInput.setActive(valIn: false);
 		}
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
 		{
@@ -745,21 +745,21 @@ public class cWindow_Message : cWindow
 		setProgressBar(0f, 1f, immediate: true);
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: false);
+			mButton_OK.setActive(valIn: false);
 		}
 		if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: false);
+			mButton_Yes.setActive(valIn: false);
 			mButton_Yes.setText(ref cLanguage.GUI_MESSAGE_YES_NO_YESBUTTONTITLE);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: false);
+			mButton_No.setActive(valIn: false);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
-			mProgressBarWAIT.setActive(aValue: false);
+			mProgressBarWAIT.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
 		{
@@ -771,7 +771,7 @@ public class cWindow_Message : cWindow
 		}
 		if (mButton_StringInput != null)
 		{
-			mButton_StringInput.setActive(aValue: false);
+			mButton_StringInput.setActive(valIn: false);
 		}
 		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
 		{
@@ -790,10 +790,10 @@ public class cWindow_Message : cWindow
 		{
 			setTitle(ref titleIn);
 		}
-		setActive(aValue: true, animateTransitionToo: true);
+		setActive(valIn: true, notifyJoypad: true);
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		requestComplete(0.05f);
 		setJoypadGUINav(p);
@@ -816,21 +816,21 @@ public class cWindow_Message : cWindow
 		setProgressBar(0f, 1f, immediate: true);
 		if (mButton_OK != null)
 		{
-			mButton_OK.setActive(aValue: false);
+			mButton_OK.setActive(valIn: false);
 		}
 		if (mButton_Yes != null)
 		{
-			mButton_Yes.setActive(aValue: false);
+			mButton_Yes.setActive(valIn: false);
 			mButton_Yes.setText(ref cLanguage.GUI_MESSAGE_YES_NO_YESBUTTONTITLE);
 		}
 		if (mButton_No != null)
 		{
-			mButton_No.setActive(aValue: false);
+			mButton_No.setActive(valIn: false);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
 		if ((Object)(object)mProgressBarWAIT != (Object)null)
 		{
-			mProgressBarWAIT.setActive(aValue: false);
+			mProgressBarWAIT.setActive(valIn: false);
 		}
 		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
 		{
@@ -842,7 +842,7 @@ public class cWindow_Message : cWindow
 		}
 		if (mButton_StringInput != null)
 		{
-			mButton_StringInput.setActive(aValue: false);
+			mButton_StringInput.setActive(valIn: false);
 		}
 		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
 		{
@@ -860,10 +860,10 @@ public class cWindow_Message : cWindow
 		{
 			setTitle(ref titleIn);
 		}
-		setActive(aValue: true, animateTransitionToo: true);
+		setActive(valIn: true, notifyJoypad: true);
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		requestComplete(0.05f);
 		setJoypadGUINav(p);
@@ -877,7 +877,7 @@ public class cWindow_Message : cWindow
 		// 20 and 0.1 adds 40.
 		targetPosition.y += mOnScreenPosition_FromWindowPositionSet.y * autoMoveUpPercentage;
 		windowPosition_SetAutoMove(targetPosition);
-		setActive(aValue: true, animateTransitionToo: true);
+		setActive(valIn: true, notifyJoypad: true);
 	}
 
 	/// <summary>
@@ -1046,12 +1046,12 @@ public class cWindow_Message : cWindow
 	{
 		// The game timer stays paused while any message is open. The flag is cleared in
 		// onDeactivated.
-		cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_MESSAGEOPEN, pausedCondition: true);
+		cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_MESSAGEOPEN, valIn: true);
 	}
 
 	public override void onDeactivated()
 	{
-		cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_MESSAGEOPEN, pausedCondition: false);
+		cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_MESSAGEOPEN, valIn: false);
 		// On close, every pooled entry is released, including queued ones not yet shown.
 		cWindow_Message_Entry.ensureAllSetInactive();
 	}
@@ -1084,7 +1084,7 @@ public class cWindow_Message : cWindow
 			// existing object rather than keeping a reference to the caller's item.
 			if (mItemReceivedNotification_Items[mItemReceivedNotification_Total] == null)
 			{
-				mItemReceivedNotification_Items[mItemReceivedNotification_Total] = new cItem(null, 0L);
+				mItemReceivedNotification_Items[mItemReceivedNotification_Total] = new cItem(null, 0);
 			}
 			mItemReceivedNotification_Items[mItemReceivedNotification_Total].set(i, false);
 			mItemReceivedNotification_Items[mItemReceivedNotification_Total].mQuantity = quantityOverrideIn;
@@ -1291,7 +1291,7 @@ public class cWindow_Message : cWindow
 	{
 		if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
 		{
-			mOnScreenKeyboardModule.setActive(aValue: false);
+			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
 		// The source entity and item are captured before the current entry is cleared by
 		// closeCurrentAndGetNext.

@@ -68,7 +68,7 @@ public class cWindow_Minimap : cWindow {
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = eWindowType.Minimap;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     public override void fullyInit()
@@ -267,13 +267,13 @@ public class cWindow_Minimap : cWindow {
 
                 // A RIGHT_BACK_HOME POI, or no region at all, fades the label out rather than
                 // naming it.
-                if (mRegion_CurrentlySynced != null && mRegion_CurrentlySynced.mType != cPOIData.RIGHT_BACK_HOME)
+                if (mRegion_CurrentlySynced != null && mRegion_CurrentlySynced.mType != DBPOI.BASETYPE_BLOODSPAWN)
                 {
                     string tString = (cTextCol.underline_Gold(cTextCol.size_Header1(cTextCol.gold(mRegion_CurrentlySynced.mLanguage.getName()))));
                     if (mRegion_CurrentlySynced.mProsperityData != null)
                     {
 
-                        if(mRegion_CurrentlySynced.mType == cPOIData.ATTENDANCE_REGION)
+                        if(mRegion_CurrentlySynced.mType == DBPOI.BASETYPE_DUNGEON_COMPLETEABLE)
                         {
                             // Truncates rather than rounds: a value of 0.999 shows as 99%.
                             tString += "\n" + cLanguage.GUI_MINIMAP_COMPLETE + ": " + ((int)(mRegion_CurrentlySynced.mProsperityData.mValue.mCurrent * 100f)).ToString() + "%";

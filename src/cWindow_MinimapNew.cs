@@ -19,7 +19,7 @@ public class cWindow_MinimapNew : cWindow {
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = eWindowType.Minimap;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     public override void fullyInit()

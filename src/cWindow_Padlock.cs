@@ -48,7 +48,7 @@ public class cWindow_Padlock : cWindow
 	{
 		mOriginalLocalScale = transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = (int)enumWindowType.Normal;
+		mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 	void Start()
 	{

@@ -21,7 +21,7 @@ public class cWindow_Padlock_Dial
 
     public cSpineHelper mSpineHelper;
 
-    public void modValue(int amountIn, bool doAnimNow, bool wasFromLeftPress)
+    public void modValue(int amountIn, bool doAnimNow = true, bool wasFromLeftPress = false)
     {
         // The value wraps within 0 to 9 by snapping to the opposite end. This is exact only for
         // steps of ±1; for example, 0 − 1 gives 9 and 9 + 1 gives 0.

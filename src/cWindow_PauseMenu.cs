@@ -40,7 +40,7 @@ public class cWindow_PauseMenu : cWindow
 	{
 		mOriginalLocalScale = transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = (int)enumWindowType.Strong;
+		mWindowType = cWindow.WINDOWTYPE_CRITICAL;
 	}
 	void Start()
 	{
@@ -133,7 +133,7 @@ public class cWindow_PauseMenu : cWindow
 		}
 		else
 		{
-			cActionManager.processAction(new cAction(enumAction.ExitGame_Specific));
+			cActionManager.processAction(new cAction(cActionManager.ACTION_GAMESTATE_GAME_GOBACKTOMAINMENU_REQUEST));
 		}
 	}
 	public static void ExitProcess_Set(enumExitType typeIn)
@@ -176,7 +176,7 @@ public class cWindow_PauseMenu : cWindow
 					// Closes itself first so the confirmation message is not shown over the pause
 					// menu.
 					setActive(false, true);
-					cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT, new cAction(enumAction.Game2PUnlinkAllProcess), null, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT_TITLE);
+					cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT, new cAction(cActionManager.ACTION_GAMESTATE_GAME_PLAYER2_LEAVE), null, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT_TITLE);
 				}
 			}
 			else if (cUtil.isPC())

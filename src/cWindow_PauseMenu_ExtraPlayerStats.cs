@@ -20,7 +20,7 @@ public class cWindow_PauseMenu_ExtraPlayerStats : cWindow
 	private void Awake()
 	{
 		mOriginalLocalScale = transform.localScale;
-		mWindowType = (int)enumWindowType.Contextual;
+		mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 	}
 	void Start()
 	{

@@ -73,7 +73,7 @@ public class cWindow_PlayerMenu : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = (int)eCommonWindowTypes.PlayerMenu;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
     // Use this for initialization
@@ -98,9 +98,9 @@ public class cWindow_PlayerMenu : cWindow
 
         backdrop_Create(transform.Find("backdrop"));
 
-        // The close button uses the BACKORCANCEL type. Clicking it closes the window, the same as
+        // The close button uses the back sound. Clicking it closes the window, the same as
         // a cancel request.
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, (int)cGUIButton.buttonType.BACKORCANCEL);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
 
         
 
@@ -127,7 +127,7 @@ public class cWindow_PlayerMenu : cWindow
                 mPlayerMenuButtons[i] = PMB;
                 // Each button's label must be on its first child.
                 PMB.mText = T_.GetChild(0).GetComponent<TextMeshProUGUI>();
-                PMB.mButton = button_CreateFromUIImageTransform(T_, null, -1, (int)cGUIButton.buttonType.DONT_PLAY_SFX_WHEN_PRESSED);
+                PMB.mButton = button_CreateFromUIImageTransform(T_, null, -1, cWindow.AUDIOTYPE_NONE);
                 // All slots start hidden. sync shows the ones the current page needs.
                 PMB.setActive(false);
             }
@@ -227,11 +227,11 @@ public class cWindow_PlayerMenu : cWindow
     }
     void joypad_SetupMapping()
     {
-        joypad_CreateExtension(0.0f);
+        joypad_CreateExtension(0);
 
         cGUIButton B = null;
         int buttonLastPressedRotationIndexFix;
-        cGUIButton_ExtensionJoypad E = null;
+        cJoypadExtension_Button E = null;
         for (int i = 0; i < mPlayerMenuButtons.Length; ++i)
         {
             B = mPlayerMenuButtons[i].mButton;
@@ -259,7 +259,7 @@ public class cWindow_PlayerMenu : cWindow
             E.setR(mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight);
         }
 
-        cGUIButton_ExtensionJoypad Ex;
+        cJoypadExtension_Button Ex;
         Ex = mPageSystem.mButton_PageNext.joypad_CreateExtension(0.8f, 0.6f);
         Ex.setD(mButton_Close);
         Ex.setL(mPageSystem.mButton_PagePrev);

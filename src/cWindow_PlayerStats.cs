@@ -58,7 +58,7 @@ public class cWindow_PlayerStats : cWindow
         {
             mSpecificClassInstance = this;
         }
-        mWindowType = (int)eCommonWindowTypes.PlayerStats;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 
         if(m_Quest_Text !=null && m_Quest_Backdrop != null)
         {
@@ -240,7 +240,7 @@ public class cWindow_PlayerStats : cWindow
         }
     }
 
-    public void syncFromBattle(bool shouldQuestBeShown)
+    public void syncFromBattle(bool shouldQuestBeShown = false)
     {
         if (shouldQuestBeShown == true)
         {
@@ -327,7 +327,7 @@ public class cWindow_PlayerStats : cWindow
     /// </summary>
     static string m_Quest_CurrentString = "";
 
-    public void syncAllToEntity(cEntity e, bool immediateOrFirstTime, bool forceSyncNames)
+    public void syncAllToEntity(cEntity e, bool immediateOrFirstTime = false, bool forceSyncNames = false)
     {
         if (e == null)
         {
@@ -529,7 +529,7 @@ public class cWindow_PlayerStats : cWindow
             }
         }
     }
-    public void syncCompanion_HPOnly(cEntity e, bool immediately)
+    public void syncCompanion_HPOnly(cEntity e, bool immediately = false)
     {
         // Companion updates are only applied when they are for the entity the companion module
         // currently shows.

@@ -26,7 +26,7 @@ public class cWindow_PortalProgressIndicator : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = cWindow.WindowType.Normal;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
         // The spine helper is built in Awake, before fullyInit, because sync uses it on the first
         // show and fullyInit may not have run yet.
         mBundrop_SpineHelper = new cSpineHelper(mBundrop_Spine, anim_HandleEvent);
@@ -154,9 +154,9 @@ public class cWindow_PortalProgressIndicator : cWindow
         if (mBundrop_MainObject && isFirstTime && mSourcePortal != null)
         {
             // The bundrop block is hidden entirely when the portal has no bundrop switch (Null).
-            mBundrop_MainObject.gameObject.SetActive(mSourcePortal.m_BundropSwitch != eSwitchDBName.Null);
+            mBundrop_MainObject.gameObject.SetActive(mSourcePortal.m_BundropSwitch != DBSwitchTQ.GlobalSwitch.Null);
             
-            if (mSourcePortal.m_BundropSwitch != eSwitchDBName.Null)
+            if (mSourcePortal.m_BundropSwitch != DBSwitchTQ.GlobalSwitch.Null)
             {
                 if (DBSwitch.hasBeenActivated(mSourcePortal.m_BundropSwitch))
                 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Rewired;
 using UnityEngine.EventSystems;
 
 /// <summary>
@@ -61,7 +60,7 @@ public class cWindow_QuestLog : cWindow
     private void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = cWindow.WindowType.Tall;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
     
     private void Start()
@@ -81,7 +80,7 @@ public class cWindow_QuestLog : cWindow
         
         backdrop_Create(transform.Find("backdrop"));
         
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), buttonTextDefaultCaps: 4);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), audioType: 4);
         
         
         // button creation
@@ -100,7 +99,7 @@ public class cWindow_QuestLog : cWindow
             // Map buttons are never created here, so every map-button branch below stays unused
             // while this is null.
             mQuestEntry[n].mButton_Map = null;
-            mQuestEntry[n].mButton = button_CreateFromUIImageTransform(t, buttonTextDefaultCaps: 1);
+            mQuestEntry[n].mButton = button_CreateFromUIImageTransform(t, audioType: 1);
             mQuestEntry[n].mText = t.GetChild(0).GetComponent<TextMeshProUGUI>();
             mQuestEntry[n].mImage_Complete = t.GetChild(1).GetComponent<Image>();
         }
@@ -155,7 +154,7 @@ public class cWindow_QuestLog : cWindow
         for (int n = 0; n < mQuestEntry.Length; n++)
         {
             // Each row links up to the row above, or to the close button from the first row.
-            mQuestEntry[n].mButton.joypad_CreateExtension(reselectPosPerc: 0.6f).setU(n == 0 ? mButton_Close : mQuestEntry[n - 1].mButton).setR(mQuestEntry[n].mButton_Map);
+            mQuestEntry[n].mButton.joypad_CreateExtension(anchorX: 0.6f).setU(n == 0 ? mButton_Close : mQuestEntry[n - 1].mButton).setR(mQuestEntry[n].mButton_Map);
             
             if (n + 1 < mQuestEntry.Length)
                 mQuestEntry[n].mButton.mExtension_Joypad.setD(mQuestEntry[n + 1].mButton, mPageSystem.mButton_PageNext);
@@ -164,7 +163,7 @@ public class cWindow_QuestLog : cWindow
             
             if (mQuestEntry[n].mButton_Map != null)
             {
-                mQuestEntry[n].mButton_Map.joypad_CreateExtension(reselectPosPerc: 0.8f).setU(n == 0 ? mButton_Close : mQuestEntry[n - 1].mButton_Map)
+                mQuestEntry[n].mButton_Map.joypad_CreateExtension(anchorX: 0.8f).setU(n == 0 ? mButton_Close : mQuestEntry[n - 1].mButton_Map)
                     .setL(mQuestEntry[n].mButton)
                     .setR(mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight);
                 
@@ -177,12 +176,12 @@ public class cWindow_QuestLog : cWindow
         }
 
 
-        mPageSystem.mButton_PageNext.joypad_CreateExtension(reselectPosPerc: 0.8f)
+        mPageSystem.mButton_PageNext.joypad_CreateExtension(anchorX: 0.8f)
             .setD(mButton_Close)
             .setL(mPageSystem.mButton_PagePrev)
             .setR(mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight);
         
-        mPageSystem.mButton_PagePrev.joypad_CreateExtension(reselectPosPerc: 0.8f)
+        mPageSystem.mButton_PagePrev.joypad_CreateExtension(anchorX: 0.8f)
             .setD(mButton_Close)
             .setL(mPageSystem.mButton_PageNext)
             .setR(mPageSystem.mButton_PageNext);
@@ -201,7 +200,7 @@ public class cWindow_QuestLog : cWindow
             reverseIndex++;
         }
         
-        mButton_Close.joypad_CreateExtension(reselectPosPerc: 0.8f)
+        mButton_Close.joypad_CreateExtension(anchorX: 0.8f)
             .setU(mPageSystem.mButton_PagePrev)
             .setD(mQuestEntry[0].mButton, mPageSystem.mButton_PagePrev)
             .setR(mPageSystem.mButton_PageNext);

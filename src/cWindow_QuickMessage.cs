@@ -1,6 +1,4 @@
 using System.Runtime.CompilerServices;
-using DG.Tweening;
-using Rewired;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,7 +24,7 @@ public class cWindow_QuickMessage : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = cWindow.WindowType.Normal;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
     }
     
     private void Start()
@@ -76,7 +74,7 @@ public class cWindow_QuickMessage : cWindow
             if (mSpecificClassInstance.mTextMain != null)
                 mSpecificClassInstance.mTextMain.text = textIn;
             mSpecificClassInstance.setActive(true, true);
-            mSpecificClassInstance.mUnityAnimationHelper.play(ANIMNAME, false, forceShow: forceShow);
+            mSpecificClassInstance.mUnityAnimationHelper.play(ANIMNAME, false, forceReplay: forceShow);
         }
     }
     #endregion

@@ -4,7 +4,6 @@ using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Rewired;
 using UnityEngine.EventSystems;
 
 /// <summary>
@@ -37,7 +36,7 @@ public class cWindow_Respawn_CrystalBean : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = cWindow.WindowType.Tall;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
         // Needed so clicks still reach this window while the player is dead.
         mCanBeClickedWhenPlayerIsDead = true;
     }
@@ -59,8 +58,8 @@ public class cWindow_Respawn_CrystalBean : cWindow
         
         backdrop_Create(transform.Find("backdrop"));
         
-        mButton_Close = button_CreateFromUIImageTransform(mButton_Close_Transform, buttonTextDefaultCaps: 4);
-        mButton_Submit = button_CreateFromUIImageTransform(mButton_Submit_Transform, buttonTextDefaultCaps: 3);
+        mButton_Close = button_CreateFromUIImageTransform(mButton_Close_Transform, audioType: 4);
+        mButton_Submit = button_CreateFromUIImageTransform(mButton_Submit_Transform, audioType: 3);
         
         mItemSlot = button_CreateFromUIImageTransform_AsInvSlot(mItemGUISlot_Transform);
 
@@ -103,7 +102,7 @@ public class cWindow_Respawn_CrystalBean : cWindow
         if (mButton_Submit != null)
         {
             // setup linkings, since one updating poses a problem
-            mButton_Submit.joypad_CreateExtension(reselectPosPerc: 0.8f)
+            mButton_Submit.joypad_CreateExtension(anchorX: 0.8f)
                 .setL(mButton_Close, mButton_Submit)
                 .setR(mButton_Close, mButton_Submit);
         }
@@ -111,7 +110,7 @@ public class cWindow_Respawn_CrystalBean : cWindow
         if (mButton_Close != null)
         {
             // setup linkings, since one updating poses a problem
-            mButton_Close.joypad_CreateExtension(reselectPosPerc: 0.8f)
+            mButton_Close.joypad_CreateExtension(anchorX: 0.8f)
                 .setL(mButton_Submit, mButton_Close)
                 .setR(mButton_Submit, mButton_Close);
         }
@@ -136,7 +135,7 @@ public class cWindow_Respawn_CrystalBean : cWindow
             // Shows 0 when there is no entity, inventory or bean item.
             long quant = (mCurrentRequestedEntity != null && mCurrentRequestedEntity.mInventory != null && DBItem.mDefaultItemCrystalBean != null) ? mCurrentRequestedEntity.mInventory.getQuantity(DBItem.mDefaultItemCrystalBean) : 0;
             if (mItemSlot != null)
-                mItemSlot.setFromItemData_Crafting(DBItem.mDefaultItemCrystalBean, quant, showValid: false, showQuantity: true);
+                mItemSlot.setFromItemData_Crafting(DBItem.mDefaultItemCrystalBean, quant, quantityAsBlank: false, hasEnoughQuantity: true);
         }
 
         syncProgressBar();

@@ -17,7 +17,7 @@ public class cWindow_SmartBoxModular : cWindow
     public void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = enumWindowTypeTemp.SmartBox;
+        mWindowType = cWindow.WINDOWTYPE_PASSIVE;
         mResetPositionEverytimeSetActive = false; // Because I never want the Smart Box following the cursor
 
         cGUIManager.smartBox_AddWindow(this, mIsMainSmartBox);
@@ -374,7 +374,7 @@ public class cWindow_SmartBoxModular : cWindow
             {
                 // The Home type labels the prosperity value as completion instead of prosperity.
                 // Both show it as an integer percent.
-                if(p.mType == (int)enumPOIType.Home)
+                if(p.mType == DBPOI.BASETYPE_SETTLEMENT)
                     text.text += "\n" + cLanguage.GUI_MINIMAP_COMPLETE + ": " + cUtil.floatToPercentInt(p.mProsperityData.getProsperityValue()).ToString() + "%";
                 else
                     text.text += "\n" + cLanguage.GUI_MINIMAP_PROSPERITY + ": " + cUtil.floatToPercentInt(p.mProsperityData.getProsperityValue()).ToString() + "%";
@@ -393,7 +393,7 @@ public class cWindow_SmartBoxModular : cWindow
         // mobile with touch input it is a tappable button instead of a glyph and label.
         if (cWindow_Fullmap.mSpecificClassInstance != null && cWindow_Fullmap.mSpecificClassInstance.isContext_FastTravel())
         {
-            if(cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cPlayerInput.INPUTMETHOD_TOUCH)
+            if(cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
                 module_AddInputHelp_MobileButton(cLanguage.GUI_POIMAP_FASTTRAVEL_TO, new cAction(850));
             else
                 module_AddInputHelp(mLinkedPlayer.mInputManager_Mem.buttonWrapper_GetSprite_GUI_Submit(), cLanguage.GUI_POIMAP_FASTTRAVEL_TO);
@@ -557,7 +557,7 @@ public class cWindow_SmartBoxModular : cWindow
                     // context is enabled.
                     if (cUtil.isNintendoSwitch())
                     {
-                        if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cPlayerInput.INPUTMETHOD_TOUCH)
+                        if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
                         {
                             mButtonUse.setActive(true);
                             mGameObject_JoypadHelp.SetActive(false);
@@ -621,7 +621,7 @@ public class cWindow_SmartBoxModular : cWindow
             bool BREAKPOINTUSING = false;
             // With touch as the latest input on mobile, only a tappable button is shown. The move
             // and take-all hints appear only on the non-touch path.
-            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cPlayerInput.INPUTMETHOD_TOUCH)
+            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
             {
                 string s = cGameChanger.item_ClickContext_PreviewString(windowIn, itemActualIn, itemData_IfNotItem_In, mLinkedPlayer, out _);
                 if (s != "")
@@ -720,15 +720,15 @@ public class cWindow_SmartBoxModular : cWindow
             }
 
             // Power gems list the gear they apply to. "Weapon and armour" adds two headers.
-            if(iD.mCraftData_CanBeNull != null && iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType != DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_NOTPOWERUP)
+            if(iD.mCraftData_CanBeNull != null && iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType != DBRecipe.POWERUPGEM__APPLICATION_NONE)
             {
                 module_AddSpacer();
                 module_AddTextQuick(cLanguage.CRAFT_RECIPE_POWERUPGEM_CANBEAPPLIEDTO);
-                if(iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_WEAPONONLY)
+                if(iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBRecipe.POWERUPGEM__APPLICATION_WEAPONONLY)
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_WEAPON_ONLY);
-                else if (iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_ARMOURONLY)
+                else if (iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBRecipe.POWERUPGEM__APPLICATION_ARMOURONLY)
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_ARMOUR_ONLY);
-                else if (iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_WEAPONANDARMOUR)
+                else if (iD.mCraftData_CanBeNull.mPowerGem_EquipmentApplicationType == DBRecipe.POWERUPGEM__APPLICATION_ANY)
                 {
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_WEAPON);
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_ARMOUR);
@@ -751,7 +751,7 @@ public class cWindow_SmartBoxModular : cWindow
         if (mButtonUse == null)
             return;
 
-        if (itemDataIn.mBaseType == DBItem.ITEM_BASETYPE_EQUIPMENT && belongsToEntity)
+        if (itemDataIn.mBaseType == DBItem.BASETYPE_EQUIPMENT && belongsToEntity)
         {
             mButtonUse.mImage.color = cColor.mUnityColor_GUI_White;
             mButtonUse_ContextImage_Arrow.gameObject.SetActive(true);
@@ -943,11 +943,11 @@ public class cWindow_SmartBoxModular : cWindow
             if(DBRecipeTQ.isPowerUpGem(r, out int applicationType))
             {
                 module_AddTextQuick(cLanguage.CRAFT_RECIPE_POWERUPGEM_CANBEAPPLIEDTO);
-                if (applicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_WEAPONONLY)
+                if (applicationType == DBRecipe.POWERUPGEM__APPLICATION_WEAPONONLY)
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_WEAPON_ONLY);
-                else if (applicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_ARMOURONLY)
+                else if (applicationType == DBRecipe.POWERUPGEM__APPLICATION_ARMOURONLY)
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_ARMOUR_ONLY);
-                else if (applicationType == DBItemCraftData.ENUM_POWERGEMAPPLICATIONTYPE_WEAPONANDARMOUR)
+                else if (applicationType == DBRecipe.POWERUPGEM__APPLICATION_ANY)
                 {
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_WEAPON);
                     module_Header(cLanguage.CRAFT_RECIPE_POWERUPGEM_APPLYTO_ARMOUR);
@@ -977,7 +977,7 @@ public class cWindow_SmartBoxModular : cWindow
             if (r.mResult != null)
                 setFromItem_LastDetailsOnly(null, r.mResult);
 
-            if(r.mType == DBRecipe.RECIPE_TYPE_NORMAL)
+            if(r.mType == DBRecipe.BASETYPE_GENERIC)
             {
                 module_Header("Ingredients");
                 for (int i = 0; i < r.mIngredients.Length; i++)
@@ -1082,7 +1082,7 @@ public class cWindow_SmartBoxModular : cWindow
             module_Header(type, cColor.mColor_Green);
         }
 
-        if(d.mBaseType != DBAbility.ABILITY_TYPE_PASSIVE)
+        if(d.mBaseType != DBAbility.BASETYPE_PASSIVE)
         {
             // The cost is cut by integer division after scaling by 100. 12.75 becomes 1275 / 100 =
             // 12, so the fraction is dropped.
@@ -1120,7 +1120,7 @@ public class cWindow_SmartBoxModular : cWindow
             }
         }
 
-        else if (d.mBaseType == DBAbility.ABILITY_TYPE_PASSIVE)
+        else if (d.mBaseType == DBAbility.BASETYPE_PASSIVE)
             module_Header(cTextCol.green(cLanguage.ABILITY_ACTIVE), cColor.mColor_Text_Green);
 
         // Desc
@@ -1142,7 +1142,7 @@ public class cWindow_SmartBoxModular : cWindow
 
         // The touch unlock button is offered only for locked abilities under touch input on
         // mobile.
-        if(mIsLocked && cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cPlayerInput.INPUTMETHOD_TOUCH)
+        if(mIsLocked && cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
         {
             module_AddSpacer();
             module_AddInputHelp_MobileButton("Unlock", new cAction(852));
@@ -1437,7 +1437,7 @@ public class cWindow_SmartBoxModular : cWindow
 
         TextMeshProUGUI text = null;
 
-        if (itemDataIn.mBaseType == DBItem.ITEM_BASETYPE_USE)
+        if (itemDataIn.mBaseType == DBItem.BASETYPE_CONSUMABLE)
         {
             if (itemDataIn.mOnUseAction != null)
             {
@@ -1473,7 +1473,7 @@ public class cWindow_SmartBoxModular : cWindow
             }
 
         }
-        else if (itemDataIn.mBaseType == DBItem.ITEM_BASETYPE_EQUIPMENT || itemDataIn.mBaseType == DBItem.ITEM_BASETYPE_ACCESSORY)
+        else if (itemDataIn.mBaseType == DBItem.BASETYPE_EQUIPMENT || itemDataIn.mBaseType == DBItem.BASETYPE_AMMO)
         {
             if (itemDataIn.isWeapon())
             {
@@ -1502,7 +1502,7 @@ public class cWindow_SmartBoxModular : cWindow
                 }
             }
 
-            if(itemDataIn.mSubType == DBItem.ITEM_ARMOUR_SUBTYPE_LASTRESORT)
+            if(itemDataIn.mSubType == DBItem.SUBTYPE_NONE)
             {
                 if (text == null)
                 {
@@ -1515,7 +1515,7 @@ public class cWindow_SmartBoxModular : cWindow
                     text.text += itemDataIn.mLastResortDescription + "\n";
             }
         }
-        else if(itemDataIn.mBaseType == (int)enumItemBaseType.CloakingDevice)
+        else if(itemDataIn.mBaseType == DBItem.BASETYPE_ITEMTRAP)
         {
             module_AddSpacer();
             text = module_AddText();
@@ -1546,7 +1546,7 @@ public class cWindow_SmartBoxModular : cWindow
                     }
                     else
                     {
-                        if (wc.mRecipeResolvedCurrent.mType == DBRecipe.RECIPE_TYPE_POINT_BASED)
+                        if (wc.mRecipeResolvedCurrent.mType == DBRecipe.BASETYPE_POINTSBASED)
                         {
                             if (itemDataIn.mCraftData_CanBeNull.mCraftTypeIndex == wc.mRecipeResolvedCurrent.mIngredients_PointsBased_ItemCraftType_Priority)
                             {
@@ -1568,7 +1568,7 @@ public class cWindow_SmartBoxModular : cWindow
                 text.text = cLanguage.craft_GetItemCraftDataPotency(itemDataIn.mCraftData_CanBeNull);
             }
         }
-        else if(itemDataIn.mBaseType == (int)enumItemBaseType.BuffingItem)
+        else if(itemDataIn.mBaseType == DBItem.BASETYPE_CRAFTBUFF)
         {
             if (itemDataIn.mCraftData_CanBeNull != null)
             {
@@ -1584,7 +1584,7 @@ public class cWindow_SmartBoxModular : cWindow
                 text.text = cLanguage.craft_GetItemCraftBuffDescription(itemDataIn.mCraftData_CanBeNull);
             }
         }
-        else if (itemDataIn.mBaseType == (int)enumItemBaseType.BuffingItemNotConsumable)
+        else if (itemDataIn.mBaseType == DBItem.BASETYPE_POWERGEM)
         { }
         else
             return;

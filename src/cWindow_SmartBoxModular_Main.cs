@@ -118,10 +118,10 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
         if ((mLinkedPlayer != null && mButton_Backdrop != null
              && mLinkedPlayer.mPlayerWindow.mWindow_Drop != null &&
              mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.mGUINav_CurrentWindow == mLinkedPlayer.mPlayerWindow.mWindow_Drop)
-            || (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInput.INPUT_JOYPAD
+            || (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD
                                   && mLinkedPlayer.mDragAndDropManager != null &&
                                   mLinkedPlayer.mDragAndDropManager.isDraggingFromInventory())
-            || (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInput.INPUT_JOYPAD
+            || (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD
                                   && mLinkedPlayer.mDragAndDropManager != null &&
                                   mLinkedPlayer.mPlayerWindow.mWindow_Hotbar != null &&
                                   mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.isHoldingHotbarL1ORR1()))
@@ -267,7 +267,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
         {
             // Touch on mobile keeps the hover from updateHovering_SetFromTouch instead of
             // recomputing it, and the box hides once that button or its window goes inactive.
-            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInput.INPUT_TOUCH)
+            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
             {
                 updateHovering_();
                 
@@ -290,7 +290,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
                 mCurrentHoverOnWindow = null;
                 mCurrentHoverOnButton = null;
 
-                if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInput.INPUT_JOYPAD)
+                if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD)
                 {
                     // While a hotbar bind button is held, the box is hidden so it does not clash
                     // with binding.
@@ -328,7 +328,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
             cInteractionManager_Entry tEntry = mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData.mInteractionManager.mCurrentEntry;
             
             if (tEntry.mMapObject != null && tEntry.mMapObject.mMapObjectData != null
-                                          && tEntry.mMapObject.mMapObjectData.mBaseType == cMapObjectData.TYPE_POI)
+                                          && tEntry.mMapObject.mMapObjectData.mBaseType == DBMapObject.BASETYPE_FASTTRAVEL)
             {
                 cPOIData tData = DBPOI.getSafe(tEntry.mMapObject.getFlag_Int1());
                 if (tData != null)
