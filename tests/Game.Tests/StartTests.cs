@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The start through the host's registry and the player loop. Both tests touch the engine's static
+// state (scenes, Screen, the working directory), so they run one after the other.
+[Collection("engine")]
+public class StartTests
+{
+    [Fact]
+    public void Start_LoadsEveryStage_ReachesMainMenu_AndStopsAtSteamGate()
+    {
+        string saves = Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", saves);
+        try
+        {
+            EngineHost.Reset();
+            Program.RegisterAll();
+            EngineHost.LoadFirstScene(Program.SCENE_LAUNCHER);
+
+            // A player presses Return once the press-start screen takes input.
+            int frame = 0;
+            while (!cWindow_MainMenu_GameSaveSlots.isOnPressStart_AndReadyToRecieveClicks() && frame++ < 1200) EngineHost.RunFrame();
+            Assert.True(frame < 1200, "press-start never became ready");
+            EngineHost.PressKey(KeyCode.Return);
+            for (int i = 0; i < 10; i++) EngineHost.RunFrame();
+
+            Assert.Empty(EngineHost.Exceptions);
+            Assert.True(cCore.mHasLoadedAppResources);
+            Assert.Equal(cCore.mLoadingResourcesStages_Max, cCore.mLoadingResourcesStages_Current);
+            Assert.Equal(101, DBItem.mTotal);
+            Assert.Equal(100, DBCard.mTotal);
+            Assert.Equal(111, DBCharacter.mTotal);
+            Assert.Equal(129, DBSwitch.mTotal);
+            Assert.True(cCore.isInMainMenu());
+
+            // The Steam stand-in has no ID: the code's own error is requested with its restart
+            // action, and the save headers are not loaded.
+            cWindow_Message_Entry shown = cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current;
+            Assert.StartsWith("Could not initialise Steam!", shown.mDescription);
+            Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_STEAM_RESTARTGAME, shown.mActionOnYesPressed.mActionIndex);
+            Assert.Equal(cASyncManager.STATE_MAINMENU_PRESSSTART_LOADGAMESAVEHEADERS, cASyncManager.mCurrentState);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(saves)) Directory.Delete(saves, true);
+        }
+    }
+
+    [Fact]
+    public void Launcher_UsesSettingsFile_AndFallsBackWhenItIsMissing()
+    {
+        string previous = Directory.GetCurrentDirectory();
+        string dir = Path.Combine(Path.GetTempPath(), "game-launcher-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        try
+        {
+            Directory.SetCurrentDirectory(dir);
+            cAppState_Launcher launcher = new GameObject("Launcher").AddComponent<cAppState_Launcher>();
+
+            Screen.SetResolution(800, 600, true);
+            launcher.launcher_ReadLaunchSettings();
+            Assert.Equal((1280, 720, false), (Screen.width, Screen.height, Screen.fullScreen));
+
+            File.WriteAllText(cAppState_Launcher.LAUNCHER_SETTINGS_FILENAME, "1920\n1080\n60\nTrue\n");
+            launcher.launcher_ReadLaunchSettings();
+            Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(dir, true);
+        }
+    }
+}
