@@ -11,42 +11,25 @@ public class StartTests
     [Fact]
     public void Start_LoadsEveryStage_ReachesMainMenu_AndStopsAtSteamGate()
     {
-        string saves = Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", saves);
-        try
-        {
-            EngineHost.Reset();
-            Program.RegisterAll();
-            EngineHost.LoadFirstScene(Program.SCENE_LAUNCHER);
+        GameStart.ToMainMenu();
+        EngineHost.PressKey(KeyCode.Return);
+        GameStart.Frames(10);
 
-            // A player presses Return once the press-start screen takes input.
-            int frame = 0;
-            while (!cWindow_MainMenu_GameSaveSlots.isOnPressStart_AndReadyToRecieveClicks() && frame++ < 1200) EngineHost.RunFrame();
-            Assert.True(frame < 1200, "press-start never became ready");
-            EngineHost.PressKey(KeyCode.Return);
-            for (int i = 0; i < 10; i++) EngineHost.RunFrame();
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.True(cCore.mHasLoadedAppResources);
+        Assert.Equal(cCore.mLoadingResourcesStages_Max, cCore.mLoadingResourcesStages_Current);
+        Assert.Equal(101, DBItem.mTotal);
+        Assert.Equal(100, DBCard.mTotal);
+        Assert.Equal(111, DBCharacter.mTotal);
+        Assert.Equal(129, DBSwitch.mTotal);
+        Assert.True(cCore.isInMainMenu());
 
-            Assert.Empty(EngineHost.Exceptions);
-            Assert.True(cCore.mHasLoadedAppResources);
-            Assert.Equal(cCore.mLoadingResourcesStages_Max, cCore.mLoadingResourcesStages_Current);
-            Assert.Equal(101, DBItem.mTotal);
-            Assert.Equal(100, DBCard.mTotal);
-            Assert.Equal(111, DBCharacter.mTotal);
-            Assert.Equal(129, DBSwitch.mTotal);
-            Assert.True(cCore.isInMainMenu());
-
-            // The Steam stand-in has no ID: the code's own error is requested with its restart
-            // action, and the save headers are not loaded.
-            cWindow_Message_Entry shown = cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current;
-            Assert.StartsWith("Could not initialise Steam!", shown.mDescription);
-            Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_STEAM_RESTARTGAME, shown.mActionOnYesPressed.mActionIndex);
-            Assert.Equal(cASyncManager.STATE_MAINMENU_PRESSSTART_LOADGAMESAVEHEADERS, cASyncManager.mCurrentState);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(saves)) Directory.Delete(saves, true);
-        }
+        // The Steam stand-in has no ID: the code's own error is requested with its restart
+        // action, and the save headers are not loaded.
+        cWindow_Message_Entry shown = cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current;
+        Assert.StartsWith("Could not initialise Steam!", shown.mDescription);
+        Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_STEAM_RESTARTGAME, shown.mActionOnYesPressed.mActionIndex);
+        Assert.Equal(cASyncManager.STATE_MAINMENU_PRESSSTART_LOADGAMESAVEHEADERS, cASyncManager.mCurrentState);
     }
 
     [Fact]
