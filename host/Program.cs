@@ -54,7 +54,8 @@ public static class Program
             Add<cGUIManager>("GUIManager");
             SaveSlotWindow(UI(null, "Window_MainMenu_GameSaveSlots"));
             MessageWindow(UI(null, "Window_Message"));
-            Add<cWindow_SaveAnimation>("Window_SaveAnimation");
+            // The save indicator's first child is its animation, which the window looks up by index.
+            UI(Add<cWindow_SaveAnimation>(UI(null, "Window_SaveAnimation")).gameObject, "animation");
         });
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_STEAMOBJECT, go => Add<cSteamPlatform>(go));
         // The audio assets' source prefab, which each sound and the music instantiate: an AudioSource.
@@ -62,7 +63,9 @@ public static class Program
         // Load stage 9 spawns player 1's entity.
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_ENTITIES + "entityPlayer", go =>
         {
-            cEntityType e = Add<cEntityType>(go);
+            cEntityType e = Add<cEntityType_Player>(go);   // the player kind, whose Awake leaves set-up to the spawn code
+            go.AddComponent<Rigidbody2D>();   // the body the entity moves by, read in setActive with no null path
+            go.AddComponent<UnityEngine.Rendering.SortingGroup>();   // its draw order, read at a level-up with no null path
             GameObject spine = Child(go, "spine");
             spine.AddComponent<Spine.Unity.SkeletonAnimation>();
             e.mTransform_SpineAnimation = spine.transform;
@@ -80,6 +83,52 @@ public static class Program
         });
         // Each cPlayer (two made in load stage 0) instantiates its drag-and-drop icon: an Image.
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_dragAndDrop", go => go.AddComponent<UnityEngine.UI.Image>());
+        // The floating text over a hit or healed entity: a text mesh with its renderer.
+        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_MAPMISC + "_AB_mapText", go =>
+        {
+            go.AddComponent<MeshRenderer>(); go.AddComponent<TMPro.TextMeshPro>(); Add<cMapText>(go);
+        });
+        // The fishing lure a player's fishing game spawns: the body the reel moves, the collider it
+        // turns on in flight, its aim target, the lure itself (a Spine skeleton) and its shadow.
+        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_MAPMISC + "_AB_fishingLure", go =>
+        {
+            go.AddComponent<Rigidbody2D>(); go.AddComponent<CircleCollider2D>();
+            cFishingGameLure l = Parts(Add<cFishingGameLure>(go), "mTransform_LureTarget", "mTransform_LureActual", "mSpriteRenderer_LureShadow");
+            l.mTransform_LureActual.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>();
+        });
+        // A player's window collection (the game scene holds player 1's, player 2's is spawned from
+        // this prefab): the stats window (which an input-type change syncs with no null path) and the
+        // fishing windows, with the parts their code reads with no null path.
+        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_PlayerWindowCollection", go =>
+        {
+            go.AddComponent<RectTransform>();
+            cPlayerWindowCollection c = Parts(Add<cPlayerWindowCollection>(go), "mWindow_Fishing_Casting",
+                "mWindow_Fishing_WaitingForBite", "mWindow_Fishing_Catching", "mWindow_PlayerStats");
+            Parts(c.mWindow_Fishing_Casting, "mProgressBar_CastingPower");
+            Parts(c.mWindow_Fishing_WaitingForBite, "mText_Reel");
+            Parts(c.mWindow_Fishing_Catching, "mTransform_FishMain", "mTransform_FishRotation", "mTransform_FishScale", "mImage_Fish",
+                "mImage_Line_Taught", "mImage_Line_Slack", "mRawImage_WaterLine", "mRawImage_Bed", "mText_DistanceValue",
+                "mProgressBar_FishStamina", "mProgressBar_LineStrength", "mTransform_FishHeightBoundary_Bottom", "mTransform_FishHeightBoundary_Top",
+                "mTransform_FishHorizontalBoundary_Left", "mTransform_FishHorizontalBoundary_Right", "mTransform_CompletePosition",
+                "mGameObject_DeadlockExclaim", "mGameObject_ReelInPrompt");
+            c.mWindow_Fishing_Catching.mTransform_Button_GiveUp = Button(c.mWindow_Fishing_Catching.gameObject, "buttonGiveUp").transform;
+        });
+    }
+
+    // Fills the named serialized fields of a component as the editor wires them: each gets a child
+    // named after the field, which is the field's object or transform or holds its component.
+    static T Parts<T>(T c, params string[] fields) where T : Component
+    {
+        foreach (string name in fields)
+        {
+            FieldInfo f = c.GetType().GetField(name);
+            GameObject go = c.transform is RectTransform ? UI(c.gameObject, name) : Child(c.gameObject, name);
+            if (f.FieldType == typeof(cGUIModule_CanvasGroupFader)) go.AddComponent<CanvasGroup>();   // the group a fader drives
+            Component part = f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) ? null : go.AddComponent(f.FieldType);
+            if (part is MonoBehaviour) Deserialize(part, 0);
+            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : part == null ? go.transform : (object)part);
+        }
+        return c;
     }
 
     static T Add<T>(string objectName) where T : Component { return Add<T>(new GameObject(objectName)); }
@@ -110,6 +159,152 @@ public static class Program
     {
         Add<cWindow_Message>(go);
         Button(go, "buttonClose"); Button(go, "buttonSubmit");
+    }
+
+    // The game scene's dialogue window, in the current scene (the game scene itself loads only past
+    // the Steam gate, so the tests put its window in place), with the parts its code reads with no
+    // null path of its own: the Spine box, the background blur, the text, and the three choice
+    // buttons with their labels, without which a choice node finds no choice slots.
+    public static cWindow_Dialogue DialogueWindow()
+    {
+        GameObject go = UI(null, "Window_Dialogue");
+        UI(go, "spine_DialogueBox").AddComponent<Spine.Unity.SkeletonGraphic>();
+        Button(go, "backgroundBlur");
+        TMPro.TextMeshProUGUI text = UI(UI(go, "textParent"), "text").AddComponent<TMPro.TextMeshProUGUI>();
+        GameObject choices = UI(go, "textParent_Choices");
+        for (int i = 0; i < 3; i++) UI(Button(choices, "choice" + i), "text").AddComponent<TMPro.TextMeshProUGUI>();
+        cWindow_Dialogue w = Add<cWindow_Dialogue>(go);
+        w.mTextDialogue_Full = text;
+        return w;
+    }
+
+    // The game scene's weather manager, in the current scene as the dialogue window is. Its particle
+    // modules are art, which its loops skip when unset.
+    public static cWeatherManager WeatherManager() { return Add<cWeatherManager>("WeatherManager"); }
+
+    // The options window's keyboard and gamepad remap windows, in the current scene (tests put them
+    // in place; the options window itself is not built here), with the parts their code reads with
+    // no null path of its own: each prompt text, and the gamepad window's manual-remap panel with
+    // its skip and manual-remap buttons.
+    public static cWindow_KeyboardRemap KeyboardRemapWindow()
+    {
+        GameObject go = UI(null, "Window_KeyboardRemap");
+        cWindow_KeyboardRemap w = Add<cWindow_KeyboardRemap>(go);
+        w.mTextMain = UI(go, "text").AddComponent<TMPro.TextMeshProUGUI>();
+        return w;
+    }
+    public static cWindow_GamepadRemap GamepadRemapWindow()
+    {
+        GameObject go = UI(null, "Window_GamepadRemap");
+        cWindow_GamepadRemap w = Add<cWindow_GamepadRemap>(go);
+        w.mTextMain = UI(go, "text").AddComponent<TMPro.TextMeshProUGUI>();
+        w.m_ManualRemapGameObject = UI(go, "manualRemap");
+        w.mT_Button_Skip = Button(w.m_ManualRemapGameObject, "buttonSkip").transform;
+        w.mT_Button_DoManualRemap = Button(go, "buttonManualRemap").transform;
+        return w;
+    }
+
+    // The game scene's card-game windows, in the current scene as the dialogue window is, with the
+    // parts their code reads with no null path of its own: the black cover; the board (two decks of
+    // three cards, three slots and the take-a-card slot, two battle markers, the turn cursor and
+    // decider, the messages, scores, winner, take-a-card and rematch panels, the opponents' Spine
+    // skeletons and the blank card art it indexes); the card picker (a one-row grid of four cards
+    // with its page buttons, the card info, four menu buttons, close and accept buttons, and two
+    // deck presets of three cards). Built under an inactive root so each wakes wired, as a scene does.
+    public static void CardGameWindows()
+    {
+        GameObject root = UI(null, "CardGame");
+        root.SetActive(false);
+        Add<cWindow_BigBlack>(UI(root, "Window_BigBlack"));
+        GameObject go = UI(root, "Window_CardGame");
+        Button(go, "backdrop"); Button(go, "buttonClose");
+        cWindow_CardGame w = Parts(Add<cWindow_CardGame>(go), "mGameMessage_Animator", "mGameMessage_Text", "mTurnCursor",
+            "mTransform_CantPlaceContainer", "mCanvasFader_Winner_P1", "mCanvasFader_Winner_P2", "mTakeACard_CanvasFader_Main",
+            "mTakeACard_Text_Winner", "mTakeACard_Text_Body", "mRematch_CanvasFader_Main", "mRematch_Text_Body", "mCardDeck_Player1",
+            "mCardDeck_Player2", "m_SkeletonAnim_Opponent_Bundrop", "m_SkeletonAnim_Opponent_Glop", "mTransform_TurnDecider",
+            "mTransform_CardSlots", "mText_Score_Value_P1", "mText_Score_Value_P2", "mTransform_MyTurnCursorPosition_Player1",
+            "mTransform_MyTurnCursorPosition_Player2", "mTransform_LocationBattleMarkerTargetNormal", "mTransform_LocationBattleMarkerTargetHigher");
+        w.mTakeACard_Transform_Button_Confirm = Button(go, "takeACardConfirm").transform;
+        w.mTakeACard_Transform_Button_Cancel = Button(go, "takeACardCancel").transform;
+        w.mRematch_Transform_Button_Confirm = Button(go, "rematchConfirm").transform;
+        w.mRematch_Transform_Button_Cancel = Button(go, "rematchCancel").transform;
+        foreach (Transform t in new[] { w.mTransform_TurnDecider, w.mTransform_CardSlots })
+        {
+            t.gameObject.AddComponent<CanvasGroup>(); Add<cGUIModule_CanvasGroupFader>(t.gameObject);
+        }
+        Parts(w.mTurnCursor, "mCanvasFader", "mSkeletonGraphic");
+        w.mCardSlots = new cCardSlot_GameObject[3];
+        for (int i = 0; i <= w.mCardSlots.Length; i++)
+        {
+            cCardSlot_GameObject slot = Parts(Add<cCardSlot_GameObject>(Button(go, "slot" + i)), "mCardStackingDistance",
+                "mTransform_CardBeingComparedToCardUnderneath_YDistance");
+            if (i < w.mCardSlots.Length) w.mCardSlots[i] = slot; else w.mCardSlot_TakeACard = slot;
+        }
+        w.mBattleMarkers = new cCardBattleMarker_GameObject[2];
+        for (int i = 0; i < 2; i++)
+            w.mBattleMarkers[i] = Parts(Add<cCardBattleMarker_GameObject>(UI(go, "marker" + i)), "mCanvasFader", "mText_Stat", "mImage_ColorBackground");
+        foreach (cCardDeck_GameObject deck in new[] { w.mCardDeck_Player1, w.mCardDeck_Player2 })
+        {
+            Parts(deck, "mTransform_OffScreenCardLocation", "mTransform_CardDistanceBetweenCards", "mTransform_CardPositionWhenSelected_Y",
+                "mImage_MyTurnGraphic", "mCanvasFader");
+            deck.mCards = new[] { Card(deck.gameObject, "card0"), Card(deck.gameObject, "card1"), Card(deck.gameObject, "card2") };
+        }
+        w.mCardDeck_Player1.mIsPlayer1 = true;
+        w.mBackgroundImages = Blank(1);
+        w.mRarirtyFramesImages = Blank(cCardGameManager.MAX_RARITY_LEVELS);
+        w.mRarirtyFramesImages_SimplifiedHighContrast = Blank(cCardGameManager.MAX_RARITY_LEVELS);
+        w.mElementImages = Blank(DBElement.mData.Length);
+        w.mSprite_BackOfCard = new Sprite();
+
+        go = UI(root, "Window_CardSelection");
+        Button(go, "backdrop"); Button(go, "buttonPageNext"); Button(go, "buttonPagePrev");
+        cWindow_CardSelection s = Parts(Add<cWindow_CardSelection>(go), "mTitle_GameObject_Top", "mTitle_Text_Top", "mTitle_GameObject_Bottom",
+            "mTitle_Text_Bottom", "mCardPicker_MainGameObject", "mCardPicker_CanvasFader_Main", "mCardPicker_CardContainer_Transform",
+            "mCardPicker_CardInfo_CardName", "mCardPicker_CardInfo_CardStats", "mDeckPicker_MainGameObject", "mDeckPicker_CanvasFader");
+        s.mMenuPanel_QuitButton = Button(go, "buttonQuit").transform;
+        s.mAcceptCards_ButtonTransform_P1 = Button(go, "buttonAcceptP1").transform;
+        s.mAcceptCards_ButtonTransform_P2 = Button(go, "buttonAcceptP2").transform;
+        s.mCardPicker_CardInfo_UseCard_ButtonTransform = Button(go, "buttonUseCard").transform;
+        s.mCardPicker_CardInfo_Card = Card(go, "cardInfo");
+        s.mMenuPanel_ButtonTransforms = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            s.mMenuPanel_ButtonTransforms[i] = Button(go, "buttonMenu" + i).transform;
+            Card(s.mCardPicker_CardContainer_Transform.gameObject, "card" + i);
+        }
+        s.mCardPickerGrid_TotalColsX = 4; s.mCardPickerGrid_TotalRowsY = 1;
+        s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren = new Transform[2];
+        s.mDeckPicker_ClearDeck_ButtonTransform = new Transform[2];
+        s.mDeckPicker_DeckEmptyText = new TMPro.TextMeshProUGUI[2];
+        for (int d = 0; d < 2; d++)
+        {
+            GameObject deck = Button(go, "deck" + d);
+            for (int i = 0; i < 3; i++) Card(deck, "card" + i);
+            s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren[d] = deck.transform;
+            s.mDeckPicker_ClearDeck_ButtonTransform[d] = Button(go, "clearDeck" + d).transform;
+            s.mDeckPicker_DeckEmptyText[d] = UI(go, "deckEmpty" + d).AddComponent<TMPro.TextMeshProUGUI>();
+        }
+        root.SetActive(true);
+    }
+
+    // A card: its fader, the button image, the coloured background, the artwork, the cannot-take
+    // cross, the front and the three stat labels.
+    static cCard_GameObject Card(GameObject parent, string name)
+    {
+        GameObject go = UI(parent, name);
+        cCard_GameObject c = Parts(Add<cCard_GameObject>(go), "mCanvasFader", "mImage_ColorBackground", "mImage_Artwork", "mImage_CantTake", "mGameObject_FrontOfCard");
+        c.mImage_Background = Button(go, "background").GetComponent<UnityEngine.UI.Image>();
+        c.mText_StatArray_Attack = new TMPro.TextMeshProUGUI[cCardGameManager.MAX_STATS_ON_CARD];
+        for (int i = 0; i < c.mText_StatArray_Attack.Length; i++) c.mText_StatArray_Attack[i] = UI(go, "stat" + i).AddComponent<TMPro.TextMeshProUGUI>();
+        return c;
+    }
+
+    // Blank sprites where a scene would reference art.
+    static Sprite[] Blank(int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) sprites[i] = new Sprite();
+        return sprites;
     }
 
     // A UI object (with a RectTransform), under the parent if one is given.

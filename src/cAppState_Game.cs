@@ -58,6 +58,7 @@ public class cAppState_Game : cAppState {
 		cUtil.log("cAppState_Game - init_StartAndLoadNowEverythingIsReady()");
         this.gameObject.SetActive(true);
         cFadeManager.init();
+        cMapPresenter.init();
         cSceneChanger.load_ProcessJustLoaded();
         cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack();
 

@@ -23,7 +23,7 @@ public class cCamera : MonoBehaviour
 	private static cPercChanger mPercChanger_FollowY = new cPercChanger(0f, 0f, cGameSettings.CAMERA_LERPSPEED);
 	private static float mPixelPerfect_FramesSinceAwake = 0;
 	private static float mPixelPerfect_OriginalCamH = 0f;
-	public static cMapPosition mMapPosition = null;
+	public static cMapPosition mMapPosition = new cMapPosition();
 	private bool mHasFullyInited = false;
 	public static Vector2 mCurrentTransformPosition_AsVector2;
     //SHAKE

@@ -224,6 +224,8 @@ public class cCore : MonoBehaviour
 
         cGameSaveManager.init();
         cLightManager.init();
+        cMapManager.init();
+        cPathFinding_2DTopDown.init();
 
         cBuff.init();
 

@@ -529,7 +529,7 @@ public partial class cGameChanger
 			return;
 		}
 
-		if(eIn.hasCharacterData())
+		if(eIn.mPlayerData == null && eIn.hasCharacterData())
 		{
 			death_RespawnCharacter(eIn.getCharacter(), recoverAmount);
 		}

@@ -22,7 +22,7 @@ public class cLockType_QuestReached : cLockType
 
 
         //
-        return dQuest.questReached(m_QuestNodeIndex);
+        return ! dQuest.questReached(m_QuestNodeIndex);
     }
 
 }

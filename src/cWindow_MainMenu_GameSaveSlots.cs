@@ -1103,15 +1103,15 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         else if(this.mCurrentState == cWindow_MainMenu_GameSaveSlots.STATE_CHOSENGAME_WAITINGFORLOAD)
         {
             // Polls the load started by currentGame_Load. On success it goes to STATE_ENTER_GAME;
-            // on result 32 it goes back to the slot list. Both outcomes close any open message box
-            // first.
+            // on a load error (22) it goes back to the slot list. Both outcomes close any open
+            // message box first.
             if(cASyncManager.checkState(STATE_FADINGOUT_TO_ENTER_GAME) == true)
             {
                 cWindow_Message.mSpecificClassInstance.setActive(false, true);
 
                 this.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_ENTER_GAME);
             }
-            else if(cASyncManager.checkState(32) == true)
+            else if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_CHOSENGAME_LOADING_ERROR) == true)
             {
                 cWindow_Message.mSpecificClassInstance.setActive(false, true);
 

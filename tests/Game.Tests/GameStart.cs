@@ -9,13 +9,22 @@ using Xunit;
 static class GameStart
 {
     public static string SaveFolder;
+    static bool started;
 
     public static void ToMainMenu()
     {
+        if (SaveFolder != null && Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", SaveFolder);
-        EngineHost.Reset();
-        Program.RegisterAll();
+        // The game's statics (tables, players, cached prefabs) outlive a reset, so the engine is
+        // reset once; later starts load the first scene again, keeping what DontDestroyOnLoad keeps
+        // (player 1's entity with its inventory among them). As on the menu, no player controls it.
+        if (!started) { EngineHost.Reset(); Program.RegisterAll(); started = true; }
+        else cPlayer.getMainPlayer().setCurrentlyControllingEntity(null);
+        // A message an earlier test left open is closed as its window closes it: the pooled
+        // entries (static) are released and the game timer's message pause is lifted.
+        if (cWindow_Message.mSpecificClassInstance != null) cWindow_Message.mSpecificClassInstance.setActive(false);
+        EngineHost.Exceptions.Clear();
         EngineHost.LoadFirstScene(Program.SCENE_LAUNCHER);
         int frame = 0;
         while (!cWindow_MainMenu_GameSaveSlots.isOnPressStart_AndReadyToRecieveClicks() && frame++ < 1200) EngineHost.RunFrame();

@@ -1,0 +1,229 @@
+using UnityEngine;
+using Xunit;
+
+// The player's entity, its combat stats and its progression, through the actions and changers
+// that the game's items, dialogues and windows call.
+[Collection("engine")]
+public class PlayerTests
+{
+    // Player 1's entity (kept across starts) as a new game leaves it, set up as a level start does
+    // (cAppState_Game): active, stats recalculated, HP, MP and SP full. No player controls it: the
+    // windows a controlled entity syncs on every hit belong to the level scene, past the gate.
+    static cEntity Enter()
+    {
+        GameStart.ToMainMenu();
+        cEntity e = cGameSaveManager.playerEntity_Get(0, true);
+        ((cNewGameManagerTQ)cNewGameManager.mInstance).reset_PlayerEntity(e);
+        e.setActive(true);
+        e.recalc_Entity();
+        e.mStatHP_ = e.mStatTHP;
+        e.mPlayerData.mStatMP = e.mPlayerData.mStatTMP;
+        e.mPlayerData.mStatSP = e.mPlayerData.mStatTSP;
+        return e;
+    }
+
+    static bool Act(cAction a, cEntity e) { return cActionManager.processAction(a, e); }
+
+    [Fact]
+    public void HpMpSpActions_DamageAndHeal()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+        float thp = e.mStatTHP;
+
+        Assert.True(Act(cAction.crModHP(-50), e));
+        Assert.Equal(thp - 50, e.mStatHP_, 3);
+        Assert.True(Act(cAction.crModHP_Percent(0.1f), e));
+        Assert.Equal(thp - 50 + thp * 0.1f, e.mStatHP_, 3);
+        Act(cAction.crModMP(-20), e);
+        Act(cAction.crModSP_Percent(-0.25f), e);
+        Assert.Equal((p.mStatTMP - 20, p.mStatTSP * 0.75f), (p.mStatMP, p.mStatSP));
+    }
+
+    [Fact]
+    public void StatChanges_StayWithinZeroAndMax_FullHealsUnused_NearDeathHitsSoftened_ImmortalCheat()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+
+        Assert.False(Act(cAction.crModHP(10), e));   // already full: a heal item is not used up
+        Act(cAction.crModHP(-20), e);
+        Act(cAction.crModHP(500), e);
+        Assert.Equal(e.mStatTHP, e.mStatHP_);
+        Act(cAction.crModMP(-1000), e);
+        Act(cAction.crModSP(-1000), e);
+        Assert.Equal((0f, 0f), (p.mStatMP, p.mStatSP));
+        Act(cAction.crModMP(1000), e);
+        Act(cAction.crModSP(1000), e);
+        Assert.Equal((p.mStatTMP, p.mStatTSP), (p.mStatMP, p.mStatSP));
+
+        // Below 11% of max HP only half of a hit lands on a player.
+        Act(cAction.crModHP(-(e.mStatTHP - 20)), e);
+        Act(cAction.crModHP(-10), e);
+        Assert.Equal(15f, e.mStatHP_, 3);
+
+        cGameSettings.CHEAT_IMMORTAL = true;
+        try { Act(cAction.crModHP(-1000), e); }
+        finally { cGameSettings.CHEAT_IMMORTAL = false; }
+        Assert.Equal((15f, false), (e.mStatHP_, e.mIsDead));
+    }
+
+    [Fact]
+    public void LethalHit_KillsThePlayer_AndWithAllPlayersDeadFadesToTheRespawn()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+        Act(cAction.crStatusGive(DBStatusTQ.rMovementSpeed_Slowed), e);
+        foreach (cEntity other in cGameSaveManager.mPlayerEntitiesInGameSave)   // the rest of the party is down
+            if (other != null && other != e) cGameChanger.death_HandleDeath(other, null, false);
+
+        Assert.True(Act(cAction.crModHP(-10000), e));
+
+        Assert.True(e.mIsDead);
+        Assert.Equal((0f, 0f, 0f), (e.mStatHP_, p.mStatMP, p.mStatSP));
+        Assert.False(e.mExtension_Status.mHasStatus[DBStatusTQ.rMovementSpeed_Slowed.mIndexInDatabase]);
+        Act(cAction.crModHP(50), e);
+        Assert.Equal(0f, e.mStatHP_);   // the dead are not healed
+        Assert.Equal(cActionManager.GAME_PLAYER_RESPAWNALLPLAYERS_FROMDEATHSCREENFADE, cFadeManager.mAction_OnFadedToBlackComplete.mActionIndex);
+    }
+
+    [Fact]
+    public void Revive_BringsTheDeadPlayerBack_WithTheGivenShareOfHp()
+    {
+        cEntity e = Enter();
+        Act(cAction.crModHP(-10000), e);
+        // Coming back sets the draw order from the current level's data: the level is made current
+        // as a level change does (its scene lies past the gate).
+        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_Lv01_MellowGardens);
+
+        Act(cAction.crRevive(0f), e);   // no strength: nothing happens
+        Assert.True(e.mIsDead);
+        Act(cAction.crRevive(0.5f), e);
+
+        Assert.False(e.mIsDead);
+        Assert.Equal(e.mStatTHP * 0.5f, e.mStatHP_, 3);
+        Assert.Equal(e.mPlayerData.mStatTMP, e.mPlayerData.mStatMP);
+        Assert.True(e.isImmortal());   // briefly safe from hits after coming back
+    }
+
+    [Fact]
+    public void StatusEffects_ChangeStats_Tick_WearOff_AndAreRemoved()
+    {
+        cEntity e = Enter();
+        cStatusData slowed = DBStatusTQ.rMovementSpeed_Slowed, poison = DBStatusTQ.rDeplete_HP_Poison_ToPlayer;
+
+        float speed = e.mBuff_MovementSpeed;
+
+        Act(cAction.crStatusGive(slowed), e);
+        Assert.Equal(speed - 0.45f, e.mBuff_MovementSpeed, 3);
+        Act(cAction.crStatusRemove(slowed), e);
+        Assert.Equal(speed, e.mBuff_MovementSpeed);
+
+        // The entity's physics step runs its statuses only inside a loaded level, so the step's
+        // status update is called as it would be: poison takes 2% of max HP at once and again
+        // every 2 seconds; the slow lasts one 0.3 s tick.
+        Act(cAction.crStatusGive(poison), e);
+        Act(cAction.crStatusGive(slowed), e);
+        e.mExtension_Status.updateManual(0.02f);
+        e.mExtension_Status.updateManual(2f);
+        Assert.Equal(e.mStatTHP * 0.96f, e.mStatHP_, 2);
+        Assert.Equal(speed, e.mBuff_MovementSpeed);   // the one-tick slow has worn off
+        Assert.True(e.mExtension_Status.mHasStatus[poison.mIndexInDatabase]);
+    }
+
+    [Fact]
+    public void StatusGive_RefusedForTheDead_WeakerOneKeepsTheStronger_StrengthCapped()
+    {
+        cEntity e = Enter();
+        cStatusData slowed = DBStatusTQ.rMovementSpeed_Slowed;
+
+        Act(cAction.crStatusGive(slowed, 20f), e);
+        cStatus s = e.mExtension_Status.getStatus(slowed);
+        Assert.Equal(slowed.mStrengthMult_Max, s.mStrengthMult);
+        Act(cAction.crStatusGive(slowed, 1f), e);
+        Assert.Equal(slowed.mStrengthMult_Max, s.mStrengthMult);
+
+        Act(cAction.crModHP(-10000), e);
+        Act(cAction.crStatusGive(slowed), e);
+        Assert.Null(e.mExtension_Status.getStatus(slowed));
+    }
+
+    [Fact]
+    public void Experience_LevelsUp_RefillsHp_AndGivesAttributePoints()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+        float thp = e.mStatTHP;
+        int points = p.mAttribute_PointsToSpend;
+        Act(cAction.crModHP(-50), e);
+
+        Act(cAction.crPlayerExp(100), e);
+
+        Assert.Equal((1, 95f), (p.mLevel, p.mEXP));   // level 0 needs 5; the rest carries over
+        Assert.True(e.mStatTHP > thp);
+        Assert.Equal(e.mStatTHP, e.mStatHP_);
+        Assert.Equal(points + 5, p.mAttribute_PointsToSpend);
+    }
+
+    [Fact]
+    public void Experience_AndSkillExperience_StopAtTheirLevelCaps()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+        cSkill skill = p.mSkill[DBSkillTQ.rMagicRestoration.mIndexInDatabase];
+
+        Act(cAction.crPlayerExp(1e9f), e);
+        Act(cAction.crSkillExp(DBSkillTQ.rMagicRestoration, 1e9f), e);
+
+        Assert.Equal((50, 0f), (p.mLevel, p.mEXP));
+        Assert.Equal((100, 0f), (skill.mLevel, skill.mEXP));
+    }
+
+    [Fact]
+    public void SkillExperience_RaisesTheSkill()
+    {
+        cEntity e = Enter();
+        cSkill skill = e.mPlayerData.mSkill[DBSkillTQ.rMagicRestoration.mIndexInDatabase];
+
+        Act(cAction.crSkillExp(DBSkillTQ.rMagicRestoration, 60), e);
+
+        Assert.Equal(2, skill.mLevel);   // 0.4 to level 1, 20.4 more to level 2
+        Assert.Equal(60 - 0.4f - 20.4f, skill.mEXP, 3);
+    }
+
+    [Fact]
+    public void AttributesWindow_SpendsPoints_WithinTheBudget()
+    {
+        cEntity e = Enter();
+        cPlayerData p = e.mPlayerData;
+        cPlayer player = cPlayer.getMainPlayer();
+        cSpawnManager.spawnPlayerWindowCollection();   // the level scene's windows for player 1
+        player.initFromEnterGame();
+        player.setCurrentlyControllingEntity(e);
+        Act(cAction.crPlayerExp(10), e);   // level 1: 5 points to spend
+        int stamina = p.mAttribute_ManuallyAdded[2];
+        float tsp = p.mStatTSP;
+
+        cGameChanger.attributes_ModifyCurrentlyEditing(player, 2, 3);
+        cGameChanger.attributes_ModifyCurrentlyEditing(player, 2, -4);   // more than is pending: refused
+        cGameChanger.attributes_ModifyCurrentlyEditing(player, 0, 3);    // more than the 2 left: refused
+        Assert.Equal(2, p.mAttribute_PointsToSpend);
+        cGameChanger.attributes_ConfirmCurrentlyEditingSpend(player);
+
+        Assert.Equal(stamina + 3, p.mAttribute_ManuallyAdded[2]);
+        Assert.Equal(0, p.mAttribute_CurrentlyEditing_PendingConfirm[2]);
+        Assert.Equal(tsp + 18, p.mStatTSP);   // each point adds 6 max SP
+    }
+
+    [Fact]
+    public void AbilityCoins_AreGiven()
+    {
+        cEntity e = Enter();
+        int coins = e.mPlayerData.mAbilityCoins_;
+
+        // The coins go to the action's source entity, which the giver passes as the console command does.
+        cActionManager.processAction(cAction.crAbilityCoin_GiveSpecificEntity(3), e, null, null, 1f, e);
+
+        Assert.Equal(coins + 3, e.mPlayerData.mAbilityCoins_);
+    }
+}

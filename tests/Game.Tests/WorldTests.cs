@@ -1,0 +1,191 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Level = DBLevelTQ.levelSceneEnum;
+
+// The world the player moves in, from the press-start screen. The level scenes are not here: a
+// level change gets as far as asking for its scene, and the game state's loop that ticks the clock
+// does not run, so the clock test makes that loop's call once a frame itself. The game's statics
+// outlive each start, so every level change here goes to a level no other test goes to (asking for
+// the current level re-places the players, which needs the level's scene).
+[Collection("engine")]
+public class WorldTests
+{
+    // The POI table keeps two free slots for the whole run, so each point is made once.
+    static cPOIData sMill, sSnowRegion;
+
+    static void SetClock(int day, int hour, int minute)
+    {
+        var s = new MemoryStream();
+        var w = new BinaryWriter(s);
+        w.Write(day); w.Write(hour); w.Write(minute);
+        cTimeOfDayManager.parseFromSaveString(new BinaryReader(new MemoryStream(s.ToArray())));
+    }
+
+    static void Sleep() { cActionManager.processAction(new cAction(cActionManager.GAME_SLEEP_FULFIL)); }
+
+    [Fact]
+    public void Portal_ChangesLevelBehindFadeToBlack()
+    {
+        GameStart.ToMainMenu();
+        cLevelData before = cLevelManager.mCurrentLevelData;
+
+        cGameChanger.portal_Request_Manual(null, Level.Cutemellow_Lv02_MushroomCavern, 0);   // nobody walked in
+        Assert.NotEqual(cFadeManager.STATE_FADE_TOBLACK, cFadeManager.mCurrentState);
+
+        cGameChanger.portal_Request_Manual(cGameSaveManager.playerEntity_Get(), Level.Cutemellow_Lv01_MellowGardens, 2);
+        Assert.Equal(cFadeManager.STATE_FADE_TOBLACK, cFadeManager.mCurrentState);
+        Assert.Same(before, cLevelManager.mCurrentLevelData);
+        GameStart.Frames(60);
+
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Equal(Level.Cutemellow_Lv01_MellowGardens, cLevelManager.mCurrentLevelData.mSceneEnum);
+        Assert.Same(before, cLevelManager.mPreviousLevelData);
+        Assert.Equal(2, cLevelManager.mLevelChangeRequest_TargetEntryIndex);
+        // The screen stays black for the level's scene, which is not here.
+        Assert.Equal(cFadeManager.STATE_FORCEDBLACK_WAITINGFORFURTHERINSTRUCTION, cFadeManager.mCurrentState);
+    }
+
+    [Fact]
+    public void LevelChange_WithoutFadeAtOnce_PositionOverrideOnlyWithAPosition()
+    {
+        GameStart.ToMainMenu();
+        cLevelManager.levelChange_Request(Level.CandyVerse_WorldMap, 1, 1f, false, true, null);
+        Assert.Equal(Level.CandyVerse_WorldMap, cLevelManager.mCurrentLevelData.mSceneEnum);
+        Assert.False(cLevelManager.mLevelChangeRequest_TargetPositionOverride_Active);
+
+        cVector2 spot = new cVector2 { mVector2 = new Vector2(4f, -2f) };
+        cLevelManager.levelChange_Request(Level.Abandosphere_Lv01_NightmareHills, 0, 1f, false, true, spot);
+        Assert.Equal(Level.Abandosphere_Lv01_NightmareHills, cLevelManager.mCurrentLevelData.mSceneEnum);
+        Assert.True(cLevelManager.mLevelChangeRequest_TargetPositionOverride_Active);
+        Assert.Equal(new Vector3(4f, -2f, 0f), cLevelManager.mLevelChangeRequest_TargetPositionOverride);
+    }
+
+    [Fact]
+    public void Teleport_MovesEntityToSpot_AndCancelsItsWalk()
+    {
+        GameStart.ToMainMenu();
+        cLevelManager.levelChange_Request(Level.Mansion_WorldMap, 0, 1f, false);   // a top-down level
+        cEntity player = cGameSaveManager.playerEntity_Get();
+        Vector3 start = player.transform.position;
+        GameObject door = new GameObject("door"), stairs = new GameObject("stairs");
+        door.transform.position = new Vector3(6f, -3f, 0f);
+        stairs.transform.position = new Vector3(-12f, 8f, 0f);
+
+        cActionManager.processAction(cAction.crEntityMoveTo(player, door, 1f, 5));
+        Assert.Equal(door.transform.position, player.mExtension_Automove.mTargetPositionOrDirection);
+
+        cActionManager.processAction(cAction.crEntityTeleportTo(player, stairs));
+        Assert.Equal(stairs.transform.position, player.transform.position);
+        Assert.Null(player.mExtension_Automove);
+        Assert.Empty(EngineHost.Exceptions);
+        cGameChanger.teleport_SendEntityTo(player, start);   // the entity outlives the test: back where the start put it
+    }
+
+    [Fact]
+    public void Clock_AdvancesWithFrames_IntoNextDay_AndStandsStillWhilePaused()
+    {
+        GameStart.ToMainMenu();
+        SetClock(cTimeOfDayManager.DAY_SUN, 23, 59);
+        RunClock(30);   // half a second is 87 game seconds
+        Assert.Equal((cTimeOfDayManager.DAY_MON, 0), (cTimeOfDayManager.mDayOfWeek, cTimeOfDayManager.mHour));
+        Assert.Equal(new Color(0f, 0f, 0f, 0.65f), cTimeOfDayManager.mCurrentLightingColor.mColor);   // deep night
+
+        int minute = cTimeOfDayManager.mMinute;
+        cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_DIALOGUEOPEN, true);
+        RunClock(120);
+        cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_DIALOGUEOPEN, false);
+        Assert.Equal(minute, cTimeOfDayManager.mMinute);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The game state's loop calls the clock once a frame.
+    static void RunClock(int frames) { for (int i = 0; i < frames; i++) { GameStart.Frames(1); cTimeOfDayManager.updateManual(); } }
+
+    [Fact]
+    public void Sleep_TurnsDayToNight_NightToNextMorning()
+    {
+        GameStart.ToMainMenu();
+        SetClock(cTimeOfDayManager.DAY_TUE, 10, 30);   // as a new game starts
+        bool wasDayPreset = cTimeOfDay_HardSettings.IsDay();
+
+        Sleep();
+        Assert.Equal((cTimeOfDayManager.DAY_TUE, 22), (cTimeOfDayManager.mDayOfWeek, cTimeOfDayManager.mHour));
+        Assert.False(cTimeOfDayManager.isDaytime());
+        Assert.NotEqual(wasDayPreset, cTimeOfDay_HardSettings.IsDay());
+
+        Sleep();
+        Assert.Equal((cTimeOfDayManager.DAY_WED, 10), (cTimeOfDayManager.mDayOfWeek, cTimeOfDayManager.mHour));
+        Assert.Equal(wasDayPreset, cTimeOfDay_HardSettings.IsDay());
+
+        SetClock(cTimeOfDayManager.DAY_SUN, 23, 0);   // the week wraps
+        Sleep();
+        Assert.Equal((cTimeOfDayManager.DAY_MON, 10), (cTimeOfDayManager.mDayOfWeek, cTimeOfDayManager.mHour));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void Weather_RegionHoldsItsWeather_FreeWeatherTurnsWithTime()
+    {
+        GameStart.ToMainMenu();
+        cWeatherManager weather = Program.WeatherManager();
+        if (sSnowRegion == null)
+            sSnowRegion = DBPOITQ.crWeatherRegion(DBPOI.mTotal, 0, 100, 100, 10, 10).behaviour_Set_WeatherOverride(cWeatherManager.STATE_SNOWING, 0.6f, 0.9f);
+
+        DBPOI.discovery_SyncFromMapPosition(new cMapPosition(104f, 107f, 0), false, true);   // arriving inside the region
+        Assert.Equal((cWeatherManager.STATE_SNOWING, true), (cWeatherManager.mCurrentState_Static, cWeatherManager.mCurrentState_WasSetByRegion));
+        Assert.InRange(weather.mWeather_Snow.mCurrentSeverity.mCurrent, 0.6f, 0.9f);
+        Sleep();                      // a reroll that is not forced leaves region weather alone
+        GameStart.Frames(120);        // and region weather does not run out
+        Assert.Equal(cWeatherManager.STATE_SNOWING, cWeatherManager.mCurrentState_Static);
+
+        // A new game clears the weather with the region's one second left, so the next tick turns it.
+        cWeatherManager.resetToNewGame();
+        Assert.Equal((cWeatherManager.STATE_NORMAL, false), (cWeatherManager.mCurrentState_Static, cWeatherManager.mCurrentState_WasSetByRegion));
+        GameStart.Frames(200);
+        Assert.Equal(cWeatherManager.STATE_RAINING, cWeatherManager.mCurrentState_Static);
+        Assert.InRange(cWeatherManager.mCurrentState_TimeLeft_Seconds, 57f, 360f);
+        Assert.True(weather.mWeather_Rain.mCurrentSeverity.mCurrent > 0f && cWeatherManager.getCurrentWeatherDarkness_0IsNone() > 0f);
+        Assert.True(weather.mWeather_Snow.mCurrentSeverity.mCurrent < 0.6f);   // easing off
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PointOfInterest_DiscoveredOnArrivalInItsArea_AnnouncedOnce()
+    {
+        GameStart.ToMainMenu();
+        if (sMill == null) sMill = DBPOITQ.crFastTravel(DBPOI.mTotal, "Mill Crossing", 0, 20, 30);
+        DBPOI.resetToEmpty_ForNewGame();
+
+        DBPOI.discovery_SyncFromMapPosition(new cMapPosition(26f, 30f, 0), false, true);   // just outside
+        Assert.False(sMill.mDiscovery_HasDiscovered);
+        DBPOI.discovery_SyncFromMapPosition(new cMapPosition(21f, 34f, 1), false, true);   // another map
+        Assert.False(sMill.mDiscovery_HasDiscovered);
+
+        DBPOI.discovery_SyncFromMapPosition(new cMapPosition(16f, 34f, 0), false, true);
+        Assert.True(sMill.mDiscovery_HasDiscovered);
+        Assert.Same(sMill, DBPOI.mCurrentlyInsideRegion);
+        string before = cVisualLogManager.mData[1].mText;
+        Assert.Contains("discovered", cVisualLogManager.mData[0].mText);
+        Assert.Contains("Mill Crossing", cVisualLogManager.mData[0].mText);
+
+        DBPOI.discovery_SyncFromMapPosition(new cMapPosition(20f, 30f, 0), false, true);
+        Assert.Equal(before, cVisualLogManager.mData[1].mText);   // no second message
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void LadderToMapWithoutData_FadesAndStopsAtMissingMap()
+    {
+        GameStart.ToMainMenu();
+        int from = cMapManager.mCurrentMapIndex;
+        cGameChanger.ladder_GoDown(new cMapPosition(5f, 5f), new cMapPosition(5f, 4f, from));
+        Assert.NotNull(cMapManager.mChangingMapWithFade_TargetMapPosition);
+        GameStart.Frames(120);
+
+        // The map's file is not here: the loader logs it and returns before placing anyone.
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Equal(from + 1, cMapManager.mCurrentMapIndex);
+        Assert.Null(cMapManager.mChangingMapWithFade_TargetMapPosition);
+    }
+}
