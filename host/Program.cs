@@ -1,10 +1,11 @@
 // The start: does the engine's part and no more. It registers the scenes that the code loads by
 // name (each as the project's own components that scene holds, with the children their code finds
-// by name) and the prefabs that the start path instantiates, loads the first scene, runs the player
+// by name) and the prefabs that the code instantiates by path, loads the first scene, runs the player
 // loop at 60 frames a second until Application.Quit or the frame limit (first argument, default
 // 900), and turns key names typed on standard input (KeyCode names, e.g. "Return") into key
 // presses, one line per frame (an empty line is a frame with no key). Debug.Log prints to standard
-// output.
+// output. The level scenes load only past the Steam gate, so the windows of theirs that the tests'
+// jobs use are built here on request (DialogueWindow, CardGameWindows, ...).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -249,11 +249,11 @@ public class cAction
         // duration goes in mCustomFloat1.
         return new cAction(cActionManager.GAME_SLOWMO_REQUEST, (int)(genericTimerMultIn * 1000), durationIn, childActionIn, (int)(playerMultIn * 1000));
     }
-    public static cAction crItemGive(DBItemTQ.item i, int quantityIn, bool consumeOnGive = false, cAction childActionIn = null)
+    public static cAction crItemGive(DBItemTQ.item i, int quantityIn, bool showWindowMessage_1ItemOnly = false, cAction childActionIn = null)
     {
         // The show-message flag is stored as 1f or 0f in the float slot, and the quantity in
         // mCustomInt2.
-        return new cAction(cActionManager.GAME_ITEM_GIVE, (int)i, (consumeOnGive ? 1f : 0f), childActionIn, quantityIn);
+        return new cAction(cActionManager.GAME_ITEM_GIVE, (int)i, (showWindowMessage_1ItemOnly ? 1f : 0f), childActionIn, quantityIn);
     }
     public static cAction crEntityTeleportTo(cEntity e, GameObject teleportToPosition, cAction childActionIn = null)
     {

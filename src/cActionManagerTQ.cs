@@ -54,7 +54,7 @@ public class cActionManagerTQ : cActionManager
 				return false;
 			}
 			// Heal is (THP*0.15+100)*1.3. With THP 1000 that is (150+100)*1.3 = 325.
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.15f + 100f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.15f + 100f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2001 && (bool)entityIn)
@@ -63,7 +63,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.2f + 600f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.2f + 600f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2002 && (bool)entityIn)
@@ -72,7 +72,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.4f + 1500f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.4f + 1500f) * 1.3f, null);
 			return true;
 		}
 		// This restores MP, so it needs player data and ignores HP.
@@ -96,7 +96,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 15f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 15f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2022 && (bool)entityIn)
@@ -105,7 +105,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 35f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 35f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2023 && (bool)entityIn)
@@ -115,7 +115,7 @@ public class cActionManagerTQ : cActionManager
 				return false;
 			}
 			// Small meat heals (THP*0.01+45)*1.3. With THP 1000 that is (10+45)*1.3 = 71.5.
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.01f + 45f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.01f + 45f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2024 && (bool)entityIn)
@@ -124,7 +124,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 35f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 35f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2025 && (bool)entityIn)
@@ -133,7 +133,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.008f + 25f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.008f + 25f) * 1.3f, null);
 			return true;
 		}
 		if (actionIn.mActionIndex == 2026 && (bool)entityIn)
@@ -142,7 +142,7 @@ public class cActionManagerTQ : cActionManager
 			{
 				return false;
 			}
-			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 30f) * 1.3f, null, createMapTextIn: true, hideGUIFromHit: true);
+			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 30f) * 1.3f, null);
 			return true;
 		}
 		return false;

@@ -74,8 +74,8 @@ public class cDia_DEMO_BunnBunn : cDia__BrilalorHelper {
 				// before the reward item below is handed out.
 				hideDialogueBox().action_Set(cAction.crSaveNextFrame());
 
-				// consumeOnGive is passed as true when ufo_Body_04 is handed over.
-				add(bunnChar, consciousIndex,"Here, please take this cutie item as a reward!").action_Set(cAction.crItemGive (DBItemTQ.item.ufo_Body_04, 1, consumeOnGive: true));
+				// showWindowMessage_1ItemOnly is passed as true when ufo_Body_04 is handed over.
+				add(bunnChar, consciousIndex,"Here, please take this cutie item as a reward!").action_Set(cAction.crItemGive (DBItemTQ.item.ufo_Body_04, 1, showWindowMessage_1ItemOnly: true));
 
 				return;
 

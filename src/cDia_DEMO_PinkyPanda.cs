@@ -62,7 +62,7 @@ public class cDia_DEMO_PinkyPanda : cDia__BrilalorHelper {
 				// Saves the frame after, with Cute_Ladder_Given already set, before the key is
 				// given.
 				add(PinkyChar,itemIndex, "Ahhhh! That's nice!").action_Set(cAction.crSaveNextFrame());
-				add(PinkyChar,consciousIndex, "You can keep this silly key.").action_Set(cAction.crItemGive (DBItemTQ.item.questItem_PinkyPandaKey, 1, consumeOnGive: true));
+				add(PinkyChar,consciousIndex, "You can keep this silly key.").action_Set(cAction.crItemGive (DBItemTQ.item.questItem_PinkyPandaKey, 1, showWindowMessage_1ItemOnly: true));
 
 				// If the ladder was already given, neither inner branch runs and the code falls
 				// through to the world checks and finally the generic lines.
@@ -152,7 +152,7 @@ public class cDia_DEMO_PinkyPanda : cDia__BrilalorHelper {
 				// before ufo_Antenna_14 is given.
 				wait(0.052f).action_Set(cAction.crSaveNextFrame());
 
-				add(PinkyChar,consciousIndex, "Here, I suppose you can take this silly thing I found as a reward.").action_Set(cAction.crItemGive (DBItemTQ.item.ufo_Antenna_14, 1, consumeOnGive: true));
+				add(PinkyChar,consciousIndex, "Here, I suppose you can take this silly thing I found as a reward.").action_Set(cAction.crItemGive (DBItemTQ.item.ufo_Antenna_14, 1, showWindowMessage_1ItemOnly: true));
 
 
 				return;

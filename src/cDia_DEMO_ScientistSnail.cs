@@ -200,7 +200,7 @@ public class cDia_DEMO_ScientistSnail : cDia__BrilalorHelper {
 				hideDialogueBox();
 				wait(0.2f).action_Set(cAction.crSaveNextFrame());
 
-				add (SnailChar,consciousIndex, "Never mind... Anyway, please take this as a reward!").action_Set(cAction.crItemGive (DBItemTQ.item.flewfie_Hat_11, 1, consumeOnGive: true));
+				add (SnailChar,consciousIndex, "Never mind... Anyway, please take this as a reward!").action_Set(cAction.crItemGive (DBItemTQ.item.flewfie_Hat_11, 1, showWindowMessage_1ItemOnly: true));
 
 				// Set after queuing so the next talk takes the thank-you branch instead of the
 				// size reactions, until the object is reloaded.

@@ -647,12 +647,12 @@ public partial class cGameChanger {
     #endregion
 
     #region Switch
-    public static void switch_ProcessSwitch(cEntity sourceEntityIn, cMapObjectType moIn, bool changed = true) {
+    public static void switch_ProcessSwitch(cEntity sourceEntityIn, cMapObjectType moIn, bool activated = true) {
         // An unchanged value returns early, so linked objects are not notified again.
-        if (moIn.switch_IsActivated() == changed) {
+        if (moIn.switch_IsActivated() == activated) {
             return;
         }
-        moIn.switch_SetValue(changed, true);
+        moIn.switch_SetValue(activated, true);
         moIn.switch_NotifySwitchValueChanged(false);
         cMapObjectType[] mapObjectsAffectedList = null;
         if (moIn is cMapObjectType_Button) {
@@ -663,7 +663,7 @@ public partial class cGameChanger {
         if (mapObjectsAffectedList != null) {
             for (int i = 0; i < mapObjectsAffectedList.Length; i++) {
                 if (mapObjectsAffectedList[i] != null) {
-                    mapObjectsAffectedList[i].switch_SetValue(changed, true);
+                    mapObjectsAffectedList[i].switch_SetValue(activated, true);
                     mapObjectsAffectedList[i].switch_NotifySwitchValueChanged(false);
                 }
             }

@@ -256,7 +256,7 @@ public partial class cGameChanger
         // hit heal nothing and hurt nothing.
         if (tmpAmount >= 0f)
         {
-            modifyHP(eIn, -tmpAmount, ref tmpHPAfter, sourceEntityIn: sourceEntityIn, createMapTextIn: true, hideGUIFromHit: hideGUIFromHit);
+            modifyHP(eIn, -tmpAmount, ref tmpHPAfter, sourceEntityIn: sourceEntityIn, hideGUIFromHit: hideGUIFromHit);
         }
 
         // tmpHPAfter stays 0 when no damage was applied, so this branch also runs for a skipped

@@ -485,7 +485,7 @@ public class cMapManager : MonoBehaviour
                             tempMO.mFlipScale.x = cUtil.randomBool() ? mFlipScale_Flipped.x : mFlipScale_NotFlipped.x;
                             break;
                         case DBMapObject.FLIPTYPE_LOAD_FROM_FILE:
-                            // Only the SpecificSplit flip type stores a boolean in the file; the
+                            // Only the LOAD_FROM_FILE flip type stores a boolean in the file; the
                             // other cases read nothing, so the stream layout depends on the
                             // object's flip type.
                             tempMO.mFlipScale.x = br.ReadBoolean() ? mFlipScale_Flipped.x : mFlipScale_NotFlipped.x;

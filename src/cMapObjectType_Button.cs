@@ -25,7 +25,7 @@ public class cMapObjectType_Button : cMapObjectType
 
 	public override void interaction_ProcessInteraction(cEntity e, bool isAlternativeInteraction)
 	{
-		cGameChanger.switch_ProcessSwitch(e, this, changed: true);
+		cGameChanger.switch_ProcessSwitch(e, this, activated: true);
 	}
 
 	/// <summary>

@@ -44,7 +44,7 @@ public class cMapObjectType_ButtonPressure : cMapObjectType
 			PlaySFX();
 			// The switch is flipped with a null entity because a block, not a character, caused
 			// it.
-			cGameChanger.switch_ProcessSwitch(null, this, changed: true);
+			cGameChanger.switch_ProcessSwitch(null, this, activated: true);
 			return true;
 		}
 		// Error sound plays only when the plate is within the camera scope, so off-screen wrong
@@ -66,7 +66,7 @@ public class cMapObjectType_ButtonPressure : cMapObjectType
 			{
 				cAudioSFX.play(m_SFX_BlockLeaves);
 			}
-			cGameChanger.switch_ProcessSwitch(null, this, changed: false);
+			cGameChanger.switch_ProcessSwitch(null, this, activated: false);
 			return true;
 		}
 		return false;

@@ -36,7 +36,7 @@ public class cMapObjectType_ButtonPressure_Wide : cMapObjectType_ButtonPressure
 			if (m_CurrentBlocks.Count >= m_TotalNeeded)
 			{
 				PlaySFX();
-				cGameChanger.switch_ProcessSwitch(null, this, changed: true);
+				cGameChanger.switch_ProcessSwitch(null, this, activated: true);
 			}
 			else if (cCamera.isInCameraScope(base.transform.position, 1.1f))
 			{

@@ -28,7 +28,7 @@ public class cMapObjectType_Button_AutoSwitchOff : cMapObjectType_Button
 			// twice.
 			if (mCurrenTtimeLeft <= 0f && switch_IsActivated())
 			{
-				cGameChanger.switch_ProcessSwitch(null, this, changed: false);
+				cGameChanger.switch_ProcessSwitch(null, this, activated: false);
 			}
 		}
 	}

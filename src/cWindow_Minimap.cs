@@ -265,7 +265,7 @@ public class cWindow_Minimap : cWindow {
             {
                 mRegion_CurrentlySynced = DBPOI.mCurrentlyInsideRegion;
 
-                // A RIGHT_BACK_HOME POI, or no region at all, fades the label out rather than
+                // A BLOODSPAWN POI, or no region at all, fades the label out rather than
                 // naming it.
                 if (mRegion_CurrentlySynced != null && mRegion_CurrentlySynced.mType != DBPOI.BASETYPE_BLOODSPAWN)
                 {

@@ -63,16 +63,14 @@ namespace Steamworks
     }
 
     // Registration of a handler for one kind of Steam callback. With no Steam client there is no
-    // callback pump, so the handler is kept but never called.
+    // callback pump, so the handler is never called and is not kept.
     public sealed class Callback<T>
     {
         public delegate void DispatchDelegate(T param);
 
-        readonly DispatchDelegate m_Func;
+        Callback() { }
 
-        Callback(DispatchDelegate func) { m_Func = func; }
-
-        public static Callback<T> Create(DispatchDelegate func) { return new Callback<T>(func); }
+        public static Callback<T> Create(DispatchDelegate func) { return new Callback<T>(); }
     }
 
     public static class SteamAPI

@@ -9,15 +9,13 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, PS4 = 25, XboxOne = 27, Switch = 32
+        OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16
     }
 
     public static class Application
     {
         public static string persistentDataPath { get { return Folder("GAME_PERSISTENT_DATA_PATH", "persistent"); } }
         public static string streamingAssetsPath { get { return Folder("GAME_STREAMING_ASSETS_PATH", "StreamingAssets"); } }
-        public static string dataPath { get { return Folder("GAME_DATA_PATH", "Data"); } }
 
         // The folder the environment variable names, else one under the current directory; created when read.
         static string Folder(string variable, string fallback)
@@ -31,7 +29,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static void Quit() { EngineHost.QuitRequested = true; }
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
@@ -52,16 +49,12 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorMode { Auto = 0, ForceSoftware = 1 }
-    public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
+    public enum CursorMode { Auto = 0 }
 
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
-        internal static Texture2D s_Texture;
-        internal static Vector2 s_Hotspot;
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { s_Texture = texture; s_Hotspot = hotspot; }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }   // no cursor is drawn
     }
 
     public static class QualitySettings
@@ -72,11 +65,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-        public static void Assert(bool condition, object message = null) { if (!condition) LogError("Assertion failed" + (message == null ? "" : ": " + message)); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
     }
 
     public static class Resources
@@ -108,7 +98,5 @@ namespace UnityEngine
         }
 
         internal static void ResetState() { s_Placeholders.Clear(); }
-
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 }

@@ -1,21 +1,16 @@
 // Stand-in for Unity's loaded assets (AssetBundle and its async request, TextAsset, TextMesh, WWW): bundles open
-// only from data that exists, hand out blank placeholders of art types, and text/bytes are the real file contents.
+// only from data that exists and hand out blank placeholders (art types, TextAsset); WWW's bytes are the real
+// file contents.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
+    // Only ever a blank placeholder here (a bundle's data is not), so it holds no text and no bytes.
     public class TextAsset : Object
     {
-        private readonly byte[] mBytes;
-
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { mBytes = Encoding.UTF8.GetBytes(text ?? ""); }
-
-        public string text { get { return Encoding.UTF8.GetString(mBytes); } }
-        public byte[] bytes { get { return (byte[])mBytes.Clone(); } }
+        public string text { get { return ""; } }
+        public byte[] bytes { get { return new byte[0]; } }
     }
 
     public class TextMesh : Component

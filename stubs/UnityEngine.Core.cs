@@ -21,7 +21,6 @@ namespace UnityEngine
             set { Component c = this as Component; if (c != null && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_Id; }
         public override string ToString() { return m_Destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return m_Id; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_Destroyed); }
@@ -36,20 +35,15 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Clone(original, parent, instantiateInWorldSpace, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
+        public static Object Instantiate(Object original) { return Clone(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        // Without a parent the copy is a root placed where the original is in the world; with one, it keeps
+        // the original's local position, rotation and scale under that parent.
+        static Object Clone(Object original, Transform parent)
         {
-            if (IsDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (IsDead(original)) throw new ArgumentException("Instantiate: the original is null or destroyed.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             if (srcGo == null)
@@ -67,13 +61,8 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map, 0);
             root.name = srcGo.name + "(Clone)";
             Transform t = root.transform, st = srcGo.transform;
-            if (parent != null)
-            {
-                t.SetParentRaw(parent);
-                if (worldStays && position == null) { t.position = st.position; t.rotation = st.rotation; }
-            }
-            else if (position == null) { t.localPosition = st.position; t.localRotation = st.rotation; }
-            if (position != null) { t.position = position.Value; t.rotation = rotation.Value; }
+            if (parent != null) t.SetParentRaw(parent);
+            else { t.localPosition = st.position; t.localRotation = st.rotation; }
             EngineHost.ActivateNew(copies);
             return map[original];
         }
@@ -168,12 +157,11 @@ namespace UnityEngine
 
         // ---- Destroy and friends ----
         public static void Destroy(Object obj, float t = 0f) { if (!IsDead(obj)) EngineHost.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { if (!IsDead(obj)) EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.m_GameObject;
             if (IsDead(go)) return;
-            go.transform.root.gameObject.SetSceneRecursive(SceneManagement.Scene.DontDestroyHandle);
+            go.transform.root.gameObject.SetDontDestroyRecursive(true);
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -188,7 +176,6 @@ namespace UnityEngine
             foreach (Object o in FindAll(type)) return o;
             return null;
         }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(FindAll(type)).ToArray(); }
 
         static IEnumerable<Object> FindAll(Type type)
         {
@@ -208,17 +195,10 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject?.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return m_GameObject.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
     }
 
     public class Behaviour : Component
@@ -246,23 +226,7 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_OnEnableCalled;
 
-        public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.Owner == this); }
-        public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.s_Invokes.Exists(i => i.Owner == this && i.Method == methodName); }
-
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = EngineHost.FindMessage(GetType(), methodName, 0);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.m_Root == routine); }
-        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -284,12 +248,11 @@ namespace UnityEngine
         internal bool m_Active = true;
         internal string m_Tag = "Untagged";
         internal bool m_IsAsset;
-        internal int m_Scene;
+        internal bool m_DontDestroy;     // kept when a scene loads (DontDestroyOnLoad, or a child of such an object)
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false) { foreach (Type t in components) AddComponent(t); }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -312,8 +275,6 @@ namespace UnityEngine
             }
         }
         public int layer { get; set; }
-        public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public void SetActive(bool value)
         {
@@ -326,10 +287,10 @@ namespace UnityEngine
             else if (was && !now) EngineHost.Deactivate(this);
         }
 
-        internal void SetSceneRecursive(int scene)
+        internal void SetDontDestroyRecursive(bool keep)
         {
-            m_Scene = scene;
-            foreach (Transform c in m_Transform.m_Children) c.m_GameObject.SetSceneRecursive(scene);
+            m_DontDestroy = keep;
+            foreach (Transform c in m_Transform.m_Children) c.m_GameObject.SetDontDestroyRecursive(keep);
         }
 
         // ---- components ----
@@ -339,8 +300,8 @@ namespace UnityEngine
             if (componentType == typeof(Transform)) return m_Transform;
             if (componentType == typeof(RectTransform)) return MakeRectTransform();
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                foreach (Type rt in req.m_Required)
+                    if (GetComponent(rt) == null) AddComponent(rt);
             var c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             if (c is MonoBehaviour mb && EngineHost.IsLive(this) && activeInHierarchy) EngineHost.Wake(mb);
@@ -376,46 +337,25 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (Component c in m_Components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Collect(this, includeInactive, list, true);
-            return list.Count > 0 ? list[0] : default(T);
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list, false);
+            Collect(this, includeInactive, list);
             return list.ToArray();
         }
-        static bool Collect<T>(GameObject go, bool includeInactive, List<T> list, bool first)
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return false;
+            if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components)
-                if (c is T t) { list.Add(t); if (first) return true; }
+                if (c is T t) list.Add(t);
             foreach (Transform child in go.m_Transform.m_Children)
-                if (Collect(child.m_GameObject, includeInactive, list, first) && first) return true;
-            return false;
-        }
-        public T GetComponentInParent<T>()
-        {
-            T[] all = GetComponentsInParent<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                    foreach (Component c in t.m_GameObject.m_Components) if (c is T x) list.Add(x);
-            return list.ToArray();
+                Collect(child.m_GameObject, includeInactive, list);
         }
 
         // ---- scene lookups (active scene objects only) ----

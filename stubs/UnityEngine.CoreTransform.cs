@@ -20,7 +20,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -96,7 +95,7 @@ namespace UnityEngine
             SiblingList().Remove(this);
             m_Parent = p;
             SiblingList().Add(this);
-            if (p != null && !m_GameObject.m_IsAsset) m_GameObject.SetSceneRecursive(p.m_GameObject.m_Scene);
+            if (p != null && !m_GameObject.m_IsAsset) m_GameObject.SetDontDestroyRecursive(p.m_GameObject.m_DontDestroy);
         }
 
         List<Transform> SiblingList()

@@ -1,5 +1,7 @@
-// Stand-in for Unity's legacy Input module: reads the key, axis, mouse and touch state that the host
-// feeds in (EngineHost.PressKey / SetKey / SetAxis); nothing is read from real devices.
+// Stand-in for Unity's legacy Input module: reads the key and mouse-button state that the host feeds in
+// (EngineHost.PressKey / SetKey); nothing is read from real devices. No joystick, axis device or touch
+// screen is here, so every axis and button reads 0 / not pressed and there are no touches; nothing moves
+// the pointer, which stays at the screen's corner (0, 0).
 using System;
 using System.Collections.Generic;
 
@@ -335,7 +337,7 @@ namespace UnityEngine
         Joystick8Button19 = 509,
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
 
     public struct Touch
     {
@@ -349,8 +351,6 @@ namespace UnityEngine
         internal static readonly List<KeyCode> s_Pending = new List<KeyCode>();
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Hold = new HashSet<KeyCode>();     // held by SetKey until released
-        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();   // as fed
-        static Dictionary<string, float> s_FrameAxes = new Dictionary<string, float>(), s_PrevAxes = new Dictionary<string, float>();
         static string s_InputString = "";
 
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
@@ -359,19 +359,18 @@ namespace UnityEngine
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
         public static string inputString { get { return s_InputString; } }
 
-        public static float GetAxis(string axisName) { return Axis(s_FrameAxes, axisName); }
-        public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0f ? 1f : v < 0f ? -1f : 0f; }
-        public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0f; }
-        public static bool GetButtonDown(string buttonName) { return GetAxis(buttonName) != 0f && Axis(s_PrevAxes, buttonName) == 0f; }
-        public static bool GetButtonUp(string buttonName) { return GetAxis(buttonName) == 0f && Axis(s_PrevAxes, buttonName) != 0f; }
-        static float Axis(Dictionary<string, float> axes, string name) { float v; return name != null && axes.TryGetValue(name, out v) ? v : 0f; }
+        public static float GetAxis(string axisName) { return 0f; }
+        public static float GetAxisRaw(string axisName) { return 0f; }
+        public static bool GetButton(string buttonName) { return false; }
+        public static bool GetButtonDown(string buttonName) { return false; }
+        public static bool GetButtonUp(string buttonName) { return false; }
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get { return new Vector3(0f, 0f, 0f); } }
 
-        public static int touchCount { get { return 0; } }   // no touch screen here
+        public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 
         public static string[] GetJoystickNames() { return new string[0]; }
@@ -390,8 +389,6 @@ namespace UnityEngine
             foreach (KeyCode k in s_Pending) typed.Append(Typed(k));
             s_Pending.Clear();
             s_InputString = typed.ToString();
-            s_PrevAxes = s_FrameAxes;
-            s_FrameAxes = new Dictionary<string, float>(s_Axes);
         }
 
         // The character a key types: printable ASCII keys, Return and Backspace.
@@ -404,15 +401,12 @@ namespace UnityEngine
             return (s_Held.Contains(KeyCode.LeftShift) || s_Held.Contains(KeyCode.RightShift)) ? ((char)c).ToString().ToUpperInvariant() : ((char)c).ToString();
         }
 
-        internal static void SetAxis(string name, float value) { s_Axes[name] = value; }
         internal static void SetKey(KeyCode key, bool held) { if (held) s_Hold.Add(key); else s_Hold.Remove(key); }
 
         internal static void ResetState()
         {
             s_Pending.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Hold.Clear();
-            s_Axes.Clear(); s_FrameAxes.Clear(); s_PrevAxes.Clear();
             s_InputString = "";
-            mousePosition = new Vector3(0f, 0f, 0f);
         }
     }
 }

@@ -27,8 +27,8 @@ namespace UnityEngine
 
         public void Normalize()
         {
-            float m = magnitude;
-            if (m > 1E-05f) { x /= m; y /= m; }
+            float m = magnitude;   // too short to have a direction: zero
+            if (m > 1e-5f) { x /= m; y /= m; }
             else { x = 0f; y = 0f; }
         }
 
@@ -76,8 +76,8 @@ namespace UnityEngine
 
         public void Normalize()
         {
-            float m = magnitude;
-            if (m > 1E-05f) { x /= m; y /= m; z /= m; }
+            float m = magnitude;   // too short to have a direction: zero
+            if (m > 1e-5f) { x /= m; y /= m; z /= m; }
             else { x = 0f; y = 0f; z = 0f; }
         }
 
@@ -103,8 +103,8 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-        // Unity's equality is approximate: the squared distance must be below 1e-10.
-        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+        // Approximate, as documented: equal when less than 1e-5 apart.
+        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-5f * 1e-5f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public override bool Equals(object other)
@@ -113,7 +113,7 @@ namespace UnityEngine
             Vector3 v = (Vector3)other;
             return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
         }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         public override string ToString()
         {
             return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", " + y.ToString("F2", CultureInfo.InvariantCulture) + ", " + z.ToString("F2", CultureInfo.InvariantCulture) + ")";
@@ -282,39 +282,27 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
-        // True when the two differ by less than a millionth of the larger one (or a tiny absolute floor).
+        // Similar: apart by less than a millionth of the larger magnitude, or by a few float epsilons near zero.
         public static bool Approximately(float a, float b)
         {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
+            float diff = Math.Abs(a - b);
+            return diff < 1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)) || diff < 8f * float.Epsilon;
         }
 
+        // One frame (Time.deltaTime) of a critically damped spring that reaches the target in about
+        // smoothTime, solved exactly: with w = 2 / smoothTime and offset x0 = current - target,
+        // x(t) = (x0 + (v0 + w x0) t) e^(-w t). Lands on the target, at rest, rather than pass it.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
-        }
-
-        // Critically damped spring towards target (the usual closed-form approximation of exp(-omega dt)),
-        // speed limited to maxSpeed, never overshooting the target.
-        static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float k = omega * deltaTime;
-            float exp = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-            float change = current - target;
-            float originalTarget = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-            if (originalTarget - current > 0f == output > originalTarget)
-            {
-                output = originalTarget;
-                currentVelocity = deltaTime > 0f ? (output - originalTarget) / deltaTime : 0f;
-            }
-            return output;
+            float t = Time.deltaTime;
+            float w = 2f / Max(0.0001f, smoothTime);
+            float x0 = current - target;
+            float slope = currentVelocity + w * x0;
+            float decay = (float)Math.Exp(-w * t);
+            float x = (x0 + slope * t) * decay;
+            currentVelocity = (currentVelocity - w * slope * t) * decay;
+            if (x0 != 0f && x * x0 < 0f) { x = 0f; currentVelocity = 0f; }
+            return target + x;
         }
     }
 
@@ -335,7 +323,7 @@ namespace UnityEngine
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
+        public static Color yellow { get { return new Color(1f, 0.92f, 0.016f, 1f); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -343,11 +331,11 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        // Approximate, as in Unity: squared distance of the four channels below 1e-10.
+        // Approximate like the vector types: equal when less than 1e-5 apart as (r, g, b, a).
         public static bool operator ==(Color a, Color b)
         {
             float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
-            return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+            return dr * dr + dg * dg + db * db + da * da < 1e-5f * 1e-5f;
         }
         public static bool operator !=(Color a, Color b) { return !(a == b); }
 
@@ -359,7 +347,7 @@ namespace UnityEngine
             Color c = (Color)other;
             return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
         }
-        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
         public override string ToString()
         {
             return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", " + g.ToString("F3", CultureInfo.InvariantCulture) + ", " + b.ToString("F3", CultureInfo.InvariantCulture) + ", " + a.ToString("F3", CultureInfo.InvariantCulture) + ")";
@@ -474,10 +462,6 @@ namespace UnityEngine
             return other.x + other.width > x && other.x < x + width && other.y + other.height > y && other.y < y + height;
         }
 
-        public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
-        public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-        public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
     }
 
     // Axis-aligned box held as centre and half-size.

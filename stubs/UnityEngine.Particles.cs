@@ -1,5 +1,6 @@
-// Stand-in for Unity's ParticleSystem: keeps its module settings, whether it plays, and a real list of particles
-// that Emit adds to, Clear empties and GetParticles/SetParticles read and write; nothing is simulated or drawn.
+// Stand-in for Unity's ParticleSystem: keeps its module settings and a real list of particles that Emit adds to,
+// Clear (or Stop with StopEmittingAndClear) empties and GetParticles/SetParticles read and write; nothing is
+// simulated or drawn, so Play starts nothing.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +11,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         private readonly List<Particle> mParticles = new List<Particle>();
-        private bool mPlaying;
         private float mSimulationSpeed = 1f;
         private int mMaxParticles = 1000;
         private float mRateOverTime = 10f;
@@ -54,21 +54,17 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
 
-        public bool isPlaying { get { return mPlaying; } }
+        public void Play() { }
 
-        public void Play()
-        {
-            mPlaying = true;
-            foreach (ParticleSystem child in ChildSystems()) child.mPlaying = true;
-        }
-
-        public void Stop() { Stop(true, ParticleSystemStopBehavior.StopEmitting); }
+        // Stopping emission changes nothing here (nothing emits on its own); StopEmittingAndClear also empties
+        // the particle lists, of the children too when asked.
+        public void Stop() { }
 
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
         {
-            mPlaying = false;
-            if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) mParticles.Clear();
-            if (withChildren) foreach (ParticleSystem child in ChildSystems()) child.Stop(false, stopBehavior);
+            if (stopBehavior != ParticleSystemStopBehavior.StopEmittingAndClear) return;
+            if (!withChildren) { mParticles.Clear(); return; }
+            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.mParticles.Clear();   // this one included
         }
 
         public void Clear() { mParticles.Clear(); }
@@ -95,12 +91,6 @@ namespace UnityEngine
         {
             mParticles.Clear();
             for (int i = 0; i < size && i < particles.Length && i < mMaxParticles; i++) mParticles.Add(particles[i]);
-        }
-
-        private IEnumerable<ParticleSystem> ChildSystems()
-        {
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
-                if (!ReferenceEquals(p, this)) yield return p;
         }
     }
 }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { FreezeAll = 7 }
 
     // Layers are named in the project settings; here the built-in names keep Unity's numbers and every other
     // name gets the next free user layer (8..31) the first time it is asked for.

@@ -1,9 +1,6 @@
-// Stand-in for UnityEngine.Profiling: samples are not measured here.
+// Stand-in for UnityEngine.Profiling. src only names the namespace in a using line and calls none of it;
+// the one type below makes the namespace exist.
 namespace UnityEngine.Profiling
 {
-    public static class Profiler
-    {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
-    }
+    public static class Profiler { }
 }

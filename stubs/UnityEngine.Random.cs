@@ -23,16 +23,25 @@ namespace UnityEngine
 
         public static void InitState(int seed) { s_State = Seeded(seed); }
 
-        // Spreads one seed over four words with a multiplicative (Knuth) step; never all zero.
+        // Spreads one seed over four words with SplitMix64 steps; never all zero.
         static State Seeded(int seed)
         {
+            ulong x = (uint)seed;
             State s;
-            s.s0 = (uint)seed;
-            s.s1 = s.s0 * 1812433253u + 1u;
-            s.s2 = s.s1 * 1812433253u + 1u;
-            s.s3 = s.s2 * 1812433253u + 1u;
+            s.s0 = Mix(ref x);
+            s.s1 = Mix(ref x);
+            s.s2 = Mix(ref x);
+            s.s3 = Mix(ref x);
             if ((s.s0 | s.s1 | s.s2 | s.s3) == 0u) s.s3 = 1u;
             return s;
+        }
+
+        static uint Mix(ref ulong x)
+        {
+            ulong z = x += 0x9E3779B97F4A7C15UL;
+            z = (z ^ (z >> 30)) * 0xBF58476D1CE4E5B9UL;
+            z = (z ^ (z >> 27)) * 0x94D049BB133111EBUL;
+            return (uint)((z ^ (z >> 31)) >> 32);
         }
 
         static uint NextUInt()
@@ -48,7 +57,7 @@ namespace UnityEngine
         // 0..1, both ends included.
         public static float value
         {
-            get { return (NextUInt() & 0x7FFFFFu) / 8388607f; }
+            get { return (NextUInt() >> 8) / 16777215f; }
         }
 
         // min..max, both ends included.

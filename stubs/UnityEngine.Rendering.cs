@@ -8,9 +8,9 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum SpriteMaskInteraction { None = 0, VisibleInsideMask = 1, VisibleOutsideMask = 2 }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum SpriteMaskInteraction { None = 0, VisibleInsideMask = 1 }
+    public enum TextureFormat { ARGB32 = 5 }
+    public enum RenderTextureFormat { ARGB32 = 0 }   // the format a RenderTexture holds unless made with another
 
     // Sorting layers are named in the project settings; here each new name gets the next id, "Default" is 0.
     public struct SortingLayer
@@ -43,7 +43,7 @@ namespace UnityEngine
         }
         public Material material
         {
-            get { if (mOwn == null) { mOwn = new Material(sharedMaterial); mShared = mOwn; } return mOwn; }
+            get { if (mOwn == null) { mOwn = new Material { name = sharedMaterial.name }; mShared = mOwn; } return mOwn; }
         }
     }
 
@@ -97,7 +97,7 @@ namespace UnityEngine
     {
         private Color[] mPixels;
 
-        public Texture2D() : this(1, 1, TextureFormat.RGBA32, false) { }
+        public Texture2D() : this(1, 1, TextureFormat.ARGB32, false) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             this.width = width;
@@ -250,23 +250,11 @@ namespace UnityEngine
         }
     }
 
-    // A material keeps the named values set on it.
+    // A material. Nothing here reads a material's values back (nothing is drawn), so they are not kept.
     public class Material : Object
     {
-        private readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
-        private readonly Dictionary<string, Color> mColors = new Dictionary<string, Color>();
-
-        public Material() { }
-        internal Material(Material source)
-        {
-            if (source == null) return;
-            name = source.name;
-            foreach (KeyValuePair<string, float> kv in source.mFloats) mFloats[kv.Key] = kv.Value;
-            foreach (KeyValuePair<string, Color> kv in source.mColors) mColors[kv.Key] = kv.Value;
-        }
-
-        public void SetFloat(string name, float value) { mFloats[name] = value; }
-        public void SetColor(string name, Color value) { mColors[name] = value; }
+        public void SetFloat(string name, float value) { }
+        public void SetColor(string name, Color value) { }
     }
 
     // An orthographic 2D camera: screen <-> world maths around the camera's position.

@@ -21,11 +21,7 @@ public class CardGameTests : IDisposable
     static void Enter(params int[] owned)
     {
         GameStart.ToMainMenu();
-        e = cGameSaveManager.playerEntity_Get(0, true);
-        cSpawnManager.spawnPlayerWindowCollection();
-        cPlayer.getMainPlayer().initFromEnterGame();
-        cPlayer.getMainPlayer().setCurrentlyControllingEntity(e, true);
-        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap);
+        e = GameStart.EnterGame();
         cCardGameManager.resetFromChangeLevel();   // as the level's post-load process does
         Program.CardGameWindows();
         board = cWindow_CardGame.mSpecificClassInstance;
@@ -122,11 +118,12 @@ public class CardGameTests : IDisposable
 
         int had = cards.getTotalCards_UpTo(100);
         cCardData taken = them.mDeck.mCards[0].mCardData;
+        int owned = cards.getQuantityOwned(taken);   // the rival may hold one it won from the player
         board.button_HandleClick(me.mDeck.mCards[0].mButton, click);   // not from your own deck
         Assert.Equal(cCardGameManager.STATE_TAKE_CARD_FROM_OPPONENT, cCardGameManager.mState_Current);
         board.button_HandleClick(them.mDeck.mCards[0].mButton, click);
         board.button_HandleClick(board.mTakeACard_Button_Confirm, click);
-        Assert.Equal(1, cards.getQuantityOwned(taken));
+        Assert.Equal(owned + 1, cards.getQuantityOwned(taken));
         Assert.Equal(had + 1, cards.getTotalCards_UpTo(100));
 
         Until(() => cCardGameManager.mState_Current == cCardGameManager.STATE_REMATCH_PROMPT);
@@ -164,7 +161,7 @@ public class CardGameTests : IDisposable
         cGUIButton preset = Button(picker, picker.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren[0]);
 
         picker.button_HandleClick(preset, click);   // nothing picked: nothing to keep
-        Assert.Equal(cLanguage.CARDGAME_DECKSELECTION_CANNOTASSIGNDECK, cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current.mDescription);
+        Assert.Equal(cLanguage.CARDGAME_DECKSELECTION_CANNOTASSIGNDECK, GameStart.Message().mDescription);
         cWindow_Message.mSpecificClassInstance.button_OKClicked();
         picker.button_HandleClick(grid(0), click);
         picker.button_HandleClick(grid(0), click);   // one owned: not twice
@@ -193,7 +190,7 @@ public class CardGameTests : IDisposable
         cCardGameManager.request_Play(e.mPlayerData, rival);
         Until(() => cWindow_Message.mSpecificClassInstance.mIsActive);
         string title;
-        Assert.Equal(cLanguage.CARDGAME_NOTENOUGHCARDS(cCardGameManager.mPlayer1, out title), cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current.mDescription);
+        Assert.Equal(cLanguage.CARDGAME_NOTENOUGHCARDS(cCardGameManager.mPlayer1, out title), GameStart.Message().mDescription);
         cWindow_Message.mSpecificClassInstance.button_OKClicked();
         Until(() => !cCardGameManager.isActive());
 

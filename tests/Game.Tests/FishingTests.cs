@@ -12,16 +12,12 @@ public class FishingTests
     static cFishingGameData f;
     static cItemData fish;
 
-    // Entering the game as the game state does (player 1 controls its entity, with the level
-    // scene's window set), then the rod's hit. The fishing skill is made as its table makes skills.
+    // In the game (the game state entered), then the rod's hit. The fishing skill is made as its
+    // table makes skills.
     static void Cast()
     {
         GameStart.ToMainMenu();
-        e = cGameSaveManager.playerEntity_Get(0, true);
-        cPlayer p = cPlayer.getMainPlayer();
-        cSpawnManager.spawnPlayerWindowCollection();
-        p.initFromEnterGame();
-        p.setCurrentlyControllingEntity(e, true);
+        e = GameStart.EnterGame();
         cCore.appState_SetCurrent(null);
         cCore.setIsInGame();
         if (DBSkillTQ.rCraft_Fishing == null) ((DBSkillTQ)DBSkill.mInstance).crS(ref DBSkillTQ.rCraft_Fishing, DBSkillTQ.SKILL_TYPE_CRAFTING);
@@ -30,15 +26,16 @@ public class FishingTests
         f = e.mPlayerData.mFishingGameData;
     }
 
-    // A fish on the line: a fishing area round the player holding one kind of fish (an item given
-    // fishing data), the fish drawn from it and the catching state.
+    // A fish on the line: a fishing area round where the player stands (unless one is there from
+    // an earlier test) holding one kind of fish (an item given fishing data), the fish drawn from
+    // it and the catching state.
     static void Hook()
     {
         Cast();
         fish = DBItem.get((int)DBItemTQ.item.flewfie_Hat_15);
         if (fish.mFishingData == null) fish.createFishingData().setFishingData(60f, 0.5f, 99, null);
         cMapPosition m = e.mMapPosition;
-        if (DBFishingArea.mTotal == 0) DBFishingAreaTQ.crF(0, m.mMapIndex, (int)m.mX - 50, (int)m.mY - 50, 100, 100, null, new[] { fish });
+        if (DBFishingArea.getFromPosition(m, m) == null) DBFishingAreaTQ.crF(0, m.mMapIndex, (int)m.mX - 50, (int)m.mY - 50, 100, 100, null, new[] { fish });
         cFishingGameManager.fishGeneration_GenerateFishItemDataAndScale(f, null, 0.5f);
         cFishingGameManager.state_Set(f, cFishingGameManager.STATE_CATCHING);
     }
@@ -49,8 +46,6 @@ public class FishingTests
     {
         for (int i = 0; i < frames && f.isActive(); i++) { GameStart.Frames(1); cFishingGameManager.state_Update(f, Time.deltaTime); }
     }
-
-    static cWindow_Message_Entry Shown() { return cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current; }
 
     [Fact]
     public void Cast_ReleasedWithNoBait_EndsWithTheNoBaitMessage()
@@ -64,7 +59,7 @@ public class FishingTests
 
         Assert.Empty(EngineHost.Exceptions);
         Assert.False(f.isActive() || w.mWindow_Fishing_Casting.mIsActive || f.getLureGameObject().mIsActive);
-        Assert.Equal(cLanguage.FISHING_FAILED_NO_BAIT, Shown().mDescription);
+        Assert.Equal(cLanguage.FISHING_FAILED_NO_BAIT, GameStart.Message().mDescription);
     }
 
     [Fact]
@@ -88,7 +83,7 @@ public class FishingTests
         Assert.False(f.isActive());
         Assert.Equal(had + 1, e.mInventory.getQuantity(fish));
         Assert.Equal(caught + 1, fish.mFishingData.mNumberCaught);
-        Assert.Equal(cLanguage.FISHING_COMPLETE_TITLE, Shown().mTitle);
+        Assert.Equal(cLanguage.FISHING_COMPLETE_TITLE, GameStart.Message().mTitle);
         Assert.False(e.mControlledByPlayer.mPlayerWindow.mWindow_Fishing_Catching.mIsActive);
     }
 
@@ -106,7 +101,7 @@ public class FishingTests
 
         Assert.Empty(EngineHost.Exceptions);
         Assert.False(f.isActive());
-        Assert.Equal(cLanguage.FISHING_FAILED_LINEBROKE, Shown().mDescription);
+        Assert.Equal(cLanguage.FISHING_FAILED_LINEBROKE, GameStart.Message().mDescription);
         Assert.Equal(had, e.mInventory.getQuantity(fish));
     }
 
@@ -117,7 +112,7 @@ public class FishingTests
         cWindow_Fishing_Catching w = e.mControlledByPlayer.mPlayerWindow.mWindow_Fishing_Catching;
         w.button_HandleClick(w.mButton_GiveUp, new cClickInfo(e.mControlledByPlayer));
         Assert.True(f.isActive());   // only asked
-        Assert.Equal(cActionManager.GAME_FISHING_GIVEUPCATCHING_FULFIL, Shown().mActionOnYesPressed.mActionIndex);
+        Assert.Equal(cActionManager.GAME_FISHING_GIVEUPCATCHING_FULFIL, GameStart.Message().mActionOnYesPressed.mActionIndex);
         cWindow_Message.mSpecificClassInstance.button_OKClicked();
         Assert.False(f.isActive() || w.mIsActive);
 

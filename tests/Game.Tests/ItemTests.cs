@@ -12,7 +12,6 @@ public class ItemTests
     static cEntity Player() { return cGameSaveManager.playerEntity_Get(0); }
     static long Held(Item i) { return Player().mInventory.getQuantity(DBItem.get(i)); }
     static long Money() { return Player().mInventory.getQuantity(DBItem.mCurrencyItemData); }
-    static cWindow_Message_Entry Shown() { return cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current; }
 
     [Fact]
     public void GiveAndTakeActions_ChangeTheInventory()
@@ -150,7 +149,7 @@ public class ItemTests
     public void Shop_RefusesWhatCannotBePaidOrIsWorn()
     {
         GameStart.ToMainMenu();
-        cEntity e = Player();
+        cEntity e = GameStart.EnterGame();
         cShopData shop = null;
         DBShop.mInstance.cr(ref shop);
         shop.addItem(DBItem.get(Item.ufo_Bullet_03));
@@ -170,11 +169,8 @@ public class ItemTests
         int body = (int)DBEquipSlotTQ.enumEquipSlot.ufo_Body;
         cItem part = e.mInventory.addItem(DBItem.get(Item.ufo_Body_07), 1);
         cGameChanger.equip_RequestEquipItem_NEW(part, e, body);
-        cPlayer p = cPlayer.getMainPlayer();
-        p.setCurrentlyControllingEntity(e);
         cGameChanger.shop_Request_Preconfirm_Sell(e, part, null);
-        p.setCurrentlyControllingEntity(null);
-        Assert.Equal(cLanguage.GUI_SHOP_SELL_CANNOTSELLEQUIPPED, Shown().mDescription);
+        Assert.Equal(cLanguage.GUI_SHOP_SELL_CANNOTSELLEQUIPPED, GameStart.Message().mDescription);
         Assert.True(part.mPooled_IsActive);
         cGameChanger.equip_RequestEquipItem_NEW(null, e, body);
     }
@@ -202,8 +198,7 @@ public class ItemTests
     public void Crafting_WithoutTheIngredients_IsRefusedAndTakesNothing()
     {
         GameStart.ToMainMenu();
-        cEntity e = Player();
-        cPlayer p = cPlayer.getMainPlayer();
+        cEntity e = GameStart.EnterGame();
         // The partial program makes no crafting skill, so the recipe hangs on a combat one.
         cRecipeData recipe = null;
         DBRecipe.cr(ref recipe, DBSkillTQ.rMelee, 0, null, false, true, 0f, DBItem.get(Item.ufo_Glass_09),
@@ -214,13 +209,11 @@ public class ItemTests
 
         // The crafting window's confirm, with the recipe chosen and one of the two needed held.
         cWindow_Crafting window = new GameObject("Crafting").AddComponent<cWindow_Crafting>();
-        window.setPlayer(p);
+        window.setPlayer(e.mControlledByPlayer);
         window.setRecipe_DoesntAutoSync(recipe, false);
-        p.setCurrentlyControllingEntity(e);
         cGameChanger.craft_StartCrafting(window);
-        p.setCurrentlyControllingEntity(null);
 
-        Assert.StartsWith(cLanguage.GUI_CRAFT_NOTENOUGHINGREDIENTS, Shown().mDescription);
+        Assert.StartsWith(cLanguage.GUI_CRAFT_NOTENOUGHINGREDIENTS, GameStart.Message().mDescription);
         Assert.Equal(1, Held(Item.ufo_Glass_07));
         Assert.Equal(result, Held(Item.ufo_Glass_09));
     }

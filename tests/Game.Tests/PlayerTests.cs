@@ -93,8 +93,9 @@ public class PlayerTests
         cEntity e = Enter();
         Act(cAction.crModHP(-10000), e);
         // Coming back sets the draw order from the current level's data: the level is made current
-        // as a level change does (its scene lies past the gate).
-        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_Lv01_MellowGardens);
+        // as a level change does (its scene lies past the gate), the one the other jobs enter, which
+        // no world test travels to.
+        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap);
 
         Act(cAction.crRevive(0f), e);   // no strength: nothing happens
         Assert.True(e.mIsDead);
@@ -129,6 +130,7 @@ public class PlayerTests
         Assert.Equal(e.mStatTHP * 0.96f, e.mStatHP_, 2);
         Assert.Equal(speed, e.mBuff_MovementSpeed);   // the one-tick slow has worn off
         Assert.True(e.mExtension_Status.mHasStatus[poison.mIndexInDatabase]);
+        Act(cAction.crStatusRemove(poison), e);   // the entity outlives the test
     }
 
     [Fact]
@@ -197,9 +199,7 @@ public class PlayerTests
         cEntity e = Enter();
         cPlayerData p = e.mPlayerData;
         cPlayer player = cPlayer.getMainPlayer();
-        cSpawnManager.spawnPlayerWindowCollection();   // the level scene's windows for player 1
-        player.initFromEnterGame();
-        player.setCurrentlyControllingEntity(e);
+        GameStart.EnterGame();   // the attributes window is player 1's, in the level scene's window set
         Act(cAction.crPlayerExp(10), e);   // level 1: 5 points to spend
         int stamina = p.mAttribute_ManuallyAdded[2];
         float tsp = p.mStatTSP;

@@ -121,7 +121,7 @@ public class SaveTests
         Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
         Click(Menu.mButton_DeleteSave);
-        Assert.Equal(cActionManager.ACTION_GAMESTATE_MAINMENU_DELETECURRENTGAME, cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current.mActionOnYesPressed.mActionIndex);
+        Assert.Equal(cActionManager.ACTION_GAMESTATE_MAINMENU_DELETECURRENTGAME, GameStart.Message().mActionOnYesPressed.mActionIndex);
         cWindow_Message.mSpecificClassInstance.button_OKClicked();
         GameStart.Frames(3);
 

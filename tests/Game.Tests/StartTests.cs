@@ -26,7 +26,7 @@ public class StartTests
 
         // The Steam stand-in has no ID: the code's own error is requested with its restart
         // action, and the save headers are not loaded.
-        cWindow_Message_Entry shown = cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current;
+        cWindow_Message_Entry shown = GameStart.Message();
         Assert.StartsWith("Could not initialise Steam!", shown.mDescription);
         Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_STEAM_RESTARTGAME, shown.mActionOnYesPressed.mActionIndex);
         Assert.Equal(cASyncManager.STATE_MAINMENU_PRESSSTART_LOADGAMESAVEHEADERS, cASyncManager.mCurrentState);
@@ -35,6 +35,7 @@ public class StartTests
     [Fact]
     public void Launcher_UsesSettingsFile_AndFallsBackWhenItIsMissing()
     {
+        GameStart.ToMainMenu();
         string previous = Directory.GetCurrentDirectory();
         string dir = Path.Combine(Path.GetTempPath(), "game-launcher-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);

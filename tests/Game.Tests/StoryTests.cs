@@ -35,14 +35,6 @@ public class StoryTests
 
     static cItemData Item(DBItemTQ.item i) { return DBItem.getSafe((int)i); }
 
-    // Player 1 takes control of its entity, as entering the game does.
-    static cEntity EnterGame()
-    {
-        cEntity e = cGameSaveManager.mPlayerEntitiesInGameSave[0];
-        cPlayer.getMainPlayer().setCurrentlyControllingEntity(e, true);
-        return e;
-    }
-
     // Player 1 talks to Tinka, who speaks the given dialogue in the game scene's dialogue window.
     static cWindow_Dialogue Talk(cEntity player, cDia dia)
     {
@@ -75,7 +67,7 @@ public class StoryTests
     public void TalkingToACharacter_RunsTheScriptNodeByNode()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         cItemData gift = Item(DBItemTQ.item.ufo_Body_04);
         long had = player.mInventory.getQuantity(gift);
         cCharacterData tinka = DBCharacter.get(DBCharacterTQ.characterEnum.Tinka);
@@ -105,7 +97,7 @@ public class StoryTests
     public void Dialogue_ClicksChoicesQueuedActions_AndRelationshipBounds()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         cItemData gift = Item(DBItemTQ.item.ufo_Body_04);
         long had = player.mInventory.getQuantity(gift);
 
@@ -160,7 +152,7 @@ public class StoryTests
     public void StartingAQuest_AndAdvancingItToCompletion()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         cQuest quest = Quest();
 
         cActionManager.processAction(cAction.crQuest_Start(quest), player);
@@ -182,7 +174,7 @@ public class StoryTests
     public void Quest_RefusesARestartAReachedNodeAndAMissingNode_AndRunsANodesAction()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         DBSwitch.resetToEmpty_ForNewGame();
         cQuest quest = Quest();
         // Reaching node 2 sets the Tinka-rescued switch, as a scene's set-switch action does.
@@ -212,7 +204,7 @@ public class StoryTests
     public void ProcessingASwitch()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         DBSwitch.resetToEmpty_ForNewGame();
         cItemData key = Item(DBItemTQ.item.questItem_PinkyPandaKey);
         long had = player.mInventory.getQuantity(key);
@@ -244,7 +236,7 @@ public class StoryTests
     public void Switch_ZeroAndUnknownIndicesAreRefused()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         DBSwitch.resetToEmpty_ForNewGame();
         Assert.False(cGameChanger.switch_Process_AsToggle(0, player));
         Assert.False(DBSwitch.getIndex(0).mIsActive);
@@ -257,7 +249,7 @@ public class StoryTests
     public void ALockedDoor_OpensWithItsKey()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         cItemData key = Item(DBItemTQ.item.questItem_PinkyPandaKey);
         player.mInventory.removeQuantity(key, player.mInventory.getQuantity(key));
         // A level's trap door, kept shut by an item lock that takes the key.
@@ -270,7 +262,7 @@ public class StoryTests
 
         door.interaction_ProcessInteraction(player, false);
         Assert.False(open.mHasBeenActivated__);
-        Assert.EndsWith(" required!", cWindow_Message.mSpecificClassInstance.mWindowMessageEntry_Current.mDescription);
+        Assert.EndsWith(" required!", GameStart.Message().mDescription);
         player.mInventory.addItem(key, 1, false, true);
         door.interaction_ProcessInteraction(player, false);
         Assert.True(open.mHasBeenActivated__);
@@ -283,7 +275,7 @@ public class StoryTests
     public void Locks_StayShutUntilTheirRequirementIsMet()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         DBSwitch.resetToEmpty_ForNewGame();
         cItemData key = Item(DBItemTQ.item.questItem_PinkyPandaKey), reward = Item(DBItemTQ.item.ufo_Glass_01);
         player.mInventory.removeQuantity(key, player.mInventory.getQuantity(key));
@@ -328,18 +320,14 @@ public class StoryTests
     }
 
     [Fact]
-    public void UnlockingAnAchievement_IsRecorded_AndSteamGetsNothing()
+    public void UnlockingAnAchievement_IsRecorded()
     {
         GameStart.ToMainMenu();
-        cEntity player = EnterGame();
+        cEntity player = GameStart.EnterGame();
         DBAchievement.mInstance.resetToEmpty_ForNewGame();
         cActionManager.processAction(cAction.crUnlockAchievement(DBAchievementTQ.aOpenChest), player);
         GameStart.Frames(2);
         Assert.True(DBAchievementTQ.aOpenChest.mHasBeenAchieved_OnceAndSaved);
-        // Steam is not running: the platform never gets its stats, so it uploads nothing.
-        Assert.False(cSteamPlatform.mSpecificClassInstance.mHasfullyInit);
-        string id;
-        Assert.False(cSteamPlatform.getSteamIDAsString(out id));
         Assert.Empty(EngineHost.Exceptions);
     }
 

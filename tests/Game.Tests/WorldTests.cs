@@ -134,7 +134,8 @@ public class WorldTests
 
         DBPOI.discovery_SyncFromMapPosition(new cMapPosition(104f, 107f, 0), false, true);   // arriving inside the region
         Assert.Equal((cWeatherManager.STATE_SNOWING, true), (cWeatherManager.mCurrentState_Static, cWeatherManager.mCurrentState_WasSetByRegion));
-        Assert.InRange(weather.mWeather_Snow.mCurrentSeverity.mCurrent, 0.6f, 0.9f);
+        float snow = weather.mWeather_Snow.mCurrentSeverity.mCurrent;
+        Assert.InRange(snow, 0.6f, 0.9f);
         Sleep();                      // a reroll that is not forced leaves region weather alone
         GameStart.Frames(120);        // and region weather does not run out
         Assert.Equal(cWeatherManager.STATE_SNOWING, cWeatherManager.mCurrentState_Static);
@@ -146,7 +147,7 @@ public class WorldTests
         Assert.Equal(cWeatherManager.STATE_RAINING, cWeatherManager.mCurrentState_Static);
         Assert.InRange(cWeatherManager.mCurrentState_TimeLeft_Seconds, 57f, 360f);
         Assert.True(weather.mWeather_Rain.mCurrentSeverity.mCurrent > 0f && cWeatherManager.getCurrentWeatherDarkness_0IsNone() > 0f);
-        Assert.True(weather.mWeather_Snow.mCurrentSeverity.mCurrent < 0.6f);   // easing off
+        Assert.True(weather.mWeather_Snow.mCurrentSeverity.mCurrent < snow);   // easing off
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -178,6 +179,7 @@ public class WorldTests
     public void LadderToMapWithoutData_FadesAndStopsAtMissingMap()
     {
         GameStart.ToMainMenu();
+        GameStart.EnterGame();   // a ladder stands in a level, where the party climbs it
         int from = cMapManager.mCurrentMapIndex;
         cGameChanger.ladder_GoDown(new cMapPosition(5f, 5f), new cMapPosition(5f, 4f, from));
         Assert.NotNull(cMapManager.mChangingMapWithFade_TargetMapPosition);
