@@ -49,14 +49,15 @@ public static class Program
         });
         EngineHost.RegisterScene(SCENE_MAINMENU, () =>
         {
+            // The level scenes are named by the level table, which the splash has filled by now:
+            // each holds the same engine-side parts.
+            for (int i = 0; i < DBLevel.mTotal; i++) EngineHost.RegisterScene("Scenes/" + DBLevel.mData[i].mSceneName, LevelScene);
             Add<cAppState_MainMenu>("AppState_MainMenu");
             Add<cCamera>(Add<Camera>("Main Camera").gameObject);
             Add<cFadeManager>(Add<UnityEngine.UI.Image>("FadeManager").gameObject);
             Add<cGUIManager>("GUIManager");
             SaveSlotWindow(UI(null, "Window_MainMenu_GameSaveSlots"));
-            MessageWindow(UI(null, "Window_Message"));
-            // The save indicator's first child is its animation, which the window looks up by index.
-            UI(Add<cWindow_SaveAnimation>(UI(null, "Window_SaveAnimation")).gameObject, "animation");
+            SharedWindows();
         });
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_STEAMOBJECT, go => Add<cSteamPlatform>(go));
         // The audio assets' source prefab, which each sound and the music instantiate: an AudioSource.
@@ -66,11 +67,18 @@ public static class Program
         {
             cEntityType e = Add<cEntityType_Player>(go);   // the player kind, whose Awake leaves set-up to the spawn code
             go.AddComponent<Rigidbody2D>();   // the body the entity moves by, read in setActive with no null path
+            go.AddComponent<CircleCollider2D>();   // its collider, whose size a side-view level's ground check reads
             go.AddComponent<UnityEngine.Rendering.SortingGroup>();   // its draw order, read at a level-up with no null path
             GameObject spine = Child(go, "spine");
             spine.AddComponent<Spine.Unity.SkeletonAnimation>();
             e.mTransform_SpineAnimation = spine.transform;
             Child(go, "Interaction").AddComponent<cInteractionManager>();
+        });
+        // The map presenter's tile, whose blank sprite's size sets the size of a tile (one unit).
+        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_MAPMISC + "_AB_mapTile", go =>
+        {
+            go.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(), new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
+            Add<cMapPresenterTile>(go);
         });
         // The player's interaction manager spawns its bubble.
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_mapInteraction", go => { });
@@ -97,23 +105,7 @@ public static class Program
             cFishingGameLure l = Parts(Add<cFishingGameLure>(go), "mTransform_LureTarget", "mTransform_LureActual", "mSpriteRenderer_LureShadow");
             l.mTransform_LureActual.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>();
         });
-        // A player's window collection (the game scene holds player 1's, player 2's is spawned from
-        // this prefab): the stats window (which an input-type change syncs with no null path) and the
-        // fishing windows, with the parts their code reads with no null path.
-        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_PlayerWindowCollection", go =>
-        {
-            go.AddComponent<RectTransform>();
-            cPlayerWindowCollection c = Parts(Add<cPlayerWindowCollection>(go), "mWindow_Fishing_Casting",
-                "mWindow_Fishing_WaitingForBite", "mWindow_Fishing_Catching", "mWindow_PlayerStats");
-            Parts(c.mWindow_Fishing_Casting, "mProgressBar_CastingPower");
-            Parts(c.mWindow_Fishing_WaitingForBite, "mText_Reel");
-            Parts(c.mWindow_Fishing_Catching, "mTransform_FishMain", "mTransform_FishRotation", "mTransform_FishScale", "mImage_Fish",
-                "mImage_Line_Taught", "mImage_Line_Slack", "mRawImage_WaterLine", "mRawImage_Bed", "mText_DistanceValue",
-                "mProgressBar_FishStamina", "mProgressBar_LineStrength", "mTransform_FishHeightBoundary_Bottom", "mTransform_FishHeightBoundary_Top",
-                "mTransform_FishHorizontalBoundary_Left", "mTransform_FishHorizontalBoundary_Right", "mTransform_CompletePosition",
-                "mGameObject_DeadlockExclaim", "mGameObject_ReelInPrompt");
-            c.mWindow_Fishing_Catching.mTransform_Button_GiveUp = Button(c.mWindow_Fishing_Catching.gameObject, "buttonGiveUp").transform;
-        });
+        EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_PlayerWindowCollection", WindowCollection);
     }
 
     // Fills the named serialized fields of a component as the editor wires them: each gets a child
@@ -135,6 +127,47 @@ public static class Program
     static T Add<T>(string objectName) where T : Component { return Add<T>(new GameObject(objectName)); }
     static T Add<T>(GameObject go) where T : Component { T c = go.AddComponent<T>(); if (c is MonoBehaviour) Deserialize(c, 0); return c; }
 
+    // A level scene: the game state, camera and fader, the GUI manager, the map presenter with the
+    // named nodes that its init finds, the level's entry positions (one entry point).
+    static void LevelScene()
+    {
+        Add<cAppState_Game>("AppState_Game");
+        Add<cCamera>(Add<Camera>("Main Camera").gameObject);
+        Add<cFadeManager>(Add<UnityEngine.UI.Image>("FadeManager").gameObject);
+        Add<cGUIManager>("GUIManager");
+        SharedWindows();
+        GameObject map = Add<cMapPresenter>("MapPresenter").gameObject;
+        foreach (string node in new[] { "Terrain", "WallShadows", "MapObject", "Entity", "LOSShadows", "MapItem", "MapText", "Ambience", "Status" }) Child(map, node);
+        Child(Add<cLevelEntryPositionContainer>("LevelEntryPositions").gameObject, "entry0");
+        WindowCollection(new GameObject("PlayerWindowCollection"));
+        Add<cWindow_Thumbpads>(UI(null, "Window_Thumbpads"));
+        // The options and full-map windows, which every hit and card-game request closes with no null
+        // path; the full map builds its parts only when opened, and nothing here opens it.
+        Add<cWindow_Options>(UI(null, "Window_Options"));
+        Add<cWindow_Fullmap>(UI(null, "Window_Fullmap"));
+        GameObject corners = UI(null, "Window_Corners_Blood");
+        for (int i = 0; i < 4; i++) Button(corners, "corner" + i);   // the four corner images, by index
+        Add<cWindow_Corners_Blood>(corners);
+    }
+
+    // A player's window collection (the level scene holds player 1's, player 2's is spawned from
+    // this prefab): the stats window (which an input-type change syncs with no null path) and the
+    // fishing windows, with the parts their code reads with no null path.
+    static void WindowCollection(GameObject go)
+    {
+        go.AddComponent<RectTransform>();
+        cPlayerWindowCollection c = Parts(Add<cPlayerWindowCollection>(go), "mWindow_Fishing_Casting",
+            "mWindow_Fishing_WaitingForBite", "mWindow_Fishing_Catching", "mWindow_PlayerStats");
+        Parts(c.mWindow_Fishing_Casting, "mProgressBar_CastingPower");
+        Parts(c.mWindow_Fishing_WaitingForBite, "mText_Reel");
+        Parts(c.mWindow_Fishing_Catching, "mTransform_FishMain", "mTransform_FishRotation", "mTransform_FishScale", "mImage_Fish",
+            "mImage_Line_Taught", "mImage_Line_Slack", "mRawImage_WaterLine", "mRawImage_Bed", "mText_DistanceValue",
+            "mProgressBar_FishStamina", "mProgressBar_LineStrength", "mTransform_FishHeightBoundary_Bottom", "mTransform_FishHeightBoundary_Top",
+            "mTransform_FishHorizontalBoundary_Left", "mTransform_FishHorizontalBoundary_Right", "mTransform_CompletePosition",
+            "mGameObject_DeadlockExclaim", "mGameObject_ReelInPrompt");
+        c.mWindow_Fishing_Catching.mTransform_Button_GiveUp = Button(c.mWindow_Fishing_Catching.gameObject, "buttonGiveUp").transform;
+    }
+
     // The save-slot window's parts that its code reads with no null path of its own: three slot
     // buttons (each with a first child), the enter, back and delete buttons, and the player-creation
     // module with its mode buttons and info button.
@@ -153,6 +186,14 @@ public static class Program
                 mode.mBackdrop = Button(mode.mGameObject, "backdrop").GetComponent<UnityEngine.UI.Image>();
             }
         w.mPlayerCreationModule.mT_Button_Info = Button(creation, "buttonInfo").transform;
+    }
+
+    // The windows of both the main-menu and the level scenes: the message window and the save
+    // indicator, whose first child is its animation, which the window looks up by index.
+    static void SharedWindows()
+    {
+        MessageWindow(UI(null, "Window_Message"));
+        UI(Add<cWindow_SaveAnimation>(UI(null, "Window_SaveAnimation")).gameObject, "animation");
     }
 
     // The message window's yes and no buttons, which its joypad mapping reads with no null path.

@@ -21,7 +21,13 @@ static class GameStart
         // (player 1's entity with its inventory among them). As on the menu, no player controls it.
         // A game state an earlier test entered is left as the return to the main menu leaves it.
         if (!started) { EngineHost.Reset(); Program.RegisterAll(); started = true; }
-        else { cPlayer.getMainPlayer().setCurrentlyControllingEntity(null); cCore.setIsInMainMenu(); }
+        else
+        {
+            // A game an earlier test entered is left the game's way, back to the main menu.
+            if (cAppState_Game.mSpecificClassInstance != null) cAppState_Game.mReturnToMainMenuRequested = true;
+            for (int i = 0; i < 10 && cAppState_Game.mSpecificClassInstance != null; i++) EngineHost.RunFrame();
+            cPlayer.getMainPlayer().setCurrentlyControllingEntity(null); cCore.setIsInMainMenu();
+        }
         // A message an earlier test left open is closed as its window closes it: the pooled
         // entries (static) are released and the game timer's message pause is lifted.
         if (cWindow_Message.mSpecificClassInstance != null) cWindow_Message.mSpecificClassInstance.setActive(false);
@@ -37,17 +43,49 @@ static class GameStart
         for (int i = 0; i < count; i++) EngineHost.RunFrame();
     }
 
-    // Player 1 entering the game: on a level (made current as a level change makes it; its scene
-    // lies past the gate; no world test travels to it), with the level scene's window set,
-    // controlling its entity.
+    static cWindow_MainMenu_GameSaveSlots Menu { get { return cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance; } }
+    public static void Click(cGUIButton b) { Menu.button_HandleClick(b, new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }); }
+
+    // What the press-start step does past the gate: read the three slot headers, show the slot list.
+    public static void PastGate()
+    {
+        Menu.setPlayer(cPlayer.getMainPlayer());
+        cGameSaveManager.setAllHeadersHaveBeenLoaded_False();
+        for (int g = 0; g < 3; g++) cGameSaveManager.load_HeaderData(g, true);
+        Menu.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_CHOOSE_GAME_SAVE);
+        Frames(2);
+    }
+
+    // Slot 0, player creation with this name, enter: the new game is made and saved.
+    public static void NewGame(string name, bool hardMode = false)
+    {
+        Click(Menu.mButton_GaveSaveSlot[0]);
+        Frames(2);
+        Assert.Equal(cWindow_MainMenu_GameSaveSlots.STATE_PLAYERCREATION, Menu.mCurrentState);
+        Menu.mPlayerCreationModule.setPlayerName(name);   // what the name dialogue's action sets
+        if (hardMode) Click(Menu.mPlayerCreationModule.mModeButton_HardMode.mButton);
+        Click(Menu.mButton_EnterGame);
+        Frames(4);
+        Assert.Equal(cWindow_MainMenu_GameSaveSlots.STATE_ENTER_GAME, Menu.mCurrentState);
+    }
+
+    // Enter on the chosen slot: the screen fades, the saved level's scene loads and its game state
+    // starts. Returns player 1's entity.
+    public static cEntity Enter()
+    {
+        Click(Menu.mButton_EnterGame);
+        int frame = 0;
+        while ((cAppState_Game.mSpecificClassInstance == null || !cAppState_Game.mSpecificClassInstance.m_IsReady) && frame++ < 600) EngineHost.RunFrame();
+        Assert.True(cCore.isInGame(), "the level never started");
+        return cGameSaveManager.playerEntity_Get(0);
+    }
+
+    // A new game in slot 0, entered: player 1 in the start level, controlling its entity.
     public static cEntity EnterGame()
     {
-        cEntity e = cGameSaveManager.playerEntity_Get(0, true);
-        cSpawnManager.spawnPlayerWindowCollection();
-        cPlayer.getMainPlayer().initFromEnterGame();
-        cPlayer.getMainPlayer().setCurrentlyControllingEntity(e, true);
-        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap);
-        return e;
+        PastGate();
+        NewGame("Player");
+        return Enter();
     }
 
     // What the message window was last asked to show.

@@ -6,20 +6,11 @@ using Xunit;
 [Collection("engine")]
 public class PlayerTests
 {
-    // Player 1's entity (kept across starts) as a new game leaves it, set up as a level start does
-    // (cAppState_Game): active, stats recalculated, HP, MP and SP full. No player controls it: the
-    // windows a controlled entity syncs on every hit belong to the level scene, past the gate.
+    // Player 1's entity in a new game, in the start level.
     static cEntity Enter()
     {
         GameStart.ToMainMenu();
-        cEntity e = cGameSaveManager.playerEntity_Get(0, true);
-        ((cNewGameManagerTQ)cNewGameManager.mInstance).reset_PlayerEntity(e);
-        e.setActive(true);
-        e.recalc_Entity();
-        e.mStatHP_ = e.mStatTHP;
-        e.mPlayerData.mStatMP = e.mPlayerData.mStatTMP;
-        e.mPlayerData.mStatSP = e.mPlayerData.mStatTSP;
-        return e;
+        return GameStart.EnterGame();
     }
 
     static bool Act(cAction a, cEntity e) { return cActionManager.processAction(a, e); }
@@ -199,7 +190,6 @@ public class PlayerTests
         cEntity e = Enter();
         cPlayerData p = e.mPlayerData;
         cPlayer player = cPlayer.getMainPlayer();
-        GameStart.EnterGame();   // the attributes window is player 1's, in the level scene's window set
         Act(cAction.crPlayerExp(10), e);   // level 1: 5 points to spend
         int stamina = p.mAttribute_ManuallyAdded[2];
         float tsp = p.mStatTSP;

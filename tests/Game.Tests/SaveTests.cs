@@ -12,37 +12,13 @@ public class SaveTests
     static W Menu { get { return W.mSpecificClassInstance; } }
     static cEntity Entity(int i) { return cGameSaveManager.playerEntity_Get(i); }
     static string SaveFile(int slot) { return Path.Combine(GameStart.SaveFolder, "SaveData", "gameBin5_FA_Relb_" + slot + ".txt"); }
-    static void Click(cGUIButton b) { Menu.button_HandleClick(b, new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }); }
-
-    // What the press-start step does past the gate: read the three slot headers, show the slot list.
-    static void PastGate()
-    {
-        Menu.setPlayer(cPlayer.getMainPlayer());
-        cGameSaveManager.setAllHeadersHaveBeenLoaded_False();
-        for (int g = 0; g < 3; g++) cGameSaveManager.load_HeaderData(g, true);
-        Menu.state_Set(W.STATE_CHOOSE_GAME_SAVE);
-        GameStart.Frames(2);
-    }
-
-    // Slot 0, player creation with this name, enter: the new game is made and saved.
-    static void NewGame(string name, bool hardMode = false)
-    {
-        Click(Menu.mButton_GaveSaveSlot[0]);
-        GameStart.Frames(2);
-        Assert.Equal(W.STATE_PLAYERCREATION, Menu.mCurrentState);
-        Menu.mPlayerCreationModule.setPlayerName(name);   // what the name dialogue's action sets
-        if (hardMode) Click(Menu.mPlayerCreationModule.mModeButton_HardMode.mButton);
-        Click(Menu.mButton_EnterGame);
-        GameStart.Frames(4);
-        Assert.Equal(W.STATE_ENTER_GAME, Menu.mCurrentState);
-    }
 
     [Fact]
     public void NewGame_InEmptySlot_SetsUpThePartyAndSavesIt_ThenEntersTheStartLevel()
     {
         GameStart.ToMainMenu();
-        PastGate();
-        NewGame("Tester", true);
+        GameStart.PastGate();
+        GameStart.NewGame("Tester", true);
 
         cEntity p1 = Entity(0), p2 = Entity(1), companion = Entity(2);
         Assert.Equal(("Tester", cPlayerData.TYPE_MAIN_PLAYER, cPlayerData.STATE_ACTIVE_IN_PARTY), (p1.mPlayerData.mPlayerName, p1.mPlayerData.mPlayerType, p1.mPlayerData.mPlayerState));
@@ -60,11 +36,10 @@ public class SaveTests
         Assert.Equal(DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap, save.mCurrentSavedLevelEnum);
         Assert.True(File.Exists(SaveFile(0)));
 
-        // Enter: the screen fades and the saved start level is the one loaded.
-        Click(Menu.mButton_EnterGame);
-        GameStart.Frames(120);
-        Assert.Equal(W.STATE_FADINGOUT_TO_ENTER_GAME, Menu.mCurrentState);
+        // Enter: the screen fades, the saved start level's scene loads and its game state starts.
+        GameStart.Enter();
         Assert.Equal(DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap, cLevelManager.mCurrentLevelData.mSceneEnum);
+        Assert.Same(p1, cPlayer.getMainPlayer().mCurrentlyControllingEntity);
         Assert.Empty(EngineHost.Exceptions);
         cGameSettings.MODE_HARDMODE = false;   // a static: the other tests play in normal mode
     }
@@ -73,8 +48,8 @@ public class SaveTests
     public void SaveThenLoadFromTheSlot_RestoresThePlayersState()
     {
         GameStart.ToMainMenu();
-        PastGate();
-        NewGame("Saver");
+        GameStart.PastGate();
+        GameStart.NewGame("Saver");
         cEntity p1 = Entity(0);
         cActionManager.processAction(cAction.crItemGive(Item.ufo_Body_04, 3), p1);
         cActionManager.processAction(new cAction(cActionManager.GAME_EXPERIENCE_GIVE, 0, 5000f), p1);
@@ -87,7 +62,7 @@ public class SaveTests
         Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
         GameStart.Frames(2);
         Assert.False(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive);
-        Click(Menu.mButton_GaveSaveSlot[0]);
+        GameStart.Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
 
         Assert.Equal(W.STATE_ENTER_GAME, Menu.mCurrentState);
@@ -103,24 +78,24 @@ public class SaveTests
     public void SlotHeaders_ShowTheSave_AndDeleteEmptiesTheSlot()
     {
         GameStart.ToMainMenu();
-        PastGate();
-        NewGame("Header", true);
+        GameStart.PastGate();
+        GameStart.NewGame("Header", true);
 
         // Back to press-start and past it again: the headers are read from the files.
         cClickInfo back = new cClickInfo(cPlayer.getMainPlayer());
         Menu.button_HandleCancelOrBackRequest(back);
         Menu.button_HandleCancelOrBackRequest(back);
         Assert.Equal(W.STATE_PRESS_START, Menu.mCurrentState);
-        PastGate();
+        GameStart.PastGate();
         cGameSaveData[] slots = cGameSaveManager.mGameSaveData;
         Assert.True(slots[0].isValid() && slots[0].mMode_PreviewOnly_HardMode);
         Assert.Equal("Header", Entity(0).mPlayerData.mPlayerName);
         Assert.False(slots[1].isValid() || slots[2].isValid());
 
         // Chosen, then deleted after the yes/no question: the file moves to SaveData_Deleted.
-        Click(Menu.mButton_GaveSaveSlot[0]);
+        GameStart.Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
-        Click(Menu.mButton_DeleteSave);
+        GameStart.Click(Menu.mButton_DeleteSave);
         Assert.Equal(cActionManager.ACTION_GAMESTATE_MAINMENU_DELETECURRENTGAME, GameStart.Message().mActionOnYesPressed.mActionIndex);
         cWindow_Message.mSpecificClassInstance.button_OKClicked();
         GameStart.Frames(3);
@@ -129,7 +104,7 @@ public class SaveTests
         Assert.False(slots[0].isValid());
         Assert.False(File.Exists(SaveFile(0)));
         Assert.Single(Directory.GetFiles(Path.Combine(GameStart.SaveFolder, "SaveData_Deleted"), "gameBin5_FA_Relb_0_DEL_*.txt"));
-        Click(Menu.mButton_GaveSaveSlot[0]);
+        GameStart.Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(2);
         Assert.Equal(W.STATE_PLAYERCREATION, Menu.mCurrentState);
         Assert.Empty(EngineHost.Exceptions);
@@ -140,26 +115,26 @@ public class SaveTests
     public void CutOrOtherVersionSaves_AreNotLoaded()
     {
         GameStart.ToMainMenu();
-        PastGate();
-        NewGame("Broken");
+        GameStart.PastGate();
+        GameStart.NewGame("Broken");
         byte[] full = File.ReadAllBytes(SaveFile(0));
         File.WriteAllBytes(SaveFile(0), full[..(full.Length * 2 / 3)]);   // cut off after the header
         File.WriteAllBytes(SaveFile(1), System.BitConverter.GetBytes(6));   // older than any version read
         System.BitConverter.GetBytes(22).CopyTo(full, 0);
         File.WriteAllBytes(SaveFile(2), full);                                // newer than this game
         Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
-        PastGate();
+        GameStart.PastGate();
 
         // The cut save shows as a save, but loading it fails and the slot list comes back.
         cGameSaveData[] slots = cGameSaveManager.mGameSaveData;
         Assert.True(slots[0].isValid());
         Assert.False(slots[1].isValid() || slots[2].isValid());
-        Click(Menu.mButton_GaveSaveSlot[0]);
+        GameStart.Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
         Assert.Equal(W.STATE_CHOOSE_GAME_SAVE, Menu.mCurrentState);
 
         // Other versions count as empty slots: choosing one starts player creation.
-        Click(Menu.mButton_GaveSaveSlot[2]);
+        GameStart.Click(Menu.mButton_GaveSaveSlot[2]);
         GameStart.Frames(2);
         Assert.Equal(W.STATE_PLAYERCREATION, Menu.mCurrentState);
         Assert.Empty(EngineHost.Exceptions);
@@ -185,7 +160,7 @@ public class SaveTests
     public void KeyboardAndGamepadRemaps_AreSaved_AndReadAtTheNextPressStart()
     {
         GameStart.ToMainMenu();
-        PastGate();
+        GameStart.PastGate();
         cPlayer main = cPlayer.getMainPlayer();
         cWindow_KeyboardRemap keys = Program.KeyboardRemapWindow();
         cWindow_GamepadRemap pad = Program.GamepadRemapWindow();

@@ -28,28 +28,31 @@ public class WorldTests
     public void Portal_ChangesLevelBehindFadeToBlack()
     {
         GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
         cLevelData before = cLevelManager.mCurrentLevelData;
 
         cGameChanger.portal_Request_Manual(null, Level.Cutemellow_Lv02_MushroomCavern, 0);   // nobody walked in
         Assert.NotEqual(cFadeManager.STATE_FADE_TOBLACK, cFadeManager.mCurrentState);
 
-        cGameChanger.portal_Request_Manual(cGameSaveManager.playerEntity_Get(), Level.Cutemellow_Lv01_MellowGardens, 2);
+        cGameChanger.portal_Request_Manual(player, Level.Cutemellow_Lv01_MellowGardens, 2);
         Assert.Equal(cFadeManager.STATE_FADE_TOBLACK, cFadeManager.mCurrentState);
         Assert.Same(before, cLevelManager.mCurrentLevelData);
-        GameStart.Frames(60);
+        GameStart.Frames(120);
 
+        // The new level's scene is up and its game state has placed the player.
         Assert.Empty(EngineHost.Exceptions);
         Assert.Equal(Level.Cutemellow_Lv01_MellowGardens, cLevelManager.mCurrentLevelData.mSceneEnum);
         Assert.Same(before, cLevelManager.mPreviousLevelData);
         Assert.Equal(2, cLevelManager.mLevelChangeRequest_TargetEntryIndex);
-        // The screen stays black for the level's scene, which is not here.
-        Assert.Equal(cFadeManager.STATE_FORCEDBLACK_WAITINGFORFURTHERINSTRUCTION, cFadeManager.mCurrentState);
+        Assert.True(cAppState_Game.mSpecificClassInstance.m_IsReady && cCore.isInGame());
+        Assert.Equal(Level.Cutemellow_Lv01_MellowGardens, cGameSaveManager.mCurrentGameSave.mCurrentSavedLevelEnum);
     }
 
     [Fact]
     public void LevelChange_WithoutFadeAtOnce_PositionOverrideOnlyWithAPosition()
     {
         GameStart.ToMainMenu();
+        GameStart.EnterGame();
         cLevelManager.levelChange_Request(Level.CandyVerse_WorldMap, 1, 1f, false, true, null);
         Assert.Equal(Level.CandyVerse_WorldMap, cLevelManager.mCurrentLevelData.mSceneEnum);
         Assert.False(cLevelManager.mLevelChangeRequest_TargetPositionOverride_Active);
@@ -65,9 +68,9 @@ public class WorldTests
     public void Teleport_MovesEntityToSpot_AndCancelsItsWalk()
     {
         GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
         cLevelManager.levelChange_Request(Level.Mansion_WorldMap, 0, 1f, false);   // a top-down level
-        cEntity player = cGameSaveManager.playerEntity_Get();
-        Vector3 start = player.transform.position;
+        GameStart.Frames(2);
         GameObject door = new GameObject("door"), stairs = new GameObject("stairs");
         door.transform.position = new Vector3(6f, -3f, 0f);
         stairs.transform.position = new Vector3(-12f, 8f, 0f);
@@ -79,28 +82,25 @@ public class WorldTests
         Assert.Equal(stairs.transform.position, player.transform.position);
         Assert.Null(player.mExtension_Automove);
         Assert.Empty(EngineHost.Exceptions);
-        cGameChanger.teleport_SendEntityTo(player, start);   // the entity outlives the test: back where the start put it
     }
 
     [Fact]
     public void Clock_AdvancesWithFrames_IntoNextDay_AndStandsStillWhilePaused()
     {
         GameStart.ToMainMenu();
+        GameStart.EnterGame();
         SetClock(cTimeOfDayManager.DAY_SUN, 23, 59);
-        RunClock(30);   // half a second is 87 game seconds
+        GameStart.Frames(30);   // half a second is 87 game seconds
         Assert.Equal((cTimeOfDayManager.DAY_MON, 0), (cTimeOfDayManager.mDayOfWeek, cTimeOfDayManager.mHour));
         Assert.Equal(new Color(0f, 0f, 0f, 0.65f), cTimeOfDayManager.mCurrentLightingColor.mColor);   // deep night
 
         int minute = cTimeOfDayManager.mMinute;
         cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_DIALOGUEOPEN, true);
-        RunClock(120);
+        GameStart.Frames(120);
         cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_GUI_DIALOGUEOPEN, false);
         Assert.Equal(minute, cTimeOfDayManager.mMinute);
         Assert.Empty(EngineHost.Exceptions);
     }
-
-    // The game state's loop calls the clock once a frame.
-    static void RunClock(int frames) { for (int i = 0; i < frames; i++) { GameStart.Frames(1); cTimeOfDayManager.updateManual(); } }
 
     [Fact]
     public void Sleep_TurnsDayToNight_NightToNextMorning()
