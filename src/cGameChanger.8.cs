@@ -506,7 +506,7 @@ public partial class cGameChanger
                 pPlayer = cPlayer.mStaticContainer_Array[i];
                 if (pPlayer != null && pPlayer.mInputManager_Mem != null && pPlayer.mInputManager_Mem.mJoypadWrapper.mJoypadDevice != null)
                 {
-                    pPlayer.mInputManager_Mem.mJoypadWrapper.mJoypadDevice.set_BeingUsed(null);
+                    pPlayer.mInputManager_Mem.mJoypadWrapper.mJoypadDevice.set_BeingUsed(null, true, false);   // keeps the window's choice for the rebinding below
                 }
             }
             //--

@@ -275,6 +275,7 @@ namespace UnityEngine
             }
         }
         public int layer { get; set; }
+        public string tag { get { return m_Tag; } set { m_Tag = value; } }
 
         public void SetActive(bool value)
         {

@@ -1,7 +1,8 @@
 // Stand-in for Unity's legacy Input module: reads the key and mouse-button state that the host feeds in
-// (EngineHost.PressKey / SetKey); nothing is read from real devices. No joystick, axis device or touch
-// screen is here, so every axis and button reads 0 / not pressed and there are no touches; nothing moves
-// the pointer, which stays at the screen's corner (0, 0).
+// (EngineHost.PressKey / SetKey, pad buttons as their JoystickNButtonM key codes) and the pads that it
+// connects (EngineHost.ConnectPad / SetPadStick); nothing is read from real devices. The axes are Unity's
+// default "Horizontal" and "Vertical" and the pad axes that the code reads; named buttons, touches and the
+// pointer are not fed, so buttons read not pressed, there are no touches, and the pointer stays at (0, 0).
 using System;
 using System.Collections.Generic;
 
@@ -359,8 +360,11 @@ namespace UnityEngine
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
         public static string inputString { get { return s_InputString; } }
 
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
+        // Unity's default axes: "Horizontal" from A/D and Left/Right, "Vertical" from S/W and Down/Up,
+        // each also from any pad's stick; of the two the larger value counts. GetAxis smooths the keys as
+        // the default settings do (toward the keys at 3 a second, from 0 when reversed); GetAxisRaw does not.
+        public static float GetAxis(string axisName) { return Axis(axisName, true); }
+        public static float GetAxisRaw(string axisName) { return Axis(axisName, false); }
         public static bool GetButton(string buttonName) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
@@ -373,7 +377,54 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 
-        public static string[] GetJoystickNames() { return new string[0]; }
+        public static string[] GetJoystickNames() { return s_Pads.ToArray(); }
+
+        // Pads by slot, as Unity lists them: a disconnected pad leaves an empty name in its slot, which
+        // the next pad to connect takes. The stick is as pushed: right and up are positive.
+        internal static readonly List<string> s_Pads = new List<string>();
+        internal static readonly List<Vector2> s_Sticks = new List<Vector2>();
+        static readonly float[] s_KeyAxes = new float[2];    // Horizontal, Vertical as smoothed from the keys
+
+        static float Axis(string name, bool smooth)
+        {
+            int i = name == "Horizontal" ? 0 : name == "Vertical" ? 1 : -1;
+            if (i < 0) return PadAxis(name);
+            float keys = smooth ? s_KeyAxes[i] : KeyAxis(i), pad = 0f;
+            for (int p = 0; p < s_Pads.Count; p++) { float v = i == 0 ? Stick(p).x : Stick(p).y; if (Math.Abs(v) > Math.Abs(pad)) pad = v; }
+            return Math.Abs(pad) > Math.Abs(keys) ? pad : keys;
+        }
+
+        static float KeyAxis(int i)
+        {
+            bool neg = i == 0 ? GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) : GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow);
+            bool pos = i == 0 ? GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) : GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow);
+            return (pos ? 1f : 0f) - (neg ? 1f : 0f);
+        }
+
+        // The pad axes named in the project's input settings (not here) that the code reads: the default
+        // "Joypad_<slot>_MoveX/MoveY" (the stick, up positive) and "JoypadCore_<slot+1>_Axis_<n>", of which
+        // 1 and 2 are the stick's X and Y as Unity reads a joystick (Y positive down, as the code's own pad
+        // presets take it). Every other axis rests at 0.
+        static float PadAxis(string name)
+        {
+            string[] p = name.Split('_');
+            int slot;
+            if (p.Length == 3 && p[0] == "Joypad" && int.TryParse(p[1], out slot)) return p[2] == "MoveX" ? Stick(slot).x : p[2] == "MoveY" ? Stick(slot).y : 0f;
+            if (p.Length == 4 && p[0] == "JoypadCore" && int.TryParse(p[1], out slot)) return p[3] == "1" ? Stick(slot - 1).x : p[3] == "2" ? -Stick(slot - 1).y : 0f;
+            return 0f;
+        }
+
+        static Vector2 Stick(int slot) { return slot >= 0 && slot < s_Pads.Count && s_Pads[slot] != "" ? s_Sticks[slot] : Vector2.zero; }
+
+        internal static int ConnectPad(string name)
+        {
+            int slot = s_Pads.IndexOf("");
+            if (slot < 0) { slot = s_Pads.Count; s_Pads.Add(""); s_Sticks.Add(Vector2.zero); }
+            s_Pads[slot] = name;
+            return slot;
+        }
+
+        internal static void DisconnectPad(int slot) { s_Pads[slot] = ""; s_Sticks[slot] = Vector2.zero; }
 
         // ---- fed by the host ----
         // Held this frame: keys held by SetKey plus keys pressed by PressKey (released the frame after).
@@ -389,6 +440,11 @@ namespace UnityEngine
             foreach (KeyCode k in s_Pending) typed.Append(Typed(k));
             s_Pending.Clear();
             s_InputString = typed.ToString();
+            for (int i = 0; i < 2; i++)
+            {
+                float target = KeyAxis(i), v = s_KeyAxes[i] * target < 0f ? 0f : s_KeyAxes[i], step = 3f * Time.deltaTime;
+                s_KeyAxes[i] = Math.Abs(target - v) <= step ? target : v + Math.Sign(target - v) * step;
+            }
         }
 
         // The character a key types: printable ASCII keys, Return and Backspace.
@@ -407,6 +463,7 @@ namespace UnityEngine
         {
             s_Pending.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Hold.Clear();
             s_InputString = "";
+            s_Pads.Clear(); s_Sticks.Clear(); s_KeyAxes[0] = s_KeyAxes[1] = 0f;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics (Rigidbody2D, Collider2D kinds, Collision2D, Physics2D queries, RaycastHit2D,
-// LayerMask): no solver; bodies keep the state callers set, and queries test the enabled colliders of active
-// objects as axis-aligned boxes.
+// LayerMask): no solver; bodies keep the state callers set and move by their velocity in each fixed step,
+// and the enabled colliders of active objects are axis-aligned boxes, for the queries and for the trigger
+// messages (OnTriggerEnter2D / OnTriggerExit2D) that the step sends. Nothing collides or pushes.
 using System;
 using System.Collections.Generic;
 
@@ -39,7 +40,7 @@ namespace UnityEngine
         public float gravityScale { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
 
-        private Vector2 position
+        internal Vector2 position
         {
             get { Vector3 p = transform.position; return new Vector2(p.x, p.y); }
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
@@ -157,6 +158,55 @@ namespace UnityEngine
                 };
             }
             return best;
+        }
+
+        // ---- the fixed step, which the player loop runs after FixedUpdate ----
+        // Colliders that overlapped at the last step, by their ids.
+        static Dictionary<long, KeyValuePair<Collider2D, Collider2D>> s_Touching = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
+
+        internal static void ResetState() { s_Touching.Clear(); }
+
+        internal static void Step(float dt)
+        {
+            // Every body is dynamic (the code sets no other body type): it moves by its velocity unless frozen.
+            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
+                if (rb.constraints != RigidbodyConstraints2D.FreezeAll) rb.position = new Vector2(rb.position.x + rb.velocity.x * dt, rb.position.y + rb.velocity.y * dt);
+            // Two colliders meet as triggers when they overlap, one is a trigger and one has a body (on its
+            // object or a parent), not the same one; both objects are told when they start and stop meeting.
+            var now = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
+            Collider2D[] all = Array.FindAll(Object.FindObjectsOfType<Collider2D>(), c => c.enabled);
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider2D a = all[i], b = all[j];
+                    if ((a.isTrigger || b.isTrigger) && Body(a) != Body(b) && Overlap(a.bounds, b.bounds))
+                        now[Math.Min(a.m_Id, b.m_Id) * (1L << 32) + Math.Max(a.m_Id, b.m_Id)] = new KeyValuePair<Collider2D, Collider2D>(a, b);
+                }
+            var was = s_Touching;
+            s_Touching = now;
+            foreach (var p in now) if (!was.ContainsKey(p.Key)) Send("OnTriggerEnter2D", p.Value);
+            foreach (var p in was) if (!now.ContainsKey(p.Key)) Send("OnTriggerExit2D", p.Value);
+        }
+
+        static void Send(string message, KeyValuePair<Collider2D, Collider2D> p)
+        {
+            EngineHost.SendPhysics(p.Key.m_GameObject, message, p.Value);
+            EngineHost.SendPhysics(p.Value.m_GameObject, message, p.Key);
+        }
+
+        static Rigidbody2D Body(Collider2D c)
+        {
+            for (Transform t = c.transform; t != null; t = t.m_Parent)
+            {
+                Rigidbody2D rb = t.m_GameObject.GetComponent<Rigidbody2D>();
+                if (rb != null) return rb;
+            }
+            return null;
+        }
+
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            return Math.Abs(a.center.x - b.center.x) <= a.extents.x + b.extents.x && Math.Abs(a.center.y - b.center.y) <= a.extents.y + b.extents.y;
         }
 
         private static bool Slab(float o, float d, float min, float max, ref float tEnter, ref float tExit, int axisIndex, ref int axis)

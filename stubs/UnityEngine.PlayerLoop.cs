@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop, Time, coroutines and WaitForSeconds. EngineHost is the driver
 // that the start program (and tests) call: it registers scenes and prefabs, loads the first scene and
-// runs frames: Start, FixedUpdate, Update, coroutines, LateUpdate, destroys, then pending scene loads.
+// runs frames: Start, FixedUpdate and the physics step, Update, coroutines, LateUpdate, destroys, then
+// pending scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,11 @@ namespace UnityEngine
         public static List<Exception> Exceptions { get; } = new List<Exception>();
         public static void PressKey(KeyCode key) { Input.s_Pending.Add(key); }
         public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }        // held from the next frame until released
+        // Pads: connecting takes the first free slot (returned; the pad's buttons are the key codes
+        // Joystick<slot+1>Button<n>); the stick is as pushed, right and up positive, from -1 to 1.
+        public static int ConnectPad(string name) { return Input.ConnectPad(name); }
+        public static void DisconnectPad(int slot) { Input.DisconnectPad(slot); }
+        public static void SetPadStick(int slot, float x, float y) { Input.s_Sticks[slot] = new Vector2(x, y); }
 
         public static void RunFrame()
         {
@@ -35,6 +41,7 @@ namespace UnityEngine
                 Time.s_FixedTime += Time.fixedDeltaTime;
                 Time.s_InFixed = true;
                 Broadcast("FixedUpdate");
+                Physics2D.Step(Time.fixedDeltaTime);
                 Time.s_InFixed = false;
             }
             Broadcast("Update");
@@ -53,7 +60,7 @@ namespace UnityEngine
             s_Deferred = null; s_BuildingPrefab = false;
             SceneManager.ResetState();
             Resources.ResetState();
-            Time.ResetState(); Input.ResetState();
+            Time.ResetState(); Input.ResetState(); Physics2D.ResetState();
             Screen.SetResolution(1280, 720, false);
             QuitRequested = false;
             Exceptions.Clear();
@@ -108,8 +115,9 @@ namespace UnityEngine
         // ---- messages ----
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_MessageCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
-        // A parameterless instance method of that name, public or not, anywhere in the class chain.
-        static MethodInfo FindMessage(Type type, string name)
+        // An instance method of that name, public or not, anywhere in the class chain: parameterless, or
+        // for a message with an argument (OnTriggerEnter2D(Collider2D)) taking it, as Unity lets it leave out.
+        static MethodInfo FindMessage(Type type, string name, bool withArg)
         {
             Dictionary<string, MethodInfo> byName;
             if (!s_MessageCache.TryGetValue(type, out byName)) s_MessageCache[type] = byName = new Dictionary<string, MethodInfo>();
@@ -117,18 +125,26 @@ namespace UnityEngine
             if (byName.TryGetValue(name, out found)) return found;
             for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethodDefinition) { found = m; break; }
+                    if (m.Name == name && m.GetParameters().Length <= (withArg ? 1 : 0) && !m.IsGenericMethodDefinition) { found = m; break; }
             byName[name] = found;
             return found;
         }
 
         // Calls a message on a behaviour; an exception is printed and collected, and the loop goes on.
-        static void Call(MonoBehaviour mb, string message)
+        static void Call(MonoBehaviour mb, string message, object arg = null)
         {
-            MethodInfo m = FindMessage(mb.GetType(), message);
+            MethodInfo m = FindMessage(mb.GetType(), message, arg != null);
             if (m == null) return;
-            try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null); }
+            try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new[] { arg } : null, null); }
             catch (Exception e) { Report(e); }
+        }
+
+        // A physics message to every behaviour of the object, disabled ones too, as Unity sends them.
+        internal static void SendPhysics(GameObject go, string message, object arg)
+        {
+            if (go.m_Destroyed) return;
+            foreach (Component c in go.m_Components.ToArray())
+                if (c is MonoBehaviour mb && !mb.m_Destroyed) Call(mb, message, arg);
         }
 
         internal static void Report(Exception e)
