@@ -55,6 +55,8 @@ public static class Program
             Add<cGUIManager>("GUIManager");
             SaveSlotWindow(UI(null, "Window_MainMenu_GameSaveSlots"));
             MessageWindow(UI(null, "Window_Message"));
+            OptionsWindow(null);
+            RemapWindows(null);
             // The save indicator's first child is its animation, which the window looks up by index.
             UI(Add<cWindow_SaveAnimation>(UI(null, "Window_SaveAnimation")).gameObject, "animation");
         });
@@ -136,15 +138,16 @@ public static class Program
     static T Add<T>(GameObject go) where T : Component { T c = go.AddComponent<T>(); if (c is MonoBehaviour) Deserialize(c, 0); return c; }
 
     // The save-slot window's parts that its code reads with no null path of its own: three slot
-    // buttons (each with a first child), the enter, back and delete buttons, and the player-creation
-    // module with its mode buttons and info button.
+    // buttons (each with a first child), the enter, back, delete and options buttons, and the
+    // player-creation module with its name, hair, skin and voice buttons, mode buttons and info button.
     static void SaveSlotWindow(GameObject go)
     {
         cWindow_MainMenu_GameSaveSlots w = Add<cWindow_MainMenu_GameSaveSlots>(go);
         for (int i = 0; i < 3; i++) UI(Button(go, "buttonSlot" + i), "content");
-        Button(go, "enterGame"); Button(go, "back"); Button(go, "deleteSave");
+        Button(go, "enterGame"); Button(go, "back"); Button(go, "deleteSave"); Button(go, "options");
         GameObject creation = UI(go, "playerCreation");
-        w.mPlayerCreationModule = Add<cGUIModule_PlayerCreation>(creation);
+        w.mPlayerCreationModule = Buttons(Add<cGUIModule_PlayerCreation>(creation), "mButton_Name_TRANSFORM", "mButton_HairType_TRANSFORM",
+            "mButton_HairColor_TRANSFORM", "mButton_SkinColor_TRANSFORM", "mButton_Voice_TRANSFORM");
         foreach (FieldInfo f in typeof(cGUIModule_PlayerCreation).GetFields())
             if (f.FieldType == typeof(cGUIModule_ModeButton))
             {
@@ -155,11 +158,47 @@ public static class Program
         w.mPlayerCreationModule.mT_Button_Info = Button(creation, "buttonInfo").transform;
     }
 
-    // The message window's yes and no buttons, which its joypad mapping reads with no null path.
+    // The message window's yes and no buttons, which its joypad mapping reads with no null path,
+    // and its on-screen keyboard (the name entry's text) with the string-input field whose label
+    // shows the text, the keyboard's six keys and its 26 letter keys, each with its label.
     static void MessageWindow(GameObject go)
     {
-        Add<cWindow_Message>(go);
+        cWindow_Message w = Add<cWindow_Message>(go);
         Button(go, "buttonClose"); Button(go, "buttonSubmit");
+        UI(Button(go, "stringInputField"), "text").AddComponent<TMPro.TextMeshProUGUI>();
+        w.mOnScreenKeyboardModule = Parts(Buttons(Add<cGUIModule_OnScreenKeyboard>(UI(go, "onScreenKeyboard")), "mTransform_Case",
+            "mTransform_Backspace", "mTransform_Space", "mTransform_Submit", "mTransform_ArrowL", "mTransform_ArrowR"), "mTransform_KeysParent");
+        for (int i = 0; i < w.mOnScreenKeyboardModule.mKeyArray.Length; i++)
+            UI(Button(w.mOnScreenKeyboardModule.mTransform_KeysParent.gameObject, "key" + i), "text").AddComponent<TMPro.TextMeshProUGUI>();
+    }
+
+    // The options window (the main menu's; a level's pause menu opens one too), under the parent,
+    // with the buttons its joypad mapping and sync read with no null path of their own: camera
+    // shake, GUI scale, the keyboard and two gamepad remaps, music, SFX, credits and submit.
+    public static cWindow_Options OptionsWindow(GameObject parent)
+    {
+        return Buttons(Add<cWindow_Options>(UI(parent, "Window_Options")), "mT_Button_CameraShake", "mT_Button_GUI_SCale",
+            "mT_Button_Input_KeyboardRemap", "mT_Button_Input_ControllerRemap", "mT_Button_Input_ControllerRemap_P2",
+            "mT_Button_MusicSimple", "mT_Button_SFXSimple", "mT_Button_Credits", "mT_Button_Submit");
+    }
+
+    // The keyboard and gamepad remap windows that the options window opens, under the parent, with
+    // the parts their code reads with no null path of its own: each prompt text, and the gamepad
+    // window's manual-remap panel with its skip button, and its manual-remap button.
+    public static void RemapWindows(GameObject parent)
+    {
+        Parts(Add<cWindow_KeyboardRemap>(UI(parent, "Window_KeyboardRemap")), "mTextMain");
+        cWindow_GamepadRemap pad = Buttons(Parts(Add<cWindow_GamepadRemap>(UI(parent, "Window_GamepadRemap")), "mTextMain", "m_ManualRemapGameObject"),
+            "mT_Button_DoManualRemap");
+        pad.mT_Button_Skip = Button(pad.m_ManualRemapGameObject, "buttonSkip").transform;
+    }
+
+    // Sets the named Transform fields of a component to button objects, children named after the
+    // fields, as the editor wires a window's buttons.
+    static T Buttons<T>(T c, params string[] fields) where T : Component
+    {
+        foreach (string name in fields) c.GetType().GetField(name).SetValue(c, Button(c.gameObject, name).transform);
+        return c;
     }
 
     // The game scene's dialogue window, in the current scene (the game scene itself loads only past
@@ -182,28 +221,6 @@ public static class Program
     // The game scene's weather manager, in the current scene as the dialogue window is. Its particle
     // modules are art, which its loops skip when unset.
     public static cWeatherManager WeatherManager() { return Add<cWeatherManager>("WeatherManager"); }
-
-    // The options window's keyboard and gamepad remap windows, in the current scene (tests put them
-    // in place; the options window itself is not built here), with the parts their code reads with
-    // no null path of its own: each prompt text, and the gamepad window's manual-remap panel with
-    // its skip and manual-remap buttons.
-    public static cWindow_KeyboardRemap KeyboardRemapWindow()
-    {
-        GameObject go = UI(null, "Window_KeyboardRemap");
-        cWindow_KeyboardRemap w = Add<cWindow_KeyboardRemap>(go);
-        w.mTextMain = UI(go, "text").AddComponent<TMPro.TextMeshProUGUI>();
-        return w;
-    }
-    public static cWindow_GamepadRemap GamepadRemapWindow()
-    {
-        GameObject go = UI(null, "Window_GamepadRemap");
-        cWindow_GamepadRemap w = Add<cWindow_GamepadRemap>(go);
-        w.mTextMain = UI(go, "text").AddComponent<TMPro.TextMeshProUGUI>();
-        w.m_ManualRemapGameObject = UI(go, "manualRemap");
-        w.mT_Button_Skip = Button(w.m_ManualRemapGameObject, "buttonSkip").transform;
-        w.mT_Button_DoManualRemap = Button(go, "buttonManualRemap").transform;
-        return w;
-    }
 
     // The game scene's card-game windows, in the current scene as the dialogue window is, with the
     // parts their code reads with no null path of its own: the black cover; the board (two decks of

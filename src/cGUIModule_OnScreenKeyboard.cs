@@ -104,12 +104,12 @@ public class cGUIModule_OnScreenKeyboard : MonoBehaviour
         mButton_ArrowL = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowL, null, -1);
         mButton_ArrowR = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowR, null, -1);
         
-        // Each key label comes from its button's TMP text, which syncKeyboard rewrites and
-        // button_HandleClick reads back as the typed character.
+        // Each key label comes from its button's TMP text (its first child), which syncKeyboard
+        // rewrites and button_HandleClick reads back as the typed character.
         for (int i = 0; i < mKeyArray.Length; i++)
         {
             mKeyArray[i] = new cOnScreenKeyboard_Key();
-            mKeyArray[i].mButton = mParentWindow.button_CreateFromUIImageTransform(mTransform_KeysParent.GetChild(i));
+            mKeyArray[i].mButton = mParentWindow.button_CreateFromUIImageTransform(mTransform_KeysParent.GetChild(i), null, 0);
             mKeyArray[i].mText = mKeyArray[i].mButton.mTMP;
         }
 

@@ -91,9 +91,12 @@ public class cNewGameManagerTQ : cNewGameManager
             cTimeOfDayManager.mDayOfWeek = 1;
 
 
-            // Easy and hard mode are copied separately from the creation screen's mode buttons.
+            // The difficulty and challenge modes are copied from the creation screen's mode buttons.
             cGameSettings.MODE_EASYMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_EasyMode.mModeEnabled;
             cGameSettings.MODE_HARDMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_HardMode.mModeEnabled;
+            cGameSettings.MODE_PERMADEATH = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_PermaDeath.mModeEnabled;
+            cGameSettings.MODE_SPEEDRUN = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_SpeedRun.mModeEnabled;
+            cGameSettings.MODE_ROGUELIKE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_RogueLike.mModeEnabled;
 
 
             // Spawn and saved positions match, so a new save loads where it first spawns.

@@ -1268,11 +1268,11 @@ public class cWindow_Message : cWindow
 			{
 				sourceEntity = ((mLinkedPlayer != null) ? mLinkedPlayer.mCurrentlyControllingEntity : null);
 			}
-			// The entry is closed before the action runs. The action therefore sees the next
-			// queued message already requested, and mAction_No was read before any new request
-			// could overwrite it.
+			// The entry is closed before the action runs, so the action sees the next queued
+			// message already requested. That request replaces mAction_No, so it is kept first.
+			cAction actionNo = mAction_No;
 			closeCurrentAndGetNext();
-			cActionManager.processAction(mAction_No, sourceEntity, mLinkedPlayer, null, 1f, sourceEntity, sourceItem);
+			cActionManager.processAction(actionNo, sourceEntity, mLinkedPlayer, null, 1f, sourceEntity, sourceItem);
 			return true;
 		}
 		if (bIn == mButton_Yes || bIn == mButton_OK || ((Object)(object)mOnScreenKeyboardModule != (Object)null && bIn == mOnScreenKeyboardModule.mButton_Submit))
@@ -1301,11 +1301,11 @@ public class cWindow_Message : cWindow
 		{
 			sourceEntity = ((mLinkedPlayer != null) ? mLinkedPlayer.mCurrentlyControllingEntity : null);
 		}
+		// The action is kept too: closeCurrentAndGetNext requests the next queued entry, whose
+		// request_* replaces mAction_Yes.
+		cAction actionYes = mAction_Yes;
 		closeCurrentAndGetNext();
-		// mAction_Yes was read before closeCurrentAndGetNext; the argument list is evaluated after
-		// the call. If a queued entry was requested in between, request_* has already replaced
-		// mAction_Yes, so this runs that entry's action.
-		cActionManager.processAction(mAction_Yes, sourceEntity, mLinkedPlayer, null, 1f, sourceEntity, sourceItem);
+		cActionManager.processAction(actionYes, sourceEntity, mLinkedPlayer, null, 1f, sourceEntity, sourceItem);
 	}
 
 	public override void button_HandleCancelOrBackRequest(cClickInfo clickInfoIn)

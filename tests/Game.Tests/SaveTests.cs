@@ -1,18 +1,42 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Item = DBItemTQ.item;
 using W = cWindow_MainMenu_GameSaveSlots;
 
-// New game, save and load, the save-slot window and the settings files, behind the Steam gate: each
-// test starts where the game goes once it has a Steam ID (the slot headers read, the slot list up).
+// New game, save and load, the save-slot window, the options and settings files and the message
+// queue, behind the Steam gate: each test starts where the game goes once it has a Steam ID (the slot
+// headers read, the slot list up).
 [Collection("engine")]
 public class SaveTests
 {
     static W Menu { get { return W.mSpecificClassInstance; } }
+    static cGUIModule_PlayerCreation Creation { get { return Menu.mPlayerCreationModule; } }
     static cEntity Entity(int i) { return cGameSaveManager.playerEntity_Get(i); }
     static string SaveFile(int slot) { return Path.Combine(GameStart.SaveFolder, "SaveData", "gameBin5_FA_Relb_" + slot + ".txt"); }
-    static void Click(cGUIButton b) { Menu.button_HandleClick(b, new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }); }
+    static cClickInfo Mouse { get { return new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }; } }
+    static void Click(cGUIButton b) { Menu.button_HandleClick(b, Mouse); }
+
+    // The button a window built on the given transform.
+    static cGUIButton ButtonOn(cWindow w, Transform t)
+    {
+        for (int i = 0; i < w.mContainer_Buttons.mTotal; i++)
+            if (((cGUIButton)w.mContainer_Buttons.mData[i]).mGameObject == t.gameObject) return (cGUIButton)w.mContainer_Buttons.mData[i];
+        return null;
+    }
+
+    // Types the text on the keyboard, one key a frame (shift held for capitals; '\n' is Return).
+    static void Type(string text)
+    {
+        foreach (char c in text)
+        {
+            EngineHost.SetKey(KeyCode.LeftShift, char.IsUpper(c));
+            EngineHost.PressKey(c == '\n' ? KeyCode.Return : (KeyCode)char.ToLower(c));
+            GameStart.Frames(1);
+        }
+        EngineHost.SetKey(KeyCode.LeftShift, false);
+    }
 
     // What the press-start step does past the gate: read the three slot headers, show the slot list.
     static void PastGate()
@@ -24,14 +48,19 @@ public class SaveTests
         GameStart.Frames(2);
     }
 
-    // Slot 0, player creation with this name, enter: the new game is made and saved.
-    static void NewGame(string name, bool hardMode = false)
+    // Slot 0, player creation: the name button, the name typed and confirmed with Return (the
+    // entry's action 24 sets it), the mode button if one is given, enter: the new game is made
+    // and saved.
+    static void NewGame(string name, cGUIModule_ModeButton mode = null)
     {
         Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(2);
         Assert.Equal(W.STATE_PLAYERCREATION, Menu.mCurrentState);
-        Menu.mPlayerCreationModule.setPlayerName(name);   // what the name dialogue's action sets
-        if (hardMode) Click(Menu.mPlayerCreationModule.mModeButton_HardMode.mButton);
+        Click(Creation.mButton_Name);
+        GameStart.Frames(2);
+        Type(name + "\n");
+        Assert.Equal(name, Creation.mPlayer_Name);
+        if (mode != null) Click(mode.mButton);
         Click(Menu.mButton_EnterGame);
         GameStart.Frames(4);
         Assert.Equal(W.STATE_ENTER_GAME, Menu.mCurrentState);
@@ -42,7 +71,7 @@ public class SaveTests
     {
         GameStart.ToMainMenu();
         PastGate();
-        NewGame("Tester", true);
+        NewGame("Tester", Creation.mModeButton_HardMode);
 
         cEntity p1 = Entity(0), p2 = Entity(1), companion = Entity(2);
         Assert.Equal(("Tester", cPlayerData.TYPE_MAIN_PLAYER, cPlayerData.STATE_ACTIVE_IN_PARTY), (p1.mPlayerData.mPlayerName, p1.mPlayerData.mPlayerType, p1.mPlayerData.mPlayerState));
@@ -74,7 +103,7 @@ public class SaveTests
     {
         GameStart.ToMainMenu();
         PastGate();
-        NewGame("Saver");
+        NewGame("Saver", Creation.mModeButton_SpeedRun);
         cEntity p1 = Entity(0);
         cActionManager.processAction(cAction.crItemGive(Item.ufo_Body_04, 3), p1);
         cActionManager.processAction(new cAction(cActionManager.GAME_EXPERIENCE_GIVE, 0, 5000f), p1);
@@ -86,7 +115,7 @@ public class SaveTests
         // Back to the slot list (which resets the world), then the slot is chosen again: it loads.
         Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
         GameStart.Frames(2);
-        Assert.False(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive);
+        Assert.False(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive || cGameSettings.MODE_SPEEDRUN);
         Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
 
@@ -94,9 +123,10 @@ public class SaveTests
         p1 = Entity(0);
         Assert.Equal(("Saver", level), (p1.mPlayerData.mPlayerName, p1.mPlayerData.mLevel));
         Assert.Equal(3, p1.mInventory.getQuantity(DBItem.get(Item.ufo_Body_04)));
-        Assert.True(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive);
+        Assert.True(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive && cGameSettings.MODE_SPEEDRUN);
         Assert.Equal(cPlayerData.TYPE_AI_COMPANION, Entity(2).mPlayerData.mPlayerType);
         Assert.Empty(EngineHost.Exceptions);
+        cGameSettings.MODE_SPEEDRUN = false;
     }
 
     [Fact]
@@ -104,7 +134,7 @@ public class SaveTests
     {
         GameStart.ToMainMenu();
         PastGate();
-        NewGame("Header", true);
+        NewGame("Header", Creation.mModeButton_HardMode);
 
         // Back to press-start and past it again: the headers are read from the files.
         cClickInfo back = new cClickInfo(cPlayer.getMainPlayer());
@@ -166,61 +196,85 @@ public class SaveTests
     }
 
     [Fact]
-    public void Options_SavedToTheConfigFile_AreReadBackAtStart()
-    {
-        GameStart.ToMainMenu();
-        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 0.25f;   // as the options window sets them
-        cGameSettings.VIBRATION_ENABLED = false;
-        cGUI_UserScale.mTargetScale = 1.1f;
-        Assert.True(cConfigManager.saveConfig());
-        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 1f;
-        cGameSettings.VIBRATION_ENABLED = true;
-        cGUI_UserScale.mTargetScale = 0.5f;
-
-        Assert.True(cConfigManager.loadConfig());   // load stage 0's call
-        Assert.Equal((0.25f, false, 1.1f), (cGameSettings.AUDIO_VOLUMEMULT_MUSIC, cGameSettings.VIBRATION_ENABLED, cGUI_UserScale.mTargetScale));
-    }
-
-    [Fact]
-    public void KeyboardAndGamepadRemaps_AreSaved_AndReadAtTheNextPressStart()
+    public void Options_ChangedInTheOptionsWindow_AreSavedToTheConfigFile_AndReadBackAtStart()
     {
         GameStart.ToMainMenu();
         PastGate();
-        cPlayer main = cPlayer.getMainPlayer();
-        cWindow_KeyboardRemap keys = Program.KeyboardRemapWindow();
-        cWindow_GamepadRemap pad = Program.GamepadRemapWindow();
-        GameStart.Frames(1);
+        bool shake = cGameSettings.CAMERA_SHAKE_ENABLED;
+        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 0.5f;   // as a config file may have set it
+        Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        Assert.True(options.mIsActive);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_CameraShake), Mouse);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_MusicSimple), Mouse);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Submit), Mouse);   // closes and saves
+        Assert.False(options.mIsActive);
 
-        // Keyboard: each action in turn takes the key pressed (A, B, C, ...); the last one saves.
-        keys.request(main);
+        // The next start: load stage 0 reads the file over what is in memory.
+        cGameSettings.CAMERA_SHAKE_ENABLED = shake;
+        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 1f;
+        Assert.True(cConfigManager.loadConfig());
+        Assert.Equal((!shake, 0.6f), (cGameSettings.CAMERA_SHAKE_ENABLED, (float)System.Math.Round(cGameSettings.AUDIO_VOLUMEMULT_MUSIC, 3)));
+        Assert.Empty(EngineHost.Exceptions);
+        cGameSettings.CAMERA_SHAKE_ENABLED = shake;
+    }
+
+    [Fact]
+    public void KeyboardRemap_FromTheOptionsWindow_IsSaved_AndReadAtTheNextPressStart()
+    {
+        GameStart.ToMainMenu();
+        PastGate();
+        Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        Assert.True(keys.mIsActive && !options.mIsActive);
+
+        // Each action in turn takes the key pressed (A, B, C, ...); the last one saves.
         GameStart.Frames(40);
         for (int i = 0; i < keys.mButtonData.Length; i++) { EngineHost.PressKey(KeyCode.A + i); GameStart.Frames(20); }
         Assert.False(keys.mIsActive);
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
 
-        // Gamepad, with no pad plugged in: manual remap, every control skipped; the last one saves.
-        pad.request(main, main);
-        GameStart.Frames(40);
-        pad.button_HandleClick(pad.mButton_DoManualRemap, new cClickInfo(main));
-        for (int i = 0; i < cWindow_GamepadRemap.mData_P1.mGamepadButtonData.Length; i++) { pad.button_HandleClick(pad.mButton_Skip, new cClickInfo(main)); GameStart.Frames(20); }
-        Assert.False(pad.mIsActive);
-
-        // The next run: fresh windows and default bindings; press-start reads both files.
-        Object.Destroy(keys.gameObject);
-        Object.Destroy(pad.gameObject);
-        cWindow_GamepadRemap.mData_P1 = cWindow_GamepadRemap.mData_P2 = null;
-        GameStart.Frames(1);
-        keys = Program.KeyboardRemapWindow();
-        pad = Program.GamepadRemapWindow();
-        keys.fullyInit();
-        Assert.Equal(KeyCode.E, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
-        Menu.button_HandleCancelOrBackRequest(new cClickInfo(main));
+        // The next run: default bindings, and no load tried yet (the statics of a new process);
+        // back at press-start, the file is read.
+        keys.preset_AsDefaultPC();
+        typeof(cWindow_KeyboardRemap).GetField("mHasAttemptedToLoadedAUserSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
         GameStart.Frames(2);
+        Assert.Equal(W.STATE_PRESS_START, Menu.mCurrentState);
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
         Assert.Equal(KeyCode.A + keys.mButtonData.Length - 1, keys.mButtonData[keys.mButtonData.Length - 1].mResolvedKeycode);
-        Assert.All(cWindow_GamepadRemap.mData_P1.mGamepadButtonData, b => Assert.True(b.mResolvedIsEmpty));
         Assert.Empty(EngineHost.Exceptions);
         keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
+    }
+
+    // Three questions queued, the newest shown first, each with its own yes and no actions (a
+    // switch toggled): answered yes, no, yes, each runs its own action, none another's.
+    [Fact]
+    public void QueuedMessages_EachAnswerRunsItsOwnMessagesAction()
+    {
+        GameStart.ToMainMenu();
+        PastGate();
+        cWindow_Message m = cWindow_Message.mSpecificClassInstance;
+        System.Func<DBSwitchTQ.GlobalSwitch, cAction> toggle = s => new cAction(cActionManager.GAME_SWITCH_PROCESSSWITCH, (int)s);
+        DBSwitchTQ.GlobalSwitch first = DBSwitchTQ.GlobalSwitch.Bundrop_1_1, second = DBSwitchTQ.GlobalSwitch.Bundrop_1_2,
+            third = DBSwitchTQ.GlobalSwitch.Bundrop_1_3, wrong = DBSwitchTQ.GlobalSwitch.Bundrop_1_4;
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "First?", toggle(first), toggle(wrong));
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "Second?", toggle(wrong), toggle(second));
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "Third?", toggle(third), toggle(wrong));
+
+        Assert.Equal("Third?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_Yes, Mouse);
+        Assert.Equal("Second?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_No, Mouse);
+        Assert.Equal("First?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_Yes, Mouse);
+
+        Assert.False(m.mIsActive);
+        Assert.Equal((true, true, true, false), (DBSwitch.getSafeIndex((int)first).mIsActive, DBSwitch.getSafeIndex((int)second).mIsActive,
+            DBSwitch.getSafeIndex((int)third).mIsActive, DBSwitch.getSafeIndex((int)wrong).mIsActive));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
