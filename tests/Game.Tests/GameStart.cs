@@ -56,14 +56,32 @@ static class GameStart
         Frames(2);
     }
 
-    // Slot 0, player creation with this name, enter: the new game is made and saved.
-    public static void NewGame(string name, bool hardMode = false)
+    // Types the text on the keyboard, one key a frame (shift held for capitals; '\n' is Return).
+    public static void Type(string text)
     {
+        foreach (char c in text)
+        {
+            EngineHost.SetKey(KeyCode.LeftShift, char.IsUpper(c));
+            EngineHost.PressKey(c == '\n' ? KeyCode.Return : (KeyCode)char.ToLower(c));
+            Frames(1);
+        }
+        EngineHost.SetKey(KeyCode.LeftShift, false);
+    }
+
+    // Slot 0, player creation: the name button, the name typed and confirmed with Return (the
+    // entry's action 24 sets it), the mode button if one is given, enter: the new game is made
+    // and saved.
+    public static void NewGame(string name, cGUIModule_ModeButton mode = null)
+    {
+        cGUIModule_PlayerCreation creation = Menu.mPlayerCreationModule;
         Click(Menu.mButton_GaveSaveSlot[0]);
         Frames(2);
         Assert.Equal(cWindow_MainMenu_GameSaveSlots.STATE_PLAYERCREATION, Menu.mCurrentState);
-        Menu.mPlayerCreationModule.setPlayerName(name);   // what the name dialogue's action sets
-        if (hardMode) Click(Menu.mPlayerCreationModule.mModeButton_HardMode.mButton);
+        Click(creation.mButton_Name);
+        Frames(2);
+        Type(name + "\n");
+        Assert.Equal(name, creation.mPlayer_Name);
+        if (mode != null) Click(mode.mButton);
         Click(Menu.mButton_EnterGame);
         Frames(4);
         Assert.Equal(cWindow_MainMenu_GameSaveSlots.STATE_ENTER_GAME, Menu.mCurrentState);

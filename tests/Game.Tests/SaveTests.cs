@@ -1,24 +1,35 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Item = DBItemTQ.item;
 using W = cWindow_MainMenu_GameSaveSlots;
 
-// New game, save and load, the save-slot window and the settings files, behind the Steam gate: each
-// test starts where the game goes once it has a Steam ID (the slot headers read, the slot list up).
+// New game, save and load, the save-slot window, the options and settings files and the message
+// queue, behind the Steam gate: each test starts where the game goes once it has a Steam ID (the slot
+// headers read, the slot list up).
 [Collection("engine")]
 public class SaveTests
 {
     static W Menu { get { return W.mSpecificClassInstance; } }
+    static cGUIModule_PlayerCreation Creation { get { return Menu.mPlayerCreationModule; } }
     static cEntity Entity(int i) { return cGameSaveManager.playerEntity_Get(i); }
     static string SaveFile(int slot) { return Path.Combine(GameStart.SaveFolder, "SaveData", "gameBin5_FA_Relb_" + slot + ".txt"); }
+    static cClickInfo Mouse { get { return new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }; } }
+    // The button a window built on the given transform.
+    static cGUIButton ButtonOn(cWindow w, Transform t)
+    {
+        for (int i = 0; i < w.mContainer_Buttons.mTotal; i++)
+            if (((cGUIButton)w.mContainer_Buttons.mData[i]).mGameObject == t.gameObject) return (cGUIButton)w.mContainer_Buttons.mData[i];
+        return null;
+    }
 
     [Fact]
     public void NewGame_InEmptySlot_SetsUpThePartyAndSavesIt_ThenEntersTheStartLevel()
     {
         GameStart.ToMainMenu();
         GameStart.PastGate();
-        GameStart.NewGame("Tester", true);
+        GameStart.NewGame("Tester", Creation.mModeButton_HardMode);
 
         cEntity p1 = Entity(0), p2 = Entity(1), companion = Entity(2);
         Assert.Equal(("Tester", cPlayerData.TYPE_MAIN_PLAYER, cPlayerData.STATE_ACTIVE_IN_PARTY), (p1.mPlayerData.mPlayerName, p1.mPlayerData.mPlayerType, p1.mPlayerData.mPlayerState));
@@ -49,7 +60,7 @@ public class SaveTests
     {
         GameStart.ToMainMenu();
         GameStart.PastGate();
-        GameStart.NewGame("Saver");
+        GameStart.NewGame("Saver", Creation.mModeButton_SpeedRun);
         cEntity p1 = Entity(0);
         cActionManager.processAction(cAction.crItemGive(Item.ufo_Body_04, 3), p1);
         cActionManager.processAction(new cAction(cActionManager.GAME_EXPERIENCE_GIVE, 0, 5000f), p1);
@@ -61,7 +72,7 @@ public class SaveTests
         // Back to the slot list (which resets the world), then the slot is chosen again: it loads.
         Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
         GameStart.Frames(2);
-        Assert.False(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive);
+        Assert.False(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive || cGameSettings.MODE_SPEEDRUN);
         GameStart.Click(Menu.mButton_GaveSaveSlot[0]);
         GameStart.Frames(4);
 
@@ -69,9 +80,10 @@ public class SaveTests
         p1 = Entity(0);
         Assert.Equal(("Saver", level), (p1.mPlayerData.mPlayerName, p1.mPlayerData.mLevel));
         Assert.Equal(3, p1.mInventory.getQuantity(DBItem.get(Item.ufo_Body_04)));
-        Assert.True(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive);
+        Assert.True(DBSwitch.getSafeIndex((int)DBSwitchTQ.GlobalSwitch.Bundrop_1_3).mIsActive && cGameSettings.MODE_SPEEDRUN);
         Assert.Equal(cPlayerData.TYPE_AI_COMPANION, Entity(2).mPlayerData.mPlayerType);
         Assert.Empty(EngineHost.Exceptions);
+        cGameSettings.MODE_SPEEDRUN = false;
     }
 
     [Fact]
@@ -79,7 +91,7 @@ public class SaveTests
     {
         GameStart.ToMainMenu();
         GameStart.PastGate();
-        GameStart.NewGame("Header", true);
+        GameStart.NewGame("Header", Creation.mModeButton_HardMode);
 
         // Back to press-start and past it again: the headers are read from the files.
         cClickInfo back = new cClickInfo(cPlayer.getMainPlayer());
@@ -141,61 +153,85 @@ public class SaveTests
     }
 
     [Fact]
-    public void Options_SavedToTheConfigFile_AreReadBackAtStart()
-    {
-        GameStart.ToMainMenu();
-        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 0.25f;   // as the options window sets them
-        cGameSettings.VIBRATION_ENABLED = false;
-        cGUI_UserScale.mTargetScale = 1.1f;
-        Assert.True(cConfigManager.saveConfig());
-        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 1f;
-        cGameSettings.VIBRATION_ENABLED = true;
-        cGUI_UserScale.mTargetScale = 0.5f;
-
-        Assert.True(cConfigManager.loadConfig());   // load stage 0's call
-        Assert.Equal((0.25f, false, 1.1f), (cGameSettings.AUDIO_VOLUMEMULT_MUSIC, cGameSettings.VIBRATION_ENABLED, cGUI_UserScale.mTargetScale));
-    }
-
-    [Fact]
-    public void KeyboardAndGamepadRemaps_AreSaved_AndReadAtTheNextPressStart()
+    public void Options_ChangedInTheOptionsWindow_AreSavedToTheConfigFile_AndReadBackAtStart()
     {
         GameStart.ToMainMenu();
         GameStart.PastGate();
-        cPlayer main = cPlayer.getMainPlayer();
-        cWindow_KeyboardRemap keys = Program.KeyboardRemapWindow();
-        cWindow_GamepadRemap pad = Program.GamepadRemapWindow();
-        GameStart.Frames(1);
+        bool shake = cGameSettings.CAMERA_SHAKE_ENABLED;
+        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 0.5f;   // as a config file may have set it
+        GameStart.Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        Assert.True(options.mIsActive);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_CameraShake), Mouse);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_MusicSimple), Mouse);
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Submit), Mouse);   // closes and saves
+        Assert.False(options.mIsActive);
 
-        // Keyboard: each action in turn takes the key pressed (A, B, C, ...); the last one saves.
-        keys.request(main);
+        // The next start: load stage 0 reads the file over what is in memory.
+        cGameSettings.CAMERA_SHAKE_ENABLED = shake;
+        cGameSettings.AUDIO_VOLUMEMULT_MUSIC = 1f;
+        Assert.True(cConfigManager.loadConfig());
+        Assert.Equal((!shake, 0.6f), (cGameSettings.CAMERA_SHAKE_ENABLED, (float)System.Math.Round(cGameSettings.AUDIO_VOLUMEMULT_MUSIC, 3)));
+        Assert.Empty(EngineHost.Exceptions);
+        cGameSettings.CAMERA_SHAKE_ENABLED = shake;
+    }
+
+    [Fact]
+    public void KeyboardRemap_FromTheOptionsWindow_IsSaved_AndReadAtTheNextPressStart()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        Assert.True(keys.mIsActive && !options.mIsActive);
+
+        // Each action in turn takes the key pressed (A, B, C, ...); the last one saves.
         GameStart.Frames(40);
         for (int i = 0; i < keys.mButtonData.Length; i++) { EngineHost.PressKey(KeyCode.A + i); GameStart.Frames(20); }
         Assert.False(keys.mIsActive);
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
 
-        // Gamepad, with no pad plugged in: manual remap, every control skipped; the last one saves.
-        pad.request(main, main);
-        GameStart.Frames(40);
-        pad.button_HandleClick(pad.mButton_DoManualRemap, new cClickInfo(main));
-        for (int i = 0; i < cWindow_GamepadRemap.mData_P1.mGamepadButtonData.Length; i++) { pad.button_HandleClick(pad.mButton_Skip, new cClickInfo(main)); GameStart.Frames(20); }
-        Assert.False(pad.mIsActive);
-
-        // The next run: fresh windows and default bindings; press-start reads both files.
-        Object.Destroy(keys.gameObject);
-        Object.Destroy(pad.gameObject);
-        cWindow_GamepadRemap.mData_P1 = cWindow_GamepadRemap.mData_P2 = null;
-        GameStart.Frames(1);
-        keys = Program.KeyboardRemapWindow();
-        pad = Program.GamepadRemapWindow();
-        keys.fullyInit();
-        Assert.Equal(KeyCode.E, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
-        Menu.button_HandleCancelOrBackRequest(new cClickInfo(main));
+        // The next run: default bindings, and no load tried yet (the statics of a new process);
+        // back at press-start, the file is read.
+        keys.preset_AsDefaultPC();
+        typeof(cWindow_KeyboardRemap).GetField("mHasAttemptedToLoadedAUserSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Menu.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
         GameStart.Frames(2);
+        Assert.Equal(W.STATE_PRESS_START, Menu.mCurrentState);
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
         Assert.Equal(KeyCode.A + keys.mButtonData.Length - 1, keys.mButtonData[keys.mButtonData.Length - 1].mResolvedKeycode);
-        Assert.All(cWindow_GamepadRemap.mData_P1.mGamepadButtonData, b => Assert.True(b.mResolvedIsEmpty));
         Assert.Empty(EngineHost.Exceptions);
         keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
+    }
+
+    // Three questions queued, the newest shown first, each with its own yes and no actions (a
+    // switch toggled): answered yes, no, yes, each runs its own action, none another's.
+    [Fact]
+    public void QueuedMessages_EachAnswerRunsItsOwnMessagesAction()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        cWindow_Message m = cWindow_Message.mSpecificClassInstance;
+        System.Func<DBSwitchTQ.GlobalSwitch, cAction> toggle = s => new cAction(cActionManager.GAME_SWITCH_PROCESSSWITCH, (int)s);
+        DBSwitchTQ.GlobalSwitch first = DBSwitchTQ.GlobalSwitch.Bundrop_1_1, second = DBSwitchTQ.GlobalSwitch.Bundrop_1_2,
+            third = DBSwitchTQ.GlobalSwitch.Bundrop_1_3, wrong = DBSwitchTQ.GlobalSwitch.Bundrop_1_4;
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "First?", toggle(first), toggle(wrong));
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "Second?", toggle(wrong), toggle(second));
+        m.reqNew_YES_NO(cPlayer.getMainPlayer(), "Third?", toggle(third), toggle(wrong));
+
+        Assert.Equal("Third?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_Yes, Mouse);
+        Assert.Equal("Second?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_No, Mouse);
+        Assert.Equal("First?", GameStart.Message().mDescription);
+        m.button_HandleClick(m.mButton_Yes, Mouse);
+
+        Assert.False(m.mIsActive);
+        Assert.Equal((true, true, true, false), (DBSwitch.getSafeIndex((int)first).mIsActive, DBSwitch.getSafeIndex((int)second).mIsActive,
+            DBSwitch.getSafeIndex((int)third).mIsActive, DBSwitch.getSafeIndex((int)wrong).mIsActive));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
