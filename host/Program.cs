@@ -40,6 +40,7 @@ public static class Program
             Add<DBCharacterTQ>("DBCharacter").mDatabaseSO = Asset<DBCharacterSO>();
             Add<DBRecipeTQ>("DBRecipe");
             Add<cAudioAmbienceManagerTQ>("AudioAmbienceManager");
+            Add<cAudioSFXTQ>("AudioSFX");   // kept across scenes: its Update refills each sound's play count
             DBQuest quest = Add<DBQuest>("DBQuest");
             quest.mDatabaseScriptableObject = Asset<DBQuestSO>();
             quest.mAudioSFX = Asset<DBAudioSFX_SO>();
@@ -148,6 +149,14 @@ public static class Program
         GameObject corners = UI(null, "Window_Corners_Blood");
         for (int i = 0; i < 4; i++) Button(corners, "corner" + i);   // the four corner images, by index
         Add<cWindow_Corners_Blood>(corners);
+        PauseMenu();
+    }
+
+    // The pause menu's return, options, two-player and exit buttons, which its joypad mapping reads
+    // with no null path.
+    static void PauseMenu()
+    {
+        Parts(Add<cWindow_PauseMenu>(UI(null, "Window_PauseMenu")), "m_T_Button_Return", "m_T_Button_Options", "m_T_Button_2PlayerMode", "m_T_Button_Exit");
     }
 
     // A player's window collection (the level scene holds player 1's, player 2's is spawned from
