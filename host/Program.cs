@@ -5,7 +5,7 @@
 // 900), and turns key names typed on standard input (KeyCode names, e.g. "Return") into key
 // presses, one line per frame (an empty line is a frame with no key). Debug.Log prints to standard
 // output. The level scenes load only past the Steam gate, so the windows of theirs that the tests'
-// jobs use are built here on request (DialogueWindow, CardGameWindows, ...).
+// jobs use are built here on request (CardGameWindows, ...).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -148,11 +148,75 @@ public static class Program
         GameObject corners = UI(null, "Window_Corners_Blood");
         for (int i = 0; i < 4; i++) Button(corners, "corner" + i);   // the four corner images, by index
         Add<cWindow_Corners_Blood>(corners);
+        StoryWindows();
+    }
+
+    // The level's story windows, with the parts their code reads with no null path of its own.
+    static void StoryWindows()
+    {
+        // The dialogue window: the Spine box, the background blur, the text, and the three choice
+        // buttons with their labels, without which a choice node finds no choice slots.
+        GameObject go = UI(null, "Window_Dialogue");
+        UI(go, "spine_DialogueBox").AddComponent<Spine.Unity.SkeletonGraphic>();
+        Button(go, "backgroundBlur");
+        TMPro.TextMeshProUGUI text = UI(UI(go, "textParent"), "text").AddComponent<TMPro.TextMeshProUGUI>();
+        GameObject choices = UI(go, "textParent_Choices");
+        for (int i = 0; i < 3; i++) UI(Button(choices, "choice" + i), "text").AddComponent<TMPro.TextMeshProUGUI>();
+        Add<cWindow_Dialogue>(go).mTextDialogue_Full = text;
+        // The cutscene window: the container its cutscenes move into, the fader its close waits on.
+        Parts(Add<cWindow_Cutscene>(UI(null, "Window_Cutscene")), "mContainer", "mCanvasGroupFader");
+        // The outfit and UFO customizers, a panel an equipment slot.
+        Customizer(Add<cWindow_Customizer_Flewfie>(UI(null, "Window_Customizer_Flewfie")), DBEquipSlotTQ.enumEquipSlot.hat, DBEquipSlotTQ.enumEquipSlot.body);
+        Customizer(Add<cWindow_Customizer_UFO>(UI(null, "Window_Customizer_UFO")), DBEquipSlotTQ.enumEquipSlot.ufo_Antenna,
+            DBEquipSlotTQ.enumEquipSlot.ufo_Glass, DBEquipSlotTQ.enumEquipSlot.ufo_Bullet, DBEquipSlotTQ.enumEquipSlot.ufo_Body);
+        // The literature window: its close button, and the book (the quest book's layout) with the
+        // close button's place in it.
+        go = UI(null, "Window_Literature");
+        Button(go, "buttonClose");
+        Parts(Parts(Add<cWindow_Literature>(go), "mContext_Book").mContext_Book, "mCloseButtonPosition");
+        // The tutorials' message window: its text and OK button.
+        go = UI(null, "Window_SuperMessage");
+        Parts(Add<cWindow_SuperMessage>(go), "mTextMain").mT_Button_OK = Button(go, "buttonOK").transform;
+    }
+
+    // A customizer: its backdrop (which its slide-in measures), close and submit buttons, its Spine
+    // preview, and a panel for each slot with its arrows, page animator, three texts, three icons (an
+    // image each) and its list of looks (an asset holding one empty entry, as a blank placeholder).
+    static void Customizer(cWindow_Customizer w, params DBEquipSlotTQ.enumEquipSlot[] slots)
+    {
+        w.mT_Backdrop = Button(w.gameObject, "backdrop").transform;
+        w.mT_Button_Close = Button(w.gameObject, "buttonClose").transform;
+        w.mT_Button_Submit = Button(w.gameObject, "buttonSubmit").transform;
+        w.m_SkeletonGraphic = UI(w.gameObject, "spine").AddComponent<Spine.Unity.SkeletonGraphic>();
+        w.m_CustomizerPanels = new cGUIModule_Customizer_Panel[slots.Length];
+        for (int i = 0; i < slots.Length; i++)
+        {
+            cGUIModule_Customizer_Panel p = Parts(Add<cGUIModule_Customizer_Panel>(UI(w.gameObject, "panel" + i)), "m_AnimatorForPage",
+                "m_Text_ItemName", "m_Text_ItemNumber", "m_Text_ItemDescription", "m_Icon_Current", "m_Icon_Left", "m_Icon_Right");
+            foreach (cGUIModule_Customizer_Icon icon in new[] { p.m_Icon_Current, p.m_Icon_Left, p.m_Icon_Right }) Parts(icon, "m_ImageItem");
+            p.m_TButton_Left = Button(p.gameObject, "buttonLeft").transform;
+            p.m_TButton_Right = Button(p.gameObject, "buttonRight").transform;
+            p.m_EquipSlot = slots[i];
+            p.m_DataContainer = Asset<cGUIModule_Customizer_SO_Container>();
+            p.m_DataContainer.m_Items = new[] { new cGUIModule_Customizer_SO_Container_Data() };
+            w.m_CustomizerPanels[i] = p;
+        }
+    }
+
+    // The quest log in a player's window collection: its backdrop (which its slide-in measures), its
+    // close and page buttons, and its list with one row (the row's text and its completion tick).
+    static void QuestLog(cPlayerWindowCollection c)
+    {
+        GameObject go = Parts(c, "mWindow_QuestLog").mWindow_QuestLog.gameObject;
+        Button(go, "backdrop"); Button(go, "buttonClose"); Button(go, "buttonPageNext"); Button(go, "buttonPagePrev");
+        GameObject row = Button(Parts(c.mWindow_QuestLog, "mTransform_Container").mTransform_Container.gameObject, "row0");
+        UI(row, "text").AddComponent<TMPro.TextMeshProUGUI>();
+        Button(row, "complete");
     }
 
     // A player's window collection (the level scene holds player 1's, player 2's is spawned from
     // this prefab): the stats window (which an input-type change syncs with no null path) and the
-    // fishing windows, with the parts their code reads with no null path.
+    // fishing windows, with the parts their code reads with no null path, and the quest log.
     static void WindowCollection(GameObject go)
     {
         go.AddComponent<RectTransform>();
@@ -166,6 +230,7 @@ public static class Program
             "mTransform_FishHorizontalBoundary_Left", "mTransform_FishHorizontalBoundary_Right", "mTransform_CompletePosition",
             "mGameObject_DeadlockExclaim", "mGameObject_ReelInPrompt");
         c.mWindow_Fishing_Catching.mTransform_Button_GiveUp = Button(c.mWindow_Fishing_Catching.gameObject, "buttonGiveUp").transform;
+        QuestLog(c);
     }
 
     // The save-slot window's parts that its code reads with no null path of its own: three slot
@@ -203,24 +268,7 @@ public static class Program
         Button(go, "buttonClose"); Button(go, "buttonSubmit");
     }
 
-    // The game scene's dialogue window, in the current scene (the game scene itself loads only past
-    // the Steam gate, so the tests put its window in place), with the parts its code reads with no
-    // null path of its own: the Spine box, the background blur, the text, and the three choice
-    // buttons with their labels, without which a choice node finds no choice slots.
-    public static cWindow_Dialogue DialogueWindow()
-    {
-        GameObject go = UI(null, "Window_Dialogue");
-        UI(go, "spine_DialogueBox").AddComponent<Spine.Unity.SkeletonGraphic>();
-        Button(go, "backgroundBlur");
-        TMPro.TextMeshProUGUI text = UI(UI(go, "textParent"), "text").AddComponent<TMPro.TextMeshProUGUI>();
-        GameObject choices = UI(go, "textParent_Choices");
-        for (int i = 0; i < 3; i++) UI(Button(choices, "choice" + i), "text").AddComponent<TMPro.TextMeshProUGUI>();
-        cWindow_Dialogue w = Add<cWindow_Dialogue>(go);
-        w.mTextDialogue_Full = text;
-        return w;
-    }
-
-    // The game scene's weather manager, in the current scene as the dialogue window is. Its particle
+    // The game scene's weather manager, in the current scene (tests put it in place). Its particle
     // modules are art, which its loops skip when unset.
     public static cWeatherManager WeatherManager() { return Add<cWeatherManager>("WeatherManager"); }
 
@@ -246,7 +294,7 @@ public static class Program
         return w;
     }
 
-    // The game scene's card-game windows, in the current scene as the dialogue window is, with the
+    // The game scene's card-game windows, in the current scene (tests put them in place), with the
     // parts their code reads with no null path of its own: the black cover; the board (two decks of
     // three cards, three slots and the take-a-card slot, two battle markers, the turn cursor and
     // decider, the messages, scores, winner, take-a-card and rematch panels, the opponents' Spine

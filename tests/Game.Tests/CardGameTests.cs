@@ -98,6 +98,13 @@ public class CardGameTests : IDisposable
     {
         Challenge(39, 84, 96, 39, 84, 96);
         Assert.True(board.mIsActive && cWindow_BigBlack.mSpecificClassInstance.mIsActive);
+        // A new game's first deck choice shows the game's tutorial, whose OK pages through it.
+        cWindow_SuperMessage tutorial = cWindow_SuperMessage.mSpecificClassInstance;
+        Assert.StartsWith("Let's play Fyued!", tutorial.mTextMain.text);
+        for (int page = 1; page < 5; page++) tutorial.button_HandleClick(tutorial.m_Button_OK, click);
+        Assert.StartsWith("It's best to just give it a try", tutorial.mTextMain.text);
+        tutorial.button_HandleClick(tutorial.m_Button_OK, click);
+        Assert.False(tutorial.mIsActive || cGameTimer.mPauseConditions[cGameTimer.PAUSECONDITION_SUPER_MESAGE]);
         cCardGamePlayer me = cCardGameManager.mPlayer1, them = cCardGameManager.mPlayer2;
 
         // The rival's weak cards can still take slots back, so a lost or drawn game is played again.

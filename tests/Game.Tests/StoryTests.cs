@@ -35,31 +35,25 @@ public class StoryTests
 
     static cItemData Item(DBItemTQ.item i) { return DBItem.getSafe((int)i); }
 
-    // Player 1 talks to Tinka, who speaks the given dialogue in the game scene's dialogue window.
-    static cWindow_Dialogue Talk(cEntity player, cDia dia)
+    // Player 1 talks to a character (Tinka unless named), who speaks the given dialogue in the level
+    // scene's dialogue window.
+    internal static cWindow_Dialogue Talk(cEntity player, cDia dia, DBCharacterTQ.characterEnum who = DBCharacterTQ.characterEnum.Tinka)
     {
-        if (cWindow_Dialogue.mSpecificClassInstance == null) { Program.DialogueWindow(); GameStart.Frames(1); }
-        cGameChanger.dialogue_ReqestFromInteraction_(player.mControlledByPlayer, DBCharacter.get(DBCharacterTQ.characterEnum.Tinka), dia);
+        cGameChanger.dialogue_ReqestFromInteraction_(player.mControlledByPlayer, DBCharacter.get(who), dia);
         Box(cWindow_Dialogue.SPINEEVENT_MAIN_FINISHSHOW);
         return cWindow_Dialogue.mSpecificClassInstance;
     }
 
     // The box's show and hide animations come from art that is not here: the test gives their end
-    // events, then runs two frames with the dialogue updates that the game state (past the gate)
-    // runs each frame.
-    static void Box(string spineEvent)
+    // events, then runs two frames, in which the game state runs the dialogue.
+    internal static void Box(string spineEvent)
     {
         cWindow_Dialogue.mSpecificClassInstance.anim_HandleEvent(null, new Spine.Event(0, new Spine.EventData(spineEvent)));
-        for (int i = 0; i < 2; i++)
-        {
-            GameStart.Frames(1);
-            cDialogueManager.updateManual_();
-            cWindow_Dialogue.mSpecificClassInstance.updateManual2();
-        }
+        GameStart.Frames(2);
     }
 
     // Two clicks (or key presses) in the dialogue: the first shows the whole line, the second goes on.
-    static void Next(cWindow_Dialogue w) { w.input_ProcessClick(); w.input_ProcessClick(); }
+    internal static void Next(cWindow_Dialogue w) { w.input_ProcessClick(); w.input_ProcessClick(); }
 
     static cGUIButton Choice(string text) { return Array.Find(cDialogueManager.mChoice, c => c.mIsActive && c.mText.text == text)?.mButton; }
 
@@ -167,6 +161,21 @@ public class StoryTests
         cQuest[] log;
         DBQuest.getCurrentQuests_ActiveFirst(out log);
         Assert.Equal(new[] { quest }, log);
+
+        // The quest log lists it; its row opens the quest book at its last page, two steps a page.
+        cPlayerWindowCollection windows = player.mControlledByPlayer.mPlayerWindow;
+        windows.requestWindow_QuestLog();
+        cWindow_QuestLog_Sub row = windows.mWindow_QuestLog.mQuestEntry[0];
+        Assert.Equal("Step 4", row.mText.text);
+        Assert.True(row.mImage_Complete.enabled);
+        cClickInfo click = new cClickInfo(player.mControlledByPlayer);
+        windows.mWindow_QuestLog.button_HandleClick(row.mButton, click);
+        cWindow_Literature book = cWindow_Literature.mSpecificClassInstance;
+        Assert.True(book.mIsActive);
+        Assert.Equal((3, 2), (book.mPage_Max, book.mPage_Current));
+        GameStart.Frames(40);   // the book takes clicks once its short delay has passed
+        book.button_HandleClick(book.mButton_Close, click);
+        Assert.False(book.mIsActive || cGameTimer.mPauseConditions[cGameTimer.PAUSECONDITION_GUI_LITERATUREOPEN]);
         Assert.Empty(EngineHost.Exceptions);
     }
 
