@@ -148,16 +148,119 @@ public static class Program
         GameObject corners = UI(null, "Window_Corners_Blood");
         for (int i = 0; i < 4; i++) Button(corners, "corner" + i);   // the four corner images, by index
         Add<cWindow_Corners_Blood>(corners);
+        HudWindows();
+    }
+
+    // The level's card game, HUD and two-player windows: the card-game windows; the weather manager
+    // (its particle modules are art, which its loops skip when unset); player 1's stats window and
+    // hotbar, which its window collection points at (each registers as player 1's or player 2's as
+    // it wakes, so the collection's prefab, which player 2's is spawned from, holds neither): the
+    // hotbar's ten slots and its pad panel; the joypad-assign window with its three panels and an
+    // icon for each of the four pads it shows; player 2's stats window, which player 2's collection
+    // takes.
+    static void HudWindows()
+    {
+        CardGameWindows();
+        Add<cWeatherManager>("WeatherManager");
+        cPlayerWindowCollection windows = UnityEngine.Object.FindObjectOfType<cPlayerWindowCollection>();
+        windows.mWindow_PlayerStats = Add<cWindow_PlayerStats>(UI(null, "Window_PlayerStats"));
+        windows.mWindow_Hotbar = Parts(Add<cWindow_Hotbar>(UI(null, "Window_Hotbar")), "mHotbarContainer_Normal", "mTransform_Joypad_Overall");
+        Parts(windows.mWindow_Hotbar.mHotbarContainer_Normal, "mTransform_SlotContainer");
+        for (int i = 0; i < 10; i++) Button(windows.mWindow_Hotbar.mHotbarContainer_Normal.mTransform_SlotContainer.gameObject, "slot" + i);
+        GameObject go = UI(null, "Window_JoypadAssign");
+        cWindow_JoypadAssign assign = Parts(Add<cWindow_JoypadAssign>(go), "mPanel_L", "mPanel_M", "mPanel_R");
+        assign.mJoypadIcons = new cGUIModule_JoypadAssignIcon[4];
+        for (int i = 0; i < 4; i++) assign.mJoypadIcons[i] = Add<cGUIModule_JoypadAssignIcon>(UI(go, "icon" + i));
+        Add<cWindow_PlayerStats>(UI(null, "Window_PlayerStats_Player2")).mIsForPlayer2 = true;
+    }
+
+    // The card-game windows, with the parts their code reads with no null path of its own: the
+    // black cover; the board (two decks of three cards, three slots and the take-a-card slot, two
+    // battle markers, the turn cursor and decider, the messages, scores, winner, take-a-card and
+    // rematch panels, the opponents' Spine skeletons and the blank card art it indexes); the card
+    // picker (a one-row grid of four cards with its page buttons, the card info, four menu buttons,
+    // close and accept buttons, and two deck presets of three cards).
+    static void CardGameWindows()
+    {
+        Add<cWindow_BigBlack>(UI(null, "Window_BigBlack"));
+        GameObject go = UI(null, "Window_CardGame");
+        Button(go, "backdrop"); Button(go, "buttonClose");
+        cWindow_CardGame w = Parts(Add<cWindow_CardGame>(go), "mGameMessage_Animator", "mGameMessage_Text", "mTurnCursor",
+            "mTransform_CantPlaceContainer", "mCanvasFader_Winner_P1", "mCanvasFader_Winner_P2", "mTakeACard_CanvasFader_Main",
+            "mTakeACard_Text_Winner", "mTakeACard_Text_Body", "mRematch_CanvasFader_Main", "mRematch_Text_Body", "mCardDeck_Player1",
+            "mCardDeck_Player2", "m_SkeletonAnim_Opponent_Bundrop", "m_SkeletonAnim_Opponent_Glop", "mTransform_TurnDecider",
+            "mTransform_CardSlots", "mText_Score_Value_P1", "mText_Score_Value_P2", "mTransform_MyTurnCursorPosition_Player1",
+            "mTransform_MyTurnCursorPosition_Player2", "mTransform_LocationBattleMarkerTargetNormal", "mTransform_LocationBattleMarkerTargetHigher");
+        w.mTakeACard_Transform_Button_Confirm = Button(go, "takeACardConfirm").transform;
+        w.mTakeACard_Transform_Button_Cancel = Button(go, "takeACardCancel").transform;
+        w.mRematch_Transform_Button_Confirm = Button(go, "rematchConfirm").transform;
+        w.mRematch_Transform_Button_Cancel = Button(go, "rematchCancel").transform;
+        foreach (Transform t in new[] { w.mTransform_TurnDecider, w.mTransform_CardSlots })
+        {
+            t.gameObject.AddComponent<CanvasGroup>(); Add<cGUIModule_CanvasGroupFader>(t.gameObject);
+        }
+        Parts(w.mTurnCursor, "mCanvasFader", "mSkeletonGraphic");
+        w.mCardSlots = new cCardSlot_GameObject[3];
+        for (int i = 0; i <= w.mCardSlots.Length; i++)
+        {
+            cCardSlot_GameObject slot = Parts(Add<cCardSlot_GameObject>(Button(go, "slot" + i)), "mCardStackingDistance",
+                "mTransform_CardBeingComparedToCardUnderneath_YDistance");
+            if (i < w.mCardSlots.Length) w.mCardSlots[i] = slot; else w.mCardSlot_TakeACard = slot;
+        }
+        w.mBattleMarkers = new cCardBattleMarker_GameObject[2];
+        for (int i = 0; i < 2; i++)
+            w.mBattleMarkers[i] = Parts(Add<cCardBattleMarker_GameObject>(UI(go, "marker" + i)), "mCanvasFader", "mText_Stat", "mImage_ColorBackground");
+        foreach (cCardDeck_GameObject deck in new[] { w.mCardDeck_Player1, w.mCardDeck_Player2 })
+        {
+            Parts(deck, "mTransform_OffScreenCardLocation", "mTransform_CardDistanceBetweenCards", "mTransform_CardPositionWhenSelected_Y",
+                "mImage_MyTurnGraphic", "mCanvasFader");
+            deck.mCards = new[] { Card(deck.gameObject, "card0"), Card(deck.gameObject, "card1"), Card(deck.gameObject, "card2") };
+        }
+        w.mCardDeck_Player1.mIsPlayer1 = true;
+        w.mBackgroundImages = Blank(1);
+        w.mRarirtyFramesImages = Blank(cCardGameManager.MAX_RARITY_LEVELS);
+        w.mRarirtyFramesImages_SimplifiedHighContrast = Blank(cCardGameManager.MAX_RARITY_LEVELS);
+        w.mElementImages = Blank(DBElement.mData.Length);
+        w.mSprite_BackOfCard = new Sprite();
+
+        go = UI(null, "Window_CardSelection");
+        Button(go, "backdrop"); Button(go, "buttonPageNext"); Button(go, "buttonPagePrev");
+        cWindow_CardSelection s = Parts(Add<cWindow_CardSelection>(go), "mTitle_GameObject_Top", "mTitle_Text_Top", "mTitle_GameObject_Bottom",
+            "mTitle_Text_Bottom", "mCardPicker_MainGameObject", "mCardPicker_CanvasFader_Main", "mCardPicker_CardContainer_Transform",
+            "mCardPicker_CardInfo_CardName", "mCardPicker_CardInfo_CardStats", "mDeckPicker_MainGameObject", "mDeckPicker_CanvasFader");
+        s.mMenuPanel_QuitButton = Button(go, "buttonQuit").transform;
+        s.mAcceptCards_ButtonTransform_P1 = Button(go, "buttonAcceptP1").transform;
+        s.mAcceptCards_ButtonTransform_P2 = Button(go, "buttonAcceptP2").transform;
+        s.mCardPicker_CardInfo_UseCard_ButtonTransform = Button(go, "buttonUseCard").transform;
+        s.mCardPicker_CardInfo_Card = Card(go, "cardInfo");
+        s.mMenuPanel_ButtonTransforms = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            s.mMenuPanel_ButtonTransforms[i] = Button(go, "buttonMenu" + i).transform;
+            Card(s.mCardPicker_CardContainer_Transform.gameObject, "card" + i);
+        }
+        s.mCardPickerGrid_TotalColsX = 4; s.mCardPickerGrid_TotalRowsY = 1;
+        s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren = new Transform[2];
+        s.mDeckPicker_ClearDeck_ButtonTransform = new Transform[2];
+        s.mDeckPicker_DeckEmptyText = new TMPro.TextMeshProUGUI[2];
+        for (int d = 0; d < 2; d++)
+        {
+            GameObject deck = Button(go, "deck" + d);
+            for (int i = 0; i < 3; i++) Card(deck, "card" + i);
+            s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren[d] = deck.transform;
+            s.mDeckPicker_ClearDeck_ButtonTransform[d] = Button(go, "clearDeck" + d).transform;
+            s.mDeckPicker_DeckEmptyText[d] = UI(go, "deckEmpty" + d).AddComponent<TMPro.TextMeshProUGUI>();
+        }
     }
 
     // A player's window collection (the level scene holds player 1's, player 2's is spawned from
-    // this prefab): the stats window (which an input-type change syncs with no null path) and the
-    // fishing windows, with the parts their code reads with no null path.
+    // this prefab): the fishing windows, with the parts their code reads with no null path. Player
+    // 1's stats window and hotbar are the level scene's, beside it (see HudWindows).
     static void WindowCollection(GameObject go)
     {
         go.AddComponent<RectTransform>();
         cPlayerWindowCollection c = Parts(Add<cPlayerWindowCollection>(go), "mWindow_Fishing_Casting",
-            "mWindow_Fishing_WaitingForBite", "mWindow_Fishing_Catching", "mWindow_PlayerStats");
+            "mWindow_Fishing_WaitingForBite", "mWindow_Fishing_Catching");
         Parts(c.mWindow_Fishing_Casting, "mProgressBar_CastingPower");
         Parts(c.mWindow_Fishing_WaitingForBite, "mText_Reel");
         Parts(c.mWindow_Fishing_Catching, "mTransform_FishMain", "mTransform_FishRotation", "mTransform_FishScale", "mImage_Fish",
@@ -220,10 +323,6 @@ public static class Program
         return w;
     }
 
-    // The game scene's weather manager, in the current scene as the dialogue window is. Its particle
-    // modules are art, which its loops skip when unset.
-    public static cWeatherManager WeatherManager() { return Add<cWeatherManager>("WeatherManager"); }
-
     // The options window's keyboard and gamepad remap windows, in the current scene (tests put them
     // in place; the options window itself is not built here), with the parts their code reads with
     // no null path of its own: each prompt text, and the gamepad window's manual-remap panel with
@@ -244,89 +343,6 @@ public static class Program
         w.mT_Button_Skip = Button(w.m_ManualRemapGameObject, "buttonSkip").transform;
         w.mT_Button_DoManualRemap = Button(go, "buttonManualRemap").transform;
         return w;
-    }
-
-    // The game scene's card-game windows, in the current scene as the dialogue window is, with the
-    // parts their code reads with no null path of its own: the black cover; the board (two decks of
-    // three cards, three slots and the take-a-card slot, two battle markers, the turn cursor and
-    // decider, the messages, scores, winner, take-a-card and rematch panels, the opponents' Spine
-    // skeletons and the blank card art it indexes); the card picker (a one-row grid of four cards
-    // with its page buttons, the card info, four menu buttons, close and accept buttons, and two
-    // deck presets of three cards). Built under an inactive root so each wakes wired, as a scene does.
-    public static void CardGameWindows()
-    {
-        GameObject root = UI(null, "CardGame");
-        root.SetActive(false);
-        Add<cWindow_BigBlack>(UI(root, "Window_BigBlack"));
-        GameObject go = UI(root, "Window_CardGame");
-        Button(go, "backdrop"); Button(go, "buttonClose");
-        cWindow_CardGame w = Parts(Add<cWindow_CardGame>(go), "mGameMessage_Animator", "mGameMessage_Text", "mTurnCursor",
-            "mTransform_CantPlaceContainer", "mCanvasFader_Winner_P1", "mCanvasFader_Winner_P2", "mTakeACard_CanvasFader_Main",
-            "mTakeACard_Text_Winner", "mTakeACard_Text_Body", "mRematch_CanvasFader_Main", "mRematch_Text_Body", "mCardDeck_Player1",
-            "mCardDeck_Player2", "m_SkeletonAnim_Opponent_Bundrop", "m_SkeletonAnim_Opponent_Glop", "mTransform_TurnDecider",
-            "mTransform_CardSlots", "mText_Score_Value_P1", "mText_Score_Value_P2", "mTransform_MyTurnCursorPosition_Player1",
-            "mTransform_MyTurnCursorPosition_Player2", "mTransform_LocationBattleMarkerTargetNormal", "mTransform_LocationBattleMarkerTargetHigher");
-        w.mTakeACard_Transform_Button_Confirm = Button(go, "takeACardConfirm").transform;
-        w.mTakeACard_Transform_Button_Cancel = Button(go, "takeACardCancel").transform;
-        w.mRematch_Transform_Button_Confirm = Button(go, "rematchConfirm").transform;
-        w.mRematch_Transform_Button_Cancel = Button(go, "rematchCancel").transform;
-        foreach (Transform t in new[] { w.mTransform_TurnDecider, w.mTransform_CardSlots })
-        {
-            t.gameObject.AddComponent<CanvasGroup>(); Add<cGUIModule_CanvasGroupFader>(t.gameObject);
-        }
-        Parts(w.mTurnCursor, "mCanvasFader", "mSkeletonGraphic");
-        w.mCardSlots = new cCardSlot_GameObject[3];
-        for (int i = 0; i <= w.mCardSlots.Length; i++)
-        {
-            cCardSlot_GameObject slot = Parts(Add<cCardSlot_GameObject>(Button(go, "slot" + i)), "mCardStackingDistance",
-                "mTransform_CardBeingComparedToCardUnderneath_YDistance");
-            if (i < w.mCardSlots.Length) w.mCardSlots[i] = slot; else w.mCardSlot_TakeACard = slot;
-        }
-        w.mBattleMarkers = new cCardBattleMarker_GameObject[2];
-        for (int i = 0; i < 2; i++)
-            w.mBattleMarkers[i] = Parts(Add<cCardBattleMarker_GameObject>(UI(go, "marker" + i)), "mCanvasFader", "mText_Stat", "mImage_ColorBackground");
-        foreach (cCardDeck_GameObject deck in new[] { w.mCardDeck_Player1, w.mCardDeck_Player2 })
-        {
-            Parts(deck, "mTransform_OffScreenCardLocation", "mTransform_CardDistanceBetweenCards", "mTransform_CardPositionWhenSelected_Y",
-                "mImage_MyTurnGraphic", "mCanvasFader");
-            deck.mCards = new[] { Card(deck.gameObject, "card0"), Card(deck.gameObject, "card1"), Card(deck.gameObject, "card2") };
-        }
-        w.mCardDeck_Player1.mIsPlayer1 = true;
-        w.mBackgroundImages = Blank(1);
-        w.mRarirtyFramesImages = Blank(cCardGameManager.MAX_RARITY_LEVELS);
-        w.mRarirtyFramesImages_SimplifiedHighContrast = Blank(cCardGameManager.MAX_RARITY_LEVELS);
-        w.mElementImages = Blank(DBElement.mData.Length);
-        w.mSprite_BackOfCard = new Sprite();
-
-        go = UI(root, "Window_CardSelection");
-        Button(go, "backdrop"); Button(go, "buttonPageNext"); Button(go, "buttonPagePrev");
-        cWindow_CardSelection s = Parts(Add<cWindow_CardSelection>(go), "mTitle_GameObject_Top", "mTitle_Text_Top", "mTitle_GameObject_Bottom",
-            "mTitle_Text_Bottom", "mCardPicker_MainGameObject", "mCardPicker_CanvasFader_Main", "mCardPicker_CardContainer_Transform",
-            "mCardPicker_CardInfo_CardName", "mCardPicker_CardInfo_CardStats", "mDeckPicker_MainGameObject", "mDeckPicker_CanvasFader");
-        s.mMenuPanel_QuitButton = Button(go, "buttonQuit").transform;
-        s.mAcceptCards_ButtonTransform_P1 = Button(go, "buttonAcceptP1").transform;
-        s.mAcceptCards_ButtonTransform_P2 = Button(go, "buttonAcceptP2").transform;
-        s.mCardPicker_CardInfo_UseCard_ButtonTransform = Button(go, "buttonUseCard").transform;
-        s.mCardPicker_CardInfo_Card = Card(go, "cardInfo");
-        s.mMenuPanel_ButtonTransforms = new Transform[4];
-        for (int i = 0; i < 4; i++)
-        {
-            s.mMenuPanel_ButtonTransforms[i] = Button(go, "buttonMenu" + i).transform;
-            Card(s.mCardPicker_CardContainer_Transform.gameObject, "card" + i);
-        }
-        s.mCardPickerGrid_TotalColsX = 4; s.mCardPickerGrid_TotalRowsY = 1;
-        s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren = new Transform[2];
-        s.mDeckPicker_ClearDeck_ButtonTransform = new Transform[2];
-        s.mDeckPicker_DeckEmptyText = new TMPro.TextMeshProUGUI[2];
-        for (int d = 0; d < 2; d++)
-        {
-            GameObject deck = Button(go, "deck" + d);
-            for (int i = 0; i < 3; i++) Card(deck, "card" + i);
-            s.mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren[d] = deck.transform;
-            s.mDeckPicker_ClearDeck_ButtonTransform[d] = Button(go, "clearDeck" + d).transform;
-            s.mDeckPicker_DeckEmptyText[d] = UI(go, "deckEmpty" + d).AddComponent<TMPro.TextMeshProUGUI>();
-        }
-        root.SetActive(true);
     }
 
     // A card: its fader, the button image, the coloured background, the artwork, the cannot-take

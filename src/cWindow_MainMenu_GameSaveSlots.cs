@@ -1230,9 +1230,11 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         else if(this.mCurrentState == cWindow_MainMenu_GameSaveSlots.STATE_FADINGOUT_TO_ENTER_GAME)
         {
             // The level change is requested once, on the first frame. Later frames do nothing
-            // while the fade runs, and clicks are swallowed by button_HandleClick.
+            // while the fade runs, and clicks are swallowed by button_HandleClick. The menu's
+            // windows leave the window stack here, as sceneChange_EnterGame drops them.
             if(this.mState_IsFirstFrameSinceSet)
             {
+                cGUIManager.resetAllFromGameExit();
                 cAudioMusic.fade_RequestFadeToSilent(false);
                 cUtil.log("cGameSaveManager.mCurrentGameSave.mCurrentSpawnLevelEnum=" + cGameSaveManager.mCurrentGameSave.mCurrentSavedLevelEnum.ToString());
                 cLevelManager.levelChange_Request(cGameSaveManager.mCurrentGameSave.mCurrentSavedLevelEnum,

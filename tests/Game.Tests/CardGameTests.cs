@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The card game against a character, through the manager's request methods and the clicks its two
-// windows (the level scene's, put in place by the host) pass on, run frame by frame as the game
+// The card game against a character, requested as a character's dialogue requests it, then played
+// through the clicks its two windows (the level scene's) pass on, frame by frame as the level's game
 // state runs it. The player's collection is set up with the game's own give-card call.
 [Collection("engine")]
 public class CardGameTests : IDisposable
@@ -22,8 +22,6 @@ public class CardGameTests : IDisposable
     {
         GameStart.ToMainMenu();
         e = GameStart.EnterGame();
-        cCardGameManager.resetFromChangeLevel();   // as the level's post-load process does
-        Program.CardGameWindows();
         board = cWindow_CardGame.mSpecificClassInstance;
         picker = cWindow_CardSelection.mSpecificClassInstance;
         click = new cClickInfo(e.mControlledByPlayer);
@@ -39,14 +37,14 @@ public class CardGameTests : IDisposable
     static void Challenge(params int[] owned)
     {
         Enter(owned);
-        cCardGameManager.request_Play(e.mPlayerData, rival);
+        cGameChanger.cardGame_Request(e.mControlledByPlayer, rival);
         Until(() => cCardGameManager.mState_Current == cCardGameManager.STATE_PICK_CARDS___PLAYER_1 && picker.mIsActive);
     }
 
-    // Frames, with the card game's update as the game state runs it, until the condition holds.
+    // Frames (the game state runs the card game's update) until the condition holds.
     static void Until(Func<bool> done, Action eachFrame = null)
     {
-        for (int i = 0; i < 4000 && !done(); i++) { GameStart.Frames(1); cCardGameManager.updateManual(); if (eachFrame != null) eachFrame(); }
+        for (int i = 0; i < 4000 && !done(); i++) { GameStart.Frames(1); if (eachFrame != null) eachFrame(); }
         Assert.True(done(), "card game stuck in state " + cCardGameManager.mState_Current);
     }
 
@@ -187,7 +185,7 @@ public class CardGameTests : IDisposable
     public void Play_NeedsAFullDeck_AndRefusesTheRivalsCards_AndAFullSlot()
     {
         Enter(0, 1);   // two cards: not a deck
-        cCardGameManager.request_Play(e.mPlayerData, rival);
+        cGameChanger.cardGame_Request(e.mControlledByPlayer, rival);
         Until(() => cWindow_Message.mSpecificClassInstance.mIsActive);
         string title;
         Assert.Equal(cLanguage.CARDGAME_NOTENOUGHCARDS(cCardGameManager.mPlayer1, out title), GameStart.Message().mDescription);

@@ -128,7 +128,8 @@ public class WorldTests
     public void Weather_RegionHoldsItsWeather_FreeWeatherTurnsWithTime()
     {
         GameStart.ToMainMenu();
-        cWeatherManager weather = Program.WeatherManager();
+        GameStart.EnterGame();
+        cWeatherManager weather = cWeatherManager.mInstance;
         if (sSnowRegion == null)
             sSnowRegion = DBPOITQ.crWeatherRegion(DBPOI.mTotal, 0, 100, 100, 10, 10).behaviour_Set_WeatherOverride(cWeatherManager.STATE_SNOWING, 0.6f, 0.9f);
 
