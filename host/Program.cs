@@ -106,6 +106,16 @@ public static class Program
             l.mTransform_LureActual.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>();
         });
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_GUIMISC + "_AB_PlayerWindowCollection", WindowCollection);
+        // Each status's effect, which load stage 1 loads by the name DBStatusTQ gives it (before any
+        // scene could name them, so they are listed here): the particle system that a tick plays and
+        // the status's end stops.
+        foreach (string name in new[] { "sRegenHPFood", "sRegenHPMedicine", "sRegenHPSpell", "sRegenMPFood", "sRegenMPSpell",
+            "sRegenSPDrink", "sRegenSPSpell", "sBleeding", "sPoison", "sDisease", "sManaBurn", "sDrain", "sElemHitFire", "sElemHitIce",
+            "sElemHitEarth", "sElemHitDark", "sElemHitLight", "sPhysicalAttackUp", "sPhysicalAttackDown", "sMagicalAttackUp",
+            "sMagicalAttackDown", "sPhysicalDefenceUp", "sPhysicalDefenceDown", "sMagicalDefenceUp", "sMagicalDefenceDown", "sExperience",
+            "sExperienceSkill", "sMovementSpeedBonus", "sMovementSpeedSlow", "sMovementSpeedFrozen", "sConfusion", "sLevelUp", "sChampion",
+            "sStealth", "sCreatureCharm", "sCreaturePacified", "sCreatureLeveledUp", "sHitFriendlyNPCs" })
+            EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_STATUS + name, go => { go.AddComponent<ParticleSystem>(); Add<cStatusGameObject>(go); });
     }
 
     // Fills the named serialized fields of a component as the editor wires them: each gets a child

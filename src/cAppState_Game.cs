@@ -59,6 +59,7 @@ public class cAppState_Game : cAppState {
         this.gameObject.SetActive(true);
         cFadeManager.init();
         cMapPresenter.init();
+        cMapPresenter.setActive(true);
         cSceneChanger.load_ProcessJustLoaded();
         cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack();
 

@@ -225,6 +225,7 @@ public class cCore : MonoBehaviour
         cGameSaveManager.init();
         cLightManager.init();
         cMapManager.init();
+        cChunkManager.init();
         cPathFinding_2DTopDown.init();
 
         cBuff.init();
