@@ -83,10 +83,6 @@ public class PlayerTests
     {
         cEntity e = Enter();
         Act(cAction.crModHP(-10000), e);
-        // Coming back sets the draw order from the current level's data: the level is made current
-        // as a level change does (its scene lies past the gate), the one the other jobs enter, which
-        // no world test travels to.
-        cLevelManager.loadLevel((int)DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap);
 
         Act(cAction.crRevive(0f), e);   // no strength: nothing happens
         Assert.True(e.mIsDead);
@@ -111,13 +107,11 @@ public class PlayerTests
         Act(cAction.crStatusRemove(slowed), e);
         Assert.Equal(speed, e.mBuff_MovementSpeed);
 
-        // The entity's physics step runs its statuses only inside a loaded level, so the step's
-        // status update is called as it would be: poison takes 2% of max HP at once and again
+        // The entity's physics step runs its statuses: poison takes 2% of max HP at once and again
         // every 2 seconds; the slow lasts one 0.3 s tick.
         Act(cAction.crStatusGive(poison), e);
         Act(cAction.crStatusGive(slowed), e);
-        e.mExtension_Status.updateManual(0.02f);
-        e.mExtension_Status.updateManual(2f);
+        GameStart.Frames(150);
         Assert.Equal(e.mStatTHP * 0.96f, e.mStatHP_, 2);
         Assert.Equal(speed, e.mBuff_MovementSpeed);   // the one-tick slow has worn off
         Assert.True(e.mExtension_Status.mHasStatus[poison.mIndexInDatabase]);
