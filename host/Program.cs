@@ -72,7 +72,9 @@ public static class Program
             GameObject spine = Child(go, "spine");
             spine.AddComponent<Spine.Unity.SkeletonAnimation>();
             e.mTransform_SpineAnimation = spine.transform;
-            Child(go, "Interaction").AddComponent<cInteractionManager>();
+            GameObject interaction = Child(go, "Interaction");
+            interaction.AddComponent<CircleCollider2D>().isTrigger = true;   // the reach in which it meets map objects, read in its Awake
+            interaction.AddComponent<cInteractionManager>();
         });
         // The map presenter's tile, whose blank sprite's size sets the size of a tile (one unit).
         EngineHost.RegisterPrefab(cSpawnManager.RESOURCEPATH_MAPMISC + "_AB_mapTile", go =>

@@ -59,6 +59,7 @@ public class cAppState_Game : cAppState {
         this.gameObject.SetActive(true);
         cFadeManager.init();
         cMapPresenter.init();
+        cMapPresenter.setActive(true);   // a return to the main menu hid it, with the players' entities under it
         cSceneChanger.load_ProcessJustLoaded();
         cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack();
 

@@ -15,9 +15,9 @@ public class SaveTests
     static cGUIModule_PlayerCreation Creation { get { return Menu.mPlayerCreationModule; } }
     static cEntity Entity(int i) { return cGameSaveManager.playerEntity_Get(i); }
     static string SaveFile(int slot) { return Path.Combine(GameStart.SaveFolder, "SaveData", "gameBin5_FA_Relb_" + slot + ".txt"); }
-    static cClickInfo Mouse { get { return new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }; } }
+    internal static cClickInfo Mouse { get { return new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true }; } }
     // The button a window built on the given transform.
-    static cGUIButton ButtonOn(cWindow w, Transform t)
+    internal static cGUIButton ButtonOn(cWindow w, Transform t)
     {
         for (int i = 0; i < w.mContainer_Buttons.mTotal; i++)
             if (((cGUIButton)w.mContainer_Buttons.mData[i]).mGameObject == t.gameObject) return (cGUIButton)w.mContainer_Buttons.mData[i];
