@@ -18,15 +18,13 @@ static class GameStart
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", SaveFolder);
         // The game's statics (tables, players, cached prefabs) outlive a reset, so the engine is
         // reset once; later starts load the first scene again, keeping what DontDestroyOnLoad keeps
-        // (player 1's entity with its inventory among them). As on the menu, no player controls it.
-        // A game state an earlier test entered is left as the return to the main menu leaves it.
+        // (player 1's entity with its inventory among them). A game an earlier test entered is
+        // left the game's way first, back to the main menu.
         if (!started) { EngineHost.Reset(); Program.RegisterAll(); started = true; }
-        else
+        else if (cAppState_Game.mSpecificClassInstance != null)
         {
-            // A game an earlier test entered is left the game's way, back to the main menu.
-            if (cAppState_Game.mSpecificClassInstance != null) cAppState_Game.mReturnToMainMenuRequested = true;
+            cAppState_Game.mReturnToMainMenuRequested = true;
             for (int i = 0; i < 10 && cAppState_Game.mSpecificClassInstance != null; i++) EngineHost.RunFrame();
-            cPlayer.getMainPlayer().setCurrentlyControllingEntity(null); cCore.setIsInMainMenu();
         }
         // A message an earlier test left open is closed as its window closes it: the pooled
         // entries (static) are released and the game timer's message pause is lifted.
