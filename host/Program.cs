@@ -162,6 +162,22 @@ public static class Program
         PauseMenu();
         StoryWindows();
         HudWindows();
+        PadlockWindow();
+    }
+
+    // The padlock window that a padlocked door or lock opens: its fader, its animator, the OK and
+    // close buttons, and three dials (the padlocks' combinations have three digits), each a Spine
+    // dial between its left and right buttons.
+    static void PadlockWindow()
+    {
+        cWindow_Padlock w = Buttons(Parts(Add<cWindow_Padlock>(UI(null, "Window_Padlock")), "mCanvasGroupFader", "mAnimator"), "mT_Button_OK", "mT_Button_Close");
+        w.mDials = new cWindow_Padlock_Dial[3];
+        for (int i = 0; i < w.mDials.Length; i++)
+        {
+            GameObject dial = UI(w.gameObject, "dial" + i);
+            w.mDials[i] = new cWindow_Padlock_Dial { mSpine = UI(dial, "spine").AddComponent<Spine.Unity.SkeletonGraphic>(),
+                mT_Button_Left = Button(dial, "buttonLeft").transform, mT_Button_Right = Button(dial, "buttonRight").transform };
+        }
     }
 
     // The pause menu's return, options, two-player and exit buttons, which its joypad mapping reads
@@ -356,13 +372,14 @@ public static class Program
     }
 
     // The save-slot window's parts that its code reads with no null path of its own: three slot
-    // buttons (each with a first child), the enter, back, delete and options buttons, and the
-    // player-creation module with its name, hair, skin and voice buttons, mode buttons and info button.
+    // buttons (each with a first child), the enter, back, delete and options buttons (and the exit
+    // button, which a PC's scene holds), and the player-creation module with its name, hair, skin
+    // and voice buttons, mode buttons and info button.
     static void SaveSlotWindow(GameObject go)
     {
         cWindow_MainMenu_GameSaveSlots w = Add<cWindow_MainMenu_GameSaveSlots>(go);
         for (int i = 0; i < 3; i++) UI(Button(go, "buttonSlot" + i), "content");
-        Button(go, "enterGame"); Button(go, "back"); Button(go, "deleteSave"); Button(go, "options");
+        Button(go, "enterGame"); Button(go, "back"); Button(go, "deleteSave"); Button(go, "options"); Button(go, "exitGame");
         GameObject creation = UI(go, "playerCreation");
         w.mPlayerCreationModule = Buttons(Add<cGUIModule_PlayerCreation>(creation), "mButton_Name_TRANSFORM", "mButton_HairType_TRANSFORM",
             "mButton_HairColor_TRANSFORM", "mButton_SkinColor_TRANSFORM", "mButton_Voice_TRANSFORM");

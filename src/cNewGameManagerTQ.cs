@@ -140,7 +140,8 @@ public class cNewGameManagerTQ : cNewGameManager
             // The companion entity is also kept in its own save-manager slot.
             cGameSaveManager.mPlayerEntitiesInGameSave_Companion = e;
             e.mPlayerData.setPlayerType(cPlayerData.TYPE_AI_COMPANION);
-            e.mPlayerData.setPlayerState(cPlayerData.STATE_ACTIVE_IN_PARTY);
+            // Not unlocked yet, as a loaded save leaves it: the game unlocks it (action 720).
+            e.mPlayerData.setPlayerState(cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET);
             this.newGame_Create_Sub_SetupEntity(e, this.NEWGAME_COMPANION_STARTINGPOSITION);
 
 

@@ -32,9 +32,7 @@ public class LevelPlayTests
     [Fact]
     public void Death_FadesToBlack_ThenTheRespawnBringsThePlayerBackAtFullHpAtTheSpawnLevel()
     {
-        // A saved game loaded from its slot, played away from the spawn level. (Loading leaves the
-        // companion waiting, not yet unlocked, so player 1 is the whole party; in the session that
-        // made the new game the companion, not in the level, counts as alive and no death ends it.)
+        // A saved game loaded from its slot, played away from the spawn level.
         GameStart.ToMainMenu();
         GameStart.PastGate();
         GameStart.NewGame("Player");

@@ -65,10 +65,8 @@ public class PlayerTests
         cEntity e = Enter();
         cPlayerData p = e.mPlayerData;
         Act(cAction.crStatusGive(DBStatusTQ.rMovementSpeed_Slowed), e);
-        foreach (cEntity other in cGameSaveManager.mPlayerEntitiesInGameSave)   // the rest of the party is down
-            if (other != null && other != e) cGameChanger.death_HandleDeath(other, null, false);
 
-        Assert.True(Act(cAction.crModHP(-10000), e));
+        Assert.True(Act(cAction.crModHP(-10000), e));   // a new game's party: player 1 (no companion unlocked yet)
 
         Assert.True(e.mIsDead);
         Assert.Equal((0f, 0f, 0f), (e.mStatHP_, p.mStatMP, p.mStatSP));
@@ -76,6 +74,26 @@ public class PlayerTests
         Act(cAction.crModHP(50), e);
         Assert.Equal(0f, e.mStatHP_);   // the dead are not healed
         Assert.Equal(cActionManager.GAME_PLAYER_RESPAWNALLPLAYERS_FROMDEATHSCREENFADE, cFadeManager.mAction_OnFadedToBlackComplete.mActionIndex);
+    }
+
+    // The companion, unlocked by the game's action and called to player 1's side: the character
+    // toggle switches player 1's control to it and back.
+    [Fact]
+    public void CharacterToggle_SwitchesToTheUnlockedCompanion_AndBack()
+    {
+        cEntity e = Enter();
+        cPlayer p = e.mControlledByPlayer;
+        cEntity companion = cGameSaveManager.playerEntity_GetFirstCompanionEntity();
+        Assert.True(Act(new cAction(cActionManager.GAME_COMPANION_UNLOCK), e));
+        Assert.Equal(cPlayerData.STATE_ACTIVE_IN_PARTY, companion.mPlayerData.mPlayerState);
+        cGameChanger.companion_SetInstructionForOther_Follow(p);
+        Assert.True(companion.mIsActive);
+
+        Act(new cAction(cActionManager.ACTION_SYSTEMBUTTON_CHARACTERTOGGLE), e);
+        Assert.Equal((companion, (cPlayer)null), (p.mCurrentlyControllingEntity, e.mControlledByPlayer));
+        Act(new cAction(cActionManager.ACTION_SYSTEMBUTTON_CHARACTERTOGGLE), companion);
+        Assert.Equal((e, (cPlayer)null), (p.mCurrentlyControllingEntity, companion.mControlledByPlayer));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]

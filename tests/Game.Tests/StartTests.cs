@@ -1,9 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The start through the host's registry and the player loop. Both tests touch the engine's static
+// The start through the host's registry and the player loop. The tests touch the engine's static
 // state (scenes, Screen, the working directory), so they run one after the other.
 [Collection("engine")]
 public class StartTests
@@ -30,6 +31,37 @@ public class StartTests
         Assert.StartsWith("Could not initialise Steam!", shown.mDescription);
         Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_STEAM_RESTARTGAME, shown.mActionOnYesPressed.mActionIndex);
         Assert.Equal(cASyncManager.STATE_MAINMENU_PRESSSTART_LOADGAMESAVEHEADERS, cASyncManager.mCurrentState);
+    }
+
+    // Past press-start, the exit button asks yes or no: no stays, yes quits (on the next frame).
+    [Fact]
+    public void ExitButton_NoStays_YesQuitsTheApplication()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        cWindow_MainMenu_GameSaveSlots menu = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;
+        cWindow_Message message = cWindow_Message.mSpecificClassInstance;
+        try
+        {
+            GameStart.Click(menu.mButton_ExitApplication);
+            Assert.Equal(cActionManager.ACTION_SYSTEMBUTTON_EXITGAME, GameStart.Message().mActionOnYesPressed.mActionIndex);
+            message.button_HandleClick(message.mButton_No, SaveTests.Mouse);
+            GameStart.Frames(2);
+            Assert.False(EngineHost.QuitRequested);
+            Assert.Equal(cWindow_MainMenu_GameSaveSlots.STATE_CHOOSE_GAME_SAVE, menu.mCurrentState);
+
+            GameStart.Click(menu.mButton_ExitApplication);
+            message.button_HandleClick(message.mButton_Yes, SaveTests.Mouse);
+            GameStart.Frames(1);
+            Assert.True(EngineHost.QuitRequested);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+        finally
+        {
+            // As a new process has it: no quit requested of the game or of the host.
+            typeof(cCore).GetField("mCloseApplicationRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(EngineHost).GetProperty(nameof(EngineHost.QuitRequested)).SetValue(null, false);
+        }
     }
 
     [Fact]

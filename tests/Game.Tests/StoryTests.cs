@@ -280,6 +280,36 @@ public class StoryTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A level's padlocked trap door (combination 453) met with the interact key: its padlock window
+    // opens; the dials turned to a wrong code leave the door shut, the right code opens it and the
+    // window closes a second later.
+    [Fact]
+    public void APadlockedDoor_OpensWithTheRightCodeOnly()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = InputTests.EnterWithKeyboard();
+        GameObject go = InputTests.Place(3f);
+        cSavedSwitch open = go.AddComponent<cSavedSwitch>();
+        go.AddComponent<cMapObjectType_TrapDoor_Padlock>();
+        go.SetActive(true);
+        InputTests.Walk(player, KeyCode.D, 2f);
+        EngineHost.PressKey(KeyCode.E);
+        GameStart.Frames(2);
+        cWindow_Padlock padlock = cWindow_Padlock.mSpecificClassInstance;
+        Assert.True(padlock.mIsActive);
+
+        foreach (string code in new[] { "553", "453" })
+        {
+            for (int i = 0; i < 3; i++)
+                while (padlock.mDials[i].mCurrentValue != code[i] - '0') padlock.button_HandleClick(padlock.mDials[i].mButton_Right, SaveTests.Mouse);
+            padlock.button_HandleClick(padlock.mButton_OK, SaveTests.Mouse);
+            GameStart.Frames(90);
+            Assert.Equal(code == "453", open.mHasBeenActivated__);
+            Assert.Equal(code != "453", padlock.mIsActive);
+        }
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void Locks_StayShutUntilTheirRequirementIsMet()
     {
