@@ -1,7 +1,9 @@
 // Stand-in for Unity's 2D physics (Rigidbody2D, Collider2D kinds, Collision2D, Physics2D queries, RaycastHit2D,
 // LayerMask): no solver; bodies keep the state callers set and move by their velocity in each fixed step,
 // and the enabled colliders of active objects are axis-aligned boxes, for the queries and for the trigger
-// messages (OnTriggerEnter2D / OnTriggerExit2D) that the step sends. Nothing collides or pushes.
+// messages (OnTriggerEnter2D / OnTriggerExit2D) that the step sends. Nothing collides or pushes. Casts
+// do not report a collider they start inside (the project's "Queries Start In Colliders" is off: its ground
+// checks cast from an entity's centre on the layers that the entity is on).
 using System;
 using System.Collections.Generic;
 
@@ -129,7 +131,8 @@ namespace UnityEngine
             return BoxCast(origin, Vector2.zero, 0f, direction, distance, layerMask);
         }
 
-        // The box (angle ignored) is swept along the direction; the nearest collider whose bounds it meets wins.
+        // The box (angle ignored) is swept along the direction; the nearest collider whose bounds it meets, not
+        // already met at the start, wins.
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
             RaycastHit2D best = new RaycastHit2D();
@@ -143,6 +146,7 @@ namespace UnityEngine
                 Bounds b = c.bounds;
                 float minX = b.center.x - b.extents.x - size.x * 0.5f, maxX = b.center.x + b.extents.x + size.x * 0.5f;
                 float minY = b.center.y - b.extents.y - size.y * 0.5f, maxY = b.center.y + b.extents.y + size.y * 0.5f;
+                if (origin.x >= minX && origin.x <= maxX && origin.y >= minY && origin.y <= maxY) continue;
                 float tEnter = 0f, tExit = distance;
                 int axis = -1;
                 if (!Slab(origin.x, d.x, minX, maxX, ref tEnter, ref tExit, 0, ref axis)) continue;

@@ -48,7 +48,7 @@ public class InputTests
     }
 
     // Holds the key until the player is past x (D) or short of it (A), then lets go and waits.
-    static void Walk(cEntity player, KeyCode key, float x)
+    internal static void Walk(cEntity player, KeyCode key, float x)
     {
         EngineHost.SetKey(key, true);
         for (int i = 0; i < 300 && (key == KeyCode.D ? player.transform.position.x < x : player.transform.position.x > x); i++) GameStart.Frames(1);
