@@ -162,6 +162,28 @@ public static class Program
         PauseMenu();
         StoryWindows();
         HudWindows();
+        LevelCompleteWindow();
+    }
+
+    // The level-complete window that a completing portal opens: its backdrop (which its slide-in
+    // measures), its close button, which its joypad mapping reads with no null path, the Bundrop's
+    // Spine graphic, which its Awake reads, and its row of five coin icons (each with its animator),
+    // which register by sibling index as they wake and which the level's coins link to as they start.
+    static void LevelCompleteWindow()
+    {
+        GameObject go = UI(null, "Window_LevelComplete");
+        cWindow_LevelComplete w = Add<cWindow_LevelComplete>(go);
+        Button(go, "backdrop");
+        w.mT_Button_Close = Button(go, "buttonClose").transform;
+        w.mBundrop_Spine = UI(go, "bundrop").AddComponent<Spine.Unity.SkeletonGraphic>();
+        GameObject row = UI(go, "coins");
+        w.mCollectableCoins = new cGUIModule_CollectableCoin[cGUIModule_CollectableCoin.MAX_COINS];
+        for (int i = 0; i < w.mCollectableCoins.Length; i++)
+        {
+            GameObject coin = UI(row, "coin" + i);
+            coin.AddComponent<Animator>();
+            w.mCollectableCoins[i] = Add<cGUIModule_CollectableCoin>(coin);
+        }
     }
 
     // The pause menu's return, options, two-player and exit buttons, which its joypad mapping reads

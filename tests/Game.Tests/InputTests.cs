@@ -39,7 +39,7 @@ public class InputTests
     // The start level entered and settled (map objects answer a touch from 250 ms after loading); a
     // mouse click makes keyboard and mouse the player's input method, as a PC player's first click
     // does (the menu clicks of GameStart do not pass through Input).
-    static cEntity EnterWithKeyboard()
+    internal static cEntity EnterWithKeyboard()
     {
         cEntity player = GameStart.EnterGame();
         EngineHost.PressKey(KeyCode.Mouse0);
@@ -48,7 +48,7 @@ public class InputTests
     }
 
     // Holds the key until the player is past x (D) or short of it (A), then lets go and waits.
-    static void Walk(cEntity player, KeyCode key, float x)
+    internal static void Walk(cEntity player, KeyCode key, float x)
     {
         EngineHost.SetKey(key, true);
         for (int i = 0; i < 300 && (key == KeyCode.D ? player.transform.position.x < x : player.transform.position.x > x); i++) GameStart.Frames(1);
@@ -58,7 +58,7 @@ public class InputTests
 
     // A map object's object as a level holds it, on the player's row at x: on the interactive layer
     // with its trigger collider. It wakes when the caller, having added and set its parts, activates it.
-    static GameObject Place(float x)
+    internal static GameObject Place(float x)
     {
         GameObject go = new GameObject("MapObject");
         go.SetActive(false);
