@@ -3,7 +3,6 @@ using Xunit;
 using Item = DBItemTQ.item;
 using Level = DBLevelTQ.levelSceneEnum;
 using Mount = cEntityExtension_Mount;
-using W = cWindow_MainMenu_GameSaveSlots;
 
 // Level content in the running level, placed as a level holds it: the UFO mount and its stations,
 // a block that the UFO's beam carries onto a pressure plate, a level's completing portal, and the
@@ -206,20 +205,12 @@ public class PuzzleTests
     // A world-map portal that sets the spawn at the map's entry takes a snapshot as it is used. In
     // the level a coin is taken; then the player dies: the respawn marks the level failed, which
     // rolls the inventory and the level's coin back to the snapshot, and sends the player to the
-    // spawn. (A loaded game: see LevelPlayTests on the new game's companion.)
+    // spawn.
     [Fact]
     public void DyingInALevel_RollsBackToTheSnapshotTakenAtItsEntry()
     {
         GameStart.ToMainMenu();
-        GameStart.PastGate();
-        GameStart.NewGame("Player");
-        W.mSpecificClassInstance.button_HandleCancelOrBackRequest(new cClickInfo(cPlayer.getMainPlayer()));
-        GameStart.Frames(2);
-        GameStart.Click(W.mSpecificClassInstance.mButton_GaveSaveSlot[0]);
-        GameStart.Frames(4);
-        cEntity e = GameStart.Enter();
-        EngineHost.PressKey(KeyCode.Mouse0);
-        GameStart.Frames(30);
+        cEntity e = InputTests.EnterWithKeyboard();
         cItemData coin = DBItem.get(Item.ufo_Body_04);
         long coins = e.mInventory.getQuantity(coin);
         try
