@@ -162,6 +162,9 @@ public static class Program
         PauseMenu();
         StoryWindows();
         HudWindows();
+        // The quick-message window that a chest, a level-up and other notices show: its text, and
+        // the animator that its show request plays.
+        Parts(Add<cWindow_QuickMessage>(UI(null, "Window_QuickMessage")), "mTextMain", "mAnimator");
         PadlockWindow();
         LevelCompleteWindow();
     }

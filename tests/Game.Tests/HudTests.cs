@@ -3,7 +3,8 @@ using Xunit;
 using Item = DBItemTQ.item;
 
 // The level's HUD and two-player windows, in the start level entered the game's way: the hotbar's
-// keys, and a second player dropping in on a pad through the joypad-assign window and out again.
+// keys, a second player dropping in on a pad through the joypad-assign window and out again, and the
+// quick-message window's notices.
 [Collection("engine")]
 public class HudTests
 {
@@ -83,5 +84,28 @@ public class HudTests
             EngineHost.DisconnectPad(pad0);
             GameStart.Frames(1);
         }
+    }
+
+    // A chest opened with the interact key, then experience enough for a level: each notice shows
+    // in the level's quick-message window.
+    [Fact]
+    public void OpeningAChest_AndALevelUp_ShowTheirNoticesInTheQuickMessageWindow()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = InputTests.EnterWithKeyboard();
+        GameObject go = InputTests.Place(2f);
+        go.AddComponent<cMapObjectType_TreasureChest>().mItem.mItem = Item.ufo_Glass_01;
+        go.SetActive(true);
+        cWindow_QuickMessage w = cWindow_QuickMessage.mSpecificClassInstance;
+
+        InputTests.Walk(player, KeyCode.D, 1f);
+        EngineHost.PressKey(KeyCode.E);
+        GameStart.Frames(5);
+        cItemData item = DBItem.get(Item.ufo_Glass_01);   // its name is asset data, empty here
+        Assert.Equal(("Acquired " + item.getItemTypeDescriptionForTreasureChest() + item.getName_WithQuantity_NoQuantityIf1(1), true), (w.mTextMain.text, w.mIsActive));
+
+        cActionManager.processAction(cAction.crPlayerExp(100), player);
+        Assert.Equal((cLanguage.LEVEL_UP(player.mPlayerData.mLevel), true), (w.mTextMain.text, w.mIsActive));
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
