@@ -153,9 +153,15 @@ public static class Program
         Child(Add<cLevelEntryPositionContainer>("LevelEntryPositions").gameObject, "entry0");
         WindowCollection(new GameObject("PlayerWindowCollection"));
         Add<cWindow_Thumbpads>(UI(null, "Window_Thumbpads"));
-        // The full-map window, which every hit and card-game request closes with no null path; it
-        // builds its parts only when opened, and nothing here opens it.
-        Add<cWindow_Fullmap>(UI(null, "Window_Fullmap"));
+        // The minimap, which the game state starts where the level holds a minimap bound (level
+        // data): the map image that it slides under its centre as the camera moves over the bound,
+        // and its fader, which hides it off the bound and which the full map reads.
+        Parts(Add<cWindow_MinimapNew>(UI(null, "Window_MinimapNew")), "m_Image_Map", "mCanvasGroupFader");
+        // The full-map window, which every hit and card-game request closes with no null path and
+        // the map key opens while the minimap is active; it builds its parts as it opens: the map
+        // image (a blank sprite, whose texture it measures), the player's cursor and the close button.
+        cWindow_Fullmap fullmap = Buttons(Parts(Add<cWindow_Fullmap>(UI(null, "Window_Fullmap")), "mImage_Map"), "mTransform_Cursor_Player", "mTransform_ButtonClose");
+        fullmap.mImage_Map.sprite = new Sprite();
         GameObject corners = UI(null, "Window_Corners_Blood");
         for (int i = 0; i < 4; i++) Button(corners, "corner" + i);   // the four corner images, by index
         Add<cWindow_Corners_Blood>(corners);

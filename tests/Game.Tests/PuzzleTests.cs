@@ -12,7 +12,7 @@ public class PuzzleTests
 {
     // The level change run until the new level's scene is built, before the level starts: what is
     // placed then is in the scene as the level loads.
-    static void Load(Level level)
+    internal static void Load(Level level)
     {
         cLevelManager.levelChange_Request(level, 0, 1f, false);
         UntilBuilt();
