@@ -35,7 +35,7 @@ public class MapTests
     }
 
     // The start level holds no minimap bound: its minimap stays off and Tab leaves the full map
-    // closed ("No map available!").
+    // closed, and says "No map available!" in the quick-message window.
     [Fact]
     public void MapKey_WithNoMinimapBound_LeavesTheFullMapClosed()
     {
@@ -45,6 +45,7 @@ public class MapTests
         EngineHost.PressKey(KeyCode.Tab);
         GameStart.Frames(2);
         Assert.False(cWindow_Fullmap.mSpecificClassInstance.mIsActive);
+        Assert.Equal("No map available!", cWindow_QuickMessage.mSpecificClassInstance.mTextMain.text);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
