@@ -164,6 +164,7 @@ public static class Program
         HudWindows();
         PadlockWindow();
         LevelCompleteWindow();
+        PortalProgressWindow();
     }
 
     // The padlock window that a padlocked door or lock opens: its fader, its animator, the OK and
@@ -192,14 +193,33 @@ public static class Program
         Button(go, "backdrop");
         w.mT_Button_Close = Button(go, "buttonClose").transform;
         w.mBundrop_Spine = UI(go, "bundrop").AddComponent<Spine.Unity.SkeletonGraphic>();
-        GameObject row = UI(go, "coins");
-        w.mCollectableCoins = new cGUIModule_CollectableCoin[cGUIModule_CollectableCoin.MAX_COINS];
-        for (int i = 0; i < w.mCollectableCoins.Length; i++)
+        w.mCollectableCoins = Coins(go, true);
+    }
+
+    // The progress window that a world-map portal with a Bundrop shows while touched: its fader,
+    // which its show and hide drive, the Bundrop's Spine graphic, which its Awake reads, and its row
+    // of five coin icons (each with its animator), which its first sync plays by index; they are off
+    // the main window, so they take no slot of the level-complete window's row.
+    static void PortalProgressWindow()
+    {
+        cWindow_PortalProgressIndicator w = Parts(Add<cWindow_PortalProgressIndicator>(UI(null, "Window_PortalProgressIndicator")), "mCanvasGroupFader");
+        w.mBundrop_Spine = UI(w.gameObject, "bundrop").AddComponent<Spine.Unity.SkeletonGraphic>();
+        w.mCollectableCoins = Coins(w.gameObject, false);
+    }
+
+    // A window's row of five coin icons, each with its animator.
+    static cGUIModule_CollectableCoin[] Coins(GameObject window, bool onMainWindow)
+    {
+        GameObject row = UI(window, "coins");
+        cGUIModule_CollectableCoin[] coins = new cGUIModule_CollectableCoin[cGUIModule_CollectableCoin.MAX_COINS];
+        for (int i = 0; i < coins.Length; i++)
         {
             GameObject coin = UI(row, "coin" + i);
             coin.AddComponent<Animator>();
-            w.mCollectableCoins[i] = Add<cGUIModule_CollectableCoin>(coin);
+            coins[i] = Add<cGUIModule_CollectableCoin>(coin);
+            coins[i].mIsOnMainWindow = onMainWindow;
         }
+        return coins;
     }
 
     // The pause menu's return, options, two-player and exit buttons, which its joypad mapping reads

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Level = DBLevelTQ.levelSceneEnum;
@@ -190,5 +192,28 @@ public class WorldTests
         Assert.Empty(EngineHost.Exceptions);
         Assert.Equal(from + 1, cMapManager.mCurrentMapIndex);
         Assert.Null(cMapManager.mChangingMapWithFade_TargetMapPosition);
+    }
+
+    // A world-map portal to a level, with that level's Bundrop and not travelling on touch: walked
+    // into, it shows the progress window, whose coin icons play the level's coins got as collected.
+    [Fact]
+    public void TouchingAWorldMapPortal_ShowsItsLevelsProgress()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = InputTests.EnterWithKeyboard();
+        DBLevel.get(Level.Cutemellow_Lv02_MushroomCavern).mCoinGot___KindaNeededAsPatchedInForLevelProgress[1] = true;
+        GameObject go = InputTests.Place(3f);
+        cMapObjectType_Portal portal = go.AddComponent<cMapObjectType_Portal>();
+        portal.mDestination = Level.Cutemellow_Lv02_MushroomCavern;
+        portal.m_BundropSwitch = DBSwitchTQ.GlobalSwitch.Bundrop_1_5;
+        go.SetActive(true);
+
+        InputTests.Walk(player, KeyCode.D, 2f);
+        cWindow_PortalProgressIndicator w = cWindow_PortalProgressIndicator.mSpecificClassInstance;
+        Assert.True(cWindow_PortalProgressIndicator.isActive() && w.mCanvasGroupFader.GetComponent<CanvasGroup>().alpha == 1f);
+        FieldInfo anim = typeof(cUnityAnimationHelper).GetField("mCurrentlyPlayingAnimation", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(new[] { false, true, false, false, false }, w.mCollectableCoins.Select(c => (string)anim.GetValue(c.mAnimationHelper) == "CollectableCoinGUI_Collect"));
+        Assert.Equal(Level.Cutemellow_WorldMap, cLevelManager.mCurrentLevelData.mSceneEnum);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
