@@ -206,13 +206,16 @@ public static class Program
     }
 
     // The progress window that a world-map portal with a Bundrop shows while touched: its fader,
-    // which its show and hide drive, the Bundrop's Spine graphic, which its Awake reads, and its row
-    // of five coin icons (each with its animator), which its first sync plays by index; they are off
-    // the main window, so they take no slot of the level-complete window's row.
+    // which its show and hide drive, the Bundrop's part (its not-rescued image and its Spine graphic,
+    // which its Awake reads), and its row of five coin icons (each with its animator), which its
+    // first sync plays by index; they are off the main window, so they take no slot of the
+    // level-complete window's row.
     static void PortalProgressWindow()
     {
-        cWindow_PortalProgressIndicator w = Parts(Add<cWindow_PortalProgressIndicator>(UI(null, "Window_PortalProgressIndicator")), "mCanvasGroupFader");
-        w.mBundrop_Spine = UI(w.gameObject, "bundrop").AddComponent<Spine.Unity.SkeletonGraphic>();
+        cWindow_PortalProgressIndicator w = Parts(Add<cWindow_PortalProgressIndicator>(UI(null, "Window_PortalProgressIndicator")),
+            "mCanvasGroupFader", "mBundrop_MainObject");
+        w.mBundrop_Image_NotCollected = UI(w.mBundrop_MainObject, "notRescued").AddComponent<UnityEngine.UI.Image>();
+        w.mBundrop_Spine = UI(w.mBundrop_MainObject, "bundrop").AddComponent<Spine.Unity.SkeletonGraphic>();
         w.mCollectableCoins = Coins(w.gameObject, false);
     }
 

@@ -195,7 +195,8 @@ public class WorldTests
     }
 
     // A world-map portal to a level, with that level's Bundrop and not travelling on touch: walked
-    // into, it shows the progress window, whose coin icons play the level's coins got as collected.
+    // into, it shows the progress window: its Bundrop not rescued yet, its coin icons playing the
+    // level's coins got as collected.
     [Fact]
     public void TouchingAWorldMapPortal_ShowsItsLevelsProgress()
     {
@@ -212,6 +213,7 @@ public class WorldTests
         cWindow_PortalProgressIndicator w = cWindow_PortalProgressIndicator.mSpecificClassInstance;
         Assert.True(cWindow_PortalProgressIndicator.isActive() && w.mCanvasGroupFader.GetComponent<CanvasGroup>().alpha == 1f);
         FieldInfo anim = typeof(cUnityAnimationHelper).GetField("mCurrentlyPlayingAnimation", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.True(w.mBundrop_MainObject.activeSelf && w.mBundrop_Image_NotCollected.enabled);   // its Bundrop not rescued yet
         Assert.Equal(new[] { false, true, false, false, false }, w.mCollectableCoins.Select(c => (string)anim.GetValue(c.mAnimationHelper) == "CollectableCoinGUI_Collect"));
         Assert.Equal(Level.Cutemellow_WorldMap, cLevelManager.mCurrentLevelData.mSceneEnum);
         Assert.Empty(EngineHost.Exceptions);
