@@ -73,6 +73,7 @@ public static class Program
             spine.AddComponent<Spine.Unity.SkeletonAnimation>();
             e.mTransform_SpineAnimation = spine.transform;
             GameObject interaction = Child(go, "Interaction");
+            interaction.layer = LayerMask.NameToLayer("Interactive");   // the interaction layer, which missiles pass (they die on the default one)
             interaction.AddComponent<CircleCollider2D>().isTrigger = true;   // the reach in which it meets map objects, read in its Awake
             interaction.AddComponent<cInteractionManager>();
         });

@@ -82,9 +82,8 @@ public class cEntityType : cEntity
             return mPlayerData.mResoledMissleSpawnerFromEquip;
 
 
-        // A null list gives null. An empty list still indexes the array, so it cannot be handled
-        // by this check.
-        if (mBattleData.mMissleSpawner_Attacks == null)
+        // A null or empty list gives null.
+        if (mBattleData.mMissleSpawner_Attacks == null || mBattleData.mMissleSpawner_Attacks.Length == 0)
             return null;
 
 
@@ -104,7 +103,7 @@ public class cEntityType : cEntity
 
 
 
-        if (mBattleData.mMissleSpawner_Attacks_Special == null)
+        if (mBattleData.mMissleSpawner_Attacks_Special == null || mBattleData.mMissleSpawner_Attacks_Special.Length == 0)
             return null;
 
 

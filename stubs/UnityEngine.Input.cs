@@ -1,8 +1,9 @@
 // Stand-in for Unity's legacy Input module: reads the key and mouse-button state that the host feeds in
 // (EngineHost.PressKey / SetKey, pad buttons as their JoystickNButtonM key codes) and the pads that it
-// connects (EngineHost.ConnectPad / SetPadStick); nothing is read from real devices. The axes are Unity's
-// default "Horizontal" and "Vertical" and the pad axes that the code reads; named buttons, touches and the
-// pointer are not fed, so buttons read not pressed, there are no touches, and the pointer stays at (0, 0).
+// connects (EngineHost.ConnectPad / SetPadStick / SetPadStick2) and the pointer position that it sets
+// (EngineHost.SetMousePosition); nothing is read from real devices. The axes are Unity's default "Horizontal"
+// and "Vertical" and the pad axes that the code reads; named buttons and touches are not fed, so buttons read
+// not pressed and there are no touches.
 using System;
 using System.Collections.Generic;
 
@@ -372,7 +373,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static Vector3 mousePosition { get { return new Vector3(0f, 0f, 0f); } }
+        public static Vector3 mousePosition { get { return s_MousePosition; } }    // in screen pixels, as the host set it
+        internal static Vector3 s_MousePosition;
 
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
@@ -380,9 +382,9 @@ namespace UnityEngine
         public static string[] GetJoystickNames() { return s_Pads.ToArray(); }
 
         // Pads by slot, as Unity lists them: a disconnected pad leaves an empty name in its slot, which
-        // the next pad to connect takes. The stick is as pushed: right and up are positive.
+        // the next pad to connect takes. Each has two sticks, as pushed: right and up are positive.
         internal static readonly List<string> s_Pads = new List<string>();
-        internal static readonly List<Vector2> s_Sticks = new List<Vector2>();
+        internal static readonly List<Vector2> s_Sticks = new List<Vector2>(), s_Sticks2 = new List<Vector2>();
         static readonly float[] s_KeyAxes = new float[2];    // Horizontal, Vertical as smoothed from the keys
 
         static float Axis(string name, bool smooth)
@@ -402,29 +404,32 @@ namespace UnityEngine
         }
 
         // The pad axes named in the project's input settings (not here) that the code reads: the default
-        // "Joypad_<slot>_MoveX/MoveY" (the stick, up positive) and "JoypadCore_<slot+1>_Axis_<n>", of which
-        // 1 and 2 are the stick's X and Y as Unity reads a joystick (Y positive down, as the code's own pad
-        // presets take it). Every other axis rests at 0.
+        // "Joypad_<slot>_MoveX/MoveY" (the first stick, up positive) and "Joypad_<slot>_CombatX/CombatY" (the
+        // second), and "JoypadCore_<slot+1>_Axis_<n>", of which 1 and 2 are the first stick's X and Y and 3
+        // and 4 the second's, as Unity reads a joystick (Y positive down, as the code's own pad presets take
+        // it). Every other axis rests at 0.
         static float PadAxis(string name)
         {
             string[] p = name.Split('_');
             int slot;
-            if (p.Length == 3 && p[0] == "Joypad" && int.TryParse(p[1], out slot)) return p[2] == "MoveX" ? Stick(slot).x : p[2] == "MoveY" ? Stick(slot).y : 0f;
-            if (p.Length == 4 && p[0] == "JoypadCore" && int.TryParse(p[1], out slot)) return p[3] == "1" ? Stick(slot - 1).x : p[3] == "2" ? -Stick(slot - 1).y : 0f;
+            if (p.Length == 3 && p[0] == "Joypad" && int.TryParse(p[1], out slot))
+                return p[2] == "MoveX" ? Stick(slot).x : p[2] == "MoveY" ? Stick(slot).y : p[2] == "CombatX" ? Stick(slot, s_Sticks2).x : p[2] == "CombatY" ? Stick(slot, s_Sticks2).y : 0f;
+            if (p.Length == 4 && p[0] == "JoypadCore" && int.TryParse(p[1], out slot))
+                return p[3] == "1" ? Stick(slot - 1).x : p[3] == "2" ? -Stick(slot - 1).y : p[3] == "3" ? Stick(slot - 1, s_Sticks2).x : p[3] == "4" ? -Stick(slot - 1, s_Sticks2).y : 0f;
             return 0f;
         }
 
-        static Vector2 Stick(int slot) { return slot >= 0 && slot < s_Pads.Count && s_Pads[slot] != "" ? s_Sticks[slot] : Vector2.zero; }
+        static Vector2 Stick(int slot, List<Vector2> sticks = null) { return slot >= 0 && slot < s_Pads.Count && s_Pads[slot] != "" ? (sticks ?? s_Sticks)[slot] : Vector2.zero; }
 
         internal static int ConnectPad(string name)
         {
             int slot = s_Pads.IndexOf("");
-            if (slot < 0) { slot = s_Pads.Count; s_Pads.Add(""); s_Sticks.Add(Vector2.zero); }
+            if (slot < 0) { slot = s_Pads.Count; s_Pads.Add(""); s_Sticks.Add(Vector2.zero); s_Sticks2.Add(Vector2.zero); }
             s_Pads[slot] = name;
             return slot;
         }
 
-        internal static void DisconnectPad(int slot) { s_Pads[slot] = ""; s_Sticks[slot] = Vector2.zero; }
+        internal static void DisconnectPad(int slot) { s_Pads[slot] = ""; s_Sticks[slot] = s_Sticks2[slot] = Vector2.zero; }
 
         // ---- fed by the host ----
         // Held this frame: keys held by SetKey plus keys pressed by PressKey (released the frame after).
@@ -463,7 +468,8 @@ namespace UnityEngine
         {
             s_Pending.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Hold.Clear();
             s_InputString = "";
-            s_Pads.Clear(); s_Sticks.Clear(); s_KeyAxes[0] = s_KeyAxes[1] = 0f;
+            s_Pads.Clear(); s_Sticks.Clear(); s_Sticks2.Clear(); s_KeyAxes[0] = s_KeyAxes[1] = 0f;
+            s_MousePosition = Vector3.zero;
         }
     }
 }

@@ -21,11 +21,14 @@ namespace UnityEngine
         public static List<Exception> Exceptions { get; } = new List<Exception>();
         public static void PressKey(KeyCode key) { Input.s_Pending.Add(key); }
         public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }        // held from the next frame until released
+        public static void SetMousePosition(Vector3 screenPixels) { Input.s_MousePosition = screenPixels; }
         // Pads: connecting takes the first free slot (returned; the pad's buttons are the key codes
-        // Joystick<slot+1>Button<n>); the stick is as pushed, right and up positive, from -1 to 1.
+        // Joystick<slot+1>Button<n>); each stick is as pushed, right and up positive, from -1 to 1:
+        // the first moves, the second aims.
         public static int ConnectPad(string name) { return Input.ConnectPad(name); }
         public static void DisconnectPad(int slot) { Input.DisconnectPad(slot); }
         public static void SetPadStick(int slot, float x, float y) { Input.s_Sticks[slot] = new Vector2(x, y); }
+        public static void SetPadStick2(int slot, float x, float y) { Input.s_Sticks2[slot] = new Vector2(x, y); }
 
         public static void RunFrame()
         {

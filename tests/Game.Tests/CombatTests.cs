@@ -4,7 +4,7 @@ using Level = DBLevelTQ.levelSceneEnum;
 
 // A side-view stage, entered the game's way, with level content placed as the stage's scene holds
 // it: its terrain under the entry point, an enemy with its missile spawner, a moving platform, a
-// hazard.
+// hazard; and the player's own shot from the UFO, aimed with the mouse.
 [Collection("engine")]
 public class CombatTests
 {
@@ -34,30 +34,36 @@ public class CombatTests
     // The stage's floor, its top where the player's feet are at the entry point.
     static void Floor() { Solid("Ground", new Vector3(0f, -1f, 0f), new Vector3(20f, 1f, 1f)); }
 
-    [Fact]
-    public void Enemy_FindsThePlayer_InItsAISteps_AndItsMissleLowersThePlayersHp()
+    // A missile spawner that fires one a second, and its missile, a prefab (an asset, registered as
+    // the start registers the code's own): a body, a small trigger, and what a hit does (T), in its
+    // on-hit container.
+    static cMissleSpawner Spawner<T>() where T : cScriptableAction
     {
-        GameStart.ToMainMenu();
-        cEntity player = EnterStage();
-        Floor();
-        // The enemy's missile (a prefab, not in the scene): a body, a trigger, and the damage it
-        // does on a hit, in its on-hit container. Its spawner fires one a second.
-        GameObject missile = new GameObject("missile");
-        missile.SetActive(false);
-        missile.AddComponent<Rigidbody2D>();
-        missile.AddComponent<CircleCollider2D>().isTrigger = true;
-        GameObject onHit = new GameObject("onHit");
-        onHit.transform.SetParent(missile.transform, false);
-        onHit.AddComponent<cScriptableAction_HPMod>();
-        missile.AddComponent<cMissle>().mActions_OnHit_Container = onHit.transform;
+        string path = "Tests/missile_" + typeof(T).Name;
+        EngineHost.RegisterPrefab(path, missile =>
+        {
+            missile.AddComponent<Rigidbody2D>();
+            CircleCollider2D c = missile.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.25f;
+            GameObject onHit = new GameObject("onHit");
+            onHit.transform.SetParent(missile.transform, false);
+            onHit.AddComponent<T>();
+            missile.AddComponent<cMissle>().mActions_OnHit_Container = onHit.transform;
+        });
         cMissleSpawner spawner = ScriptableObject.CreateInstance<cMissleSpawner>();
-        spawner.mPrefab = missile;
+        spawner.mPrefab = Resources.Load<GameObject>(path);
         spawner.mCooldownBetweenProcess = 1f;
-        // A blob that stands its ground, within its (default) sight of the player: its body,
-        // collider, draw order, Spine skeleton and its attack.
+        return spawner;
+    }
+
+    // A blob that stands its ground at x, on the player's row: its body, collider, draw order,
+    // Spine skeleton and its attacks.
+    static cEntityType_SideScrollerEnemy Blob(float x, params cMissleSpawner[] attacks)
+    {
         GameObject go = new GameObject("Blob");
         go.SetActive(false);
-        go.transform.position = new Vector3(1.5f, 0f, 0f);
+        go.transform.position = new Vector3(x, 0f, 0f);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<CircleCollider2D>();
         go.AddComponent<UnityEngine.Rendering.SortingGroup>();
@@ -68,16 +74,86 @@ public class CombatTests
         blob.mTransform_SpineAnimation = spine.transform;
         blob.mEntityType = DBEntityTQ.entityEnum.CuteMellow_Blob;
         blob.mAI_Type = cAIManagerTQ.aiType.enemyGeneric_StayStill;
-        blob.mBattleData = new cETDataGroup_Battle { mMissleSpawner_Attacks = new[] { spawner } };
+        blob.mBattleData = new cETDataGroup_Battle { mMissleSpawner_Attacks = attacks };
         go.SetActive(true);
+        return blob;
+    }
+
+    // The blob's missile does 20 HP (no defence).
+    [Fact]
+    public void Enemy_FindsThePlayer_InItsAISteps_AndItsMissleLowersThePlayersHp()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = EnterStage();
+        Floor();
+        cEntityType_SideScrollerEnemy blob = Blob(1.5f, Spawner<cScriptableAction_HPMod>());
         float hp = player.mStatHP_;
 
         GameStart.Frames(50);
         Assert.Same(player, blob.mAI_CombatTarget);
-        Assert.Equal(hp - 20f, player.mStatHP_, 3);   // one missile, 20 HP (no defence)
+        Assert.Equal(hp - 20f, player.mStatHP_, 3);   // one missile
         GameStart.Frames(60);
         Assert.Equal(hp - 40f, player.mStatHP_, 3);   // the next, a second after it
-        Assert.Equal(new Vector3(1.5f, 0f, 0f), go.transform.position);
+        Assert.Equal(new Vector3(1.5f, 0f, 0f), blob.transform.position);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Player 1 in the world selector, which seats it in its UFO, keyboard and mouse the input
+    // method, with the UFO's bullet slot holding a bullet, or empty. The bullet item is in the item
+    // table, but its asset data (not here) holds no missile spawner: it is given one there, as the
+    // asset would hold it, whose missile's damage grows with the player's level and counts the
+    // player as the killer. The bullet is equipped as the UFO customizer equips a part.
+    internal static cEntity Seated(bool bullet)
+    {
+        cEntity e = InputTests.EnterWithKeyboard();
+        PuzzleTests.Load(Level.WorldSelector);
+        PuzzleTests.UFO();
+        GameStart.Frames(30);
+        Assert.True(e.isInMountAndReadyToMove());
+        cItemData item = DBItem.get(DBItemTQ.item.ufo_Bullet_01);
+        if (bullet) item.mItemNewData.mEquip_MissleSpawner = Spawner<cScriptableAction_HPMod_ScaledFromPlayerStats>();
+        Assert.True(cGameChanger.equip_RequestEquipItem_NEW(bullet ? e.mInventory.addItem(item, 1) : null, e, (int)DBEquipSlotTQ.enumEquipSlot.ufo_Bullet));
+        return e;
+    }
+
+    // Puts the mouse on the point (the UFO's turret turns to it), then holds the fire button (the
+    // left mouse button) for the frames or until the condition holds.
+    internal static void Fire(Vector3 at, int frames, System.Func<bool> until = null)
+    {
+        EngineHost.SetMousePosition(cCamera.mCameraComponent.WorldToScreenPoint(at));
+        GameStart.Frames(30);
+        EngineHost.SetKey(KeyCode.Mouse0, true);
+        for (int i = 0; i < frames && (until == null || !until()); i++) GameStart.Frames(1);
+        EngineHost.SetKey(KeyCode.Mouse0, false);
+        GameStart.Frames(30);
+    }
+
+    // The player's shot aimed with the mouse at a blob on the floor (with no attack of its own):
+    // held, the fire button kills it, for EXP.
+    [Fact]
+    public void ThePlayersShot_FromTheUFO_AimedWithTheMouse_KillsAnEnemy_ForEXP()
+    {
+        GameStart.ToMainMenu();
+        cEntity e = Seated(true);
+        cMoreIndepthData p = e.getMoreIndepthData();
+        (int, float) exp = (p.mLevel, p.mEXP);
+        Floor();
+        cEntityType_SideScrollerEnemy blob = Blob(4f);
+
+        Fire(blob.transform.position, 600, () => blob.mIsDead);
+        Assert.True(blob.mIsDead);
+        Assert.True(p.mLevel > exp.Item1 || p.mEXP > exp.Item2);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // With no bullet in the slot, the fire button fires nothing.
+    [Fact]
+    public void ThePlayersShot_WithNoBulletEquipped_FiresNothing()
+    {
+        GameStart.ToMainMenu();
+        cEntity e = Seated(false);
+        Fire(e.transform.position + Vector3.right, 60);
+        Assert.Empty(Object.FindObjectsOfType<cMissle>());
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -12,7 +12,7 @@ public class PuzzleTests
 {
     // The level change run until the new level's scene is built, before the level starts: what is
     // placed then is in the scene as the level loads.
-    static void Load(Level level)
+    internal static void Load(Level level)
     {
         cLevelManager.levelChange_Request(level, 0, 1f, false);
         UntilBuilt();
@@ -42,10 +42,11 @@ public class PuzzleTests
     }
 
     // Player 1's UFO, parked at the level's entry: tagged as a player mount, with its body, draw
-    // order and Spine skeleton, and its tractor beam: the beam's particles, the beam (a sprite one
-    // unit long hanging from its top, which the beam stretches down to what it meets, with its
-    // trigger on the beam layer) and the point two units below the UFO that it draws what it holds to.
-    static cMount UFO()
+    // order and Spine skeleton, its turret (which the aim turns; its first child, half a unit out, is
+    // where shots leave) and its tractor beam: the beam's particles, the beam (a sprite one unit long
+    // hanging from its top, which the beam stretches down to what it meets, with its trigger on the
+    // beam layer) and the point two units below the UFO that it draws what it holds to.
+    internal static cMount UFO()
     {
         GameObject go = new GameObject("Mount");
         go.SetActive(false);
@@ -54,6 +55,9 @@ public class PuzzleTests
         go.AddComponent<UnityEngine.Rendering.SortingGroup>();
         cMount m = go.AddComponent<cMount>();
         m.mSpineObject = go.AddComponent<Spine.Unity.SkeletonAnimation>();
+        GameObject turret = Part(go, "turret");
+        Part(turret, "muzzle", 0.5f);
+        m.mTurret = turret.AddComponent<c2DSideScroller_Turret>();
         GameObject beam = Part(go, "ufoBeam");
         beam.AddComponent<ParticleSystem>();
         Part(beam, "particleBottomL").AddComponent<ParticleSystem>();
