@@ -175,6 +175,18 @@ public static class Program
         PadlockWindow();
         LevelCompleteWindow();
         PortalProgressWindow();
+        BossHPWindow();
+    }
+
+    // The side-view boss's HP bar, which a boss's fight start opens and which syncs the boss with no
+    // null path: the boss's name text, the HP bar with its main image (whose fill shows the HP), and
+    // the attacking and can-take-damage icons, each an image with its fader.
+    static void BossHPWindow()
+    {
+        cWindow_BossHPBrilalor w = Parts(Add<cWindow_BossHPBrilalor>(UI(null, "Window_BossHPBrilalor")), "mTextName", "mProgressBar",
+            "m_BossIcon_Attacking", "m_BossIcon_CanTakeDamage");
+        Parts(w.mProgressBar, "m_Image_Main");
+        foreach (cWindow_BossHPBrilalor_Icon icon in new[] { w.m_BossIcon_Attacking, w.m_BossIcon_CanTakeDamage }) Parts(icon, "m_Image", "m_Fader");
     }
 
     // The padlock window that a padlocked door or lock opens: its fader, its animator, the OK and

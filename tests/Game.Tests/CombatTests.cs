@@ -98,15 +98,16 @@ public class CombatTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Player 1 in the world selector, which seats it in its UFO, keyboard and mouse the input
-    // method, with the UFO's bullet slot holding a bullet, or empty. The bullet item is in the item
-    // table, but its asset data (not here) holds no missile spawner: it is given one there, as the
-    // asset would hold it, whose missile's damage grows with the player's level and counts the
-    // player as the killer. The bullet is equipped as the UFO customizer equips a part.
-    internal static cEntity Seated(bool bullet)
+    // Player 1 in the world selector (or another level that seats it in its UFO), which seats it in
+    // its UFO, keyboard and mouse the input method, with the UFO's bullet slot holding a bullet, or
+    // empty. The bullet item is in the item table, but its asset data (not here) holds no missile
+    // spawner: it is given one there, as the asset would hold it, whose missile's damage grows with
+    // the player's level and counts the player as the killer. The bullet is equipped as the UFO
+    // customizer equips a part.
+    internal static cEntity Seated(bool bullet, Level level = Level.WorldSelector)
     {
         cEntity e = InputTests.EnterWithKeyboard();
-        PuzzleTests.Load(Level.WorldSelector);
+        PuzzleTests.Load(level);
         PuzzleTests.UFO();
         GameStart.Frames(30);
         Assert.True(e.isInMountAndReadyToMove());

@@ -33,7 +33,7 @@ public class PuzzleTests
         go.AddComponent<BoxCollider2D>();
     }
 
-    static GameObject Part(GameObject parent, string name, float y = 0f)
+    internal static GameObject Part(GameObject parent, string name, float y = 0f)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);

@@ -11,7 +11,7 @@ public class StoryWindowTests
     // A player's clicks through what the story shows (a left click a frame, as the input manager
     // takes it; the box's show and hide animations end with the events the test gives) until the
     // condition holds. Returns each line shown.
-    static List<string> ClickUntil(Func<bool> done)
+    internal static List<string> ClickUntil(Func<bool> done)
     {
         var lines = new List<string>();
         for (int i = 0; i < 3000 && !done(); i++)
