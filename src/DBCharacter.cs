@@ -10,10 +10,10 @@ public class DBCharacter : MonoBehaviour
 	public const int BASETYPE_GENERIC = 0;
 	public const int BASETYPE_MERCHANT = 1; //aka shopkeeter etc
 	/// <summary>
-	/// This shares the value 1 with BASETYPE_MERCHANT, so the two types cannot be told apart by
-	/// value.
+	/// This has its own value, distinct from BASETYPE_MERCHANT, so the two types can be told apart
+	/// by value.
 	/// </summary>
-	public const int BASETYPE_NPC_GENERIC = 1; //named or unnamed character
+	public const int BASETYPE_NPC_GENERIC = 2; //named or unnamed character
 	public const int BASETYPE_MOUNT = 3;
 	public const int BASETYPE_BOSS = 4;
 
@@ -162,6 +162,7 @@ public class DBCharacter : MonoBehaviour
 		refIn.mFactionOverride = factionOverrideIn;
 
 		//must be last else we will override the aiType chosen
+		if (aiTypeOverrideIn != -1) { refIn.mResolvedAIType_DefaultNewGame = aiTypeOverrideIn; }
 		refIn.mResolvedAIType = refIn.mResolvedAIType_DefaultNewGame;
 
 		refIn.mSkinColorIndex = skinColorIndexIn;
