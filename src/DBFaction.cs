@@ -47,8 +47,8 @@ public class DBFaction
         DBFaction.mData[DBFaction.mTotal] = refIn;
         refIn.mName = nameIn;
         refIn.mDescription = descriptionIn;
-        // Current and default are separate arrays here; resetToEmpty_ForNewGame later makes them
-        // the same array.
+        // Current and default are separate arrays here; resetToEmpty_ForNewGame later copies the
+        // defaults into a fresh current array.
         refIn.mRelationshipWithOtherFaction_Current = new float[DBFaction.mData.Length];
         refIn.mRelationshipWithOtherFaction_NewGameDefault = new float[DBFaction.mData.Length];
         for (int i = 0; i < refIn.mRelationshipWithOtherFaction_Current.Length; i++)
@@ -59,14 +59,14 @@ public class DBFaction
         DBFaction.mTotal += 1;
     }
     /// <summary>
-    /// Assigns the reference rather than copying, so afterwards any change to the current relations
-    /// also changes the new-game defaults.
+    /// Copies the defaults rather than assigning the reference, so afterwards any change to the current
+    /// relations leaves the new-game defaults untouched.
     /// </summary>
     public static void resetToEmpty_ForNewGame()
     {
         for (int i = 0; i < DBFaction.mTotal; i++)
         {
-            DBFaction.mData[i].mRelationshipWithOtherFaction_Current = DBFaction.mData[i].mRelationshipWithOtherFaction_NewGameDefault;
+            DBFaction.mData[i].mRelationshipWithOtherFaction_Current = (float[])DBFaction.mData[i].mRelationshipWithOtherFaction_NewGameDefault.Clone();
         }
     }
     public virtual void toSaveString(ref string s)
