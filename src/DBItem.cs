@@ -189,6 +189,7 @@ public class DBItem : MonoBehaviour
         // mData must already be sized by setArraySize, and each item takes the next free index.
         // The index written to mIndexInDatabase must equal its array position, because get(int)
         // and enum lookups index mData directly.
+        if (refIn == null) { refIn = new cItemData(); }
         DBItem.mData[DBItem.mTotal] = refIn;
         refIn.mIndexInDatabase = DBItem.mTotal;//--Important for ease of comparing/copying between items.
 
