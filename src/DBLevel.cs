@@ -205,9 +205,8 @@ public class cLevelData
 
     public void savedSwitch_SyncFromNewlySetSwitch(cSavedSwitch ssIn)
     {
-        // The size equals the index, not index+1, so a switch at index == Length is written past
-        // the end unless the array is already longer.
-        savedSwitch_EnsureHasSize(ssIn.mIndex);
+        // The size covers the index and never lowers the current switch total.
+        savedSwitch_EnsureHasSize(Math.Max(ssIn.mIndex + 1, mSavedSwitch_Total));
         mSavedSwitch_IsActivated[ssIn.mIndex] = ssIn.mHasBeenActivated__;
     }
 
