@@ -1736,8 +1736,9 @@ public class DBProjectileTQ : DBProjectile
     /// </summary>
     private static bool scriptedAttack_Helper_ResolveWeaponItemData(cPlayerData p, ref cItemData itemData, ref cCombat_WeaponHitData_Sub resolved_WeaponHitData_Sub, bool rule_AllowMelee, bool rule_AllowBows, bool rule_AllowWands, ref string errorString)
     {
-        // Both hands are read from the player's live weapon hit data, not from the working copy.
-        // mWeapon_Main and mWeapon_Secondary must therefore be non-null even when a hand is empty.
+        // Both hands' items are read from the player's live weapon hit data; the hit data returned
+        // is the working copy's, which carries the element stats. mWeapon_Main and
+        // mWeapon_Secondary must therefore be non-null even when a hand is empty.
         cItemData candidateMain = p.mCurrentWeaponHitData.mWeapon_Main.mItemDataBasedOn;
         cItemData candidateOFF = p.mCurrentWeaponHitData.mWeapon_Secondary.mItemDataBasedOn;
 
@@ -1758,13 +1759,13 @@ public class DBProjectileTQ : DBProjectile
         if (candidateMain != null)
         {
             itemData = candidateMain;
-            resolved_WeaponHitData_Sub = p.mCurrentWeaponHitData.mWeapon_Main;
+            resolved_WeaponHitData_Sub = mWorkingWeaponHitData.mWeapon_Main;
             return true;
         }
         else if (candidateOFF != null)
         {
             itemData = candidateOFF;
-            resolved_WeaponHitData_Sub = p.mCurrentWeaponHitData.mWeapon_Secondary;
+            resolved_WeaponHitData_Sub = mWorkingWeaponHitData.mWeapon_Secondary;
             return true;
         }
         else
