@@ -111,8 +111,18 @@ public class DBSkillTQ : DBSkill
         crS(ref rDefensivePhysical, skillType);
         crS(ref rDefensiveMagical, skillType);
 
-        // Crafting skills such as rCraft_JewelSmith are not created here, so they stay null after
-        // this load. isPowerUpGem then compares recipes against null.
+        // The crafting block comes before the misc block, in the order of SKILL_LANGUAGE.
+        skillType = SKILL_TYPE_CRAFTING;
+        crS(ref rCraft_Cooking, skillType);
+        crS(ref rCraft_Fishing, skillType);
+        crS(ref rCraft_Mining, skillType);
+        crS(ref rCraft_Smelting, skillType);
+        crS(ref rCraft_JewelSmith, skillType);
+        crS(ref rCraft_WeaponSmith, skillType);
+        crS(ref rCraft_ArmourSmith, skillType);
+        crS(ref rCraft_MagicWeaving, skillType);
+        crS(ref rCraft_Alchemy, skillType);
+
         skillType = SKILL_TYPE_MISC;
         crS(ref rMonster_Capturing, skillType);
         crS(ref rMonster_Rearing, skillType);
