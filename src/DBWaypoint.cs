@@ -56,6 +56,7 @@ public class DBWaypoint
         refIn.mMapIndex = mapIndexIn;
         refIn.mAction_Complete_ArrivedAtEnd = onComplete_ArrivedAtEnd;
         refIn.mAction_Complete_ArrivedAtStart = onComplete_ArrivedAtStart;
+        refIn.mAction_Throughout = throughout;
         refIn.mScheduleState_AtStart = scheduleState_AtStart;
         refIn.mScheduleState_AtEnd = scheduleState_AtEnd;
         refIn.mScheduleState_WalkingTowards_Start = scheduleState_WalkTowards_Start;
