@@ -618,7 +618,7 @@ public class cAIManagerTQ : cAIManager
 		for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
 		{
 			cEntity candidate = cGameSaveManager.mPlayerEntitiesInGameSave[i];
-			if (cAIManagerTQ.isCombatTargetValid(e, candidate, true) && cUtil.distanceBetweenTwoPoints_NOSQUAREROOT(e.transform.position, candidate.transform.position) < e.mAI_TargetFindRange * e.mAI_TargetFindRange * 2.4f)
+			if (candidate != null && cAIManagerTQ.isCombatTargetValid(e, candidate, true) && cUtil.distanceBetweenTwoPoints_NOSQUAREROOT(e.transform.position, candidate.transform.position) < e.mAI_TargetFindRange * e.mAI_TargetFindRange * 2.4f)
 			{
 				cAIManagerTQ.setCombatTarget(e, candidate);
 				return true;
