@@ -222,13 +222,13 @@ public class cAbilityTargetingData
             return false;
         }
 
-        // AllowAlive rejects the dead and AllowDead rejects the living, so setting both admits
-        // nobody.
-        if (mRule_AllowAlive && e.mIsDead)
+        // AllowAlive alone rejects the dead and AllowDead alone rejects the living, so setting both
+        // admits everybody.
+        if (mRule_AllowAlive && !mRule_AllowDead && e.mIsDead)
         {
             return false;
         }
-        if (mRule_AllowDead && !e.mIsDead)
+        if (mRule_AllowDead && !mRule_AllowAlive && !e.mIsDead)
         {
             return false;
         }
