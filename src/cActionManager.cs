@@ -287,13 +287,11 @@ public class cActionManager {
 			return true;
 		}else
 		if(actionIn.mActionIndex==ACTION_SYSTEMBUTTON_FORCEKILLALLPLAYERS){
-			// The HP loss is applied once per active party member in the save, but each pass hits
-			// the same target: the caller's controlled entity, or entityIn when no player is
-			// known. Subtracting the full THP always takes HP to zero or lower.
+			// The HP loss is applied once to each active party member in the save, hitting that
+			// member's own entity. Subtracting the full THP always takes HP to zero or lower.
 			for(int i=0;i<cGameSaveManager.mPlayerEntitiesInGameSave.Length;i++){
 				if(cGameSaveManager.mPlayerEntitiesInGameSave[i]!=null && cGameSaveManager.mPlayerEntitiesInGameSave[i].mIsActive && cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData!=null && cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData.isInCurrentParty()){
-					if(playerIn!=null){ if(playerIn.mCurrentlyControllingEntity!=null){ cGameChanger.modifyHP(playerIn.mCurrentlyControllingEntity,-playerIn.mCurrentlyControllingEntity.mStatTHP,null,true,true); }}else
-					if(entityIn!=null){ cGameChanger.modifyHP(entityIn,-entityIn.mStatTHP,null,true,true); }
+					cGameChanger.modifyHP(cGameSaveManager.mPlayerEntitiesInGameSave[i],-cGameSaveManager.mPlayerEntitiesInGameSave[i].mStatTHP,null,true,true);
 				}
 			}
 			return true;
