@@ -74,7 +74,7 @@ public class cAudioAmbienceManager : MonoBehaviour
         audioIn.mAmbienceSpecific_JustBeenSynced = true;
 
         // every other frame
-        mEveryOtherFrame = !mEveryOtherFrame;
+        mEveryOtherFrame = (Time.frameCount % 2) == 0;
         if (!mEveryOtherFrame) return;
 
         if (audioIn.mAmbienceOnly_IsLooped) // continuous in the background, like fire or rain
@@ -127,6 +127,7 @@ public class cAudioAmbienceManager : MonoBehaviour
         if (!cCore.mWindowHasFocus) return;
 
         mWorkingAudioClipGroup = mContinuousSFX[ambienceType];
+        if (mWorkingAudioClipGroup == null) return;
 
         if (mWorkingAudioClipGroup.mAmbienceSpecific_JustBeenSynced)
         {
@@ -146,6 +147,7 @@ public class cAudioAmbienceManager : MonoBehaviour
     public static void volumePoints_Add(int ambienceType, float manualAmount, float multIn = 1)
     {
         mWorkingAudioClipGroup = mContinuousSFX[ambienceType];
+        if (mWorkingAudioClipGroup == null) return;
 
         if (mWorkingAudioClipGroup.mAmbienceSpecific_JustBeenSynced)
         {
