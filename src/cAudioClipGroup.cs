@@ -48,7 +48,7 @@ public class cAudioClipGroup
         return mClip[mWorkingInt];
     }
     /// <summary>
-    /// Every slot in mClip must hold a clip, since the loop walks the full array length and not
+    /// Empty slots in mClip are skipped; the loop walks the full array length and not
     /// mTotal.
     /// </summary>
     public void setAssetBundle(int indexIn)
@@ -56,7 +56,7 @@ public class cAudioClipGroup
         mAssetBundle_SFXFORTHISGROUP = indexIn;
         for (int n = 0; n < mClip.Length;n++)
         {
-            mClip[n].mAssetBundleIndex_SFX = indexIn;
+            if (mClip[n] != null) mClip[n].mAssetBundleIndex_SFX = indexIn;
         }
     }
     public cAudioClipGroup music_SetSize(int sizeIn)
