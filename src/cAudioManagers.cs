@@ -201,6 +201,7 @@ public class cAudioMusic : MonoBehaviour
 		if (immediately)
 		{
 			mMusicOverrideRequest.mTimeUntilFulfilRequest = 0.0f;
+			if (!mIsLoadingMapRightNow) overrideRequest_Fulfil();
 		}
 		else
 		{
@@ -561,10 +562,6 @@ public class cAudioSFX : MonoBehaviour
 	{
 		if (!cCore.mWindowHasFocus || DBAudioSFX_SO.mInstance == null) return;
 		if (clipGroupIn == null) return;
-		// Stop is skipped while the group's simultaneous count is 0, so a loop may keep playing
-		// until the count is refilled.
-		if (clipGroupIn.mSFX_CanPlayAgain_ProtectionEnabled && clipGroupIn.mSFXCanPlayAgain_ProtectionEnabled_NumberSimult_Current <= 0) return;
-
 		if (clipGroupIn.getClip() == null) return;
 
 		if (clipGroupIn.mAudioSource_SFXOnly != null)
