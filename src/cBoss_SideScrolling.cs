@@ -231,6 +231,16 @@ public class cBoss_SideScrolling : MonoBehaviour {
                 // are direct children of the state container.
                 m_RandomizedState_Array[n] = m_RandomisedStates_Overide[n].GetSiblingIndex();
             }
+        } else {
+            int randomCount = 0;
+            for (int n = 0; n < m_State_Array.Length; n++) {
+                if (m_State_Array[n].m_CanBeActiveInRandomMode) randomCount++;
+            }
+            m_RandomizedState_Array = new int[randomCount];
+            int randomIndex = 0;
+            for (int n = 0; n < m_State_Array.Length; n++) {
+                if (m_State_Array[n].m_CanBeActiveInRandomMode) m_RandomizedState_Array[randomIndex++] = n;
+            }
         }
     }
 

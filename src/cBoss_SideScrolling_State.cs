@@ -35,6 +35,7 @@ public class cBoss_SideScrolling_State : MonoBehaviour {
     [Header("Next State")]
     public float m_StateTimeout_Duration;
     float m_StateTimeout_TimeLeft;
+    public bool m_CanBeActiveInRandomMode = true; //the boss's automatic random fill picks only these
 
     
     [Header("Juice")]
