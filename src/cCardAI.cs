@@ -225,7 +225,7 @@ public class cCardAI
 			}
 			return true;
 		}
-		else if (card_AllInDeck.Length >= 3)
+		else if (card_AllInDeck.Length >= 3 && !cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.8f)))
 		{
 			if (slot == null)
 			{
@@ -239,7 +239,7 @@ public class cCardAI
 			}
 			return true;
 		}
-		else if (card_AllInDeck.Length >= 1 && !cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.8f)))
+		else if (card_AllInDeck.Length == 2 && !cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.8f)))
 		{
 			if (slot == null)
 			{
