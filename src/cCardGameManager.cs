@@ -1110,11 +1110,11 @@ public class cCardGameManager
       }
       else if ( c1.mCardData.mElement == DBElementTQ.rDark )
       {
-        // Dark gains +1 against any of the three basic elements and loses 3 to light.
+        // Dark gains +2 against any of the three basic elements and loses 3 to light.
         if ((c2.mCardData.mElement == DBElementTQ.rFire) ||
             (c2.mCardData.mElement == DBElementTQ.rIce) ||
             (c2.mCardData.mElement == DBElementTQ.rEarth))
-          c1.mStat_CurrentlyUsingForComparison_Extra += 1;
+          c1.mStat_CurrentlyUsingForComparison_Extra += 2;
         else if (c2.mCardData.mElement == DBElementTQ.rLight)
           c2.mStat_CurrentlyUsingForComparison_Extra += 3;
       }
