@@ -155,7 +155,7 @@ public class cCard_GameObject : MonoBehaviour
 			{
 				// World positions are converted to local space here because the automove lerps
 				// write to localPosition.
-				posIn = transform.InverseTransformPoint(posIn); //we must convert this to local
+				posIn = transform.parent.InverseTransformPoint(posIn); //we must convert this to local
 			}
 
 			// Only x and y are animated. The z value from posIn is ignored on this path.
@@ -503,7 +503,7 @@ public class cCard_GameObject : MonoBehaviour
 
 	public void syncToCard_CantTakeImage_FromAboutToTakeCard()
 	{
-		mImage_CantTake.enabled = false;
+		mImage_CantTake.enabled = true;
 	}
 
 	//useHighContrastFrames is for card picker in multiplayer
