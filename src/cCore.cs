@@ -442,6 +442,7 @@ public class cCore : MonoBehaviour
     {
         if (mCloseApplicationRequest)
         {
+            mCloseApplicationRequest = false;
             closeApplication_Final();
             return;
         }
