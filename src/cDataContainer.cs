@@ -152,14 +152,16 @@ public class cDataContainer {
 			// stored index equal to their slot.
 			if (i > 0) {
 				mData[i] = mData[i-1];
-				mData[i].mIndexInContainer = i;
+				if (mData[i] != null) {
+					mData[i].mIndexInContainer = i;
+				}
 			}
 		}
 
 		//Insert new item at the index:
 		mData[indexIn] = dataIn;
 		dataIn.mIndexInContainer = indexIn;
-		mTotal++;
+		mTotal = Math.Max(mTotal, indexIn)+1;
 
 		return true;
 	}
@@ -185,7 +187,7 @@ public class cDataContainer {
 				mTotal--;
 				for (int i = indexIn; i < mTotal; i++) {
 					mData[i] = mData[i+1];
-					if (syncIndexInContainer) {
+					if (syncIndexInContainer && mData[i] != null) {
 						mData[i].mIndexInContainer--;
 					}
 				}
