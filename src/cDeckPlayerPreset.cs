@@ -18,9 +18,10 @@ public class cDeckPlayerPreset
 	{
 		resetForNewGame();
 
-		// The array is created with 3 entries only once. Copying more cards than that, such as a 5
-		// card deck, throws unless the array was created larger.
-		if (mCardData == null) { mCardData = new cCardData[3]; }
+		// The array holds at least 3 entries and is created larger when more cards are copied,
+		// such as a 5 card deck.
+		int cardsNeeded = useTotalAsPickingCardsTotal ? deckIn.mPickingCards_TotalPicked : deckIn.mCards.Length;
+		if (mCardData == null || mCardData.Length < cardsNeeded) { mCardData = new cCardData[Mathf.Max(3, cardsNeeded)]; }
 
 		//overall 'stock' deck? we use different total counts
 		if (useTotalAsPickingCardsTotal)
