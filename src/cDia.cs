@@ -286,6 +286,8 @@ public class cDia : MonoBehaviour
 		for (int c = 0; c < DBCharacter.mTotal; c++)
 		{
 			cCharacterData cData = DBCharacter.mData[c];
+			if (cData == exceptCharacterIn)
+				continue;
 			if (cData.mCardInventory != null && cData.mBelongsToRegion == placeIn && cData.mCardInventory.mHasBeenBeaten == false)
 				return false;
 		}
