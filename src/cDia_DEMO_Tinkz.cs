@@ -36,9 +36,8 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         //
         if (this.m_HasSpokenTo_TemporaryThisStage == true)
         {      
-            // Repeat talks in this stage open the customizer with a line spoken as Tinka, not
-            // Tinkz.
-            add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+            // Repeat talks in this stage open the customizer with a line spoken as Tinkz.
+            add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
             (
                 cAction.cr_Customizer_RequestUFO (null)
             );
@@ -105,8 +104,8 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
             // not mark the other as heard.
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World1))
             {
-                // The repeat line is spoken as Tinka, the same as the stage repeat path.
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                // The repeat line is spoken as Tinkz, the same as the stage repeat path.
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
@@ -166,7 +165,7 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         {
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World2))
             {
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
@@ -215,7 +214,7 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         {
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World3))
             {
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
@@ -264,7 +263,7 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         {
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World4))
             {
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
@@ -321,7 +320,7 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         {
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World5))
             {
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
@@ -370,7 +369,7 @@ public class cDia_DEMO_Tinkz : cDia__BrilalorHelper
         {
             if (DBSwitch.hasBeenActivated (DBSwitchTQ.GlobalSwitch.Tinkz_TalkedTo_World6))
             {
-                add (char__Tinka, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
+                add (char__Tinkz, j_Lbl_Ohoho, "Let's see what we can do!").action_Set
                 (
                     cAction.cr_Customizer_RequestUFO (null)
                 );
