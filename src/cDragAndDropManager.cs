@@ -645,7 +645,7 @@ public class cDragAndDropManager
                 // confirmation rather than selling at once.
                 cGameChanger.shop_Request_Preconfirm_Sell(mLinkedPlayer.mCurrentlyControllingEntity,
                                                      mSource_Item,
-                                                     (windowHovering as cWindow_Shop).mSourcedFromCharacter);
+                                                     ((windowHovering as cWindow_Shop) ?? (cWindow_Shop)buttonHovering.mParentWindow).mSourcedFromCharacter);
             }
             else if (windowHovering is cWindow_Hotbar)
             {
