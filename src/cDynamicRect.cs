@@ -48,7 +48,7 @@ public class cDynamicRect {
 		float heightToSet = 0;
         if (mIsSizeCalculatedFromWidth) {
 			widthToSet = screenWFloatIn * mSizeComparedToScreen;
-			heightToSet = widthToSet * mSizeAspectRatio;
+			heightToSet = widthToSet / mSizeAspectRatio;
 			// Example: screen 1920 wide, size 0.25, original 240 gives width 480 and scale 2.
 			sizeComparedToOriginalIn = widthToSet / mOriginalWindowSize;
         } else {
