@@ -2024,6 +2024,11 @@ public class cEntity : MonoBehaviour
     /// </summary>
     public void blink_Update(bool forceBlink = false)
     {
+        if (mSpineHelper == null)
+        {
+            return;
+        }
+
         // Blinks are checked on the 500 ms tick with a 25% chance; dead entities hold the dead
         // face on track 1 each call.
         if (mIsDead == false)
@@ -2575,7 +2580,7 @@ public class cEntity : MonoBehaviour
         }
         if (playerIn.mCurrentlyControllingEntity != null)
         {
-            player_RemoveControllingPlayer(playerIn);
+            playerIn.mCurrentlyControllingEntity.player_RemoveControllingPlayer(playerIn);
         }
         mControlledByPlayer = playerIn;
 
