@@ -209,7 +209,8 @@ public class cEntityExtension_Automove {
             }
 
             mLinkedEntity.setRigidbyVelocity(ref mTargetPositionOrDirection, mSpeedMult);
-            mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
+            if (mLinkedEntity.mMapPosition != null)
+                mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
 
             if (mLinkedEntity.mLinkedPlaceholder != null && mLinkedEntity.mLinkedPlaceholder.mCharacterData != null)
                 mLinkedEntity.mLinkedPlaceholder.mCharacterData.mMapPosition_Current_.set(mLinkedEntity.mMapPosition);
@@ -228,7 +229,8 @@ public class cEntityExtension_Automove {
 			// reached 3.
 			mSpeedMult += BIRD_FLY_AWAY_ACCELERATIONSPEEDMULT * Time.deltaTime;
             mLinkedEntity.setRigidbyVelocity(ref mTargetPositionOrDirection, mSpeedMult);
-            mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
+            if (mLinkedEntity.mMapPosition != null)
+                mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
 
             if (mLinkedEntity.mLinkedPlaceholder != null && mLinkedEntity.mLinkedPlaceholder.mCharacterData != null)
                 mLinkedEntity.mLinkedPlaceholder.mCharacterData.mMapPosition_Current_.set(mLinkedEntity.mMapPosition);
@@ -290,7 +292,8 @@ public class cEntityExtension_Automove {
             }
 
             mLinkedEntity.setRigidbyVelocity(ref direction, mSpeedMult);
-            mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
+            if (mLinkedEntity.mMapPosition != null)
+                mLinkedEntity.mMapPosition.setFromUnityPosition(mLinkedEntity.transform.position);
 
             mPositionPrevious = mLinkedEntity.transform.position;
 
