@@ -28,9 +28,14 @@ public class cEntityExtension_PortalPersonal {
 
     public void create(cMapPosition source, cMapPosition target, float sourceOffsetXIn = 0, float sourceOffsetYIn = 0, float targetOffsetXIn = 0, float targetOffsetYIn = 0, bool mapSyncNow = true)
     {
-        // Any earlier portal on this instance is deactivated first, so reusing an instance never
-        // keeps a stale entity link.
+        // Any earlier portal on this instance is deactivated first; the entity that owns it keeps
+        // its link, so moving a portal does not orphan it.
+        cEntity linkedEntity = mLinkedEntity;
+        bool wasLinked = linkedEntity != null && linkedEntity.mExtension_PortalPersonal == this;
         delete(true);
+        mLinkedEntity = linkedEntity;
+        if (wasLinked)
+            linkedEntity.mExtension_PortalPersonal = this;
 
         setActive(true);
         mMarkedForDeletion = false;
