@@ -16,7 +16,7 @@ public class cEntityExtension_SubmergeMask : MonoBehaviour {
 	/// or reapplies the mask mode.
 	/// </summary>
 	public void setActive(bool valIn, bool immediately) {
-		if (mIsActive == valIn) {
+		if (mIsActive == valIn && mCurrentValue.mTarget == (valIn?1f:0f)) {
 			return;
 		}
 		if (immediately) {
