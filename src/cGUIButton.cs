@@ -142,7 +142,10 @@ public class cGUIButton : cData
     /// </summary>
     public virtual void alphaChanger_SetAFinal_CallFromButtonOnly(float aIn)
     {
-        mImage.color = new Color(mImage.color.r, mImage.color.g, mImage.color.b, mPercChanger_AlphaChanger.mCurrent);
+        if (mImage != null)
+        {
+            mImage.color = new Color(mImage.color.r, mImage.color.g, mImage.color.b, mPercChanger_AlphaChanger.mCurrent);
+        }
         if (mTMP != null)
         {
             mTMP.color = new Color(mTMP.color.r, mTMP.color.g, mTMP.color.b, mPercChanger_AlphaChanger.mCurrent * mText_InitialAlpha);
