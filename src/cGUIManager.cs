@@ -14,6 +14,7 @@ public class cGUIManager : MonoBehaviour
     public static bool SCREENRESCHANGE_RECALC_WINDOW_POSITIONS = false;
     public static Transform mTransform_CurrentSubScaleObject = null;
     public static Transform mGameObjectContainer_DragAndDrop = null;
+    private static Vector3 mSubScale_Base = Vector3.one;
 
     private void Awake()
     {
@@ -34,6 +35,7 @@ public class cGUIManager : MonoBehaviour
             //Align to min supported resolution
             float fScreenAspectRatio = (float)cUtil.screen_GetW() / (float)cUtil.screen_GetH();
             float fMinAspectRatio_Diff = cGameSettings.GUI_SUBSCALE_MINSUPORTED_ASPECTRATIO - fScreenAspectRatio;
+            mSubScale_Base = mTransform_CurrentSubScaleObject.localScale;
 
             // Below the minimum supported aspect ratio the GUI shrinks in proportion to the
             // shortfall: a gap of 0.2 with a multiplier of 0.5 scales by 0.9.
@@ -76,12 +78,12 @@ public class cGUIManager : MonoBehaviour
                 }
             }
         }
-        for (int i = 0; i < cGUIManager.mWindowContainer_Total; ++i)
+        for (int i = cGUIManager.mWindowContainer_Total - 1; i >= 0; --i)
         {
-            // Index 0 is used on every pass, hiding whatever is currently at the top.
-            if (cGUIManager.mWindowContainer[0] != null)
+            // Walks from the bottom up, so removals never shift the slots still to visit.
+            if (cGUIManager.mWindowContainer[i] != null)
             {
-                cGUIManager.mWindowContainer[0].setActive(false);
+                cGUIManager.mWindowContainer[i].setActive(false);
             }
         }
     }
@@ -132,11 +134,12 @@ public class cGUIManager : MonoBehaviour
         
         if (mTransform_CurrentSubScaleObject != null)
         {
+            mTransform_CurrentSubScaleObject.localScale = mSubScale_Base;
             if (fScreenAspectRatio < cGameSettings.GUI_SUBSCALE_MINSUPORTED_ASPECTRATIO)
             {
                 cUtil.log("mTransform_CurrentSubScaleObject exists=" + (mTransform_CurrentSubScaleObject != null));
-                // Multiplies the current scale, so calling this again while the aspect stays
-                // narrow shrinks the GUI further each time.
+                // Multiplies the unshrunk base scale restored above, so repeated calls do not
+                // compound.
                 mTransform_CurrentSubScaleObject.localScale = mTransform_CurrentSubScaleObject.localScale * (1.0f - (fMinAspectRatio_Diff * cGameSettings.GUI_SUBSCALE_MINSUPORTED_ASPECTRATIO_DIFFMULT));
             }
             cGameSettings.GUI_SUBSCALE_ORIGINAL = mTransform_CurrentSubScaleObject.localScale.x;
@@ -161,9 +164,8 @@ public class cGUIManager : MonoBehaviour
         {
             p.mPlayerWindow.mWindow_PlayerStats.syncKeySprites(p.mInputManager_Mem.mMostRecentlyUsedInputMethod);
         }
-        // mWindow_PlayerStats is dereferenced here without the null check used above, so a player
-        // window without stats throws.
-        if (p.mPlayerWindow.mWindow_PlayerStats.mCompanionModule != null)
+        // A player window without stats has no companion module to sync.
+        if (p.mPlayerWindow.mWindow_PlayerStats != null && p.mPlayerWindow.mWindow_PlayerStats.mCompanionModule != null)
         {
             p.mPlayerWindow.mWindow_PlayerStats.mCompanionModule.syncKeySprites(p.mInputManager_Mem.mMostRecentlyUsedInputMethod);
         }
@@ -191,8 +193,11 @@ public class cGUIManager : MonoBehaviour
     public static void notifyPlatformSafeAreaChanged()
     {
         cGameSettings.GUI_SUBSCALE = cGameSettings.GUI_SUBSCALE_ORIGINAL * cPlatform.display_GetSafeAreaRatio_Forced_MayNotBeFullyInit();
-        // Requires the sub-scale object; with none this throws.
-        mTransform_CurrentSubScaleObject.localScale = Vector3.one * cGameSettings.GUI_SUBSCALE;
+        // Skipped when there is no sub-scale object.
+        if (mTransform_CurrentSubScaleObject != null)
+        {
+            mTransform_CurrentSubScaleObject.localScale = Vector3.one * cGameSettings.GUI_SUBSCALE;
+        }
         for (int i = 0; i < mWindowContainer_Total; ++i)
         {
             if (mWindowContainer[i] != null && mWindowContainer[i].mIsActive)
