@@ -38,9 +38,10 @@ public class cGUIModule_GooglePlayGames : MonoBehaviour
 
         if (immediately)
         {
-            // The immediate path toggles the GameObject without touching the fader, so its alpha
-            // stays wherever it was.
+            // The immediate path toggles the GameObject and sets the fader to the matching alpha at
+            // once, so a panel faded out earlier becomes visible again.
             gameObject.SetActive(valIn);
+            mCanvasFader.requestFromBool(valIn, true);
         }
         else
         {
