@@ -55,7 +55,7 @@ public class cGUIModule_ProgressBar_Juiced : MonoBehaviour
 
 	public void Set_WrapCurrentToZeroIfNewIsLess(float val, float max)
 	{
-		float newVal = Mathf.Clamp(val / max, 0.0f, 1.0f);
+		float newVal = max > 0.0f ? Mathf.Clamp(val / max, 0.0f, 1.0f) : 0.0f;
 		// When the value goes down, the main layer restarts from zero and fills up to the new
 		// target instead of shrinking.
 		if (newVal < m_PercChanger_Main.mTarget)
@@ -69,7 +69,7 @@ public class cGUIModule_ProgressBar_Juiced : MonoBehaviour
 	public void Set(float val, float max, bool immediately)
 	{
 		// The value is normalised to 0..1. For example, val 30 with max 120 gives 0.25.
-		float newVal = Mathf.Clamp(val / max, 0.0f, 1.0f);
+		float newVal = max > 0.0f ? Mathf.Clamp(val / max, 0.0f, 1.0f) : 0.0f;
 
 		if (immediately)
 		{

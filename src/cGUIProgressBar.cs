@@ -65,11 +65,11 @@ public class cGUIProgressBar : MonoBehaviour
 
 	public void set( float val, float max )
 	{
-		mPercChanger.mTarget = Mathf.Clamp( val / max, 0.0f, 1.0f ); 
+		mPercChanger.mTarget = max > 0.0f ? Mathf.Clamp( val / max, 0.0f, 1.0f ) : 0.0f; 
 	}
 	public void set_WrapCurrentToZeroIfNewIsLess(float val, float max)
 	{
-		float newVal = Mathf.Clamp(val / max, 0.0f, 1.0f);
+		float newVal = max > 0.0f ? Mathf.Clamp(val / max, 0.0f, 1.0f) : 0.0f;
 		if (newVal < mPercChanger.mTarget)
 		{
 			mPercChanger.mCurrent = 0.0f;
