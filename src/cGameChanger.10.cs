@@ -208,9 +208,8 @@ public partial class cGameChanger {
 
         for (int i = 0; i < max; i++) {
             entityCheck = cGameSaveManager.mPlayerEntitiesInGameSave_WORKING_USEWITHLOOPS[i];
-            // multIn was already applied to amountIn above and is passed again here, so it takes
-            // effect twice. For example, a multIn of 2 yields 4 times the base amount.
-            newEXPCalc = skill_GiveExp(entityCheck, entityCheck.mPlayerData.mSkill[skillDataIn.mIndexInDatabase], amountIn, multIn, false);
+            // multIn was already applied to amountIn above, so a neutral multiplier is passed here.
+            newEXPCalc = skill_GiveExp(entityCheck, entityCheck.mPlayerData.mSkill[skillDataIn.mIndexInDatabase], amountIn, 1f, false);
             if (newEXPCalc > highestCalculatedEXP) {
                 highestCalculatedEXP = newEXPCalc;
             }
