@@ -65,19 +65,19 @@ public partial class cGameChanger
             cItemData i = DBItem.getSafe(tc.mItem.mItem);
             if (i != null)
             {
-                // The item is added and equipped only when a graphic exists to show it, but the
-                // acquired message is shown either way.
+                // The sprite is set only when a graphic exists to show it, but the item is added
+                // and the acquired message is shown either way.
                 if (tc.mItemGraphic != null)
                 {
                     tc.mItemGraphic.setSprite(i.mItemNewData.mSprite, true);
+                }
 
-                    // Equipping needs the inventory entry that addItem returns, so a failed add
-                    // skips equipping.
-                    cItem ac = eIn.mInventory.addItem(i, (long)tc.mItem.mQuantity, false, true);
-                    if (ac != null && i.isEquipment())
-                    {
-                        equip_RequestEquipItem(ac, eIn, -1, true, true, false, false);
-                    }
+                // Equipping needs the inventory entry that addItem returns, so a failed add
+                // skips equipping.
+                cItem ac = eIn.mInventory.addItem(i, (long)tc.mItem.mQuantity, false, true);
+                if (ac != null && i.isEquipment())
+                {
+                    equip_RequestEquipItem(ac, eIn, -1, true, true, false, false);
                 }
 
                 cWindow_QuickMessage.request("Acquired " + i.getItemTypeDescriptionForTreasureChest() + i.getName_WithQuantity_NoQuantityIf1(tc.mItem.mQuantity), true);
