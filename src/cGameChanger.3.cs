@@ -625,9 +625,9 @@ public partial class cGameChanger {
             {
                 ent = cWindow_Message.mSpecificClassInstance.reqNew_OK_NotYet( w.mLinkedPlayer , cLanguage.GUI_MESSAGE_TITLE_SUCCESS , "You created " + ra.mRecipeItem_Result.mItemData.getName() + " x" + cUtil.longToFormattedString( ra.mRecipeItem_Result.mQuantityCurrent * ra.mRecipe.mQuantityProducedMult ) , null );
 
-                // The per-item path adds only mQuantityCurrent items and skips the produced
-                // multiplier, although the message above shows the multiplied count.
-                for( long n2 = 0; n2 < ra.mRecipeItem_Result.mQuantityCurrent; n2++ )
+                // The per-item path adds the result quantity times the produced multiplier,
+                // matching the count shown in the message above.
+                for( long n2 = 0; n2 < ra.mRecipeItem_Result.mQuantityCurrent * ra.mRecipe.mQuantityProducedMult; n2++ )
                 {
                     cItem newNonStakableItem = i.addItem( ra.mRecipeItem_Result.mItemData , 1 , false , true );
 
