@@ -97,6 +97,7 @@ public partial class cGameChanger
 			return;
 		}
 		DBCutscene.mCutsceneData_Current = DBCutscene.mCutsceneData_QueuedLoadRequest;
+		DBCutscene.mCutsceneData_QueuedLoadRequest = null;
 		
 		if(DBCutscene.mCutsceneData_Current.mOnLoad_LoadPrefabOfNameSame)
 		{
@@ -225,7 +226,7 @@ public partial class cGameChanger
 				if(deadEntityIn.getMoreIndepthData() != null)
 				{
 					timerDuration = deadEntityIn.animation_SetDead_CanBeRevived(true, false);
-					if(deadEntityIn.mEntityName != null)
+					if(deadEntityIn.mEntityName != null && characterData != null)
 					{
 						deadEntityIn.mEntityName.setText(ref characterData.mName, deadEntityIn);
 					}
