@@ -242,9 +242,9 @@ public partial class cGameChanger
 
         if (eIn.mPlayerData != null && eIn.mPlayerData.mElementStats_Defence != null)
         {
-            // Player defence is added to the hit amount, while non-player defence is a multiplier.
+            // Player defence is subtracted from the hit amount, while non-player defence is a multiplier.
             // Example: a hit of 40 against a multiplier of 0.25 becomes 30.
-            tmpAmount += eIn.mPlayerData.mElementStats_Defence.mStat[elementIn.mIndexInDatabase];
+            tmpAmount -= eIn.mPlayerData.mElementStats_Defence.mStat[elementIn.mIndexInDatabase];
         }
         else if (eIn.mEntityData.mElementStats_DefenceMult_CanBeNull != null)
         {
