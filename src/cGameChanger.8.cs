@@ -10,7 +10,7 @@ public partial class cGameChanger
     { 
         cPlayer otherPlayer = cPlayer.getOtherPlayer(sourcePlayerEntity.mControlledByPlayer);
         if (otherPlayer == null || !otherPlayer.mIsActive_ || otherPlayer.mCurrentlyControllingEntity == null || !otherPlayer.mCurrentlyControllingEntity.mIsActive || otherPlayer.mCurrentlyControllingEntity.mIsDead) { return; }
-        if (otherPlayer.mCurrentlyControllingEntity.mExtension_Mount != null && otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.mCurrentMount_MapObject != null && otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.mCurrentMount != null && otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.isEnteringOrExitingOrStartingUp()) { return; }
+        if (otherPlayer.mCurrentlyControllingEntity.mExtension_Mount != null && (otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.mCurrentMount_MapObject != null || otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.mCurrentMount != null) && otherPlayer.mCurrentlyControllingEntity.mExtension_Mount.isEnteringOrExitingOrStartingUp()) { return; }
         //---
         //---
         cMount tMount = mount_GetSlow(otherPlayer.mCurrentlyControllingEntity);
