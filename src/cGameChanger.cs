@@ -740,9 +740,9 @@ public partial class cGameChanger //modify game data while providing cool effect
         if (abilityIn.mLinkedStatusData != null)
         {
             bool atLeastOneEntityFoundToAttack = false;
-            // This loop expects targeting to have produced an array. A linked status with no
+            // This loop is skipped when targeting produced no array. A linked status with no
             // targeting data would reach here with null.
-            for (int i = 0; i < entitysFoundFromTargeting.Length; i++)
+            for (int i = 0; entitysFoundFromTargeting != null && i < entitysFoundFromTargeting.Length; i++)
             {
                 if (entitysFoundFromTargeting[i] != null)
                 {
@@ -851,7 +851,7 @@ public partial class cGameChanger //modify game data while providing cool effect
         { //do action if any isn't null
             // Success needs at least one target whose action reports true. Null slots are skipped.
             bool atLeastOneEntityHasChangedToNotNull = false; //in case the first entity is null but the second wasn't, thus it processed once
-            for (int v = 0; v < entitysFoundFromTargeting.Length; v++)
+            for (int v = 0; entitysFoundFromTargeting != null && v < entitysFoundFromTargeting.Length; v++)
             {
                 if (entitysFoundFromTargeting[v] != null)
                 {
@@ -919,12 +919,12 @@ public partial class cGameChanger //modify game data while providing cool effect
                 if (abilityIn.mSkillData != null)
                 {
                     // Skill experience depends on the number of targets found.
-                    // entitysFoundFromTargeting must not be null here.
-                    skill_GiveExp(sourceEntityIn, abilityIn.mSkillData, cFormulaManagerTQ.skillExp_CalcFromSuccessfulAbility(abilityIn, entitysFoundFromTargeting.Length, true));
+                    // A null entitysFoundFromTargeting counts as zero targets.
+                    skill_GiveExp(sourceEntityIn, abilityIn.mSkillData, cFormulaManagerTQ.skillExp_CalcFromSuccessfulAbility(abilityIn, entitysFoundFromTargeting != null ? entitysFoundFromTargeting.Length : 0, true));
                 }
                 if (abilityIn.mSkillData_Extra != null)
                 {
-                    skill_GiveExp(sourceEntityIn, abilityIn.mSkillData_Extra, cFormulaManagerTQ.skillExp_CalcFromSuccessfulAbility(abilityIn, entitysFoundFromTargeting.Length, false));
+                    skill_GiveExp(sourceEntityIn, abilityIn.mSkillData_Extra, cFormulaManagerTQ.skillExp_CalcFromSuccessfulAbility(abilityIn, entitysFoundFromTargeting != null ? entitysFoundFromTargeting.Length : 0, false));
                 }
             }
             //if is player, notify achievements that an ability was used
