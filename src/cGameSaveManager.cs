@@ -350,8 +350,12 @@ public class cGameSaveManager
             return false;//Highest priority, dont allow autosave to override this
         }
 
+        if (saveCurrentGame_Immediately() == false)
+        {
+            cUtil.log(cTextCol.redError("Game was not saved"));
+            return false;
+        }
         if (showSaveAnimation) cWindow_SaveAnimation.setShouldBeVisible(true);
-        saveCurrentGame_Immediately();
 
         cUtil.log(cTextCol.green("Game Saved!"));
 
