@@ -25,12 +25,12 @@ public class cGameTimer
 	}
 
 	/// <summary>
-	/// The pauseSpineToo argument is not read here.
+	/// The pauseSpineToo argument decides whether Spine animation is paused as well.
 	/// </summary>
 	public static void setPausedOverall(bool valIn, bool pauseSpineToo)
 	{
 		cGameTimer.mIsPausedOverall = valIn;
-		cGameTimer.mIsPausedOverall_SpineAnimPausedToo = false;
+		cGameTimer.mIsPausedOverall_SpineAnimPausedToo = pauseSpineToo;
 		cGameTimer.syncTimers();
 	}
 
@@ -134,16 +134,16 @@ public class cGameTimer
 				cGameTimer.mTimerMult_Generic_SpineAnim = 0f;
 				return;
 			}
-			cGameTimer.mTimerMult_Player_SpineAnim = cGameTimer.mSlowMo_MultGeneric;
-			cGameTimer.mTimerMult_Generic_SpineAnim = cGameTimer.mSlowMo_MultPlayer;
+			cGameTimer.mTimerMult_Player_SpineAnim = cGameTimer.mSlowMo_MultPlayer;
+			cGameTimer.mTimerMult_Generic_SpineAnim = cGameTimer.mSlowMo_MultGeneric;
 			return;
 		}
 		else
 		{
 			cGameTimer.mTimerMult_Generic = cGameTimer.mSlowMo_MultGeneric;
 			cGameTimer.mTimerMult_Player = cGameTimer.mSlowMo_MultPlayer;
-			cGameTimer.mTimerMult_Player_SpineAnim = cGameTimer.mSlowMo_MultGeneric;
-			cGameTimer.mTimerMult_Generic_SpineAnim = cGameTimer.mSlowMo_MultPlayer;
+			cGameTimer.mTimerMult_Player_SpineAnim = cGameTimer.mSlowMo_MultPlayer;
+			cGameTimer.mTimerMult_Generic_SpineAnim = cGameTimer.mSlowMo_MultGeneric;
 			return;
 		}
 	}
