@@ -225,7 +225,7 @@ public class cGuideMaker
 					placeholder.mEntityData.mExtension_GuideMaker.mTotalInGame += 1;
 				}
 				cPOIData regionData = DBPOI.getRegionFrom_ForGuideMaker_WorldMapSpecific_MapPosition(placeholder.mMapPosition, false);
-				if (regionData != null)
+				if (regionData != null && placeholder.mEntityData != null)
 				{
 					// The region entry is re-chosen for every placeholder, so one world-map pass
 					// can spread enemies over many regions.
@@ -259,6 +259,10 @@ public class cGuideMaker
 			if (placeholder.mEntityData != null)
 			{
 				placeholder.mEntityData.mExtension_GuideMaker.mTotalInGame += 1;
+			}
+			if (placeholder.mEntityData == null)
+			{
+				continue;
 			}
 			r.mEntityDataArray[placeholder.mEntityData.mIndexInContainer].mTotalFound++;
 			if (r.mEntity_LevelLowest < 0 || placeholder.mEntityData.mLevel < r.mEntity_LevelLowest)
@@ -820,7 +824,7 @@ public class cGuideMaker
 		html_Table_AddHeader("Shiny Location:");
 		// Each card row reads three consecutive database entries as the normal, framed and shiny
 		// forms of one card.
-		for (int i = 0; i < DBCard.mTotal; i++)
+		for (int i = 0; i + 2 < DBCard.mTotal; i += 3)
 		{
 			normalCard = DBCard.mData[i];
 			framedCard = DBCard.mData[i + 1];
