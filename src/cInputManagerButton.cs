@@ -1909,9 +1909,10 @@ public class cInputManagerButton : cData
 				// of GetButtonDown and GetButtonUp, so the flagged-down latch applies there too.
 				if (cUtil.isIOS())
 				{
-					// Because this call already advances mTimeSincePress, the timer block below
-					// runs a second time on this path.
+					// Because this call already advances mTimeSincePress, this path returns before
+					// the timer block below.
 					this.update_AsAlreadyCalculated(Input.GetButton(this.mInputName));
+					return this.mIsHeldDown || this.mIsFreshPress;
 				}
 				else
 				{
