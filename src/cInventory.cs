@@ -638,6 +638,9 @@ public class cInventory
         //--Put down each given copied item slot onto the current array
         for (int a = 0; a < copy.mTotalInArray; a++)
         {
+            //--Skip inactive pooled slots in the copy
+            if (copy.mItem[a].mPooled_IsActive == false) { continue; }
+
             //--Prep new slot
             if (this.mItem[this.mTotalInArray] == null)
             {
