@@ -132,6 +132,8 @@ public class cJoypadWrapper
 		{
 			return false;
 		}
+		mWorkingVector.x = 0f;
+		mWorkingVector.y = 0f;
 		if (!string.IsNullOrEmpty(mJoypadDevice.mAxisName_CombatX))
 		{
 			mWorkingVector.x = Input.GetAxis(mJoypadDevice.mAxisName_CombatX) * mJoypadDevice.mAxisSignMult_CombatX;
@@ -560,7 +562,7 @@ public class cJoypadWrapper
 		cPlayer linkedPlayer = mLinkedInputManager.mLinkedPlayer;
 		// With a menu open, the press binds the highlighted inventory item or ability to the slot;
 		// with no menu open it uses the slot.
-		if (cGUIManager.mWindowContainer_AreAnyNonCriticalWindowsOpen || cGUIManager.mWindowContainer_AreAnyNonCriticalWindowsOpen)
+		if (cGUIManager.mWindowContainer_AreAnyCriticalWindowsOpen || cGUIManager.mWindowContainer_AreAnyNonCriticalWindowsOpen)
 		{
 			if (mGUINav_Active && mGUINav_CurrentWindow == linkedPlayer.mPlayerWindow.mWindow_Inventory_Player)
 			{
