@@ -81,7 +81,8 @@ public class cLockType_DialogueControlled : cLockType
             cWindow_Padlock.mSpecificClassInstance.request(e.mControlledByPlayer, sourceMapOBject, m_IsPadlock_Combination);
 
         //
-        cDialogueManager.dia_Request(this.m_Dialogue, cPlayer.getMainPlayer(), null, null);
+        if(this.m_Dialogue != null)
+            cDialogueManager.dia_Request(this.m_Dialogue, cPlayer.getMainPlayer(), null, null);
     }
 
     //
