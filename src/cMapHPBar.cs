@@ -174,13 +174,15 @@ public class cMapHPBar : MonoBehaviour
         //
         if(this.mHasBeenSetSinceSpawning == false)
         {
-            // Only the first call marks the bar set and syncs right away; later calls leave the
-            // sprite to Update.
+            // Only the first call marks the bar set; every call syncs the sprite right away.
             mPercChanger_Bar.setCurrent(mPercChanger_Bar.mTarget);
             mHasBeenSetSinceSpawning = true;
 
             sync();
         }
+
+        //
+        sync();
     }
 
 
