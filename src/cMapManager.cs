@@ -471,8 +471,9 @@ public class cMapManager : MonoBehaviour
                         tempMO.mMapPosition.mY = br.ReadSingle();
                     }
 
-                    // This switch dereferences the object data even when the lookup returned null,
-                    // so every id in a map file must resolve here.
+                    // This switch is skipped when the lookup returned null, since the object's
+                    // flip type is then unknown.
+                    if(tempMO.mMapObjectData != null)
                     switch(tempMO.mMapObjectData.mFlipType)
                     {
                         case DBMapObject.FLIPTYPE_ORIGINAL_ONLY:
@@ -511,7 +512,7 @@ public class cMapManager : MonoBehaviour
 
                     // The collision width is measured in tiles along x; 0 leaves the tiles as
                     // loaded, 1 blocks only the object's own tile.
-                    if(tempMO.mMapObjectData.mCollision_NumberOfTilesToSetAsPathFindingCollision_X > 0)
+                    if(tempMO.mMapObjectData != null && tempMO.mMapObjectData.mCollision_NumberOfTilesToSetAsPathFindingCollision_X > 0)
                     {
                         if(tempMO.mMapObjectData.mCollision_NumberOfTilesToSetAsPathFindingCollision_X == 1)
                         {
