@@ -663,7 +663,7 @@ public class cMapObject : MonoBehaviour
           else if (mMapObjectData.mSubType == 12 && pIn.mProjectileData.mProcess_CanProcessImportantMapObjects)
           {
 
-              if (pIn.mProjectileData.mProcess_CanProcessImportantMapObjects == false && (pIn.mSourceEntity_PlayerOnly != null))
+              if (pIn.mProjectileData.mProcess_CanProcessImportantMapObjects == true && (pIn.mSourceEntity_PlayerOnly != null))
               {
                   cGameChanger.switch_Process_AsToggle(mLinkedPlaceholder.mFlag != null ? mLinkedPlaceholder.mFlag.mInt1 : -1, pIn.mSourceEntity_PlayerOnly, false);
                   return pIn.mProjectileData.mDestroy_OnMapObjectHit;
