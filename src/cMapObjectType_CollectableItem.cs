@@ -92,7 +92,7 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 		}
 		PlaySFX(fromPosition: false);
 		cGUIModule_CollectableCoin.notify_CollectCoin(this);
-		mSpineHelper.play(flag ? "collect" : "collect_AlreadyGot");
+		mSpineHelper.play(flag ? "collect_AlreadyGot" : "collect");
 	}
 
 	public override void missle_ProcessHit(cMissle m, out bool shouldDestroyAfter)
