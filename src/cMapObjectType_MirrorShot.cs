@@ -33,7 +33,7 @@ public class cMapObjectType_MirrorShot : cMapObjectType
         {
             // The mirror surface lies along the object's local X axis at its current Z rotation,
             // so reflection follows the live rotation.
-            Vector2 thisMirrordirVect = Quaternion.Euler(0, 0, transform.eulerAngles.z) * Vector2.right;
+            Vector2 thisMirrordirVect = Quaternion.Euler(0, 0, transform.eulerAngles.z) * Vector2.up;
             m.setNewDirection(Vector3.Reflect(m.mDirection.mVector2, thisMirrordirVect));
             // Boost compounds on every bounce; a value of 2 after three mirrors gives eight times
             // the speed.
