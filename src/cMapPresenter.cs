@@ -79,8 +79,8 @@ public class cMapPresenter : MonoBehaviour
 		SpriteRenderer lSpriteRenderer = cSpawnManager.mPrefab_MapTile.GetComponent<SpriteRenderer>();
 		cGameSettings.UNITY_TILEW = lSpriteRenderer.bounds.size.x;
 		cGameSettings.UNITY_TILEH = lSpriteRenderer.bounds.size.y;
-		cGameSettings.UNITY_TILEWHALF = cGameSettings.UNITY_TILEW ;
-		cGameSettings.UNITY_TILEHHALF = cGameSettings.UNITY_TILEH;
+		cGameSettings.UNITY_TILEWHALF = cGameSettings.UNITY_TILEW * 0.5f;
+		cGameSettings.UNITY_TILEHHALF = cGameSettings.UNITY_TILEH * 0.5f;
 													   //
 		cGameSettings.UNITY_PIXELW = cGameSettings.UNITY_TILEW / 12f;
 		cGameSettings.UNITY_PIXELH = cGameSettings.UNITY_TILEH / 12f;
@@ -487,14 +487,14 @@ public class cMapPresenter : MonoBehaviour
 				{
 					// Rows are walked bottom-up when moving down for the same overwrite reason.
 					lNewY = cMapPresenter.mTilesOnShowY - 1 - j;
-					lTile = cMapManager.getTileSafe(i + lOffsetX, j + lNewY);
+					lTile = cMapManager.getTileSafe(i + lOffsetX, lNewY + lOffsetY);
 					if (lTile != null)
 					{
-						cMapManager.mTileData[i, j].mVariation = lTile.mVariation;
+						cMapManager.mTileData[i, lNewY].mVariation = lTile.mVariation;
 					}
 					else
 					{
-						cMapManager.mTileData[i, j].mVariation = cUtil.randomFloat(0, 1);
+						cMapManager.mTileData[i, lNewY].mVariation = cUtil.randomFloat(0, 1);
 					}
 				}
 			}
@@ -508,14 +508,14 @@ public class cMapPresenter : MonoBehaviour
 				//moving up (copying down)
 				for (int j = 0; j < cMapPresenter.mTilesOnShowY; j++)
 				{
-					lTile = cMapManager.getTileSafe(cMapPresenter.mTilesOnShowX + lOffsetX, j + lOffsetY);
+					lTile = cMapManager.getTileSafe(cMapPresenter.mTilesOnShowX - 1 - i + lOffsetX, j + lOffsetY);
 					if (lTile != null)
 					{
-						cMapManager.mTileData[i, j].mVariation = lTile.mVariation;
+						cMapManager.mTileData[cMapPresenter.mTilesOnShowX - 1 - i, j].mVariation = lTile.mVariation;
 					}
 					else
 					{
-						cMapManager.mTileData[i, j].mVariation = cUtil.randomFloat(0, 1);
+						cMapManager.mTileData[cMapPresenter.mTilesOnShowX - 1 - i, j].mVariation = cUtil.randomFloat(0, 1);
 					}
 				}
 			}
@@ -525,14 +525,14 @@ public class cMapPresenter : MonoBehaviour
 				for (int j = 0; j < cMapPresenter.mTilesOnShowY; j++)
 				{
 					lNewY = cMapPresenter.mTilesOnShowY - 1 - j;
-					lTile = cMapManager.getTileSafe(cMapPresenter.mTilesOnShowX + lOffsetX, j + lNewY);
+					lTile = cMapManager.getTileSafe(cMapPresenter.mTilesOnShowX - 1 - i + lOffsetX, lNewY + lOffsetY);
 					if (lTile != null)
 					{
-						cMapManager.mTileData[i, j].mVariation = lTile.mVariation;
+						cMapManager.mTileData[cMapPresenter.mTilesOnShowX - 1 - i, lNewY].mVariation = lTile.mVariation;
 					}
 					else
 					{
-						cMapManager.mTileData[i, j].mVariation = cUtil.randomFloat(0, 1);
+						cMapManager.mTileData[cMapPresenter.mTilesOnShowX - 1 - i, lNewY].mVariation = cUtil.randomFloat(0, 1);
 					}
 				}
 			}
