@@ -97,7 +97,10 @@ public class cMapText_EntityName : MonoBehaviour
     }
     public void setHidden(bool valIn)
     {
-        mTextMeshPro.enabled = !valIn;
+        if (mTextMeshPro != null)
+            mTextMeshPro.enabled = !valIn;
+        else if (mRenderer != null)
+            mRenderer.enabled = !valIn;
         mBackBlur_SpriteRenderer.enabled = !valIn;
     }
     public void setSortingOrder(cMapPosition mapPositionIn)
