@@ -276,8 +276,9 @@ public class cMissle : cObjectPooler_Object {
     {
         mDirection.mVector2 = v.normalized;
 
-        if (mRigidBody2D)
-            mRigidBody2D.velocity = mDirection.mVector2 * mBehaviour_MoveSpeed * 8f;
+        m_PreviousVelocity = mDirection.mVector2 * mBehaviour_MoveSpeed * 8f;
+        if (mRigidBody2D && m_LastSyncedTimeMult != 0f)
+            mRigidBody2D.velocity = m_PreviousVelocity;
 
         mAngle_Radians = mDirection.getCombatAngle_Radians();
         syncRotation();
