@@ -224,9 +224,9 @@ public class cMissleSpawner : ScriptableObject
                 }
                 else if (targetEntityArray != null)
                 {
-                    // Points from target to source, then normalised; this is the centre line the
+                    // Points from source to target, then normalised; this is the centre line the
                     // spread fans out around.
-                    mWorkingVector2.mVector2 = (sourceEntity.battle_ResolveMisslePosition_SOURCE(SOURCE_AsTurret) - targetEntityArray[0].battle_ResolveMisslePosition_TARGET()).normalized;
+                    mWorkingVector2.mVector2 = (targetEntityArray[0].battle_ResolveMisslePosition_TARGET() - sourceEntity.battle_ResolveMisslePosition_SOURCE(SOURCE_AsTurret)).normalized;
                 }
                 else
                 {
