@@ -138,8 +138,10 @@ public class cMoreIndepthData {
 				if (sl.mItem != null) {
 
 					// power
-					m_NewStat_AttackBonus += sl.mItem.mItemData.mItemNewData.m_Equip_AttackBonus;
-					m_NewStat_DefenceBonus += sl.mItem.mItemData.mItemNewData.m_Equip_DefenceBonus;
+					if (sl.mItem.mItemData.mItemNewData != null) {
+						m_NewStat_AttackBonus += sl.mItem.mItemData.mItemNewData.m_Equip_AttackBonus;
+						m_NewStat_DefenceBonus += sl.mItem.mItemData.mItemNewData.m_Equip_DefenceBonus;
+					}
 
 					// projectiles
 					if (sl.mItem.mItemData.mItemNewData != null && sl.mItem.mItemData.mItemNewData.mEquip_MissleSpawner != null) {
