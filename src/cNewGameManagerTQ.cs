@@ -92,11 +92,14 @@ public class cNewGameManagerTQ : cNewGameManager
 
 
             // The difficulty and challenge modes are copied from the creation screen's mode buttons.
-            cGameSettings.MODE_EASYMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_EasyMode.mModeEnabled;
-            cGameSettings.MODE_HARDMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_HardMode.mModeEnabled;
-            cGameSettings.MODE_PERMADEATH = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_PermaDeath.mModeEnabled;
-            cGameSettings.MODE_SPEEDRUN = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_SpeedRun.mModeEnabled;
-            cGameSettings.MODE_ROGUELIKE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_RogueLike.mModeEnabled;
+            if (cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance != null && cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule != null)
+            {
+                cGameSettings.MODE_EASYMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_EasyMode.mModeEnabled;
+                cGameSettings.MODE_HARDMODE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_HardMode.mModeEnabled;
+                cGameSettings.MODE_PERMADEATH = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_PermaDeath.mModeEnabled;
+                cGameSettings.MODE_SPEEDRUN = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_SpeedRun.mModeEnabled;
+                cGameSettings.MODE_ROGUELIKE = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.mPlayerCreationModule.mModeButton_RogueLike.mModeEnabled;
+            }
 
 
             // Spawn and saved positions match, so a new save loads where it first spawns.
@@ -166,8 +169,8 @@ public class cNewGameManagerTQ : cNewGameManager
             e.mPlayerData.mStatMP = e.mPlayerData.mStatTMP;
             e.mPlayerData.mStatSP = e.mPlayerData.mStatTSP;
 
-            // The entity's current map position becomes its spawn position.
-            e.mPlayerData.mSpawnPosition.set(e.mMapPosition);
+            // The override, or else the entity's current map position, becomes its spawn position.
+            e.mPlayerData.mSpawnPosition.set(mapPositionOverride != null ? mapPositionOverride : e.mMapPosition);
 
         }
 }
