@@ -41,9 +41,9 @@ public class cObjectLerper_Child : MonoBehaviour
             this.m_OriginalPosition = this.m_ObjectToAnimate.position;
             this.m_OriginalRotation = this.m_ObjectToAnimate.rotation;
         }
-        // The Rigidbody2D is looked up on this object, not on m_ObjectToAnimate, so physics
-        // movement only applies when both are the same object.
-        m_Rigidbody = GetComponent<Rigidbody2D>();
+        // The Rigidbody2D is looked up on m_ObjectToAnimate, so physics movement applies to the
+        // object being animated.
+        m_Rigidbody = this.m_ObjectToAnimate != null ? this.m_ObjectToAnimate.GetComponent<Rigidbody2D>() : null;
     }
 
     public void OnValidate()
