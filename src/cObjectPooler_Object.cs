@@ -83,6 +83,9 @@ public class cObjectPooler_Object : MonoBehaviour {
         if (mRigidBody2D != null) {
             mRigidBody2D.velocity = Vector3.zero;
         }
+        if (mCollider != null) {
+            mCollider.enabled = true;
+        }
         // Scale is restored from the Awake value because a shrink-out leaves it near zero.
         transform.localScale = mOriginalScale;
 
@@ -93,8 +96,7 @@ public class cObjectPooler_Object : MonoBehaviour {
             mRigidBody2D.velocity = Vector2.zero;
         }
         if (mCollider != null) {
-            // The collider stays disabled here; nothing in this file turns it back on when the
-            // object is respawned.
+            // The collider stays disabled until the object is respawned.
             mCollider.enabled = false;
         }
 
