@@ -156,6 +156,7 @@ public class cPartyHM
                 // An in-party member with no entity is spawned here so the teleport below has
                 // something to move.
                 if (m_PartyMembers[a].mLinkedEntity == null) m_PartyMembers[a].SetIsInParty(true, true);
+                if (m_PartyMembers[a].mLinkedEntity == null) continue;
 
                 // 0.65 of the walk-towards range keeps the companion inside its follow distance,
                 // so it does not start walking right after arriving.
@@ -196,7 +197,7 @@ public class cPartyHM
                     // Takes the NPC's place and facing so the swap from map NPC to party member is
                     // seamless; the NPC is hidden further down.
                     entityTeleport_To(partyMemeber.mLinkedEntity, charEntity_AsNPC.transform.position, false);
-                    partyMemeber.mLinkedEntity.flip_SetImmediately(charEntity_AsNPC.mPercChanger_Flip.mTarget > 0);
+                    if (partyMemeber.mLinkedEntity != null) partyMemeber.mLinkedEntity.flip_SetImmediately(charEntity_AsNPC.mPercChanger_Flip.mTarget > 0);
                 }
                 else
             {
@@ -317,8 +318,8 @@ public class cPartyHM_Member : cMoreIndepthData
     
     public void reset_FromReturnToMainMenu()
     {
-        if (m_LinkedEntity != null)
-            m_LinkedEntity.setActive(false);
+        if (mLinkedEntity != null)
+            mLinkedEntity.setActive(false);
         
         m_IsCurrentlyInParty = false;
         mLevel = 0;
