@@ -126,7 +126,7 @@ public class cPathFinding_2DTopDown
 
                     // because it can go diagnol, we need to check specifically if its ok to traverse and shoot the current one on left and right almost corner of tile=
                     // ADDED:: thIS CHECK BELOW, WE CHECK IF THE DIAGNOL ISNT ALLOWED EVEN IF IN THE TARGET SPOT ALREADY. this was a bug, i think, but then the .isPosActuallyTaken wont occur/ or not as much, yes cus we show extra coords of collisions past dialaasdhagard tile range, so that targets can predict 2 squares ahead now
-                    if (cMapManager.getTileSafe_IsCollision(t.mGridLoc_X + looperX, t.mGridLoc_Y, iterationFindOptionType) != false || cMapManager.getTileSafe_IsCollision(t.mGridLoc_X, t.mGridLoc_Y + looperY, iterationFindOptionType) != false)
+                    if (looperX != 0 && looperY != 0 && (cMapManager.getTileSafe_IsCollision(t.mGridLoc_X + looperX, t.mGridLoc_Y, iterationFindOptionType) != false || cMapManager.getTileSafe_IsCollision(t.mGridLoc_X, t.mGridLoc_Y + looperY, iterationFindOptionType) != false))
                         continue;
                     // The target tile may be entered even if it is blocked, so paths can reach an
                     // occupied or blocked target.
