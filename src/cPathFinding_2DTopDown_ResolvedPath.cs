@@ -94,7 +94,7 @@ public class cPathFinding_2DTopDown_ResolvedPath
         if (free == null)
         {
             // New paths join the pool when none are free. Their mIndexInArray takes the current
-            // total, but the total is never increased here.
+            // total, and the total is then increased.
             if (mStaticContainer_Total >= mStaticContainer_Array.Length)
                 Array.Resize(ref mStaticContainer_Array, mStaticContainer_Total + 15);
             free = new cPathFinding_2DTopDown_ResolvedPath();
@@ -102,6 +102,7 @@ public class cPathFinding_2DTopDown_ResolvedPath
             // add to all
             free.mIndexInArray = mStaticContainer_Total;
             mStaticContainer_Array[mStaticContainer_Total] = free;
+            mStaticContainer_Total++;
         }
 
         if (free == null) return null;
