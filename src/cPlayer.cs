@@ -545,7 +545,7 @@ public class cPlayer
         }else
         {
             //falling will be significantly faster than jumping
-            if (mCurrentlyControllingEntity.mExtension_Mount == null) //mounted/flying entity can float up and down..
+            if (mCurrentlyControllingEntity.mExtension_Mount == null || mCurrentlyControllingEntity.mExtension_Mount.mCurrentMount == null) //mounted/flying entity can float up and down..
             {
                 inputVel.y -= 20f * Time.deltaTime * cGameTimer.mTimerMult_Player;
             }
