@@ -710,7 +710,7 @@ public class cPlayerWindowCollection : MonoBehaviour
     /// </summary>
     public void closeNotify(cWindow wIn)
     {
-        if (wIn == null)
+        if (wIn == null || this.mControl_TemporarilyIgnoreAllCloseNotifications == true)
         {
             return;
         }
@@ -778,8 +778,8 @@ public class cPlayerWindowCollection : MonoBehaviour
 
         if (immediately == true)
         {
-            // Jumping the changer to its target makes the next update see no change, so this
-            // forced update may return without setting any scales.
+            // Jumping the changer to its target makes the next update see no change, so the
+            // update is forced to set the scales anyway.
             this.mSplitScreenScaling_ScalePercChanger.setCurrent(mSplitScreenScaling_ScalePercChanger.mTarget);
             this.splitScreenScaling_Update(true);
         }
@@ -832,9 +832,8 @@ public class cPlayerWindowCollection : MonoBehaviour
     public void splitScreenScaling_Update(bool forceSetScales = false)
     {
         // updateLinear returns true only while the scale is still moving, so positions and scale
-        // are recomputed only during a transition. The forceSetScales argument plays no part in
-        // that test.
-        if (mSplitScreenScaling_ScalePercChanger.updateLinear(Time.deltaTime) == true)
+        // are recomputed only during a transition, or when forceSetScales is true.
+        if (mSplitScreenScaling_ScalePercChanger.updateLinear(Time.deltaTime) == true || forceSetScales == true)
         {
             float originalToDesignedMult_1 = (1.0f / (cGameSettings.GUI_SUBSCALE_ORIGINAL / cGameSettings.GUI_SUBSCALE));
             // Example: on a 16:9 screen, with the two subscale settings equal, the widescreen
