@@ -541,10 +541,9 @@ public class cProjectile : MonoBehaviour
         }
         else if (this.mProjectileData.mBehaviour_Scaling_OverTime_0IfNone != 0 && this.mIsWaitingForParticleToEnd == false)
         {
-            // The timer mult is applied twice on purpose or not, so at timer mult 1 this grows by
-            // (1 + dt * rate) per frame; at timer mult 0.5 the scale also halves each frame, so
-            // keep the timer mult near 1 when changing this.
-            this.transform.localScale = this.transform.localScale * (1.0f + multTimeTimerMult * this.mProjectileData.mBehaviour_Scaling_OverTime_0IfNone) * cGameTimer.mTimerMult_Generic;
+            // The timer mult is applied once through the time step, so this grows by
+            // (1 + dt * timer mult * rate) per frame.
+            this.transform.localScale = this.transform.localScale * (1.0f + multTimeTimerMult * this.mProjectileData.mBehaviour_Scaling_OverTime_0IfNone);
         }
 
         if (this.mIsWaitingForParticleToEnd) //...don't care about anything else, just wait for the particle to stop then handle from there
