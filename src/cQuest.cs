@@ -116,14 +116,14 @@ public class cQuest : ScriptableObject
 	}
 
 	/// <summary>
-	/// Complete when the current node is at or beyond the enum length, or is flagged as a
+	/// Complete when the current node is at or beyond the last enum index, or is flagged as a
 	/// completion node.
 	/// </summary>
 	public bool questComplete()
 	{
 		if (mQuestCurrentlyAtNode == null) return false;
 
-		return mQuestCurrentlyAtNode.mIndexInEnum >= getEnumLength() || mQuestCurrentlyAtNode.mIsCompletionNode_AutomaticIfLast;
+		return mQuestCurrentlyAtNode.mIndexInEnum >= getEnumLength() - 1 || mQuestCurrentlyAtNode.mIsCompletionNode_AutomaticIfLast;
 	}
 
 	public bool questIsAt(int childID)
