@@ -171,9 +171,10 @@ public class cRecipeData
 					this.mIngredients[i].mDoItemsMatch_HasBeenAccountedfor = false;
 				}
 				int num = 0;
-				// If the recipe has no flexible extras the requirement is already met. Otherwise
-				// at least one placed item must be among the extras.
+				// If the recipe has no flexible extras, or they are optional, the requirement is
+				// already met. Otherwise at least one placed item must be among the extras.
 				bool flag = this.mIngredients_ExtraThatsFlexible == null;
+				bool flag3 = flag || !this.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired;
 				for (int j = 0; j < itemDataSlots.mCurrentTotalSlots; j++)
 				{
 					bool flag2 = false;
@@ -212,7 +213,7 @@ public class cRecipeData
 				}
 				// Every required entry must have been matched. A count recipe with a null
 				// ingredient list never matches.
-				if (num >= this.mIngredients.Length && flag)
+				if (num >= this.mIngredients.Length && (flag || flag3))
 				{
 					return true;
 				}
