@@ -275,7 +275,11 @@ public class cRecipeHelper {
             if (_craftItemMatchIsPresent_phase1 == true) {
                 //Buffs will just be 1 point max
                 if (_maxQuantityCraftablePossible_0is999 >= 0) {
-                    return _maxQuantityCraftablePossible_0is999;
+                    int _pointsCount = (int) (pointsCalculatedTotalIn / r.mIngredients_PointsBased_PointsRequired);
+                    if (_ingredientsMustIncludeExtra == true && _extraIngredientsQuantityFound < 1) {
+                        _pointsCount = 0;
+                    }
+                    return Mathf.Min(_maxQuantityCraftablePossible_0is999, _pointsCount);
                 }
 
                 if (_ingredientsMustIncludeExtra == true) {
@@ -399,10 +403,10 @@ public class cRecipeHelper {
 
                         long _quantityToKeep = w.mItemDataSlots.mCalculatedQuantitiesTemp_UseForCalculatingMaxQuantityOnly[i];
                         if ((_quantityToKeep * _pointsProvided) > _pointsRequired) { //we will need to chop it
-                            // One unit more than the whole number needed covers any remainder. For
+                            // The number needed is rounded up to cover any remainder. For
                             // example, 25 points still needed at 10 per item keeps 3. It is never
                             // more than the quantity available.
-                            long _quantityKept = (1) + ((long) (_pointsRequired / _pointsProvided));
+                            long _quantityKept = (long) Mathf.Ceil(_pointsRequired / _pointsProvided);
                             if (_quantityKept > _quantityToKeep) {
                                 _quantityKept = _quantityToKeep;
                             }
