@@ -23,7 +23,7 @@ public class cScriptableAction_HPMod_ScaledFromPlayerStats : cScriptableAction
         //Start with a default value.
         float baseDmg = BASE_DAMANGE;
 
-        cMoreIndepthData i = sourceEntity.getMoreIndepthData();
+        cMoreIndepthData i = sourceEntity != null ? sourceEntity.getMoreIndepthData() : null;
         if (sourceEntity != null && i != null)
         {
             // Level scaling, e.g. level 25 gives 6, so base -15 becomes -15 + -15*6 = -105.
