@@ -22,9 +22,10 @@ public class cScriptableAction_SpawnEnemy_Flewfie : cScriptableAction
             cBalance.TemporarilyIgnore = true;
             
             GameObject go = GameObject.Instantiate(m_Prefab);
-            // sourceTransform_Override has no null check here, so this action needs a transform to
-            // spawn at.
-            go.transform.position = sourceTransform_Override.position;
+            // Spawn at sourceTransform_Override when given, otherwise at the source entity.
+            Transform spawnAt = sourceTransform_Override != null ? sourceTransform_Override : (sourceEntity != null ? sourceEntity.transform : null);
+            if (spawnAt != null)
+                go.transform.position = spawnAt.position;
             // The AI target is set only when the prefab root carries a cEntity.
             if (m_SetCombatTargetToPlayer && go.GetComponent<cEntity>() != null)
                 cAIManagerTQ.setCombatTarget(go.GetComponent<cEntity>(), cGameSaveManager.playerEntity_GetFirstAlivePlayer_MustBeControlledByPlayer(null));
