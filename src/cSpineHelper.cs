@@ -21,8 +21,7 @@ public class cSpineHelper
     /// </summary>
     public string[] mLastPlayedAnimationArray = new string[2];
     /// <summary>
-    /// Has a fixed size of 7, so play with trackIn of 7 or more throws here even though the name
-    /// array grows.
+    /// Starts with a size of 7 and grows inside play when a higher track is used.
     /// </summary>
     public bool[] mTrackEntry_CannotBeInteruptedBool = new bool[7];
 
@@ -77,10 +76,9 @@ public class cSpineHelper
     /// </summary>
     public bool isPlaying(int trackIn)
     {
-        // GetCurrent returns null for an idle track, so this throws unless something has played on
-        // trackIn.
-        if (this.mSkeleton_Animation != null) return this.mSkeleton_Animation.AnimationState.GetCurrent(trackIn).Animation != null;
-        return this.mSkeleton_Graphic.AnimationState.GetCurrent(trackIn).Animation != null;
+        // GetCurrent returns null for an idle track, which counts as not playing.
+        if (this.mSkeleton_Animation != null) return this.mSkeleton_Animation.AnimationState.GetCurrent(trackIn)?.Animation != null;
+        return this.mSkeleton_Graphic.AnimationState.GetCurrent(trackIn)?.Animation != null;
     }
 
     public void setSkin(ref string skinNameIn) { this.mSkeleton.SetSkin(skinNameIn); }
@@ -96,8 +94,8 @@ public class cSpineHelper
 
     public float getPercThroughTrackAnim_Slow(int trackIndexIn)
     {
-        // Only covers the SkeletonAnimation case.
-        TrackEntry t = this.mSkeleton_Animation.AnimationState.GetCurrent(trackIndexIn);
+        // Covers both the SkeletonAnimation and SkeletonGraphic cases.
+        TrackEntry t = this.mSkeleton_Animation != null ? this.mSkeleton_Animation.AnimationState.GetCurrent(trackIndexIn) : this.mSkeleton_Graphic.AnimationState.GetCurrent(trackIndexIn);
         if (t == null) return 0;
 
         // Returns a fraction of the duration; looping tracks can exceed 1 because TrackTime keeps
@@ -193,6 +191,7 @@ public class cSpineHelper
         {
             Array.Resize(ref this.mLastPlayedAnimationArray, this.mLastPlayedAnimationArray.Length + 5);
         }
+        if (trackIn >= this.mTrackEntry_CannotBeInteruptedBool.Length) Array.Resize(ref this.mTrackEntry_CannotBeInteruptedBool, trackIn + 1);
         if (trackIn >= this.mMaxTracksUsed) this.mMaxTracksUsed = trackIn + 1;
 
         if (dontPlayIfLastPlayedWasThis)
