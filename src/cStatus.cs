@@ -113,10 +113,10 @@ public class cStatus
             mJustBeenInit_PlayFirstTickNow = false;
             if (mStatusData.mBaseType == DBStatus.TYPE_TICKBASEDACTION)
             {
-                if (mStatusData.mEmissionType != DBStatus.EMISSIONTYPE_LOOPEDNORMAL)
+                if (mStatusData.mEmissionType != DBStatus.EMISSIONTYPE_LOOPEDNORMAL && mStatusGameObject != null)
                 {
-                    // Assumes a particle object exists for non-looped emission types; a status
-                    // with no prefab would throw here.
+                    // Non-looped emission types play the particle per tick; a status with no
+                    // prefab has no particle object and is skipped.
                     mStatusGameObject.playParticle();
                 }
                 cActionManager.processAction(
@@ -158,7 +158,7 @@ public class cStatus
                     else
                     { 
                     //still has lifetime left
-                    if (mStatusData.mEmissionType != DBStatus.EMISSIONTYPE_LOOPEDNORMAL)
+                    if (mStatusData.mEmissionType != DBStatus.EMISSIONTYPE_LOOPEDNORMAL && mStatusGameObject != null)
                     {
                         mStatusGameObject.playParticle();
                     }
