@@ -41,7 +41,8 @@ public class cUnityAnimationHelper
         if (valIn == true)
         {
             // Saved before speed is zeroed; otherwise unpausing would bring back 0.
-            mPause_PreviousSpeed = mAnimator.speed;
+            if (mAnimator.speed != 0.0f)
+                mPause_PreviousSpeed = mAnimator.speed;
             mAnimator.speed = 0.0f;
 
             mAnimator.enabled = false;
