@@ -528,9 +528,9 @@ public class cUtil {
 		image.rectTransform.sizeDelta = (new Vector2(image.rectTransform.sizeDelta.x, cUtil.mScreenRect.getHInt()*extraMultIn)
 				* cGameSettings.GUI_SCREENSIZESCALE/cGameSettings.GUI_SUBSCALE);
 
-		// The left image goes to +halfW and the right to -halfW. This matches the mirrored scale
+		// The left image goes to -halfW and the right to +halfW. This matches the mirrored scale
 		// above.
-		image.rectTransform.localPosition = new Vector2((isLeft ? 1 : -1)*cUtil.mScreenRect.getHalfWInt()*cGameSettings.GUI_SCREENSIZESCALE/cGameSettings.GUI_SUBSCALE, 0);
+		image.rectTransform.localPosition = new Vector2((isLeft ? -1 : 1)*cUtil.mScreenRect.getHalfWInt()*cGameSettings.GUI_SCREENSIZESCALE/cGameSettings.GUI_SUBSCALE, 0);
 	}
 	#endregion
 
@@ -788,7 +788,7 @@ public class cUtil {
 	public static void goToWebsite(string websiteIn, bool autoCheckHttpAndAdd = true) {
 		// The prefix check ignores case. Consoles never open a URL.
 		if(autoCheckHttpAndAdd)
-		if(!websiteIn.StartsWith("http://", true, null))
+		if(!websiteIn.StartsWith("http://", true, null) && !websiteIn.StartsWith("https://", true, null))
 		{
 			websiteIn = "http://" + websiteIn;
 		}
@@ -974,7 +974,7 @@ public class cUtil {
 			// The target attachment is looked up by the source attachment's name in the target
 			// skeleton, so both skeletons need an attachment with that name in the slot. The slot
 			// colour is copied as well.
-			slotTo.Attachment = skeletonTo.GetAttachment(slotTo.Data.Index, slotFrom.Attachment.Name);
+			slotTo.Attachment = slotFrom.Attachment == null ? null : skeletonTo.GetAttachment(slotTo.Data.Index, slotFrom.Attachment.Name);
 			slotTo.SetColor(slotFrom.GetColor());
 		}
 	}
