@@ -160,10 +160,10 @@ public class cValorJuice___BaseClass : MonoBehaviour
         }
 
         // Object - Shake.
-        if (m_Object_Shake & immediately)
+        if (m_Object_Shake)
         {
-            // Only a forced stop snaps the shake back; a natural finish lets the shaker run out
-            // its own iterations.
+            // Both a forced stop and a natural finish snap the shake back, since the shaker is
+            // no longer updated once playing stops.
             m_Shaker_Object.ResetShake();
         }
 
