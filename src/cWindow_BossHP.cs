@@ -56,9 +56,9 @@ public class cWindow_BossHP : cWindow
         //
         if (bossEntityIn != null && cFadeManager.isCurrentlyFadingToBlack()) return;
         //
-        mCurrentlySyncedBossEntity = bossEntityIn;
-        if (mCurrentlySyncedBossEntity != null)
+        if (bossEntityIn != null)
         {
+            mCurrentlySyncedBossEntity = bossEntityIn;
             mSpecificClassInstance.setActive(true);
             mSpecificClassInstance.sync(true);
             cAudioMusic.playBossMusic();
