@@ -203,7 +203,7 @@ public class cWindow_CardSelection : cWindow
 			{ return mLinkedCardPlayer.mLinkedCardInventory as cCardInventory_Player; }
 		}
         else if (mLinkedPlayer != null && mLinkedPlayer.mCurrentlyControllingEntity != null && mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData != null)
-        { return cPlayer.getMainPlayer().mCurrentlyControllingEntity.mPlayerData.mCardInventory__; }
+        { return mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData.mCardInventory__; }
 
 		return null;
 	}
@@ -468,9 +468,9 @@ public class cWindow_CardSelection : cWindow
 		// Sync extension.
 		int cardsInGrid = mCardPicker_CardContainer.Length;
 		int currentPage = mCardPicker_PageSystem.getCurrentPage();
-		// A grid slot walks database entries one by one from currentPage * cardsInGrid, while page
-		// count is derived from families. Both must use the same unit or the last pages will be
-		// missing or empty.
+		// Each grid slot shows one card family, counted from currentPage * cardsInGrid, and reads
+		// that family's rarity 0 entry at family index * tiers. Page count is derived from
+		// families too, so both use the same unit.
 		int firstCardIndexInThisPage = currentPage * cardsInGrid;
 
 		cCard_GameObject py1 = null;
@@ -479,7 +479,7 @@ public class cWindow_CardSelection : cWindow
 		{
 			// getSafe is used so the slots past the end of the database on the last page come back
 			// null and get hidden instead of throwing.
-			databaseCard = DBCard.getSafe(firstCardIndexInThisPage + i);
+			databaseCard = DBCard.getSafe((firstCardIndexInThisPage + i) * cCardGameManager.MAX_RARITY_LEVELS);
 			py1 = mCardPicker_CardContainer[i];
 			if (databaseCard != null)
 			{
