@@ -109,6 +109,8 @@ public class cWindow_Customizer : cWindow
 
     public void applyToEntity(cEntity e)
     {
+        if (e == null) return;
+
         // The appearance copy runs only for the Flewfie subclass; the base customizer sends equip
         // requests alone.
         if (e != null && this is cWindow_Customizer_Flewfie)
@@ -160,7 +162,7 @@ public class cWindow_Customizer : cWindow
         // buttons and panels the first time.
         fullyInit();
 
-        cPlayerData playerData = mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData;
+        cPlayerData playerData = mLinkedPlayer.mCurrentlyControllingEntity != null ? mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData : null;
 
         for (int panelIterator = 0; panelIterator < m_CustomizerPanels.Length; panelIterator++)
         {
