@@ -90,7 +90,7 @@ public class cWindow_Customizer_Flewfie : cWindow_Customizer
         // preview to the entity's skin.
         if (isFirstTimeSinceOpening == true)
         {
-            if (mLinkedPlayer.mCurrentlyControllingEntity != null)
+            if (mLinkedPlayer != null && mLinkedPlayer.mCurrentlyControllingEntity != null)
             {
                 if (mLinkedPlayer.mCurrentlyControllingEntity.mSpineHelper.mSkeleton != null)
                 {
