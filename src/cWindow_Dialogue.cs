@@ -745,9 +745,9 @@ public class cWindow_Dialogue : cWindow {
 		}
 		
 		if(this.mCurrentState == cWindow_Dialogue.STATE_HIDDEN) {
-			// This path passes no player and reads mLinkedPlayer without a null check, unlike the
-			// other processAction calls.
-			cActionManager.processAction(actionOnCompleteHideIn, this.mLinkedPlayer.mCurrentlyControllingEntity);
+			// The box is already hidden, so the action runs at once, as in the other
+			// processAction calls.
+			cActionManager.processAction(actionOnCompleteHideIn, this.mLinkedPlayer != null ? this.mLinkedPlayer.mCurrentlyControllingEntity : null, this.mLinkedPlayer);
 		}
 		else {
 			this.currentText_Hide();
