@@ -127,8 +127,8 @@ public class cWindow_KeyboardRemap : cWindow {
 
         buttons_RecalcAllPixelSizes();
 
-        // On PC, bindings reset to defaults at init; a later loadRemap can overwrite them.
-        if (cUtil.isPC()) {
+        // On PC, bindings reset to defaults at init until a load has been tried; a later loadRemap can overwrite them.
+        if (cUtil.isPC() && !mHasAttemptedToLoadedAUserSetting) {
             preset_AsDefaultPC();
         }
     }
