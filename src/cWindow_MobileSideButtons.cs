@@ -125,7 +125,7 @@ public class cWindow_MobileSideButtons : cWindow
 		if (bIn == this.m_Button_JumpBoost)
 		{
 			// Jump and boost are ignored in top-down levels even if the button is somehow clicked.
-			if (this.mLinkedPlayer != null && !cLevelManager.mCurrentLevelData.isTopdown())
+			if (this.mLinkedPlayer != null && this.mLinkedPlayer.mCurrentlyControllingEntity != null && !cLevelManager.mCurrentLevelData.isTopdown())
 			{
 				if (this.mLinkedPlayer.mCurrentlyControllingEntity.isInMount())
 				{
@@ -157,7 +157,7 @@ public class cWindow_MobileSideButtons : cWindow
 		}
 		if (bIn == this.m_Button_Beam)
 		{
-			if (this.mLinkedPlayer != null && this.mLinkedPlayer.mCurrentlyControllingEntity.isInMount())
+			if (this.mLinkedPlayer != null && this.mLinkedPlayer.mCurrentlyControllingEntity != null && this.mLinkedPlayer.mCurrentlyControllingEntity.isInMount())
 			{
 				// The beam only toggles while mounted; any other click forces it off.
 				this.m_BeamToggleOn = !this.m_BeamToggleOn;
