@@ -256,10 +256,9 @@ public class cWindow_Padlock : cWindow
 	public void button_Confirm()
 	{
 		bool success = true;
-		// Digits are read from the decimal string, so leading zeros are lost. For example, 0427
-		// becomes "427" and is checked against dials 0..2. Dials beyond the string length are not
-		// checked.
-		string s = mWinningCombination.ToString();
+		// Digits are read from the decimal string, padded with leading zeros to the dial count.
+		// For example, 427 with four dials becomes "0427" and is checked against dials 0..3.
+		string s = mWinningCombination.ToString().PadLeft(mDials.Length, '0');
 		for (int i = 0; i < mDials.Length; i++)
 		{
 			if (i < s.Length)
