@@ -230,7 +230,7 @@ public class cWindow_Shop : cWindow
 
 		this.fullyInit();
 
-		mPageSystem.setMaxPages(mCurrentlySyncedShopData.mTotalItems, mButton_ShopSlot.Length);
+		mPageSystem.setMaxPages((mCurrentlySyncedShopData != null) ? mCurrentlySyncedShopData.mTotalItems : 0, mButton_ShopSlot.Length);
 		mPageSystem.setText();
 
 		// With one page or fewer, both page buttons are greyed out and made unclickable.
