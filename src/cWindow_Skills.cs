@@ -34,10 +34,9 @@ public class cWindow_Skills:cWindow {
     private TextMeshProUGUI mText_Page;
     private cGUIButton mButton_Close;
     /// <summary>
-    /// This array is static, so every instance of this window shares the same rows, and the last
-    /// instance to finish fullyInit owns them.
+    /// Each instance of this window has its own rows, created in fullyInit.
     /// </summary>
-    public static cWindow_Skills_Sub[] mSkillsData;
+    public cWindow_Skills_Sub[] mSkillsData;
     
     public cGUIModule_CanvasGroupFader mCanvasFader_Skills;
     public Image mKeySprite_PageL;
