@@ -147,6 +147,28 @@ public class CombatTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A mirror stood upright (turned a quarter turn) three units ahead of the UFO: the player's
+    // shot aimed at it bounces back off its face.
+    [Fact]
+    public void ThePlayersShot_BouncesBackOffAnUprightMirror()
+    {
+        GameStart.ToMainMenu();
+        cEntity e = Seated(true);
+        GameObject go = new GameObject("Mirror");
+        go.SetActive(false);
+        go.transform.position = e.transform.position + new Vector3(3f, 0f, 0f);
+        go.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<cMapObjectType_MirrorShot>();
+        go.SetActive(true);
+
+        System.Func<bool> bounced = () => System.Array.Exists(Object.FindObjectsOfType<cMissle>(), m => m.mIsBeingUsed && m.mDirection.mVector2.x < -0.5f);
+        bool seen = false;
+        Fire(go.transform.position, 120, () => seen = seen || bounced());
+        Assert.True(seen);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // With no bullet in the slot, the fire button fires nothing.
     [Fact]
     public void ThePlayersShot_WithNoBulletEquipped_FiresNothing()

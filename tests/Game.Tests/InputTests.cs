@@ -155,6 +155,48 @@ public class InputTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A chest with no item shown rising from it (a chest's item graphic is optional): opened with
+    // the interact key, it gives its item all the same.
+    [Fact]
+    public void AChestWithNoItemGraphic_GivesItsItem()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = EnterWithKeyboard();
+        cItemData chestItem = DBItem.get(Item.ufo_Glass_01);
+        long chests = player.mInventory.getQuantity(chestItem);
+        GameObject go = Place(3f);
+        go.AddComponent<cSavedSwitch>();
+        cMapObjectType_TreasureChest chest = go.AddComponent<cMapObjectType_TreasureChest>();
+        chest.mItem.mItem = Item.ufo_Glass_01;
+        chest.mItem.mQuantity = 1;
+        go.SetActive(true);
+
+        Walk(player, KeyCode.D, 2f);
+        EngineHost.PressKey(KeyCode.E);
+        GameStart.Frames(5);
+        Assert.Equal(chests + 1, player.mInventory.getQuantity(chestItem));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A coin touched for the first time plays its collect animation, not the one for a coin
+    // already got.
+    [Fact]
+    public void ACoinTouchedForTheFirstTime_PlaysItsCollectAnimation()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = EnterWithKeyboard();
+        GameObject go = Place(2f);
+        go.AddComponent<cSavedSwitch>();
+        go.AddComponent<Spine.Unity.SkeletonAnimation>();   // the coin's animation
+        cMapObjectType_CollectableItem coin = go.AddComponent<cMapObjectType_CollectableItem>();
+        coin.mItem = Item.ufo_Body_04;
+        go.SetActive(true);
+
+        Walk(player, KeyCode.D, 3f);
+        Assert.Equal("collect", coin.mSpineHelper.mLastPlayedAnimationArray[0]);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void GamepadRemap_ByPressingPadButtons_IsSaved_AndReadAtTheNextPressStart()
     {
