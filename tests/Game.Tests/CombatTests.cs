@@ -169,6 +169,29 @@ public class CombatTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A blob whose death spawns another enemy (its on-death action, as the scene holds it), shot
+    // dead: the new one appears where the blob died, and the kill still gives EXP.
+    [Fact]
+    public void AnEnemyThatSpawnsAnotherOnDeath_ShotDead_SpawnsItWhereItDied_ForEXP()
+    {
+        GameStart.ToMainMenu();
+        cEntity e = Seated(true);
+        cMoreIndepthData p = e.getMoreIndepthData();
+        (int, float) exp = (p.mLevel, p.mEXP);
+        Floor();
+        cEntityType_SideScrollerEnemy blob = Blob(4f);
+        EngineHost.RegisterPrefab("Tests/flewfie", flewfie => { });
+        cScriptableAction_SpawnEnemy_Flewfie spawn = blob.gameObject.AddComponent<cScriptableAction_SpawnEnemy_Flewfie>();
+        spawn.m_Prefab = Resources.Load<GameObject>("Tests/flewfie");
+        blob.mAction_OnDeath = spawn;
+
+        Fire(blob.transform.position, 600, () => blob.mIsDead);
+        Assert.True(blob.mIsDead);
+        Assert.Equal(blob.transform.position, GameObject.Find("flewfie(Clone)").transform.position);
+        Assert.True(p.mLevel > exp.Item1 || p.mEXP > exp.Item2);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // With no bullet in the slot, the fire button fires nothing.
     [Fact]
     public void ThePlayersShot_WithNoBulletEquipped_FiresNothing()

@@ -136,6 +136,23 @@ public class PlayerTests
         Act(cAction.crStatusRemove(poison), e);   // the entity outlives the test
     }
 
+    // An elemental hit on a player is lessened by the player's defence in that element (the
+    // level-up status adds physical defence).
+    [Fact]
+    public void ElementalHit_IsLessenedByThePlayersDefenceInThatElement()
+    {
+        cEntity e = Enter();
+        cStatusData levelUp = DBStatusTQ.rLevelUp;
+        Act(cAction.crStatusGive(levelUp), e);
+        float defence = e.mPlayerData.mElementStats_Defence.mStat[DBElementTQ.rPhysical.mIndexInDatabase];
+        Assert.True(defence > 0f);
+        float hp = e.mStatHP_;
+
+        Act(cAction.cr_Elemental_Hit(DBElementTQ.rPhysical, 10f), e);
+        Assert.Equal(hp - (10f - defence), e.mStatHP_, 3);
+        Act(cAction.crStatusRemove(levelUp), e);   // the entity outlives the test
+    }
+
     [Fact]
     public void StatusGive_RefusedForTheDead_WeakerOneKeepsTheStronger_StrengthCapped()
     {
