@@ -213,6 +213,22 @@ public class PlayerTests
         Assert.Equal(60 - 0.4f - 20.4f, skill.mEXP, 3);
     }
 
+    // Skill experience shown as it is gained names the skill raised: a crafting skill, and a misc
+    // skill made after the crafting ones.
+    [Fact]
+    public void SkillExperience_ItsMessage_NamesTheSkill()
+    {
+        cEntity e = Enter();
+
+        Act(cAction.crSkillExp(DBSkillTQ.rCraft_Cooking, 10, true), e);
+        Assert.Contains(">Cooking<", GameStart.Message().mDescription);
+        cWindow_Message.mSpecificClassInstance.button_OKClicked();
+        Act(cAction.crSkillExp(DBSkillTQ.rBartering, 10, true), e);
+        Assert.Contains(">Bartering<", GameStart.Message().mDescription);
+        cWindow_Message.mSpecificClassInstance.button_OKClicked();
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void AttributesWindow_SpendsPoints_WithinTheBudget()
     {

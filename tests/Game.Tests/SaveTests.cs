@@ -55,6 +55,18 @@ public class SaveTests
         cGameSettings.MODE_HARDMODE = false;   // a static: the other tests play in normal mode
     }
 
+    // The new game places the companion at its starting position, which is where it spawns.
+    [Fact]
+    public void NewGame_TheCompanionSpawnsAtItsStartingPosition()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.NewGame("Spawner");
+        cMapPosition start = ((cNewGameManagerTQ)cNewGameManager.mInstance).NEWGAME_COMPANION_STARTINGPOSITION;
+        Assert.True(Entity(2).mPlayerData.mSpawnPosition.isSameAs(start), Entity(2).mPlayerData.mSpawnPosition.toString());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void SaveThenLoadFromTheSlot_RestoresThePlayersState()
     {

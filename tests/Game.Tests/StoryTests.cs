@@ -179,6 +179,24 @@ public class StoryTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // The tutorial quest's asset with no node flagged as completing it: reaching its last node
+    // still completes it.
+    [Fact]
+    public void AQuest_ReachingItsLastNode_IsComplete()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
+        cQuest quest = Quest();
+        quest.mQuestNode[4].mIsCompletionNode_AutomaticIfLast = false;
+
+        cActionManager.processAction(cAction.crQuest_Start(quest), player);
+        cActionManager.processAction(cAction.crQuest_Set(quest, 3), player);
+        Assert.False(quest.questComplete());
+        cActionManager.processAction(cAction.crQuest_Set(quest, 4), player);
+        Assert.True(quest.questComplete());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void Quest_RefusesARestartAReachedNodeAndAMissingNode_AndRunsANodesAction()
     {
@@ -238,6 +256,31 @@ public class StoryTests
         Assert.True(cGameChanger.switch_ProcessSimpleSavedSwitch(saved));
         Assert.True(saved.mHasBeenActivated__);
         Assert.False(cGameChanger.switch_ProcessSimpleSavedSwitch(saved));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A level's three chests, each a child of its saved-switch container as the level's scene
+    // holds them: the first one opened is still open when the level's scene is entered again.
+    [Fact]
+    public void AnOpenedChest_StaysOpen_WhenItsLevelIsEnteredAgain()
+    {
+        GameStart.ToMainMenu();
+        GameStart.EnterGame();
+        Func<cLevelSavedSwitchContainer> chests = () =>
+        {
+            GameObject container = new GameObject("SavedSwitches");
+            for (int i = 0; i < 3; i++) new GameObject("Chest" + i).transform.SetParent(container.transform, false);
+            for (int i = 0; i < 3; i++) container.transform.GetChild(i).gameObject.AddComponent<cSavedSwitch>();
+            return container.AddComponent<cLevelSavedSwitchContainer>();
+        };
+
+        cLevelSavedSwitchContainer first = chests();
+        Assert.True(cGameChanger.switch_ProcessSimpleSavedSwitch(first.mSavedSwitches[0]));
+        UnityEngine.Object.Destroy(first.gameObject);
+        GameStart.Frames(1);
+        cLevelSavedSwitchContainer again = chests();
+        Assert.True(again.mSavedSwitches[0].mHasBeenActivated__);
+        Assert.False(again.mSavedSwitches[1].mHasBeenActivated__);
         Assert.Empty(EngineHost.Exceptions);
     }
 
