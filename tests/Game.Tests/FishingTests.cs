@@ -12,15 +12,13 @@ public class FishingTests
     static cFishingGameData f;
     static cItemData fish;
 
-    // In the game (the game state entered), then the rod's hit. The fishing skill is made as its
-    // table makes skills.
+    // In the game (the game state entered), then the rod's hit.
     static void Cast()
     {
         GameStart.ToMainMenu();
         e = GameStart.EnterGame();
         cCore.appState_SetCurrent(null);
         cCore.setIsInGame();
-        if (DBSkillTQ.rCraft_Fishing == null) ((DBSkillTQ)DBSkill.mInstance).crS(ref DBSkillTQ.rCraft_Fishing, DBSkillTQ.SKILL_TYPE_CRAFTING);
         Assert.True(cGameChangerTQ.combat_CheckOverrideActionsFromAboutToHit_ReturnTrueToCancelHit(e, Vector3.right,
             DBProjectileTQ.mCombatData_Player_Fishing));
         f = e.mPlayerData.mFishingGameData;

@@ -199,7 +199,6 @@ public class ItemTests
     {
         GameStart.ToMainMenu();
         cEntity e = GameStart.EnterGame();
-        // The partial program makes no crafting skill, so the recipe hangs on a combat one.
         cRecipeData recipe = null;
         DBRecipe.cr(ref recipe, DBSkillTQ.rMelee, 0, null, false, true, 0f, DBItem.get(Item.ufo_Glass_09),
             new[] { DBItem.get(Item.ufo_Glass_07), DBItem.get(Item.ufo_Glass_08) }, new[] { 2, 1 }, null, 0, 0f);
