@@ -92,6 +92,15 @@ public class CardGameTests : IDisposable
     }
 
     [Fact]
+    public void StarterCards_NotGivenToACollectionOfThreeOrMore()
+    {
+        Enter(0, 1, 2);   // three cards: enough for a match
+        cActionManager.processAction(cAction.crCardGame_GiveStarterCards(), e, e.mControlledByPlayer, null, 1f, e);
+        Assert.Equal(3, cards.getTotalCards_UpTo(100));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void Game_AgainstACharacter_PlayedToTheEnd_WinnerTakesACard_ThenQuits()
     {
         Challenge(39, 84, 96, 39, 84, 96);

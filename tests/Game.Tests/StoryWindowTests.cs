@@ -73,6 +73,30 @@ public class StoryWindowTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void TalkingToTinkzAgain_HeSpeaksTheLine_ThatOpensTheUFOCustomizer()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
+        cWindow_Customizer_UFO w = cWindow_Customizer_UFO.m_Instance;
+        cDia_DEMO_Tinkz tinkz = new GameObject("Tinkz").AddComponent<cDia_DEMO_Tinkz>();
+
+        // The first talk in this stage ends on the offer, whose action opens the UFO customizer.
+        StoryTests.Talk(player, tinkz, DBCharacterTQ.characterEnum.Tinkz);
+        ClickUntil(() => w.mIsActive);
+        w.button_HandleClick(w.mButton_Close, new cClickInfo(player.mControlledByPlayer));
+        Assert.False(w.mIsActive);
+
+        // Talking again in the same stage goes straight to the customizer, with Tinkz speaking.
+        cWindow_Dialogue box = StoryTests.Talk(player, tinkz, DBCharacterTQ.characterEnum.Tinkz);
+        Assert.Equal("Let's see what we can do!", box.mCurrentText);
+        Assert.Same(DBCharacter.get(DBCharacterTQ.characterEnum.Tinkz), cDia.mDiaNode_CurrentPlaying.mSpeaker_OverrideCharacter);
+        ClickUntil(() => w.mIsActive);
+        w.button_HandleClick(w.mButton_Close, new cClickInfo(player.mControlledByPlayer));
+        Assert.False(w.mIsActive || cGameTimer.mPauseConditions[cGameTimer.PAUSECONDITION_REWARDS_WINDOW]);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     static cGUIModule_Customizer_SO_Container_Data Look(DBItemTQ.item item) { return new cGUIModule_Customizer_SO_Container_Data { m_BasedOnItem = item }; }
 
     [Fact]
