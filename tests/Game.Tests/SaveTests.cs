@@ -218,6 +218,35 @@ public class SaveTests
         keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
     }
 
+    // A remap made at the main menu, then the main menu's scene loaded again (a new remap window):
+    // opening the keyboard remap from its options window keeps the session's keys.
+    [Fact]
+    public void KeyboardRemap_KeepsTheSessionsKeys_WhenTheNextScenesRemapWindowOpens()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        GameStart.Frames(40);
+        for (int i = 0; i < keys.mButtonData.Length; i++) { EngineHost.PressKey(KeyCode.A + i); GameStart.Frames(20); }
+        Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
+
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.Click(Menu.mButton_Options);
+        options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        Assert.NotSame(keys, cWindow_KeyboardRemap.mSpecificClassInstance);
+        keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        Assert.True(keys.mIsActive);
+        Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
+        keys.setActive(false);
+        Assert.Empty(EngineHost.Exceptions);
+        keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
+    }
+
     // Three questions queued, the newest shown first, each with its own yes and no actions (a
     // switch toggled): answered yes, no, yes, each runs its own action, none another's.
     [Fact]

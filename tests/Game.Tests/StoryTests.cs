@@ -353,6 +353,64 @@ public class StoryTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // Turns the padlock window's dials to the code and presses OK, then waits past its close.
+    static void EnterCode(cWindow_Padlock padlock, string code)
+    {
+        for (int i = 0; i < code.Length; i++)
+            while (padlock.mDials[i].mCurrentValue != code[i] - '0') padlock.button_HandleClick(padlock.mDials[i].mButton_Right, SaveTests.Mouse);
+        padlock.button_HandleClick(padlock.mButton_OK, SaveTests.Mouse);
+        GameStart.Frames(90);
+    }
+
+    // A level's padlocked trap door whose combination starts with a zero (42 on three dials:
+    // 0-4-2): the dials turned to 0, 4, 2 open it.
+    [Fact]
+    public void APadlockedDoor_WithALeadingZero_OpensWithItsCode()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
+        GameObject go = new GameObject("TrapDoor");
+        cSavedSwitch open = go.AddComponent<cSavedSwitch>();
+        cMapObjectType_TrapDoor_Padlock door = go.AddComponent<cMapObjectType_TrapDoor_Padlock>();
+        door.mCombination = 42;
+
+        door.interaction_ProcessInteraction(player, false);
+        cWindow_Padlock padlock = cWindow_Padlock.mSpecificClassInstance;
+        Assert.True(padlock.mIsActive);
+        EnterCode(padlock, "042");
+        Assert.True(open.mHasBeenActivated__);
+        Assert.False(padlock.mIsActive);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A level's auto door shut by a dialogue-controlled padlock lock with no dialogue of its own
+    // (combination 453): interacting opens its padlock window, and the code opens the lock.
+    [Fact]
+    public void ADoorWithAPadlockLock_AndNoDialogue_OpensWithItsCode()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
+        GameObject go = new GameObject("AutoDoor");
+        go.SetActive(false);
+        cSavedSwitch open = go.AddComponent<cSavedSwitch>();
+        cLockType_DialogueControlled padlockLock = go.AddComponent<cLockType_DialogueControlled>();
+        padlockLock.m_SavedSwitch = open;
+        padlockLock.m_IsPadlock = true;
+        cMapObjectType_AutoDoor door = go.AddComponent<cMapObjectType_AutoDoor>();
+        door.m_Spine = go.AddComponent<Spine.Unity.SkeletonAnimation>();
+        go.SetActive(true);
+
+        Assert.True(door.interaction_CanInteractWith(player));
+        door.interaction_ProcessInteraction(player, false);
+        cWindow_Padlock padlock = cWindow_Padlock.mSpecificClassInstance;
+        Assert.True(padlock.mIsActive);
+        Assert.Empty(EngineHost.Exceptions);
+        EnterCode(padlock, "453");
+        Assert.True(open.mHasBeenActivated__);
+        Assert.False(door.lock_IsLocked(player, false));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void Locks_StayShutUntilTheirRequirementIsMet()
     {
