@@ -136,6 +136,23 @@ public class PlayerTests
         Act(cAction.crStatusRemove(poison), e);   // the entity outlives the test
     }
 
+    // An elemental hit on a player is lessened by the player's defence in that element (the
+    // level-up status adds physical defence).
+    [Fact]
+    public void ElementalHit_IsLessenedByThePlayersDefenceInThatElement()
+    {
+        cEntity e = Enter();
+        cStatusData levelUp = DBStatusTQ.rLevelUp;
+        Act(cAction.crStatusGive(levelUp), e);
+        float defence = e.mPlayerData.mElementStats_Defence.mStat[DBElementTQ.rPhysical.mIndexInDatabase];
+        Assert.True(defence > 0f);
+        float hp = e.mStatHP_;
+
+        Act(cAction.cr_Elemental_Hit(DBElementTQ.rPhysical, 10f), e);
+        Assert.Equal(hp - (10f - defence), e.mStatHP_, 3);
+        Act(cAction.crStatusRemove(levelUp), e);   // the entity outlives the test
+    }
+
     [Fact]
     public void StatusGive_RefusedForTheDead_WeakerOneKeepsTheStronger_StrengthCapped()
     {
@@ -194,6 +211,22 @@ public class PlayerTests
 
         Assert.Equal(2, skill.mLevel);   // 0.4 to level 1, 20.4 more to level 2
         Assert.Equal(60 - 0.4f - 20.4f, skill.mEXP, 3);
+    }
+
+    // Skill experience shown as it is gained names the skill raised: a crafting skill, and a misc
+    // skill made after the crafting ones.
+    [Fact]
+    public void SkillExperience_ItsMessage_NamesTheSkill()
+    {
+        cEntity e = Enter();
+
+        Act(cAction.crSkillExp(DBSkillTQ.rCraft_Cooking, 10, true), e);
+        Assert.Contains(">Cooking<", GameStart.Message().mDescription);
+        cWindow_Message.mSpecificClassInstance.button_OKClicked();
+        Act(cAction.crSkillExp(DBSkillTQ.rBartering, 10, true), e);
+        Assert.Contains(">Bartering<", GameStart.Message().mDescription);
+        cWindow_Message.mSpecificClassInstance.button_OKClicked();
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]

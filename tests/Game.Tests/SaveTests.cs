@@ -55,6 +55,18 @@ public class SaveTests
         cGameSettings.MODE_HARDMODE = false;   // a static: the other tests play in normal mode
     }
 
+    // The new game places the companion at its starting position, which is where it spawns.
+    [Fact]
+    public void NewGame_TheCompanionSpawnsAtItsStartingPosition()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.NewGame("Spawner");
+        cMapPosition start = ((cNewGameManagerTQ)cNewGameManager.mInstance).NEWGAME_COMPANION_STARTINGPOSITION;
+        Assert.True(Entity(2).mPlayerData.mSpawnPosition.isSameAs(start), Entity(2).mPlayerData.mSpawnPosition.toString());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void SaveThenLoadFromTheSlot_RestoresThePlayersState()
     {
@@ -202,6 +214,35 @@ public class SaveTests
         Assert.Equal(W.STATE_PRESS_START, Menu.mCurrentState);
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
         Assert.Equal(KeyCode.A + keys.mButtonData.Length - 1, keys.mButtonData[keys.mButtonData.Length - 1].mResolvedKeycode);
+        Assert.Empty(EngineHost.Exceptions);
+        keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
+    }
+
+    // A remap made at the main menu, then the main menu's scene loaded again (a new remap window):
+    // opening the keyboard remap from its options window keeps the session's keys.
+    [Fact]
+    public void KeyboardRemap_KeepsTheSessionsKeys_WhenTheNextScenesRemapWindowOpens()
+    {
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.Click(Menu.mButton_Options);
+        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        GameStart.Frames(40);
+        for (int i = 0; i < keys.mButtonData.Length; i++) { EngineHost.PressKey(KeyCode.A + i); GameStart.Frames(20); }
+        Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
+
+        GameStart.ToMainMenu();
+        GameStart.PastGate();
+        GameStart.Click(Menu.mButton_Options);
+        options = cWindow_Options.mSpecificClassInstance;
+        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        Assert.NotSame(keys, cWindow_KeyboardRemap.mSpecificClassInstance);
+        keys = cWindow_KeyboardRemap.mSpecificClassInstance;
+        Assert.True(keys.mIsActive);
+        Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
+        keys.setActive(false);
         Assert.Empty(EngineHost.Exceptions);
         keys.preset_AsDefaultPC();   // the bindings are statics: the other tests keep the defaults
     }
