@@ -1928,28 +1928,28 @@ public class cInputManagerButton : cData
 				// 0.9, then 0.9, then 0.1. That gives a press on frame one, nothing on frame two,
 				// and a release on frame three. This mode uses magnitude with a 0.2 threshold, so
 				// either direction counts as down.
-				bool flag = !string.IsNullOrEmpty(this.mInputName) && Mathf.Abs(Input.GetAxis(this.mInputName)) >= 0.2f;
-				this.mIsFreshPress = (flag && !this.mIsHeldDown);
-				this.mIsFreshRelease = (!flag && this.mIsHeldDown);
-				this.mIsHeldDown = flag;
+				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Mathf.Abs(Input.GetAxis(this.mInputName)) >= 0.2f;
+				this.mIsFreshPress = (isDown && !this.mIsHeldDown);
+				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
+				this.mIsHeldDown = isDown;
 			}
 			else if (this.mUpdateType == 2)
 			{
 				// Positive-only mode uses a 0.7 literal, the same value as
 				// AXIS_AS_BUTTON_DEADZONE. An axis must exceed it, so exactly 0.7 reads as up.
-				bool flag2 = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
-				this.mIsFreshPress = (flag2 && !this.mIsHeldDown);
-				this.mIsFreshRelease = (!flag2 && this.mIsHeldDown);
-				this.mIsHeldDown = flag2;
+				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
+				this.mIsFreshPress = (isDown && !this.mIsHeldDown);
+				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
+				this.mIsHeldDown = isDown;
 			}
 			else if (this.mUpdateType == 3)
 			{
 				// Negative-only mode uses the mirrored threshold. The axis must be strictly below
 				// -0.7.
-				bool flag3 = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
-				this.mIsFreshPress = (flag3 && !this.mIsHeldDown);
-				this.mIsFreshRelease = (!flag3 && this.mIsHeldDown);
-				this.mIsHeldDown = flag3;
+				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
+				this.mIsFreshPress = (isDown && !this.mIsHeldDown);
+				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
+				this.mIsHeldDown = isDown;
 			}
 			else if (this.mUpdateType == 4)
 			{
@@ -1958,10 +1958,10 @@ public class cInputManagerButton : cData
 				// flag. A null manager always takes the update.
 				if (this.mLinkedInputManager == null || this.mLinkedInputManager.mJoypadWrapper.guiNav_IsActive())
 				{
-					bool flag4 = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
-					this.mIsFreshPress = (flag4 && !this.mIsHeldDown);
-					this.mIsFreshRelease = (!flag4 && this.mIsHeldDown);
-					this.mIsHeldDown = flag4;
+					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
+					this.mIsFreshPress = (isDown && !this.mIsHeldDown);
+					this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
+					this.mIsHeldDown = isDown;
 				}
 			}
 			else if (this.mUpdateType == 5)
@@ -1970,10 +1970,10 @@ public class cInputManagerButton : cData
 				// previous frame's values persist unchanged.
 				if (this.mLinkedInputManager == null || this.mLinkedInputManager.mJoypadWrapper.guiNav_IsActive())
 				{
-					bool flag5 = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
-					this.mIsFreshPress = (flag5 && !this.mIsHeldDown);
-					this.mIsFreshRelease = (!flag5 && this.mIsHeldDown);
-					this.mIsHeldDown = flag5;
+					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
+					this.mIsFreshPress = (isDown && !this.mIsHeldDown);
+					this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
+					this.mIsHeldDown = isDown;
 				}
 			}
 			else if (this.mUpdateType == 6)
