@@ -10,7 +10,7 @@ public class cInputManagerButton : cData
 	/// <summary>
 	/// updateTypeIn takes one of the UPDATETYPE_ constants. A null container skips registration.
 	/// </summary>
-	public cInputManagerButton(int joypadIndex, cInputManager inputManagerIn, string inputNameIn, cDataContainer containerIn = null, int updateTypeIn = 0)
+	public cInputManagerButton(int joypadIndex, cInputManager inputManagerIn, string inputNameIn, cDataContainer containerIn = null, int updateTypeIn = UPDATETYPE_NORMAL)
 	{
 		this.mLinkedInputManager = inputManagerIn;
 		this.mInputName = inputNameIn;
@@ -34,12 +34,12 @@ public class cInputManagerButton : cData
 		{
 			containerIn.add(this, 50);
 		}
-		this.mUpdateType = 6;
+		this.mUpdateType = UPDATETYPE_HARDCODED_JOYPADKEY;
 		this.mHardCoded_JoypadKey_JoypadIndex = joypadIndex;
 		this.mHardCoded_JoypadKey_KeyIndex = hardcoded_JoypadKey_KeyIndex;
 	}
 
-	public void setMappingName(string inputNameIn, int updateTypeIn = 0)
+	public void setMappingName(string inputNameIn, int updateTypeIn = UPDATETYPE_NORMAL)
 	{
 		this.mInputName = inputNameIn;
 		this.mUpdateType = updateTypeIn;
@@ -52,7 +52,7 @@ public class cInputManagerButton : cData
 	public void setMapping_AsAxis(string axisName, int updateTypeOverride = -1)
 	{
 		this.mInputName = axisName;
-		this.mUpdateType = ((updateTypeOverride >= 0) ? updateTypeOverride : 1);
+		this.mUpdateType = ((updateTypeOverride >= 0) ? updateTypeOverride : UPDATETYPE_AXIS);
 	}
 
 	/// <summary>
@@ -61,7 +61,7 @@ public class cInputManagerButton : cData
 	public void setMapping_AsKeyIndex(int keyIndexIn)
 	{
 		this.mHardCoded_JoypadKey_KeyIndex = keyIndexIn;
-		this.mUpdateType = 6;
+		this.mUpdateType = UPDATETYPE_HARDCODED_JOYPADKEY;
 	}
 
 	/// <summary>
@@ -70,7 +70,7 @@ public class cInputManagerButton : cData
 	/// </summary>
 	public void setMapping_AsEmpty()
 	{
-		this.mUpdateType = 100;
+		this.mUpdateType = UPDATETYPE_INACTIVE;
 	}
 
 	/// <summary>
@@ -1903,7 +1903,7 @@ public class cInputManagerButton : cData
 				this.mIsFreshPress = Input.GetKeyDown(this.mLinkedKeyBoardRemapButton.mResolvedKeycode);
 				this.mIsFreshRelease = Input.GetKeyUp(this.mLinkedKeyBoardRemapButton.mResolvedKeycode);
 			}
-			else if (this.mUpdateType == 0)
+			else if (this.mUpdateType == UPDATETYPE_NORMAL)
 			{
 				// On iOS the button level is read and passed through the manual edge path instead
 				// of GetButtonDown and GetButtonUp, so the flagged-down latch applies there too.
@@ -1921,7 +1921,7 @@ public class cInputManagerButton : cData
 					this.mIsFreshRelease = Input.GetButtonUp(this.mInputName);
 				}
 			}
-			else if (this.mUpdateType == 1)
+			else if (this.mUpdateType == UPDATETYPE_AXIS)
 			{
 				// Axis-as-button edges are derived from the previous mIsHeldDown, so mIsHeldDown
 				// must be assigned only after both edges are computed. Example: the axis reads
@@ -1933,56 +1933,56 @@ public class cInputManagerButton : cData
 				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
 				this.mIsHeldDown = isDown;
 			}
-			else if (this.mUpdateType == 2)
+			else if (this.mUpdateType == UPDATETYPE_AXIS_POSITIVE_IS_TRUE)
 			{
-				// Positive-only mode uses a 0.7 literal, the same value as
-				// AXIS_AS_BUTTON_DEADZONE. An axis must exceed it, so exactly 0.7 reads as up.
-				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
+				// Positive-only mode uses AXIS_AS_BUTTON_DEADZONE (0.7) as its threshold. An
+				// axis must exceed it, so exactly 0.7 reads as up.
+				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > AXIS_AS_BUTTON_DEADZONE;
 				this.mIsFreshPress = (isDown && !this.mIsHeldDown);
 				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
 				this.mIsHeldDown = isDown;
 			}
-			else if (this.mUpdateType == 3)
+			else if (this.mUpdateType == UPDATETYPE_AXIS_NEGATIVE_IS_TRUE)
 			{
 				// Negative-only mode uses the mirrored threshold. The axis must be strictly below
 				// -0.7.
-				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
+				bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -AXIS_AS_BUTTON_DEADZONE;
 				this.mIsFreshPress = (isDown && !this.mIsHeldDown);
 				this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
 				this.mIsHeldDown = isDown;
 			}
-			else if (this.mUpdateType == 4)
+			else if (this.mUpdateType == UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE)
 			{
 				// When the linked manager's GUI navigation is inactive, none of the state fields
 				// are written. They keep whatever they held last frame, including a fresh-press
 				// flag. A null manager always takes the update.
 				if (this.mLinkedInputManager == null || this.mLinkedInputManager.mJoypadWrapper.guiNav_IsActive())
 				{
-					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > 0.7f;
+					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) > AXIS_AS_BUTTON_DEADZONE;
 					this.mIsFreshPress = (isDown && !this.mIsHeldDown);
 					this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
 					this.mIsHeldDown = isDown;
 				}
 			}
-			else if (this.mUpdateType == 5)
+			else if (this.mUpdateType == UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE)
 			{
 				// This is the same gating as the positive variant. With navigation inactive, the
 				// previous frame's values persist unchanged.
 				if (this.mLinkedInputManager == null || this.mLinkedInputManager.mJoypadWrapper.guiNav_IsActive())
 				{
-					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -0.7f;
+					bool isDown = !string.IsNullOrEmpty(this.mInputName) && Input.GetAxis(this.mInputName) < -AXIS_AS_BUTTON_DEADZONE;
 					this.mIsFreshPress = (isDown && !this.mIsHeldDown);
 					this.mIsFreshRelease = (!isDown && this.mIsHeldDown);
 					this.mIsHeldDown = isDown;
 				}
 			}
-			else if (this.mUpdateType == 6)
+			else if (this.mUpdateType == UPDATETYPE_HARDCODED_JOYPADKEY)
 			{
 				// A joypad or key index outside the mapped ranges leaves all three fields as they
 				// were.
 				this.getHardcodedJoypadBools();
 			}
-			else if (this.mUpdateType == 100)
+			else if (this.mUpdateType == UPDATETYPE_INACTIVE)
 			{
 				this.mIsFreshPress = false;
 				this.mIsHeldDown = false;
@@ -2134,8 +2134,8 @@ public class cInputManagerButton : cData
 	public const int JOYPADCORE_BUTTON_14 = 14;
 
 	/// <summary>
-	/// The axis branches use the 0.7 literal directly, so changing this constant does not change
-	/// their threshold.
+	/// The threshold of the one-direction axis modes (2 to 5), mirrored for the negative ones. The
+	/// plain axis mode (1) uses its own 0.2 threshold on the magnitude.
 	/// </summary>
 	public const float AXIS_AS_BUTTON_DEADZONE = 0.7f;
 
