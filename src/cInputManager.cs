@@ -245,9 +245,9 @@ public class cInputManager
 			if (
 				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount != null )
 				 &&
-				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != 3 )
+				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != cEntityExtension_Mount.MOUNTSTATE_ACTIVE )
 				 &&
-				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != 0 )
+				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != cEntityExtension_Mount.MOUNTSTATE_INACTIVE )
 			     )
 			{
 				return false;
@@ -263,7 +263,7 @@ public class cInputManager
 		}
 		if ( mLinkedPlayer.mCurrentlyControllingEntity != null )
 		{
-			if ( ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Automove != null ) && ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Automove.mType != 1 ) )
+			if ( ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Automove != null ) && ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Automove.mType != cEntityExtension_Automove.TYPE_LEAP ) )
 			{
 				return false;
 			}
@@ -274,9 +274,9 @@ public class cInputManager
 			if (
 				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount != null )
 				 &&
-				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != 3 )
+				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != cEntityExtension_Mount.MOUNTSTATE_ACTIVE )
 				 &&
-				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != 0 )
+				 ( mLinkedPlayer.mCurrentlyControllingEntity.mExtension_Mount.mState != cEntityExtension_Mount.MOUNTSTATE_INACTIVE )
 			     )
 			{
 				// mount is doing weird stuff?
@@ -1917,7 +1917,7 @@ public class cInputManager
 		}
 		
 		bool editor = cUtil.isEditor();
-		if ( ( !cDialogueManager.mChoice_IsActive ) || ( cWindow_Dialogue.mSpecificClassInstance.mCurrentState == 3 ) ) // can continue button mash as long as is NOT in choice prompt mode
+		if ( ( !cDialogueManager.mChoice_IsActive ) || ( cWindow_Dialogue.mSpecificClassInstance.mCurrentState == cWindow_Dialogue.STATE_SHOWING_PLAYINGTEXT ) ) // can continue button mash as long as is NOT in choice prompt mode
 		{
 			if ( mTouch != null )
 			{
