@@ -539,12 +539,12 @@ public class cJoypadWrapper
 
 	private void guiNav_UpdateCursorSmoothTransition()
 	{
-		Vector2 vector = mGUINav_GameObject.transform.position;
+		Vector2 cursorPosition = mGUINav_GameObject.transform.position;
 		// SmoothDamp with a 0.08 s smooth time; the velocities are zeroed whenever the cursor is
 		// shown so an earlier glide does not carry over.
-		vector.x = Mathf.SmoothDamp(vector.x, mGUINav_CurrentPosition.x, ref mGUINav_VelocityX, 0.08f);
-		vector.y = Mathf.SmoothDamp(vector.y, mGUINav_CurrentPosition.y, ref mGUINav_VelocityY, 0.08f);
-		mGUINav_GameObject.transform.position = vector;
+		cursorPosition.x = Mathf.SmoothDamp(cursorPosition.x, mGUINav_CurrentPosition.x, ref mGUINav_VelocityX, 0.08f);
+		cursorPosition.y = Mathf.SmoothDamp(cursorPosition.y, mGUINav_CurrentPosition.y, ref mGUINav_VelocityY, 0.08f);
+		mGUINav_GameObject.transform.position = cursorPosition;
 	}
 
 	public void hotbar_HandleClicked(int hotbarSlotIndexIn, bool L2 = false, bool R2 = false)
@@ -594,10 +594,10 @@ public class cJoypadWrapper
 	public void sceneChange_ResyncFromSceneChange()
 	{
 		init_EnsureJoypadCursorInit();
-		GameObject gameObject = GameObject.Find("JoypadCursorContainer");
-		if ((bool)gameObject)
+		GameObject cursorContainer = GameObject.Find("JoypadCursorContainer");
+		if ((bool)cursorContainer)
 		{
-			mGUINav_GameObject.transform.SetParent(gameObject.transform);
+			mGUINav_GameObject.transform.SetParent(cursorContainer.transform);
 			// The cursor image is enlarged 7.5 times outside the main menu, scaled from the size
 			// saved at first spawn so repeated scene changes do not compound.
 			mGUINav_Image.transform.localScale = (cCore.isInMainMenu() ? mJoypadCursorOrigScaleImage : (mJoypadCursorOrigScaleImage * 7.5f));
