@@ -362,9 +362,9 @@ public class cJoypadWrapper
 		mGUINav_CurrentWindow = null;
 		for (int i = 0; i < cGUIManager.mWindowContainer_Total; i++)
 		{
-			// The bool cast uses Unity's destroyed-object check, so slots holding destroyed
+			// The null test uses Unity's destroyed-object check, so slots holding destroyed
 			// windows are skipped. Windows of other players are also skipped.
-			if ((bool)cGUIManager.mWindowContainer[i] && cGUIManager.mWindowContainer[i].mIsActive && cGUIManager.mWindowContainer[i].mExtension_Joypad != null && cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedInputManager.mLinkedPlayer)
+			if (cGUIManager.mWindowContainer[i] != null && cGUIManager.mWindowContainer[i].mIsActive && cGUIManager.mWindowContainer[i].mExtension_Joypad != null && cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedInputManager.mLinkedPlayer)
 			{
 				mGUINav_CurrentWindow = cGUIManager.mWindowContainer[i];
 				return true;
@@ -595,7 +595,7 @@ public class cJoypadWrapper
 	{
 		init_EnsureJoypadCursorInit();
 		GameObject cursorContainer = GameObject.Find("JoypadCursorContainer");
-		if ((bool)cursorContainer)
+		if (cursorContainer != null)
 		{
 			mGUINav_GameObject.transform.SetParent(cursorContainer.transform);
 			// The cursor image is enlarged 7.5 times outside the main menu, scaled from the size
