@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public class cWindow_Message : cWindow
 {
@@ -109,51 +108,51 @@ public class cWindow_Message : cWindow
 		mButton_Yes = button_CreateFromUIImageTransform(base.transform.Find("buttonSubmit"), null, 0, 3);
 		mButton_OK = button_CreateFromUIImageTransform(base.transform.Find("buttonOK"), null, 0, 3);
 		Transform child = base.transform.Find("imageContext");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
-			mImage_Context = ((Component)child).GetComponent<Image>();
+			mImage_Context = child.GetComponent<Image>();
 		}
 		child = base.transform.Find("stringInputField");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
 			mButton_StringInput = button_CreateFromUIImageTransform(child, null, 0, 1);
 		}
 		child = base.transform.Find("imgNamebar/text");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
-			mTMP_Title = ((Component)child).GetComponent<TextMeshProUGUI>();
+			mTMP_Title = child.GetComponent<TextMeshProUGUI>();
 		}
 		child = base.transform.Find("text_Normal");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
-			mTMP_Context = ((Component)child).GetComponent<TextMeshProUGUI>();
+			mTMP_Context = child.GetComponent<TextMeshProUGUI>();
 		}
 		child = base.transform.Find("text_TalkingAboutItem");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
-			mTMP_Context_TalkingAboutItem = ((Component)child).GetComponent<TextMeshProUGUI>();
+			mTMP_Context_TalkingAboutItem = child.GetComponent<TextMeshProUGUI>();
 		}
 		child = base.transform.Find("console_xbo");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
-			mXboxOneWidget = ((Component)child).gameObject;
+			mXboxOneWidget = child.gameObject;
 			mXboxOneWidget.SetActive(value: false);
 			if (cUtil.isXboxOne())
 			{
 				child = mXboxOneWidget.transform.Find("profile");
-				if ((Object)(object)child != (Object)null)
+				if (child != null)
 				{
-					((Component)child).GetComponent<Image>().sprite = cPlatform.mSprite_Button_Triangle;
+					child.GetComponent<Image>().sprite = cPlatform.mSprite_Button_Triangle;
 				}
 				child = mXboxOneWidget.transform.Find("mainmenu");
-				if ((Object)(object)child != (Object)null)
+				if (child != null)
 				{
-					((Component)child).GetComponent<Image>().sprite = cPlatform.mSprite_Button_Cross;
+					child.GetComponent<Image>().sprite = cPlatform.mSprite_Button_Cross;
 				}
 			}
 		}
 		child = base.transform.Find("buttonItemContainer");
-		if ((Object)(object)child != (Object)null)
+		if (child != null)
 		{
 			mButton_InvSlot = new cGUIButton_InvSlot[child.childCount];
 			mItemReceivedNotification_Items = new cItem[child.childCount];
@@ -162,7 +161,7 @@ public class cWindow_Message : cWindow
 				mButton_InvSlot[i] = button_CreateFromUIImageTransform_AsInvSlot(child.GetChild(i), null, 1);
 			}
 		}
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			// If a keyboard is assigned, the scene is expected to have a stringInputField child.
 			mOnScreenKeyboardModule.fullyInit(this, mButton_StringInput.mTMP);
@@ -176,7 +175,7 @@ public class cWindow_Message : cWindow
 	/// </summary>
 	public static bool isWaiting_OrWaitingForXBOXOneSpecial()
 	{
-		if ((Object)(object)mSpecificClassInstance != (Object)null)
+		if (mSpecificClassInstance != null)
 		{
 			if (mSpecificClassInstance.mIsActive)
 			{
@@ -193,7 +192,7 @@ public class cWindow_Message : cWindow
 
 	public static bool isOnXBOXOneSpecial()
 	{
-		if ((Object)(object)mSpecificClassInstance != (Object)null)
+		if (mSpecificClassInstance != null)
 		{
 			if (mSpecificClassInstance.mIsActive)
 			{
@@ -210,7 +209,7 @@ public class cWindow_Message : cWindow
 	/// </summary>
 	public void setProgressBar(float val, float max, bool immediate = false)
 	{
-		if ((Object)(object)mProgressBarWAIT == (Object)null)
+		if (mProgressBarWAIT == null)
 		{
 			return;
 		}
@@ -224,7 +223,7 @@ public class cWindow_Message : cWindow
 
 	public void setProgressBar_Speed(float linearSpeedIn)
 	{
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.mPercChanger.mSpeed = linearSpeedIn;
 		}
@@ -259,28 +258,28 @@ public class cWindow_Message : cWindow
 	/// </summary>
 	private void setText(ref string stringIn, bool itemBasedText = false)
 	{
-		if (itemBasedText && (Object)(object)mTMP_Context_TalkingAboutItem != (Object)null)
+		if (itemBasedText && mTMP_Context_TalkingAboutItem != null)
 		{
-			if ((Object)(object)mText_Context != (Object)null)
+			if (mText_Context != null)
 			{
 				mText_Context.text = "";
 			}
-			if ((Object)(object)mTMP_Context != (Object)null)
+			if (mTMP_Context != null)
 			{
 				mTMP_Context.text = "";
 			}
 			mTMP_Context_TalkingAboutItem.text = stringIn;
 			return;
 		}
-		if ((Object)(object)mText_Context != (Object)null)
+		if (mText_Context != null)
 		{
 			mText_Context.text = stringIn;
 		}
-		if ((Object)(object)mTMP_Context != (Object)null)
+		if (mTMP_Context != null)
 		{
 			mTMP_Context.text = stringIn;
 		}
-		if ((Object)(object)mTMP_Context_TalkingAboutItem != (Object)null)
+		if (mTMP_Context_TalkingAboutItem != null)
 		{
 			mTMP_Context_TalkingAboutItem.text = "";
 		}
@@ -288,7 +287,7 @@ public class cWindow_Message : cWindow
 
 	private void setTitle(ref string stringIn)
 	{
-		if ((Object)(object)mTMP_Title != (Object)null)
+		if (mTMP_Title != null)
 		{
 			mTMP_Title.text = stringIn;
 		}
@@ -326,7 +325,7 @@ public class cWindow_Message : cWindow
 
 	private void OnDestroy()
 	{
-		if ((Object)(object)mSpecificClassInstance == (Object)(object)this)
+		if (mSpecificClassInstance == this)
 		{
 			mSpecificClassInstance = null;
 		}
@@ -340,7 +339,7 @@ public class cWindow_Message : cWindow
 	{
 		if (mWindowMessageEntry_Current != null)
 		{
-			if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+			if (mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 			{
 				mOnScreenKeyboardModule.setActive(valIn: false);
 			}
@@ -435,9 +434,9 @@ public class cWindow_Message : cWindow
 		mType = 1;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = (Object)(object)spriteIn != (Object)null;
+			mImage_Context.enabled = spriteIn != null;
 			mImage_Context.sprite = spriteIn;
 		}
 		mAction_Yes = actionOnYesPressedIn;
@@ -456,15 +455,15 @@ public class cWindow_Message : cWindow
 			mButton_No.setActive(valIn: true);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(value: false);
 		}
-		if ((Object)(object)mXboxOneWidget != (Object)null)
+		if (mXboxOneWidget != null)
 		{
 			mXboxOneWidget.SetActive(value: false);
 		}
@@ -472,11 +471,11 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(allowStringInput);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: false);
 		}
@@ -488,7 +487,7 @@ public class cWindow_Message : cWindow
 		// The window is activated before the keyboard is set up, so the keyboard and its joypad
 		// focus are set on a visible window.
 		setActive(valIn: true, notifyJoypad: true);
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null && allowStringInput)
+		if (mOnScreenKeyboardModule != null && allowStringInput)
 		{
 			mOnScreenKeyboardModule.setAboutToUse(stringInput_StartingString, stringInputType, stringInputMaxChars);
 			mOnScreenKeyboardModule.setActive(valIn: true);
@@ -499,7 +498,7 @@ public class cWindow_Message : cWindow
 		}
 		else
 		{
-			if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+			if (mOnScreenKeyboardModule != null)
 			{
 				mOnScreenKeyboardModule.setActive(valIn: false);
 			}
@@ -529,9 +528,9 @@ public class cWindow_Message : cWindow
 		{
 			cAudioSFX.play(m_SFX_OnItemGot, 1f, null, null);
 		}
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = (Object)(object)spriteIn != (Object)null;
+			mImage_Context.enabled = spriteIn != null;
 			mImage_Context.sprite = spriteIn;
 		}
 		mAction_Yes = actionOnYesPressedIn;
@@ -555,15 +554,15 @@ public class cWindow_Message : cWindow
 		{
 			mButton_No.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(value: false);
 		}
-		if ((Object)(object)mXboxOneWidget != (Object)null)
+		if (mXboxOneWidget != null)
 		{
 			mXboxOneWidget.SetActive(value: false);
 		}
@@ -571,15 +570,15 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(valIn: false);
 		}
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: false);
 		}
@@ -600,9 +599,9 @@ public class cWindow_Message : cWindow
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn, itemArrayIn != null);
 		setItemButtons(itemTotalIn, itemArrayIn);
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = (Object)(object)spriteIn != (Object)null;
+			mImage_Context.enabled = spriteIn != null;
 			mImage_Context.sprite = spriteIn;
 		}
 		mAction_Yes = null;
@@ -623,15 +622,15 @@ public class cWindow_Message : cWindow
 		{
 			mButton_No.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(useProgressBar);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(useProgressBar);
 		}
-		if ((Object)(object)mXboxOneWidget != (Object)null)
+		if (mXboxOneWidget != null)
 		{
 			mXboxOneWidget.SetActive(value: false);
 		}
@@ -639,15 +638,15 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(valIn: false);
 		}
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: false);
 		}
@@ -673,13 +672,13 @@ public class cWindow_Message : cWindow
 		setText(ref descriptionIn);
 		// mCurrentText is not updated here, so setActiveFalseIfCurrentTextIs cannot match this
 		// screen.
-		if ((Object)(object)mText_Context != (Object)null)
+		if (mText_Context != null)
 		{
 			mText_Context.text = descriptionIn;
 		}
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = false;
+			mImage_Context.enabled = false;
 		}
 		mAction_Yes = null;
 		mAction_No = null;
@@ -695,11 +694,11 @@ public class cWindow_Message : cWindow
 		{
 			mButton_No.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(value: false);
 		}
@@ -707,15 +706,15 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(valIn: false);
 		}
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: false);
 		}
@@ -734,9 +733,9 @@ public class cWindow_Message : cWindow
 		mType = 4;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = false;
+			mImage_Context.enabled = false;
 		}
 		mAction_Yes = null;
 		mAction_No = null;
@@ -757,15 +756,15 @@ public class cWindow_Message : cWindow
 			mButton_No.setActive(valIn: false);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(value: false);
 		}
-		if ((Object)(object)mXboxOneWidget != (Object)null)
+		if (mXboxOneWidget != null)
 		{
 			mXboxOneWidget.SetActive(value: false);
 		}
@@ -773,11 +772,11 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(valIn: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: true);
 		}
@@ -791,7 +790,7 @@ public class cWindow_Message : cWindow
 			setTitle(ref titleIn);
 		}
 		setActive(valIn: true, notifyJoypad: true);
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
@@ -807,9 +806,9 @@ public class cWindow_Message : cWindow
 		mType = 5;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
-		if ((Object)(object)mImage_Context != (Object)null)
+		if (mImage_Context != null)
 		{
-			((Behaviour)mImage_Context).enabled = false;
+			mImage_Context.enabled = false;
 		}
 		mAction_Yes = null;
 		mAction_No = null;
@@ -828,15 +827,15 @@ public class cWindow_Message : cWindow
 			mButton_No.setActive(valIn: false);
 			mButton_No.setText(ref cLanguage.GUI_MESSAGE_YES_NO_NOBUTTONTITLE);
 		}
-		if ((Object)(object)mProgressBarWAIT != (Object)null)
+		if (mProgressBarWAIT != null)
 		{
 			mProgressBarWAIT.setActive(valIn: false);
 		}
-		if ((Object)(object)mProgressBarWAIT_ShadowAndExtras != (Object)null)
+		if (mProgressBarWAIT_ShadowAndExtras != null)
 		{
 			mProgressBarWAIT_ShadowAndExtras.SetActive(value: false);
 		}
-		if ((Object)(object)mXboxOneWidget != (Object)null)
+		if (mXboxOneWidget != null)
 		{
 			mXboxOneWidget.SetActive(value: false);
 		}
@@ -844,11 +843,11 @@ public class cWindow_Message : cWindow
 		{
 			mButton_StringInput.setActive(valIn: false);
 		}
-		if ((Object)(object)mItemIdentify_GameObject != (Object)null)
+		if (mItemIdentify_GameObject != null)
 		{
 			mItemIdentify_GameObject.SetActive(value: false);
 		}
-		if ((Object)(object)mItemEnchant_GameObject != (Object)null)
+		if (mItemEnchant_GameObject != null)
 		{
 			mItemEnchant_GameObject.SetActive(value: true);
 		}
@@ -861,7 +860,7 @@ public class cWindow_Message : cWindow
 			setTitle(ref titleIn);
 		}
 		setActive(valIn: true, notifyJoypad: true);
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
@@ -1146,7 +1145,7 @@ public class cWindow_Message : cWindow
 	{
 		if (p != null)
 		{
-			if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+			if (mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 			{
 				// If the keyboard has no default key, focus falls back to Yes.
 				cGUIButton keyboardButton = mOnScreenKeyboardModule.joypad_GetDefaultButtonFromJoypadComeIntoScope();
@@ -1170,7 +1169,7 @@ public class cWindow_Message : cWindow
 	{
 		if (forceFromJoypadReEnterGame)
 		{
-			if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+			if (mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 			{
 				cGUIButton keyboardButton = mOnScreenKeyboardModule.joypad_GetDefaultButtonFromJoypadComeIntoScope();
 				if (keyboardButton == null)
@@ -1197,7 +1196,7 @@ public class cWindow_Message : cWindow
 		}
 		// Without a keyboard, Yes and No only link to each other. With a keyboard, up and down
 		// also lead into the keys.
-		if ((Object)(object)mOnScreenKeyboardModule == (Object)null)
+		if (mOnScreenKeyboardModule == null)
 		{
 			mButton_No.joypad_CreateExtension(0.8f, 0.6f).setL(mButton_Yes, mButton_OK).setR(mButton_Yes, mButton_OK);
 			mButton_Yes.joypad_CreateExtension(0.8f, 0.6f).setL(mButton_No).setR(mButton_No);
@@ -1226,7 +1225,7 @@ public class cWindow_Message : cWindow
 
 	public void syncKeySprites(cPlayer p = null)
 	{
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.syncKeySprites(p);
 		}
@@ -1242,13 +1241,13 @@ public class cWindow_Message : cWindow
 	{
 		// L1 and R1 move the keyboard cursor. This is only checked while the keyboard is open, and
 		// it comes before the button checks.
-		if (clickInfoIn.mJoypad_L1 && (Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+		if (clickInfoIn.mJoypad_L1 && mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 		{
 			mOnScreenKeyboardModule.modify_CursorPosition(-1);
 			mOnScreenKeyboardModule.setButtonAlphaFromKeypress(mOnScreenKeyboardModule.mButton_ArrowL);
 			return true;
 		}
-		if (clickInfoIn.mJoypad_R1 && (Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+		if (clickInfoIn.mJoypad_R1 && mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 		{
 			mOnScreenKeyboardModule.modify_CursorPosition(1);
 			mOnScreenKeyboardModule.setButtonAlphaFromKeypress(mOnScreenKeyboardModule.mButton_ArrowR);
@@ -1264,7 +1263,7 @@ public class cWindow_Message : cWindow
 			sfx_PlayGenericBack();
 			cEntity sourceEntity = ((mWindowMessageEntry_Current != null) ? mWindowMessageEntry_Current.getSourceEntity() : null);
 			cItem sourceItem = ((mWindowMessageEntry_Current != null) ? mWindowMessageEntry_Current.mSourceItem : null);
-			if ((Object)(object)sourceEntity == (Object)null)
+			if (sourceEntity == null)
 			{
 				sourceEntity = ((mLinkedPlayer != null) ? mLinkedPlayer.mCurrentlyControllingEntity : null);
 			}
@@ -1275,12 +1274,12 @@ public class cWindow_Message : cWindow
 			cActionManager.processAction(actionNo, sourceEntity, mLinkedPlayer, null, 1f, sourceEntity, sourceItem);
 			return true;
 		}
-		if (bIn == mButton_Yes || bIn == mButton_OK || ((Object)(object)mOnScreenKeyboardModule != (Object)null && bIn == mOnScreenKeyboardModule.mButton_Submit))
+		if (bIn == mButton_Yes || bIn == mButton_OK || (mOnScreenKeyboardModule != null && bIn == mOnScreenKeyboardModule.mButton_Submit))
 		{
 			button_OKClicked();
 			return true;
 		}
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.button_HandleClick(bIn, clickInfoIn))
+		if (mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.button_HandleClick(bIn, clickInfoIn))
 		{
 			return true;
 		}
@@ -1289,7 +1288,7 @@ public class cWindow_Message : cWindow
 
 	public void button_OKClicked()
 	{
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+		if (mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 		{
 			mOnScreenKeyboardModule.setActive(valIn: false);
 		}
@@ -1297,7 +1296,7 @@ public class cWindow_Message : cWindow
 		// closeCurrentAndGetNext.
 		cEntity sourceEntity = ((mWindowMessageEntry_Current != null) ? mWindowMessageEntry_Current.getSourceEntity() : null);
 		cItem sourceItem = ((mWindowMessageEntry_Current != null) ? mWindowMessageEntry_Current.mSourceItem : null);
-		if ((Object)(object)sourceEntity == (Object)null)
+		if (sourceEntity == null)
 		{
 			sourceEntity = ((mLinkedPlayer != null) ? mLinkedPlayer.mCurrentlyControllingEntity : null);
 		}
@@ -1312,7 +1311,7 @@ public class cWindow_Message : cWindow
 	{
 		// While the keyboard is open, the joypad back button acts as backspace instead of closing
 		// the window.
-		if (clickInfoIn.mJoypad != null && (Object)(object)mOnScreenKeyboardModule != (Object)null && mOnScreenKeyboardModule.isActive())
+		if (clickInfoIn.mJoypad != null && mOnScreenKeyboardModule != null && mOnScreenKeyboardModule.isActive())
 		{
 			mOnScreenKeyboardModule.modify_Backspace();
 			mOnScreenKeyboardModule.setButtonAlphaFromKeypress(mOnScreenKeyboardModule.mButton_Backspace);
@@ -1321,7 +1320,7 @@ public class cWindow_Message : cWindow
 
 	public override void updateManual2()
 	{
-		if ((Object)(object)mOnScreenKeyboardModule != (Object)null)
+		if (mOnScreenKeyboardModule != null)
 		{
 			mOnScreenKeyboardModule.updateManual();
 		}
