@@ -403,7 +403,7 @@ public class cWindow_Message : cWindow
 				mButton_InvSlot[j].setActive(valIn: true);
 				mButton_InvSlot[j].mLinkedItem = itemArrayIn[j];
 				mButton_InvSlot[j].setFromItem(itemArrayIn[j], null, true);
-				mButton_InvSlot[j].mRectTransform.localPosition = new Vector2(startX + (float)j * slotSpacing, mButton_InvSlot[j].mRectTransform.localPosition.y);
+				mButton_InvSlot[j].mRectTransform.localPosition = new Vector2(startX + j * slotSpacing, mButton_InvSlot[j].mRectTransform.localPosition.y);
 			}
 			else
 			{
