@@ -179,9 +179,9 @@ public class cWindow_Message : cWindow
 		{
 			if (mSpecificClassInstance.mIsActive)
 			{
-				if (mSpecificClassInstance.mType != 3)
+				if (mSpecificClassInstance.mType != TYPE_WAIT)
 				{
-					return mSpecificClassInstance.mType == 6;
+					return mSpecificClassInstance.mType == TYPE_XBOXONESPECIAL;
 				}
 				return true;
 			}
@@ -196,7 +196,7 @@ public class cWindow_Message : cWindow
 		{
 			if (mSpecificClassInstance.mIsActive)
 			{
-				return mSpecificClassInstance.mType == 6;
+				return mSpecificClassInstance.mType == TYPE_XBOXONESPECIAL;
 			}
 			return false;
 		}
@@ -247,7 +247,7 @@ public class cWindow_Message : cWindow
 	{
 		if (mIsActive)
 		{
-			return mType == 6;
+			return mType == TYPE_XBOXONESPECIAL;
 		}
 		return false;
 	}
@@ -431,7 +431,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 1;
+		mType = TYPE_YESNO;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
 		if (mImage_Context != null)
@@ -518,7 +518,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 2;
+		mType = TYPE_OK;
 		mCurrentText = descriptionIn;
 		// The item-text layout is used whenever an item array is given, even if it is empty.
 		setText(ref descriptionIn, itemArrayIn != null);
@@ -595,7 +595,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 3;
+		mType = TYPE_WAIT;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn, itemArrayIn != null);
 		setItemButtons(itemTotalIn, itemArrayIn);
@@ -668,7 +668,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 6;
+		mType = TYPE_XBOXONESPECIAL;
 		setText(ref descriptionIn);
 		// mCurrentText is not updated here, so setActiveFalseIfCurrentTextIs cannot match this
 		// screen.
@@ -730,7 +730,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 4;
+		mType = TYPE_SPECIAL_IDENTIFYITEM;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
 		if (mImage_Context != null)
@@ -803,7 +803,7 @@ public class cWindow_Message : cWindow
 		setPlayer(p);
 		resolveLinkedPlayer_WarnIfError();
 		fullyInit();
-		mType = 5;
+		mType = TYPE_SPECIAL_ENCHANTITEM;
 		mCurrentText = descriptionIn;
 		setText(ref descriptionIn);
 		if (mImage_Context != null)
@@ -1254,7 +1254,7 @@ public class cWindow_Message : cWindow
 			return true;
 		}
 		// On the type 6 screen a submit press is swallowed, so it cannot reach the buttons.
-		if (mType == 6 && clickInfoIn.mJoypad_Submit)
+		if (mType == TYPE_XBOXONESPECIAL && clickInfoIn.mJoypad_Submit)
 		{
 			return true;
 		}
