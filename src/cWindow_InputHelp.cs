@@ -126,33 +126,33 @@ public class cWindow_InputHelp : cWindow
 
 	private void context_Update()
 	{
-		cWindow_InputHelp.inputContext inputContext = cWindow_InputHelp.inputContext.none;
-		bool flag = false;
+		cWindow_InputHelp.inputContext context = cWindow_InputHelp.inputContext.none;
+		bool minimapActive = false;
 		if (this.mLinkedPlayer != null && !cCore.isInMainMenu() && cCore.isInGame())
 		{
 			if (cWindow_Cutscene.isWaitingForUserInput())
 			{
-				inputContext = cWindow_InputHelp.inputContext.cutscene_ClickToContinue;
+				context = cWindow_InputHelp.inputContext.cutscene_ClickToContinue;
 			}
 			else if (!cGUIManager.mWindowContainer_AreAnyNonCriticalWindowsOpen && !cGUIManager.mWindowContainer_AreAnyCriticalWindowsOpen && !cWindow_Dialogue.isActive() && !cBattleManager.mIsActive && !cFadeManager.isCurrentlyFadingToBlack() && !(cCore.mAppState_Current == null) && !cCore.mAppState_Current.m_IsWithin1000msOfLoading && cLevelManager.mCurrentLevelData != null && !cLevelManager.mCurrentLevelData.isTopdown())
 			{
 				if (this.mLinkedPlayer.mCurrentlyControllingEntity.isInMount())
 				{
-					inputContext = cWindow_InputHelp.inputContext.FA_InGameIdle_Mount;
-					flag = (cWindow_MinimapNew.mSpecificClassInstance != null && cWindow_MinimapNew.mSpecificClassInstance.mIsActive);
+					context = cWindow_InputHelp.inputContext.FA_InGameIdle_Mount;
+					minimapActive = (cWindow_MinimapNew.mSpecificClassInstance != null && cWindow_MinimapNew.mSpecificClassInstance.mIsActive);
 				}
 				else
 				{
-					inputContext = cWindow_InputHelp.inputContext.FA_InGameIdle;
-					flag = (cWindow_MinimapNew.mSpecificClassInstance != null && cWindow_MinimapNew.mSpecificClassInstance.mIsActive);
+					context = cWindow_InputHelp.inputContext.FA_InGameIdle;
+					minimapActive = (cWindow_MinimapNew.mSpecificClassInstance != null && cWindow_MinimapNew.mSpecificClassInstance.mIsActive);
 				}
 			}
 		}
 		// The panel is rebuilt when the context or minimap state changes, or when the player
 		// switches input method. A negative mCurrentInputType forces the first rebuild.
-		if (inputContext != this.mCurrentInputContext || this.mCurrentInputType < 0 || this.mCurrentInputType != this.mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod || flag != this.mCurrentSubCheck)
+		if (context != this.mCurrentInputContext || this.mCurrentInputType < 0 || this.mCurrentInputType != this.mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod || minimapActive != this.mCurrentSubCheck)
 		{
-			this.context_Set(inputContext, flag);
+			this.context_Set(context, minimapActive);
 		}
 	}
 
