@@ -75,7 +75,7 @@ public class cWindow_InteractionDescription : cWindow
 	public void syncFor2PlayerModeChange(bool isMainPlayer)
 	{
 		this.fullyInit();
-		float num = this.mPositionAnchorX;
+		float previousAnchorX = this.mPositionAnchorX;
 		if (cPlayer.m2PlayerModeActive)
 		{
 			cPlayer otherPlayer = cPlayer.getOtherPlayer(this.mLinkedPlayer);
@@ -95,7 +95,7 @@ public class cWindow_InteractionDescription : cWindow
 			this.mPositionAnchorX = 0.5f;
 		}
 		// Repositions only when the anchor has actually changed.
-		if (num != this.mPositionAnchorX)
+		if (previousAnchorX != this.mPositionAnchorX)
 		{
 			this.windowPosition_Set();
 		}
@@ -105,7 +105,7 @@ public class cWindow_InteractionDescription : cWindow
 	{
 		this.fullyInit();
 		this.syncFor2PlayerModeChange(this.mLinkedPlayer.isMainPlayer());
-		int num = 0;
+		int slotIndex = 0;
 		for (int i = 0; i < textIn.Length; i++)
 		{
 			// Empty strings are skipped without taking a text slot, so the sprite at index i is
@@ -113,19 +113,19 @@ public class cWindow_InteractionDescription : cWindow
 			// prompt plus the toggle.
 			if (!(textIn[i] == ""))
 			{
-				TextMeshProUGUI textIn2 = this.mText[num];
-				string text = textIn[i];
-				this.syncSet(textIn2, ref text, (this.mKeyIcon == null) ? null : this.mKeyIcon[num], keyButtonSpritesIn[i]);
-				num++;
+				TextMeshProUGUI textIn2 = this.mText[slotIndex];
+				string prompt = textIn[i];
+				this.syncSet(textIn2, ref prompt, (this.mKeyIcon == null) ? null : this.mKeyIcon[slotIndex], keyButtonSpritesIn[i]);
+				slotIndex++;
 			}
 		}
 		if (canToggle)
 		{
-			string text2 = cLanguage.INTERACTION_TOGGLE;
-			this.syncSet(this.mText[num], ref text2, this.mKeyIcon[num], this.mLinkedPlayer.mInputManager_Mem.buttonWrapper_GetSprite_InteractionToggle());
-			num++;
+			string toggleText = cLanguage.INTERACTION_TOGGLE;
+			this.syncSet(this.mText[slotIndex], ref toggleText, this.mKeyIcon[slotIndex], this.mLinkedPlayer.mInputManager_Mem.buttonWrapper_GetSprite_InteractionToggle());
+			slotIndex++;
 		}
-		for (int j = num; j < this.mText.Length; j++)
+		for (int j = slotIndex; j < this.mText.Length; j++)
 		{
 			this.mText[j].enabled = false;
 			if (this.mKeyIcon != null)
@@ -137,7 +137,7 @@ public class cWindow_InteractionDescription : cWindow
 		{
 			// Only the background that matches the number of shown lines is enabled. For example,
 			// two lines enable mBackground[1].
-			this.mBackground[k].enabled = (k == num - 1);
+			this.mBackground[k].enabled = (k == slotIndex - 1);
 		}
 	}
 
