@@ -113,9 +113,8 @@ public class cWindow_InteractionDescription : cWindow
 			// prompt plus the toggle.
 			if (!(textIn[i] == ""))
 			{
-				TextMeshProUGUI textIn2 = this.mText[slotIndex];
 				string prompt = textIn[i];
-				this.syncSet(textIn2, ref prompt, (this.mKeyIcon == null) ? null : this.mKeyIcon[slotIndex], keyButtonSpritesIn[i]);
+				this.syncSet(this.mText[slotIndex], ref prompt, (this.mKeyIcon == null) ? null : this.mKeyIcon[slotIndex], keyButtonSpritesIn[i]);
 				slotIndex++;
 			}
 		}
