@@ -230,7 +230,7 @@ public class cWindow_Hotbar : cWindow
 			// Scale is fitted to the aspect ratio against 16:9 and capped at about 1.515. The
 			// extra 0.66 factor is applied when it is used. For example, a 16:9 screen at the
 			// original subscale gives a min of 1, so the scale is 0.66.
-			float wideScreenMult = Mathf.Min((float)cUtil.screen_GetW() / ((float)cUtil.screen_GetH() * 1.77777779f * originalToDesignedMult), 1.51515162f);
+			float wideScreenMult = Mathf.Min(cUtil.screen_GetW() / (cUtil.screen_GetH() * 1.77777779f * originalToDesignedMult), 1.51515162f);
 			// Each player's bar is centred in their half of the screen: 0.25 for the main player,
 			// 0.75 for the other.
 			mPositionAnchorX = 0.25f + ((!isMainPlayer) ? 0.5f : 0f);
