@@ -115,10 +115,10 @@ public class cWindow_MobileSideButtons : cWindow
 		}
 		if (bIn == this.m_Button_Interact)
 		{
-			cInteractionManager cInteractionManager = this.mLinkedPlayer?.getInteractionManager();
-			if (cInteractionManager != null)
+			cInteractionManager interactionManager = this.mLinkedPlayer?.getInteractionManager();
+			if (interactionManager != null)
 			{
-				cInteractionManager.interaction_RequestProcess(false);
+				interactionManager.interaction_RequestProcess(false);
 			}
 			return true;
 		}
@@ -236,8 +236,8 @@ public class cWindow_MobileSideButtons : cWindow
 			{
 				this.m_CanvasFaderMain.requestVisible(false, 1f, 0f);
 				this.SetAllButtonClicksEnabled(true);
-				cInteractionManager cInteractionManager = this.mLinkedPlayer?.getInteractionManager();
-				if (cInteractionManager && cInteractionManager.isActive())
+				cInteractionManager interactionManager = this.mLinkedPlayer?.getInteractionManager();
+				if (interactionManager && interactionManager.isActive())
 				{
 					this.InteractionButton_AnimationShow(true);
 				}
