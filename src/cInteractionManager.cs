@@ -485,8 +485,8 @@ public class cInteractionManager : MonoBehaviour
                 setCurrentInteraction(null, moIn);
                 // The bubble goes to the object's help point when one is set, otherwise to the
                 // object itself.
-                Vector3 mBubbleShouldGoTo = moIn.mTransfrom_InteractionHelpPos ? moIn.mTransfrom_InteractionHelpPos.position : moIn.transform.position;
-                mapInteractionBubble_Show(mBubbleShouldGoTo);
+                Vector3 bubblePosition = moIn.mTransfrom_InteractionHelpPos ? moIn.mTransfrom_InteractionHelpPos.position : moIn.transform.position;
+                mapInteractionBubble_Show(bubblePosition);
             }
         }
 
