@@ -318,9 +318,9 @@ public class cInteractionManager : MonoBehaviour
             cMapObject m = c.gameObject.GetComponent<cMapObject>();
             if (m && m.mMapObjectData != null)
             {
-                // A map object of base type 8 is destroyed on touch while the owner is leaping,
+                // A breakable map object is destroyed on touch while the owner is leaping,
                 // and no interaction is offered for it.
-                if (m.mMapObjectData.mBaseType == 8 && mBelongToEntity.mAI_IsLeaping)
+                if (m.mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE && mBelongToEntity.mAI_IsLeaping)
                 {
                     m.collision_DoMapObjectDeath(mBelongToEntity);
                     return;
@@ -578,9 +578,9 @@ public class cInteractionManager : MonoBehaviour
             }
         }
 
-        // No map interaction while a waypoint override or any automove other than type 1 steers
+        // No map interaction while a waypoint override or any automove other than a leap steers
         // the owner.
-        if (mBelongToEntity.waypoint_HasOverride() || (mBelongToEntity.mExtension_Automove != null && mBelongToEntity.mExtension_Automove.mType != 1))
+        if (mBelongToEntity.waypoint_HasOverride() || (mBelongToEntity.mExtension_Automove != null && mBelongToEntity.mExtension_Automove.mType != cEntityExtension_Automove.TYPE_LEAP))
         {
             return false;
         }
