@@ -53,15 +53,15 @@ public class cHotbarSlot
 
   public void swapWith(cHotbarSlot s)
   {
-    cItem mLinkedItem = this.mLinkedItem;
-    cItemData mLinkedItemData = this.mLinkedItemData;
-    cAbilityData mAbilityData = this.mAbilityData;
+    cItem myItem = this.mLinkedItem;
+    cItemData myItemData = this.mLinkedItemData;
+    cAbilityData myAbilityData = this.mAbilityData;
     this.mLinkedItem = s.mLinkedItem;
     this.mLinkedItemData = s.mLinkedItemData;
     this.mAbilityData = s.mAbilityData;
-    s.mLinkedItem = mLinkedItem;
-    s.mLinkedItemData = mLinkedItemData;
-    s.mAbilityData = mAbilityData;
+    s.mLinkedItem = myItem;
+    s.mLinkedItemData = myItemData;
+    s.mAbilityData = myAbilityData;
   }
 
   /// <summary>
