@@ -31,7 +31,7 @@ public class cHotbar
     for (int index = 0; index < this.mHotbarSlot.Length; ++index)
     {
       // Compares references, so only slots pointing at this exact item instance are touched.
-      if ((object) this.mHotbarSlot[index].mLinkedItem == (object) itemIn)
+      if (this.mHotbarSlot[index].mLinkedItem == itemIn)
       {
         // A unique item is forgotten outright; otherwise the slot falls back to the item's type so
         // it keeps its icon.
