@@ -451,9 +451,9 @@ public class cDragAndDropManager
     {
         mCurrentDragPosition = posIn;
 
-        // Only the touch that started this drag can end it. The casts to object force a reference
-        // comparison.
-        if (mIsActive && ((object)mSourceClickInfo.mTouch == (object)touchIn))
+        // Only the touch that started this drag can end it. cTouch has no == of its own, so this
+        // is a reference comparison.
+        if (mIsActive && (mSourceClickInfo.mTouch == touchIn))
         {
             processDrop();
         }
