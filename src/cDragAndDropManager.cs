@@ -407,9 +407,9 @@ public class cDragAndDropManager
             return;
         }
 
-        // This check runs after reset, so an ability with base type 0 clears the old state but
-        // starts no drag.
-        if (abilityIn.mBaseType == 0)
+        // This check runs after reset, so a passive ability clears the old state but starts no
+        // drag.
+        if (abilityIn.mBaseType == DBAbility.BASETYPE_PASSIVE)
         {
             return;
         }
