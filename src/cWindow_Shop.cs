@@ -87,11 +87,11 @@ public class cWindow_Shop : cWindow
 				// throws.
 				Transform trans = transform.Find("shopSlot" + i + "");
 				GameObject go = trans.gameObject;
-				cGUIButtonCollection_ShopSlot sss = new cGUIButtonCollection_ShopSlot(go, this, i);
-				mButton_ShopSlot[i] = sss;
+				cGUIButtonCollection_ShopSlot shopSlot = new cGUIButtonCollection_ShopSlot(go, this, i);
+				mButton_ShopSlot[i] = shopSlot;
                 // The buy button may have no Animator. syncToShop_Sub checks for null before
                 // playing it.
-                mButton_ShopSlot_Animator[i] = sss.mBuyButton.mGameObject.GetComponent<Animator>();
+                mButton_ShopSlot_Animator[i] = shopSlot.mBuyButton.mGameObject.GetComponent<Animator>();
 			}
 
 		}
