@@ -263,7 +263,7 @@ public class cWindow_Shop : cWindow
 			{
 				// Item index is page * slots + slot. For example, page 2, slot 3 with 5 slots
 				// gives item 13. Past the end, the slot is hidden.
-				currItem = (cItem)mCurrentlySyncedShopData.getSafe(mPageSystem.getCurrentPage() * mButton_ShopSlot.Length + i);
+				currItem = mCurrentlySyncedShopData.getSafe(mPageSystem.getCurrentPage() * mButton_ShopSlot.Length + i);
 				if (currItem == null || currItem.mItemData == null)
 				{
 					syncToShop_Sub(pd, mButton_ShopSlot[i], i, null, entityCurrency, false);
