@@ -116,20 +116,20 @@ public class cWindow_PlayerMenu : cWindow
         if(T != null)
         {
             Transform T_ = null;
-            cWindow_PlayerMenu_MainButton PMB = null;
+            cWindow_PlayerMenu_MainButton mainButton = null;
             // There is one slot per child of "mainButtons", and the children's order sets the
             // button order.
             mPlayerMenuButtons = new cWindow_PlayerMenu_MainButton[T.childCount];
             for (int i = 0; i < mPlayerMenuButtons.Length; ++i)
             {
                 T_ = T.GetChild(i);
-                PMB = new cWindow_PlayerMenu_MainButton(i);
-                mPlayerMenuButtons[i] = PMB;
+                mainButton = new cWindow_PlayerMenu_MainButton(i);
+                mPlayerMenuButtons[i] = mainButton;
                 // Each button's label must be on its first child.
-                PMB.mText = T_.GetChild(0).GetComponent<TextMeshProUGUI>();
-                PMB.mButton = button_CreateFromUIImageTransform(T_, null, -1, cWindow.AUDIOTYPE_NONE);
+                mainButton.mText = T_.GetChild(0).GetComponent<TextMeshProUGUI>();
+                mainButton.mButton = button_CreateFromUIImageTransform(T_, null, -1, cWindow.AUDIOTYPE_NONE);
                 // All slots start hidden. sync shows the ones the current page needs.
-                PMB.setActive(false);
+                mainButton.setActive(false);
             }
         }
 
