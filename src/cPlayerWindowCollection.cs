@@ -814,9 +814,9 @@ public class cPlayerWindowCollection : MonoBehaviour
             // through this transform's localScale. Each has its own cap on the widescreen
             // multiplier.
             float originalToDesignedMult_1 = (1.0f / (cGameSettings.GUI_SUBSCALE_ORIGINAL / cGameSettings.GUI_SUBSCALE));
-            float p1_1 = (float)cUtil.screen_GetW() / (float)cUtil.screen_GetH();
-            float wideScreenMult_Designed_1 = Mathf.Min(p1_1 / (cPlayerWindowCollection.SPLITSCREENSCALING_ASPECTRATIO_DESIGNEDFOR * originalToDesignedMult_1), 1.2578616f);
-            float wideScreenMult_Designed_2 = Mathf.Min(p1_1 / (cPlayerWindowCollection.SPLITSCREENSCALING_ASPECTRATIO_DESIGNEDFOR * originalToDesignedMult_1), 1.438849f);
+            float aspectRatio = (float)cUtil.screen_GetW() / (float)cUtil.screen_GetH();
+            float wideScreenMult_Designed_1 = Mathf.Min(aspectRatio / (cPlayerWindowCollection.SPLITSCREENSCALING_ASPECTRATIO_DESIGNEDFOR * originalToDesignedMult_1), 1.2578616f);
+            float wideScreenMult_Designed_2 = Mathf.Min(aspectRatio / (cPlayerWindowCollection.SPLITSCREENSCALING_ASPECTRATIO_DESIGNEDFOR * originalToDesignedMult_1), 1.438849f);
 
             this.mWindow_SmartBoxMain.setScale(SPLITSCREENSCALING_TARGETSIZESMARTBOX * wideScreenMult_Designed_1);
 
