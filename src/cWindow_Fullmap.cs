@@ -391,13 +391,13 @@ public class cWindow_Fullmap : cWindow
         }
         if (this.mButton_Context_Places != null)
         {
-            // Context switch buttons appear only on base type 0 maps and only in the normal or
+            // Context switch buttons appear only on overworld maps and only in the normal or
             // fishing contexts.
-            this.mButton_Context_Places.setActive(cMapManager.mCurrentMapData.mBaseType == 0 && (this.mContext_Requested == CONTEXT_NORMAL || this.mContext_Requested == CONTEXT_FISHINGMAP));
+            this.mButton_Context_Places.setActive(cMapManager.mCurrentMapData.mBaseType == DBMap.BASETYPE_OVERWORLD && (this.mContext_Requested == CONTEXT_NORMAL || this.mContext_Requested == CONTEXT_FISHINGMAP));
         }
         if (this.mButton_Context_Fishing != null)
         {
-            this.mButton_Context_Fishing.setActive(cMapManager.mCurrentMapData.mBaseType == 0 && (this.mContext_Requested == CONTEXT_NORMAL || this.mContext_Requested == CONTEXT_FISHINGMAP));
+            this.mButton_Context_Fishing.setActive(cMapManager.mCurrentMapData.mBaseType == DBMap.BASETYPE_OVERWORLD && (this.mContext_Requested == CONTEXT_NORMAL || this.mContext_Requested == CONTEXT_FISHINGMAP));
         }
         // Runs every sync before placing icons, so icons left from the previous open never linger.
         this.OtherCursors_Reset();
@@ -491,10 +491,10 @@ public class cWindow_Fullmap : cWindow
             }
         }
 
-        // POI types 7 and 8 are never shown, even under the cheat flag. Exclusions are checked
-        // before the cheat as well.
-        if (p.mType == 7 ||
-            p.mType == 8)
+        // Portal and weather-region POIs are never shown, even under the cheat flag. Exclusions
+        // are checked before the cheat as well.
+        if (p.mType == DBPOI.BASETYPE_PORTAL ||
+            p.mType == DBPOI.BASETYPE_WEATHERREGION)
         {
             return false;
         }
@@ -506,8 +506,8 @@ public class cWindow_Fullmap : cWindow
         {
             return false;
         }
-        // Fast travel lists only type 4 POIs, and only once they have been discovered.
-        if (this.mContext_Requested == CONTEXT_FASTTRAVEL && p.mType != 4)
+        // Fast travel lists only fast-travel POIs, and only once they have been discovered.
+        if (this.mContext_Requested == CONTEXT_FASTTRAVEL && p.mType != DBPOI.BASETYPE_FASTTRAVEL)
         {
             return false;
         }
