@@ -55,10 +55,10 @@ public class cWindow_Fullmap : cWindow
     cPOIData mPOI_QuestTarget;
     cPOIData mPOI_QuestOrigin;
 
-    public const int CONTEXT_NORMAL = (int)0;
-    public const int CONTEXT_FASTTRAVEL = (int)1;
-    public const int CONTEXT_FISHINGMAP = (int)2;
-    public const int CONTEXT_QUESTMARKER = (int)3;
+    public const int CONTEXT_NORMAL = 0;
+    public const int CONTEXT_FASTTRAVEL = 1;
+    public const int CONTEXT_FISHINGMAP = 2;
+    public const int CONTEXT_QUESTMARKER = 3;
 
     [NonSerialized]
     public int mContext_Requested;
