@@ -274,14 +274,14 @@ public class cWindow_Battle : cWindow
         }
         else
         {
-            cMissleSpawner[] array = isSubMenuOffensive ? charNewData.mBattle_Offensive : charNewData.mBattle_Defensive;
+            cMissleSpawner[] spawners = isSubMenuOffensive ? charNewData.mBattle_Offensive : charNewData.mBattle_Defensive;
            
-            for (int i = array.Length-1; i >=0; i--)
+            for (int i = spawners.Length-1; i >=0; i--)
             {
                
-                if (array[i] != null && !array[i].lock_IsLocked())
+                if (spawners[i] != null && !spawners[i].lock_IsLocked())
                 {
-                    mMissleSpawner_Construct[mMissleSpawner_Construct_Total] = array[i];
+                    mMissleSpawner_Construct[mMissleSpawner_Construct_Total] = spawners[i];
                     mMissleSpawner_Construct_Total++;
                 }
             }
@@ -506,56 +506,56 @@ public class cWindow_Battle : cWindow
     /// takes spawner i. An empty sub-menu still shows button 0 with a placeholder and no spawner,
     /// so clicking it gives the no-items or no-skills message.
     /// </summary>
-    void sync_ViewButtons_Generic(cWindow_Battle_ActionButton[] array, bool useStringConstruct, bool useMissleSpawnerConstruct,  bool show, bool immediately, cWindow_Battle_ActionButton except = null)
+    void sync_ViewButtons_Generic(cWindow_Battle_ActionButton[] buttons, bool useStringConstruct, bool useMissleSpawnerConstruct,  bool show, bool immediately, cWindow_Battle_ActionButton except = null)
     {
         bool isusableItemsMenu = IsSubMenu(cScriptableAction_Battle.actionType.main_Items);
         cInventory inv = cPlayer.getMainPlayer().mCurrentlyControllingEntity.mInventory;
         
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            if (array[i] != except)
+            if (buttons[i] != except)
             {
                 if (useMissleSpawnerConstruct && show)
                 {
-                    cMissleSpawner ms = sync_Text_SubButtons_GetMissleSpawnerFromIndex(i, array.Length);
+                    cMissleSpawner ms = sync_Text_SubButtons_GetMissleSpawnerFromIndex(i, buttons.Length);
                     if (ms != null)
                     {
-                        array[i].mButton.mFader.requestFromBool(true, immediately, 1f, 0f);
-                        array[i].mButton.mClickEnabled = true;
+                        buttons[i].mButton.mFader.requestFromBool(true, immediately, 1f, 0f);
+                        buttons[i].mButton.mClickEnabled = true;
 
-                        if (array[i].mButton.mExtension_Joypad != null)
+                        if (buttons[i].mButton.mExtension_Joypad != null)
                         {
-                            array[i].mButton.mExtension_Joypad.mGUINavEnabled = true;
+                            buttons[i].mButton.mExtension_Joypad.mGUINavEnabled = true;
                         }
 
                         if (isusableItemsMenu)
-                            array[i].mButton.mTMP.text = ms.getNameAndColorForBattleWindow(mCurrentlySyncedEntityType) + " x" + cUtil.longToFormattedString(inv.getQuantity(ms.m_LinkedItemData_ForBattle));
+                            buttons[i].mButton.mTMP.text = ms.getNameAndColorForBattleWindow(mCurrentlySyncedEntityType) + " x" + cUtil.longToFormattedString(inv.getQuantity(ms.m_LinkedItemData_ForBattle));
                         else
-                            array[i].mButton.mTMP.text = ms.getNameAndColorForBattleWindow(mCurrentlySyncedEntityType);
+                            buttons[i].mButton.mTMP.text = ms.getNameAndColorForBattleWindow(mCurrentlySyncedEntityType);
                         
-                        array[i].mScriptableAction_Battle.mLinkedMissleSpawner = ms;
+                        buttons[i].mScriptableAction_Battle.mLinkedMissleSpawner = ms;
                     }
                     else
                     {
                         if (i == 0)
                         {
-                            array[i].mButton.mFader.requestFromBool(true, immediately, 1f, 0f);
-                            array[i].mButton.mClickEnabled = true;
+                            buttons[i].mButton.mFader.requestFromBool(true, immediately, 1f, 0f);
+                            buttons[i].mButton.mClickEnabled = true;
 
-                            if (array[i].mButton.mExtension_Joypad != null)
+                            if (buttons[i].mButton.mExtension_Joypad != null)
                             {
-                                array[i].mButton.mExtension_Joypad.mGUINavEnabled = true;
+                                buttons[i].mButton.mExtension_Joypad.mGUINavEnabled = true;
                             }
 
-                            array[i].mButton.mTMP.text = isusableItemsMenu ? "<None>" : "???";
-                            array[i].mScriptableAction_Battle.mLinkedMissleSpawner = null;
+                            buttons[i].mButton.mTMP.text = isusableItemsMenu ? "<None>" : "???";
+                            buttons[i].mScriptableAction_Battle.mLinkedMissleSpawner = null;
                         }
                         else
                         {
                             // Unused slots fade out and stop taking clicks. Their joypad
                             // navigation was already cleared at the start of sync.
-                            array[i].mButton.mFader.requestFromBool(false, immediately, 1f, 0f);
-                            array[i].mButton.mClickEnabled = false;
+                            buttons[i].mButton.mFader.requestFromBool(false, immediately, 1f, 0f);
+                            buttons[i].mButton.mClickEnabled = false;
                             
                         }
                     }
@@ -563,11 +563,11 @@ public class cWindow_Battle : cWindow
                 }
                 else
                 {
-                    array[i].mButton.mFader.requestFromBool(show, immediately, 1f, 0f);
-                    array[i].mButton.mClickEnabled = show;
-                    if (array[i].mButton.mExtension_Joypad != null)
+                    buttons[i].mButton.mFader.requestFromBool(show, immediately, 1f, 0f);
+                    buttons[i].mButton.mClickEnabled = show;
+                    if (buttons[i].mButton.mExtension_Joypad != null)
                     {
-                        array[i].mButton.mExtension_Joypad.mGUINavEnabled = show;
+                        buttons[i].mButton.mExtension_Joypad.mGUINavEnabled = show;
                     }
 
                     if (useStringConstruct)
@@ -575,7 +575,7 @@ public class cWindow_Battle : cWindow
                         // Only the first mStringConstruct_Total buttons get new text; any others
                         // keep their old label.
                         if (i < mStringConstruct_Total)
-                            array[i].mButton.mTMP.text = mStringConstruct[i];
+                            buttons[i].mButton.mTMP.text = mStringConstruct[i];
                     }
                         
                 }
