@@ -21,8 +21,8 @@ public class cWindow_Skills_Sub {
             mText_Label.text = language.getName();
         }
         if (mProgressBarSkill != null) {
-            // The bar shows current EXP against EXP to next level, both cast to float.
-            mProgressBarSkill.setImmediate((float)(skillIn.mEXP), (float)(skillIn.mEXPTNL));
+            // The bar shows current EXP against EXP to next level.
+            mProgressBarSkill.setImmediate(skillIn.mEXP, skillIn.mEXPTNL);
         }
     }
 }
