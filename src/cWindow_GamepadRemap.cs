@@ -1217,14 +1217,14 @@ public class cWindow_GamepadRemap : cWindow
             // Version 1 holds only P1 with no PS4 flag. Version 2 adds P2, and version 3 adds the
             // flag, as read in the Sub method. For versions 0 and below nothing is read, and the
             // call still returns true.
-            if (vNum == (int)(1))
+            if (vNum == 1)
             {
                 if (loadRemap_BinaryContent_Sub(reader, mData_P1, vNum) == false)
                 {
                     return false;
                 }
             }
-            else if (vNum >= (int)(2))
+            else if (vNum >= 2)
             {
                 if (loadRemap_BinaryContent_Sub(reader, mData_P1, vNum) == false)
                 {
