@@ -84,9 +84,9 @@ public class cCardAI
 			if (card_AllInDeck != null && card_AllInDeck.Length != 0)
 			{
 				cCard_GameObject[] array = card_AllInDeck;
-				int num = cUtil.randomInt(0, array.Length);
+				int cardIndex = cUtil.randomInt(0, array.Length);
 				// Only highlights a random card for show; the actual choice is made in state 3.
-				cCardGameManager.game_RequestPickCard(p.mDeck, array[num], null, false);
+				cCardGameManager.game_RequestPickCard(p.mDeck, array[cardIndex], null, false);
 				delay_Thinking();
 				p.mAIState_Sub--;
 			}
@@ -104,12 +104,12 @@ public class cCardAI
 		}
 		else if (p.mAIState == 3)
 		{
-			cCard_GameObject cCard_GameObject;
-			cCardSlot_GameObject cCardSlot_GameObject;
-			if (cCardAI.update_AI_Sub___ResolveCardAndSlot(p, p.getAILevel(), out cCard_GameObject, out cCardSlot_GameObject))
+			cCard_GameObject resolvedCard;
+			cCardSlot_GameObject resolvedSlot;
+			if (cCardAI.update_AI_Sub___ResolveCardAndSlot(p, p.getAILevel(), out resolvedCard, out resolvedSlot))
 			{
-				cCardGameManager.game_RequestPickCard(p.mDeck, cCard_GameObject, null, false);
-				p.mAICardSlotResolved = cCardSlot_GameObject;
+				cCardGameManager.game_RequestPickCard(p.mDeck, resolvedCard, null, false);
+				p.mAICardSlotResolved = resolvedSlot;
 				p.mAIState = 4;
 				delay_MakingAMove();
 				return;
@@ -125,9 +125,9 @@ public class cCardAI
 		}
 		else if (p.mAIState == 50)
 		{
-			cCardDeck_GameObject mDeck = cCardGameManager.getOtherCardGamePlayer(p).mDeck;
+			cCardDeck_GameObject otherDeck = cCardGameManager.getOtherCardGamePlayer(p).mDeck;
 			// Can return null when the other deck holds no card belonging to this player.
-			cCard_GameObject card = cCardAI.update_AI_Sub___TakeACard(p, p.getAILevel(), mDeck);
+			cCard_GameObject card = cCardAI.update_AI_Sub___TakeACard(p, p.getAILevel(), otherDeck);
 			cCardGameManager.game_RequestPickCard_ForTakeCard(card, null, false);
 			// State 51 is left alone here; moving on to 52 has to go through
 			// setAIPlayerJustAboutToTakeOpponentCard_Confirm.
@@ -169,8 +169,8 @@ public class cCardAI
 				return true;
 			}
 			slot = allCardSlotsThatArentFull[0];
-			int num = cUtil.randomInt_CheckMax_Use0If1(0, card_AllInDeck.Length);
-			card = card_AllInDeck[num];
+			int cardIndex = cUtil.randomInt_CheckMax_Use0If1(0, card_AllInDeck.Length);
+			card = card_AllInDeck[cardIndex];
 			return true;
 		}
 		else if (card_AllInDeck.Length == 1)
@@ -178,50 +178,50 @@ public class cCardAI
 			card = card_AllInDeck[0];
 			// Chance to play for the best score grows with level; level 35 gives 0.5, and it is
 			// capped at 0.92.
-			bool flag = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f));
-			bool flag2 = false;
+			bool playForBestScore = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f));
+			bool blockOpponentsBestSlot = false;
 			// Forty percent of those smart turns instead block the slot the opponent would score
 			// best on.
-			if (flag && cUtil.randomChance(0.4f))
+			if (playForBestScore && cUtil.randomChance(0.4f))
 			{
-				flag = false;
-				flag2 = true;
+				playForBestScore = false;
+				blockOpponentsBestSlot = true;
 			}
-			if (flag)
+			if (playForBestScore)
 			{
-				cCard_GameObject cCard_GameObject;
-				cCardSlot_GameObject cCardSlot_GameObject;
-				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out cCard_GameObject, out cCardSlot_GameObject);
-				slot = cCardSlot_GameObject;
+				cCard_GameObject bestCard;
+				cCardSlot_GameObject bestSlot;
+				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out bestCard, out bestSlot);
+				slot = bestSlot;
 			}
-			if (flag2)
+			if (blockOpponentsBestSlot)
 			{
 				cCardGamePlayer otherCardGamePlayer = cCardGameManager.getOtherCardGamePlayer(p);
-				cCard_GameObject[] card_AllInDeck2 = otherCardGamePlayer.mDeck.getCard_AllInDeck(true);
-				cCard_GameObject cCard_GameObject;
-				cCardSlot_GameObject cCardSlot_GameObject2;
-				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(otherCardGamePlayer, AILevelIn, card_AllInDeck2, allCardSlotsThatArentFull, out cCard_GameObject, out cCardSlot_GameObject2);
-				if (cCardSlot_GameObject2 != null)
+				cCard_GameObject[] opponentCards = otherCardGamePlayer.mDeck.getCard_AllInDeck(true);
+				cCard_GameObject opponentBestCard;
+				cCardSlot_GameObject opponentBestSlot;
+				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(otherCardGamePlayer, AILevelIn, opponentCards, allCardSlotsThatArentFull, out opponentBestCard, out opponentBestSlot);
+				if (opponentBestSlot != null)
 				{
 					// Takes the opponent's best slot only if our own card scores more than a
 					// random 1 to 3 there.
-					if (cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(p, AILevelIn, card, cCardSlot_GameObject2) > cUtil.randomInt(1, 4))
+					if (cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(p, AILevelIn, card, opponentBestSlot) > cUtil.randomInt(1, 4))
 					{
-						slot = cCardSlot_GameObject2;
+						slot = opponentBestSlot;
 					}
 					else if (cUtil.randomChance(0.23f))
 					{
-						cCard_GameObject cCard_GameObject2;
-						cCardSlot_GameObject cCardSlot_GameObject3;
-						cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out cCard_GameObject2, out cCardSlot_GameObject3);
-						slot = cCardSlot_GameObject3;
+						cCard_GameObject bestCard;
+						cCardSlot_GameObject bestSlot;
+						cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out bestCard, out bestSlot);
+						slot = bestSlot;
 					}
 				}
 			}
 			if (slot == null)
 			{
-				int num2 = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
-				slot = allCardSlotsThatArentFull[num2];
+				int slotIndex = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
+				slot = allCardSlotsThatArentFull[slotIndex];
 			}
 			return true;
 		}
@@ -229,13 +229,13 @@ public class cCardAI
 		{
 			if (slot == null)
 			{
-				int num3 = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
-				slot = allCardSlotsThatArentFull[num3];
+				int slotIndex = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
+				slot = allCardSlotsThatArentFull[slotIndex];
 			}
 			if (card == null)
 			{
-				int num4 = cUtil.randomInt(0, card_AllInDeck.Length);
-				card = card_AllInDeck[num4];
+				int cardIndex = cUtil.randomInt(0, card_AllInDeck.Length);
+				card = card_AllInDeck[cardIndex];
 			}
 			return true;
 		}
@@ -243,13 +243,13 @@ public class cCardAI
 		{
 			if (slot == null)
 			{
-				int num5 = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
-				slot = allCardSlotsThatArentFull[num5];
+				int slotIndex = cUtil.randomInt(0, allCardSlotsThatArentFull.Length);
+				slot = allCardSlotsThatArentFull[slotIndex];
 			}
 			if (card == null)
 			{
-				int num6 = cUtil.randomInt(0, card_AllInDeck.Length);
-				card = card_AllInDeck[num6];
+				int cardIndex = cUtil.randomInt(0, card_AllInDeck.Length);
+				card = card_AllInDeck[cardIndex];
 			}
 			return true;
 		}
@@ -257,67 +257,67 @@ public class cCardAI
 		{
 			// Each tactic's chance scales with level and has its own cap; at level 40, for
 			// example, the edge tactic is capped at 0.2 and the complete-a-stack tactic at 0.13.
-			bool flag3 = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.2f));
-			bool flag4 = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.86f));
-			bool flag5 = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.13f));
+			bool favorEdges = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.2f));
+			bool playBestScore = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.86f));
+			bool completeAStack = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.13f));
 			// Playing the weakest card is only tried when more than five cards are held.
-			bool flag6 = card_AllInDeck.Length > 5 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.09f));
-			if (flag3)
+			bool playAWeakCard = card_AllInDeck.Length > 5 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.09f));
+			if (favorEdges)
 			{
 				cCardSlot_GameObject[] allCardSlotsThatArentFull_AndAreOnEdges = cCardGameManager.getAllCardSlotsThatArentFull_AndAreOnEdges(cUtil.randomBool());
 				if (allCardSlotsThatArentFull_AndAreOnEdges != null)
 				{
 					cUtil.log("Playing - baseOff_FavorEdges - Worked!");
-					cCard_GameObject cCard_GameObject3;
-					cCardSlot_GameObject cCardSlot_GameObject4;
-					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull_AndAreOnEdges, out cCard_GameObject3, out cCardSlot_GameObject4);
-					card = cCard_GameObject3;
-					slot = cCardSlot_GameObject4;
+					cCard_GameObject edgeCard;
+					cCardSlot_GameObject edgeSlot;
+					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull_AndAreOnEdges, out edgeCard, out edgeSlot);
+					card = edgeCard;
+					slot = edgeSlot;
 				}
 				else
 				{
 					cUtil.log("Playing - baseOff_FavorEdges - No almost full stacks");
 				}
 			}
-			else if (flag5)
+			else if (completeAStack)
 			{
 				cCardSlot_GameObject[] allCardSlotsThatAre1AwayFromFull = cCardGameManager.getAllCardSlotsThatAre1AwayFromFull();
 				if (allCardSlotsThatAre1AwayFromFull != null)
 				{
 					cUtil.log("Playing - baseOff_CompleteAStack - Worked!");
-					cCard_GameObject cCard_GameObject5;
-					cCardSlot_GameObject cCardSlot_GameObject6;
-					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatAre1AwayFromFull, out cCard_GameObject5, out cCardSlot_GameObject6);
-					card = cCard_GameObject5;
-					slot = cCardSlot_GameObject6;
+					cCard_GameObject stackCard;
+					cCardSlot_GameObject stackSlot;
+					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatAre1AwayFromFull, out stackCard, out stackSlot);
+					card = stackCard;
+					slot = stackSlot;
 				}
 				else
 				{
 					cUtil.log("Playing - baseOff_CompleteAStack - No almost full stacks");
 				}
 			}
-			else if (flag6)
+			else if (playAWeakCard)
 			{
 				cUtil.log("Playing - baseOff_PlayAWeakCard");
-				cCard_GameObject cCard_GameObject7 = null;
+				cCard_GameObject weakestCard = null;
 				for (int i = 0; i < card_AllInDeck.Length; i++)
 				{
-					if (cCard_GameObject7 == null || card_AllInDeck[i].mCardData.mBaseLevel < cCard_GameObject7.mCardData.mBaseLevel)
+					if (weakestCard == null || card_AllInDeck[i].mCardData.mBaseLevel < weakestCard.mCardData.mBaseLevel)
 					{
-						cCard_GameObject7 = card_AllInDeck[i];
+						weakestCard = card_AllInDeck[i];
 					}
 				}
-				card = cCard_GameObject7;
+				card = weakestCard;
 			}
 			// The best-score pass replaces whatever an earlier tactic picked.
-			if (flag4 || (card == null && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 60f, 0f, 0.4f))))
+			if (playBestScore || (card == null && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 60f, 0f, 0.4f))))
 			{
 				cUtil.log("Playing - baseOff_BestScore");
-				cCard_GameObject cCard_GameObject8;
-				cCardSlot_GameObject cCardSlot_GameObject7;
-				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out cCard_GameObject8, out cCardSlot_GameObject7);
-				card = cCard_GameObject8;
-				slot = cCardSlot_GameObject7;
+				cCard_GameObject bestCard;
+				cCardSlot_GameObject bestSlot;
+				cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out bestCard, out bestSlot);
+				card = bestCard;
+				slot = bestSlot;
 			}
 			if (card == null || slot == null)
 			{
@@ -325,24 +325,24 @@ public class cCardAI
 				// random one.
 				if (AILevelIn >= 85)
 				{
-					cCard_GameObject cCard_GameObject9;
-					cCardSlot_GameObject cCardSlot_GameObject8;
-					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out cCard_GameObject9, out cCardSlot_GameObject8);
-					card = cCard_GameObject9;
-					slot = cCardSlot_GameObject8;
+					cCard_GameObject bestCard;
+					cCardSlot_GameObject bestSlot;
+					cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot(p, AILevelIn, card_AllInDeck, allCardSlotsThatArentFull, out bestCard, out bestSlot);
+					card = bestCard;
+					slot = bestSlot;
 				}
 			}
 			// The random fallback makes sure a non-empty pick always returns both a card and a
 			// slot.
 			if (slot == null)
 			{
-				int num7 = cUtil.randomInt_CheckMax_Use0If1(0, allCardSlotsThatArentFull.Length);
-				slot = allCardSlotsThatArentFull[num7];
+				int slotIndex = cUtil.randomInt_CheckMax_Use0If1(0, allCardSlotsThatArentFull.Length);
+				slot = allCardSlotsThatArentFull[slotIndex];
 			}
 			if (card == null)
 			{
-				int num8 = cUtil.randomInt_CheckMax_Use0If1(0, card_AllInDeck.Length);
-				card = card_AllInDeck[num8];
+				int cardIndex = cUtil.randomInt_CheckMax_Use0If1(0, card_AllInDeck.Length);
+				card = card_AllInDeck[cardIndex];
 			}
 			return true;
 		}
@@ -361,21 +361,21 @@ public class cCardAI
 		{
 			return;
 		}
-		int num = -1;
+		int bestScore = -1;
 		for (int i = 0; i < cardsAvailable.Length; i++)
 		{
-			cCard_GameObject cCard_GameObject = cardsAvailable[i];
+			cCard_GameObject card = cardsAvailable[i];
 			for (int j = 0; j < slotsAvailable.Length; j++)
 			{
-				cCardSlot_GameObject cCardSlot_GameObject = slotsAvailable[j];
-				int num2 = cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(testPlayer_CanBeEither, AILevelIn, cCard_GameObject, cCardSlot_GameObject);
+				cCardSlot_GameObject slot = slotsAvailable[j];
+				int score = cCardAI.update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(testPlayer_CanBeEither, AILevelIn, card, slot);
 				// The score starts at -1, so the first pair is always accepted, even when it
 				// scores negative.
-				if (num2 >= num && (num < 0 || cUtil.randomChance(0.9f)))
+				if (score >= bestScore && (bestScore < 0 || cUtil.randomChance(0.9f)))
 				{
-					bestCard = cCard_GameObject;
-					bestSlot = cCardSlot_GameObject;
-					num = num2;
+					bestCard = card;
+					bestSlot = slot;
+					bestScore = score;
 				}
 			}
 		}
@@ -385,103 +385,103 @@ public class cCardAI
 	/// Score goes up by the stack sizes the card would beat and down by the ones it would lose to;
 	/// only cards owned by the other player count.
 	/// </summary>
-	public static int update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(cCardGamePlayer testPlayer_CanBeEither, int AILevelIn, cCard_GameObject c, cCardSlot_GameObject s)
+	public static int update_AI_Sub___CalcBestScoreForCardAndSlot_CalcScoreFromCardAndSlot(cCardGamePlayer testPlayer_CanBeEither, int AILevelIn, cCard_GameObject card, cCardSlot_GameObject slot)
 	{
-		int num = 0;
-		bool flag = true;
+		int score = 0;
+		bool bonusAllowed = true;
 		// Compares against the top card of the target stack.
-		cCard_GameObject cardSafe = s.getCardSafe(s.mCardsOnSlot_Total - 1);
-		if (cardSafe != null && cardSafe.mBelongsToPlayer != testPlayer_CanBeEither)
+		cCard_GameObject topCard = slot.getCardSafe(slot.mCardsOnSlot_Total - 1);
+		if (topCard != null && topCard.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
-			cCard_GameObject cCard_GameObject;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(c, cardSafe, 1, out cCard_GameObject);
-			if (cCard_GameObject == c)
+			cCard_GameObject winner;
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, topCard, 1, out winner);
+			if (winner == card)
 			{
-				num += s.mCardsOnSlot_Total;
+				score += slot.mCardsOnSlot_Total;
 			}
 			else
 			{
 				// Losing the stack comparison means the positional bonus below is never added.
-				flag = false;
-				num -= s.mCardsOnSlot_Total;
+				bonusAllowed = false;
+				score -= slot.mCardsOnSlot_Total;
 			}
 		}
-		cCard_GameObject cardToSide = cCardGameManager.getCardToSide(s, -1);
-		if (cardToSide != null && cardToSide.mBelongsToPlayer != testPlayer_CanBeEither)
+		cCard_GameObject cardToLeft = cCardGameManager.getCardToSide(slot, -1);
+		if (cardToLeft != null && cardToLeft.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
-			cCard_GameObject cCard_GameObject2;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(c, cardToSide, 0, out cCard_GameObject2);
-			if (cCard_GameObject2 == c)
+			cCard_GameObject winnerLeft;
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToLeft, 0, out winnerLeft);
+			if (winnerLeft == card)
 			{
 				// Side stacks count one fewer than their total; a side stack of 3 adds or removes
 				// 2.
-				num += cardToSide.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
+				score += cardToLeft.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
 			}
 			else
 			{
-				num -= cardToSide.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
+				score -= cardToLeft.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
 			}
 		}
-		cCard_GameObject cardToSide2 = cCardGameManager.getCardToSide(s, 1);
-		if (cardToSide2 != null && cardToSide2.mBelongsToPlayer != testPlayer_CanBeEither)
+		cCard_GameObject cardToRight = cCardGameManager.getCardToSide(slot, 1);
+		if (cardToRight != null && cardToRight.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
-			cCard_GameObject cCard_GameObject3;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(c, cardToSide2, 2, out cCard_GameObject3);
-			if (cCard_GameObject3 == c)
+			cCard_GameObject winnerRight;
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToRight, 2, out winnerRight);
+			if (winnerRight == card)
 			{
-				num += cardToSide2.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
+				score += cardToRight.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
 			}
 			else
 			{
-				num -= cardToSide2.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
+				score -= cardToRight.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
 			}
 		}
 		// Truncates toward zero; a raw 3 becomes 4, and a raw -3 becomes -4.
-		num = (int)((float)num * 1.5f);
-		if (flag && num >= 1 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f)))
+		score = (int)((float)score * 1.5f);
+		if (bonusAllowed && score >= 1 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f)))
 		{
-			if (s.mCardsOnSlot_Total >= 1)
+			if (slot.mCardsOnSlot_Total >= 1)
 			{
-				num += cUtil.randomInt(1, 3);
+				score += cUtil.randomInt(1, 3);
 				if (cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 60f, 0f, 0.9f)))
 				{
-					bool flag2 = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(s, -1);
-					bool flag3 = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(s, 1);
-					if (flag2 && flag3)
+					bool leftFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, -1);
+					bool rightFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, 1);
+					if (leftFullOrEdge && rightFullOrEdge)
 					{
-						num += cUtil.randomInt(2, 7);
+						score += cUtil.randomInt(2, 7);
 					}
-					else if (flag2)
+					else if (leftFullOrEdge)
 					{
 						// Side bonuses use the card's stat on the matching side, at least 2; a
 						// stat of 8 adds 1 to 3.
-						num += cUtil.randomInt(1, Mathf.Max(c.mCardData.mStat[2] / 2, 2));
+						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[2] / 2, 2));
 					}
-					else if (flag3)
+					else if (rightFullOrEdge)
 					{
-						num += cUtil.randomInt(1, Mathf.Max(c.mCardData.mStat[0] / 2, 2));
+						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[0] / 2, 2));
 					}
 				}
 			}
 			else
 			{
-				bool flag4 = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(s, -1);
-				bool flag5 = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(s, 1);
-				if (flag4 && flag5)
+				bool leftFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, -1);
+				bool rightFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, 1);
+				if (leftFullOrEdge && rightFullOrEdge)
 				{
-					num += cUtil.randomInt(1, Mathf.Max(c.mCardData.mStat[1], 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[1], 2));
 				}
-				else if (flag4)
+				else if (leftFullOrEdge)
 				{
-					num += cUtil.randomInt(1, Mathf.Max(c.mCardData.mStat[2] / 3, 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[2] / 3, 2));
 				}
-				else if (flag5)
+				else if (rightFullOrEdge)
 				{
-					num += cUtil.randomInt(1, Mathf.Max(c.mCardData.mStat[0] / 3, 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[0] / 3, 2));
 				}
 			}
 		}
-		return num;
+		return score;
 	}
 
 	/// <summary>
@@ -490,51 +490,51 @@ public class cCardAI
 	/// </summary>
 	private static cCard_GameObject update_AI_Sub___TakeACard(cCardGamePlayer p, int aiLevel, cCardDeck_GameObject deckOther)
 	{
-		cCard_GameObject cCard_GameObject = null;
+		cCard_GameObject chosenCard = null;
 		if (cUtil.randomChance(Mathf.Clamp((float)aiLevel / 70f, 0f, 0.95f)))
 		{
-			int num = 0;
+			int bestValue = 0;
 			for (int i = 0; i < deckOther.mCards.Length; i++)
 			{
-				cCard_GameObject cCard_GameObject2 = deckOther.mCards[i];
-				if (cCard_GameObject2.mBelongsToPlayer == p)
+				cCard_GameObject candidate = deckOther.mCards[i];
+				if (candidate.mBelongsToPlayer == p)
 				{
-					if (cCard_GameObject == null)
+					if (chosenCard == null)
 					{
-						cCard_GameObject = cCard_GameObject2;
-						num = cCard_GameObject2.mCardData.mBaseLevel + cCard_GameObject2.mCardData.mBaseRarity * 25;
+						chosenCard = candidate;
+						bestValue = candidate.mCardData.mBaseLevel + candidate.mCardData.mBaseRarity * 25;
 						continue;
 					}
-					int num2 = cCard_GameObject2.mCardData.mBaseLevel + cCard_GameObject2.mCardData.mBaseRarity * 25;
-					if (num2 < num || !cUtil.randomChance(0.9f))
+					int value = candidate.mCardData.mBaseLevel + candidate.mCardData.mBaseRarity * 25;
+					if (value < bestValue || !cUtil.randomChance(0.9f))
 					{
 						continue;
 					}
-					cCard_GameObject = cCard_GameObject2;
-					num = num2;
+					chosenCard = candidate;
+					bestValue = value;
 				}
 			}
 		}
-		if (cCard_GameObject == null)
+		if (chosenCard == null)
 		{
 			// Walks round from a random start and wraps at the end; it returns null if no card
 			// belongs to p.
-			int num3 = cUtil.randomInt(0, deckOther.mCards.Length);
+			int cardIndex = cUtil.randomInt(0, deckOther.mCards.Length);
 			for (int j = 0; j < deckOther.mCards.Length; j++)
 			{
-				if (deckOther.mCards[num3].mBelongsToPlayer == p)
+				if (deckOther.mCards[cardIndex].mBelongsToPlayer == p)
 				{
-					cCard_GameObject = deckOther.mCards[num3];
+					chosenCard = deckOther.mCards[cardIndex];
 					break;
 				}
-				num3++;
-				if (num3 >= deckOther.mCards.Length)
+				cardIndex++;
+				if (cardIndex >= deckOther.mCards.Length)
 				{
-					num3 = 0;
+					cardIndex = 0;
 				}
 			}
 		}
-		return cCard_GameObject;
+		return chosenCard;
 	}
 
 	private const float AI_STATE_____DELAY___STARTING_TURN = 0.4f;
