@@ -178,7 +178,7 @@ public class cCardAI
 			card = card_AllInDeck[0];
 			// Chance to play for the best score grows with level; level 35 gives 0.5, and it is
 			// capped at 0.92.
-			bool playForBestScore = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f));
+			bool playForBestScore = cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.92f));
 			bool blockOpponentsBestSlot = false;
 			// Forty percent of those smart turns instead block the slot the opponent would score
 			// best on.
@@ -225,7 +225,7 @@ public class cCardAI
 			}
 			return true;
 		}
-		else if (card_AllInDeck.Length >= 3 && !cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.8f)))
+		else if (card_AllInDeck.Length >= 3 && !cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.8f)))
 		{
 			if (slot == null)
 			{
@@ -239,7 +239,7 @@ public class cCardAI
 			}
 			return true;
 		}
-		else if (card_AllInDeck.Length == 2 && !cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.8f)))
+		else if (card_AllInDeck.Length == 2 && !cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.8f)))
 		{
 			if (slot == null)
 			{
@@ -257,11 +257,11 @@ public class cCardAI
 		{
 			// Each tactic's chance scales with level and has its own cap; at level 40, for
 			// example, the edge tactic is capped at 0.2 and the complete-a-stack tactic at 0.13.
-			bool favorEdges = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.2f));
-			bool playBestScore = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.86f));
-			bool completeAStack = cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.13f));
+			bool favorEdges = cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.2f));
+			bool playBestScore = cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.86f));
+			bool completeAStack = cUtil.randomChance(Mathf.Clamp(AILevelIn / 40f, 0f, 0.13f));
 			// Playing the weakest card is only tried when more than five cards are held.
-			bool playAWeakCard = card_AllInDeck.Length > 5 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 40f, 0f, 0.09f));
+			bool playAWeakCard = card_AllInDeck.Length > 5 && cUtil.randomChance(Mathf.Clamp(AILevelIn / 40f, 0f, 0.09f));
 			if (favorEdges)
 			{
 				cCardSlot_GameObject[] allCardSlotsThatArentFull_AndAreOnEdges = cCardGameManager.getAllCardSlotsThatArentFull_AndAreOnEdges(cUtil.randomBool());
@@ -310,7 +310,7 @@ public class cCardAI
 				card = weakestCard;
 			}
 			// The best-score pass replaces whatever an earlier tactic picked.
-			if (playBestScore || (card == null && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 60f, 0f, 0.4f))))
+			if (playBestScore || (card == null && cUtil.randomChance(Mathf.Clamp(AILevelIn / 60f, 0f, 0.4f))))
 			{
 				cUtil.log("Playing - baseOff_BestScore");
 				cCard_GameObject bestCard;
@@ -437,13 +437,13 @@ public class cCardAI
 			}
 		}
 		// Truncates toward zero; a raw 3 becomes 4, and a raw -3 becomes -4.
-		score = (int)((float)score * 1.5f);
-		if (bonusAllowed && score >= 1 && cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 70f, 0f, 0.92f)))
+		score = (int)(score * 1.5f);
+		if (bonusAllowed && score >= 1 && cUtil.randomChance(Mathf.Clamp(AILevelIn / 70f, 0f, 0.92f)))
 		{
 			if (slot.mCardsOnSlot_Total >= 1)
 			{
 				score += cUtil.randomInt(1, 3);
-				if (cUtil.randomChance(Mathf.Clamp((float)AILevelIn / 60f, 0f, 0.9f)))
+				if (cUtil.randomChance(Mathf.Clamp(AILevelIn / 60f, 0f, 0.9f)))
 				{
 					bool leftFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, -1);
 					bool rightFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, 1);
@@ -491,7 +491,7 @@ public class cCardAI
 	private static cCard_GameObject update_AI_Sub___TakeACard(cCardGamePlayer p, int aiLevel, cCardDeck_GameObject deckOther)
 	{
 		cCard_GameObject chosenCard = null;
-		if (cUtil.randomChance(Mathf.Clamp((float)aiLevel / 70f, 0f, 0.95f)))
+		if (cUtil.randomChance(Mathf.Clamp(aiLevel / 70f, 0f, 0.95f)))
 		{
 			int bestValue = 0;
 			for (int i = 0; i < deckOther.mCards.Length; i++)
