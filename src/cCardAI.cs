@@ -13,21 +13,21 @@ public class cCardAI
 	/// </summary>
 	public static void setAIPlayerJustAboutToStartTurn(cCardGamePlayer p)
 	{
-		p.mAIState = 1;
+		p.mAIState = AI_STATE___STARTING_TURN;
 		p.mAIState_Sub = 0;
 		delay_JustSetTurn();
 	}
 
 	public static void setAIPlayerJustAboutToTakeOpponentCard(cCardGamePlayer p)
 	{
-		p.mAIState = 50;
+		p.mAIState = AI_STATE___TAKEACARD;
 		p.mAIState_Sub = 0;
 		delay_TakeACard();
 	}
 
 	public static void setAIPlayerJustAboutToTakeOpponentCard_Confirm(cCardGamePlayer p)
 	{
-		p.mAIState = 52;
+		p.mAIState = AI_STATE___TAKEACARD_CONFIRM;
 		p.mAIState_Sub = 0;
 		delay_TakeACard_Confirm();
 	}
@@ -35,28 +35,28 @@ public class cCardAI
 	private static void delay_JustSetTurn()
 	{
 		// Randomised so the pause varies, here between 0.4 and 0.68 seconds.
-		cCardGameManager.state_PauseUpdate(0.4f * cUtil.randomFloat(1f, 1.7f));
+		cCardGameManager.state_PauseUpdate(AI_STATE_____DELAY___STARTING_TURN * cUtil.randomFloat(1f, 1.7f));
 	}
 
 	private static void delay_Thinking()
 	{
 		// Ranges from 0.17 to 0.85 seconds.
-		cCardGameManager.state_PauseUpdate(0.17f * cUtil.randomFloat(1f, 5f));
+		cCardGameManager.state_PauseUpdate(AI_STATE_____DELAY___THINKING * cUtil.randomFloat(1f, 5f));
 	}
 
 	private static void delay_MakingAMove()
 	{
-		cCardGameManager.state_PauseUpdate(0.2f * cUtil.randomFloat(0.5f, 1.5f));
+		cCardGameManager.state_PauseUpdate(AI_STATE_____DELAY___MAKINGMOVE * cUtil.randomFloat(0.5f, 1.5f));
 	}
 
 	private static void delay_TakeACard()
 	{
-		cCardGameManager.state_PauseUpdate(1.2f);
+		cCardGameManager.state_PauseUpdate(AI_STATE_____DELAY___TAKEACARD);
 	}
 
 	private static void delay_TakeACard_Confirm()
 	{
-		cCardGameManager.state_PauseUpdate(2f);
+		cCardGameManager.state_PauseUpdate(AI_STATE_____DELAY___TAKEACARD_CONFIRM);
 	}
 
 	/// <summary>
@@ -65,15 +65,15 @@ public class cCardAI
 	/// </summary>
 	public static void update_AI(cCardGamePlayer p)
 	{
-		if (p.mAIState == 1)
+		if (p.mAIState == AI_STATE___STARTING_TURN)
 		{
-			p.mAIState = 2;
+			p.mAIState = AI_STATE___THINKING;
 			// Sets how many random card picks to make while thinking; the upper limit 6 is
 			// exclusive, assuming randomInt works like Unity's int Random.Range.
 			p.mAIState_Sub = cUtil.randomInt(2, 6);
 			return;
 		}
-		if (p.mAIState == 2)
+		if (p.mAIState == AI_STATE___THINKING)
 		{
 			cCard_GameObject[] card_AllInDeck = p.mDeck.getCard_AllInDeck(false);
 			// Caps the number of thinking picks at 10 even if the sub-state was set higher.
@@ -97,12 +97,12 @@ public class cCardAI
 			}
 			if (p.mAIState_Sub <= 0)
 			{
-				p.mAIState = 3;
+				p.mAIState = AI_STATE___MAKE_A_MOVE;
 				delay_Thinking();
 				return;
 			}
 		}
-		else if (p.mAIState == 3)
+		else if (p.mAIState == AI_STATE___MAKE_A_MOVE)
 		{
 			cCard_GameObject resolvedCard;
 			cCardSlot_GameObject resolvedSlot;
@@ -110,20 +110,20 @@ public class cCardAI
 			{
 				cCardGameManager.game_RequestPickCard(p.mDeck, resolvedCard, null, false);
 				p.mAICardSlotResolved = resolvedSlot;
-				p.mAIState = 4;
+				p.mAIState = AI_STATE___MAKE_A_MOVE_COMMIT;
 				delay_MakingAMove();
 				return;
 			}
 			// No card or slot could be found, so the turn ends without a move.
-			p.mAIState = 100;
+			p.mAIState = AI_STATE___DONE;
 		}
-		else if (p.mAIState == 4)
+		else if (p.mAIState == AI_STATE___MAKE_A_MOVE_COMMIT)
 		{
 			cCardGameManager.game_RequestChooseCardSlot(p.mAICardSlotResolved, null, p.mBelongTo_CharacterData);
-			p.mAIState = 100;
+			p.mAIState = AI_STATE___DONE;
 			return;
 		}
-		else if (p.mAIState == 50)
+		else if (p.mAIState == AI_STATE___TAKEACARD)
 		{
 			cCardDeck_GameObject otherDeck = cCardGameManager.getOtherCardGamePlayer(p).mDeck;
 			// Can return null when the other deck holds no card belonging to this player.
@@ -131,12 +131,12 @@ public class cCardAI
 			cCardGameManager.game_RequestPickCard_ForTakeCard(card, null, false);
 			// State 51 is left alone here; moving on to 52 has to go through
 			// setAIPlayerJustAboutToTakeOpponentCard_Confirm.
-			p.mAIState = 51;
+			p.mAIState = AI_STATE___TAKEACARD_WAIT;
 			return;
 		}
-		else if (p.mAIState == 52)
+		else if (p.mAIState == AI_STATE___TAKEACARD_CONFIRM)
 		{
-			p.mAIState = 100;
+			p.mAIState = AI_STATE___DONE;
 			cCardGameManager.game_RequestPickCard_ForTakeCard_ConfirmCurrentCard(null);
 		}
 	}
@@ -394,7 +394,7 @@ public class cCardAI
 		if (topCard != null && topCard.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
 			cCard_GameObject winner;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, topCard, 1, out winner);
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, topCard, cCardGameManager.CARDSTAT_MIDDLE, out winner);
 			if (winner == card)
 			{
 				score += slot.mCardsOnSlot_Total;
@@ -410,7 +410,7 @@ public class cCardAI
 		if (cardToLeft != null && cardToLeft.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
 			cCard_GameObject winnerLeft;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToLeft, 0, out winnerLeft);
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToLeft, cCardGameManager.CARDSTAT_LEFT, out winnerLeft);
 			if (winnerLeft == card)
 			{
 				// Side stacks count one fewer than their total; a side stack of 3 adds or removes
@@ -426,7 +426,7 @@ public class cCardAI
 		if (cardToRight != null && cardToRight.mBelongsToPlayer != testPlayer_CanBeEither)
 		{
 			cCard_GameObject winnerRight;
-			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToRight, 2, out winnerRight);
+			cCardGameManager.game_CompareCards_ResolveStats_FromAIChoosing(card, cardToRight, cCardGameManager.CARDSTAT_RIGHT, out winnerRight);
 			if (winnerRight == card)
 			{
 				score += cardToRight.mCardSlot_CurrentlyOn.mCardsOnSlot_Total - 1;
@@ -455,11 +455,11 @@ public class cCardAI
 					{
 						// Side bonuses use the card's stat on the matching side, at least 2; a
 						// stat of 8 adds 1 to 3.
-						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[2] / 2, 2));
+						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[cCardGameManager.CARDSTAT_RIGHT] / 2, 2));
 					}
 					else if (rightFullOrEdge)
 					{
-						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[0] / 2, 2));
+						score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[cCardGameManager.CARDSTAT_LEFT] / 2, 2));
 					}
 				}
 			}
@@ -469,15 +469,15 @@ public class cCardAI
 				bool rightFullOrEdge = cCardGameManager.isSlotToSideFull_Or_SlotIsAtEdge(slot, 1);
 				if (leftFullOrEdge && rightFullOrEdge)
 				{
-					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[1], 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[cCardGameManager.CARDSTAT_MIDDLE], 2));
 				}
 				else if (leftFullOrEdge)
 				{
-					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[2] / 3, 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[cCardGameManager.CARDSTAT_RIGHT] / 3, 2));
 				}
 				else if (rightFullOrEdge)
 				{
-					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[0] / 3, 2));
+					score += cUtil.randomInt(1, Mathf.Max(card.mCardData.mStat[cCardGameManager.CARDSTAT_LEFT] / 3, 2));
 				}
 			}
 		}
