@@ -83,10 +83,9 @@ public class cCardAI
 			}
 			if (card_AllInDeck != null && card_AllInDeck.Length != 0)
 			{
-				cCard_GameObject[] array = card_AllInDeck;
-				int cardIndex = cUtil.randomInt(0, array.Length);
+				int cardIndex = cUtil.randomInt(0, card_AllInDeck.Length);
 				// Only highlights a random card for show; the actual choice is made in state 3.
-				cCardGameManager.game_RequestPickCard(p.mDeck, array[cardIndex], null, false);
+				cCardGameManager.game_RequestPickCard(p.mDeck, card_AllInDeck[cardIndex], null, false);
 				delay_Thinking();
 				p.mAIState_Sub--;
 			}
