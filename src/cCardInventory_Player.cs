@@ -74,12 +74,12 @@ public class cCardInventory_Player : cCardInventory
 			tierFound = card;
 			return true;
 		}
-		int mIndexInDatabase = card.getBaseCard_Rarity0().mIndexInDatabase;
+		int baseIndex = card.getBaseCard_Rarity0().mIndexInDatabase;
 		for (int i = 0; i < 1; i++)
 		{
-			if (this.mCardQuantities[mIndexInDatabase + i] > 0)
+			if (this.mCardQuantities[baseIndex + i] > 0)
 			{
-				tierFound = DBCard.get(mIndexInDatabase + i);
+				tierFound = DBCard.get(baseIndex + i);
 				return true;
 			}
 		}
@@ -101,11 +101,11 @@ public class cCardInventory_Player : cCardInventory
 	/// </summary>
 	public override bool hasEnoughCardsForMatch()
 	{
-		int num = 0;
+		int total = 0;
 		for (int i = 0; i < this.mCardQuantities.Length; i++)
 		{
-			num += this.mCardQuantities[i];
-			if (num >= 3)
+			total += this.mCardQuantities[i];
+			if (total >= 3)
 			{
 				return true;
 			}
@@ -119,16 +119,16 @@ public class cCardInventory_Player : cCardInventory
 	/// </summary>
 	public int getTotalCards_UpTo(int quantityIn)
 	{
-		int num = 0;
+		int total = 0;
 		for (int i = 0; i < this.mCardQuantities.Length; i++)
 		{
-			num += this.mCardQuantities[i];
-			if (num >= quantityIn)
+			total += this.mCardQuantities[i];
+			if (total >= quantityIn)
 			{
-				return num;
+				return total;
 			}
 		}
-		return num;
+		return total;
 	}
 
 	/// <summary>
@@ -137,17 +137,17 @@ public class cCardInventory_Player : cCardInventory
 	/// </summary>
 	public override cCardData randomCard_GetNext(cCardDeck_GameObject deckIn)
 	{
-		int num = cUtil.randomInt(this.mCardsIDoHaveTotal);
+		int index = cUtil.randomInt(this.mCardsIDoHaveTotal);
 		for (int i = 0; i < this.mCardsIDoHaveTotal; i++)
 		{
-			if (this.canUseAnotherCardOfThisType(this.mCardsIDoHave[num], deckIn))
+			if (this.canUseAnotherCardOfThisType(this.mCardsIDoHave[index], deckIn))
 			{
-				return this.mCardsIDoHave[num];
+				return this.mCardsIDoHave[index];
 			}
-			num++;
-			if (num >= this.mCardsIDoHaveTotal)
+			index++;
+			if (index >= this.mCardsIDoHaveTotal)
 			{
-				num = 0;
+				index = 0;
 			}
 		}
 		return null;
@@ -235,16 +235,16 @@ public class cCardInventory_Player : cCardInventory
 			this.mStat_TotalGamesWon = reader.ReadInt32();
 			this.mStat_TotalGamesLost = reader.ReadInt32();
 			this.mStat_TotalGamesDrawn = reader.ReadInt32();
-			int num = reader.ReadInt32();
+			int distinctCount = reader.ReadInt32();
 			// Rebuilds the distinct list from the saved quantities, so its order follows the
 			// database index.
 			this.mCardsIDoHaveTotal = 0;
-			if (this.mCardsIDoHave.Length < num)
+			if (this.mCardsIDoHave.Length < distinctCount)
 			{
-				Array.Resize<cCardData>(ref this.mCardsIDoHave, num + 4);
+				Array.Resize<cCardData>(ref this.mCardsIDoHave, distinctCount + 4);
 			}
-			int num2 = reader.ReadInt32();
-			for (int i = 0; i < num2; i++)
+			int quantityCount = reader.ReadInt32();
+			for (int i = 0; i < quantityCount; i++)
 			{
 				this.mCardQuantities[i] = reader.ReadInt32();
 				if (this.mCardQuantities[i] > 0)
@@ -256,22 +256,22 @@ public class cCardInventory_Player : cCardInventory
 			// Deck presets exist only in save version 15 and up.
 			if (vNum >= 15)
 			{
-				int num3 = reader.ReadInt32();
-				for (int j = 0; j < num3; j++)
+				int presetCount = reader.ReadInt32();
+				for (int j = 0; j < presetCount; j++)
 				{
 					if (reader.ReadBoolean())
 					{
 						// Extra saved presets are loaded into preset 0.
-						cDeckPlayerPreset cDeckPlayerPreset = (j < this.mDeckPreset.Length) ? this.mDeckPreset[j] : this.mDeckPreset[0];
-						cDeckPlayerPreset.mHasData = true;
-						cDeckPlayerPreset.mCardData = new cCardData[3];
-						int num4 = reader.ReadInt32();
-						for (int k = 0; k < num4; k++)
+						cDeckPlayerPreset preset = (j < this.mDeckPreset.Length) ? this.mDeckPreset[j] : this.mDeckPreset[0];
+						preset.mHasData = true;
+						preset.mCardData = new cCardData[3];
+						int cardsInPreset = reader.ReadInt32();
+						for (int k = 0; k < cardsInPreset; k++)
 						{
-							if (k < cDeckPlayerPreset.mCardData.Length)
+							if (k < preset.mCardData.Length)
 							{
-								cDeckPlayerPreset.mCardData[k] = DBCard.getSafe(reader.ReadInt32());
-								cDeckPlayerPreset.mCardsInDeck = k + 1;
+								preset.mCardData[k] = DBCard.getSafe(reader.ReadInt32());
+								preset.mCardsInDeck = k + 1;
 							}
 							else
 							{
