@@ -21,7 +21,7 @@ public class cCardInventory_Player : cCardInventory
 
 	public int mStat_TotalGamesDrawn;
 
-	public cDeckPlayerPreset[] mDeckPreset = new cDeckPlayerPreset[2];
+	public cDeckPlayerPreset[] mDeckPreset = new cDeckPlayerPreset[cCardGameManager.MAX_DECK_PLAYERPRESETS];
 
 	public cCardInventory_Player(cPlayerData belongToPlayerData)
 	{
@@ -75,7 +75,7 @@ public class cCardInventory_Player : cCardInventory
 			return true;
 		}
 		int baseIndex = card.getBaseCard_Rarity0().mIndexInDatabase;
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < cCardGameManager.MAX_RARITY_LEVELS; i++)
 		{
 			if (this.mCardQuantities[baseIndex + i] > 0)
 			{
@@ -105,7 +105,7 @@ public class cCardInventory_Player : cCardInventory
 		for (int i = 0; i < this.mCardQuantities.Length; i++)
 		{
 			total += this.mCardQuantities[i];
-			if (total >= 3)
+			if (total >= cCardGameManager.MAX_CARDS_IN_DECK)
 			{
 				return true;
 			}
@@ -264,7 +264,7 @@ public class cCardInventory_Player : cCardInventory
 						// Extra saved presets are loaded into preset 0.
 						cDeckPlayerPreset preset = (j < this.mDeckPreset.Length) ? this.mDeckPreset[j] : this.mDeckPreset[0];
 						preset.mHasData = true;
-						preset.mCardData = new cCardData[3];
+						preset.mCardData = new cCardData[cCardGameManager.MAX_CARDS_IN_DECK];
 						int cardsInPreset = reader.ReadInt32();
 						for (int k = 0; k < cardsInPreset; k++)
 						{
