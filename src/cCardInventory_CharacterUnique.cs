@@ -85,17 +85,17 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		}
 		// With a 70% chance, draws about 45% of the won cards, clamped to 1..4. For example, 5 won
 		// cards give (int)2.25 = 2.
-		int num = (this.mContainer_Card_CollectedFromPlayer_Total > 0 && cUtil.randomChance(0.7f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_CollectedFromPlayer_Total * 0.45f), 1, 4) : 0;
+		int playersCardsToUse = (this.mContainer_Card_CollectedFromPlayer_Total > 0 && cUtil.randomChance(0.7f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_CollectedFromPlayer_Total * 0.45f), 1, 4) : 0;
 		// With a 40% chance, draws about 40% of the unique cards, clamped to 1..3. In speedrun
 		// mode every unique card is requested.
-		int num2 = (this.mContainer_Card_Total > 0 && cUtil.randomChance(0.4f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_Total * 0.4f), 1, 3) : 0;
+		int uniqueCardsToUse = (this.mContainer_Card_Total > 0 && cUtil.randomChance(0.4f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_Total * 0.4f), 1, 3) : 0;
 		if (cGameSettings.MODE_SPEEDRUN)
 		{
-			num2 = this.mContainer_Card_Total;
+			uniqueCardsToUse = this.mContainer_Card_Total;
 		}
 		for (int i = 0; i < this.mCalculatedCardsToUseThisCardGame.Length; i++)
 		{
-			this.mCalculatedCardsToUseThisCardGame[i] = this.randomCard_CalculateNext(ref num, ref num2);
+			this.mCalculatedCardsToUseThisCardGame[i] = this.randomCard_CalculateNext(ref playersCardsToUse, ref uniqueCardsToUse);
 			if (this.mCalculatedCardsToUseThisCardGame[i] == null)
 			{
 				// A null pick repeats the same slot. The requested counts fall with each call, so
@@ -127,18 +127,18 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		}
 		// The AI level is scaled by 0.1 and truncated. Level 4 gives tier 0 and level 15 gives
 		// tier 1, clamped to the groups that exist.
-		int num = (int)((float)this.mAILevel * 0.1f);
+		int tierToUse = (int)((float)this.mAILevel * 0.1f);
 		cUtil.log(string.Concat(new string[]
 		{
 			"Random tierToUse=",
-			num.ToString(),
+			tierToUse.ToString(),
 			", mAILevel=",
 			this.mAILevel.ToString(),
 			", DBCard.mCardInventory_GenericLevelGroups_NoShinies=",
 			DBCard.mCardInventory_GenericLevelGroups_NoShinies.Length.ToString()
 		}));
-		num = Mathf.Clamp(num, 0, DBCard.mCardInventory_GenericLevelGroups_NoShinies.Length - 1);
-		return DBCard.mCardInventory_GenericLevelGroups_NoShinies[num].randomCard_GetNext(null);
+		tierToUse = Mathf.Clamp(tierToUse, 0, DBCard.mCardInventory_GenericLevelGroups_NoShinies.Length - 1);
+		return DBCard.mCardInventory_GenericLevelGroups_NoShinies[tierToUse].randomCard_GetNext(null);
 	}
 
 	/// <summary>
@@ -155,17 +155,17 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		{
 			return arrayIn[0];
 		}
-		int num = cUtil.randomInt(totalIn);
+		int index = cUtil.randomInt(totalIn);
 		for (int i = 0; i < totalIn; i++)
 		{
-			if (!this.randomCard_HasAlreadyPickedThisCard(arrayIn[num]))
+			if (!this.randomCard_HasAlreadyPickedThisCard(arrayIn[index]))
 			{
-				return arrayIn[num];
+				return arrayIn[index];
 			}
-			num++;
-			if (num >= totalIn)
+			index++;
+			if (index >= totalIn)
 			{
-				num = 0;
+				index = 0;
 			}
 		}
 		return null;
