@@ -85,10 +85,10 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		}
 		// With a 70% chance, draws about 45% of the won cards, clamped to 1..4. For example, 5 won
 		// cards give (int)2.25 = 2.
-		int playersCardsToUse = (this.mContainer_Card_CollectedFromPlayer_Total > 0 && cUtil.randomChance(0.7f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_CollectedFromPlayer_Total * 0.45f), 1, 4) : 0;
+		int playersCardsToUse = (this.mContainer_Card_CollectedFromPlayer_Total > 0 && cUtil.randomChance(0.7f)) ? Mathf.Clamp((int)(this.mContainer_Card_CollectedFromPlayer_Total * 0.45f), 1, 4) : 0;
 		// With a 40% chance, draws about 40% of the unique cards, clamped to 1..3. In speedrun
 		// mode every unique card is requested.
-		int uniqueCardsToUse = (this.mContainer_Card_Total > 0 && cUtil.randomChance(0.4f)) ? Mathf.Clamp((int)((float)this.mContainer_Card_Total * 0.4f), 1, 3) : 0;
+		int uniqueCardsToUse = (this.mContainer_Card_Total > 0 && cUtil.randomChance(0.4f)) ? Mathf.Clamp((int)(this.mContainer_Card_Total * 0.4f), 1, 3) : 0;
 		if (cGameSettings.MODE_SPEEDRUN)
 		{
 			uniqueCardsToUse = this.mContainer_Card_Total;
@@ -127,7 +127,7 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		}
 		// The AI level is scaled by 0.1 and truncated. Level 4 gives tier 0 and level 15 gives
 		// tier 1, clamped to the groups that exist.
-		int tierToUse = (int)((float)this.mAILevel * 0.1f);
+		int tierToUse = (int)(this.mAILevel * 0.1f);
 		cUtil.log(string.Concat(new string[]
 		{
 			"Random tierToUse=",
