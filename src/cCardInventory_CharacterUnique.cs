@@ -81,7 +81,7 @@ public class cCardInventory_CharacterUnique : cCardInventory
 		this.mCalculatedCardsToUseThisCardGame_CurrentGettingIndex = 0;
 		if (this.mCalculatedCardsToUseThisCardGame == null)
 		{
-			this.mCalculatedCardsToUseThisCardGame = new cCardData[3];
+			this.mCalculatedCardsToUseThisCardGame = new cCardData[cCardGameManager.MAX_CARDS_IN_DECK];
 		}
 		// With a 70% chance, draws about 45% of the won cards, clamped to 1..4. For example, 5 won
 		// cards give (int)2.25 = 2.
