@@ -155,16 +155,16 @@ public class cCardSlot_GameObject : MonoBehaviour
 	/// </summary>
 	public bool card_FlipAllCardsAndSetBelongToPlayer(cCardGamePlayer playerIn)
 	{
-		bool flag = false;
+		bool anyOwnedByOther = false;
 		for (int i = 0; i < this.mCardsOnSlot_Total; i++)
 		{
 			if (this.mCardsOnSlot[i].mBelongsToPlayer != playerIn)
 			{
-				flag = true;
+				anyOwnedByOther = true;
 				break;
 			}
 		}
-		if (flag)
+		if (anyOwnedByOther)
 		{
 			for (int j = 0; j < this.mCardsOnSlot_Total; j++)
 			{
@@ -172,6 +172,6 @@ public class cCardSlot_GameObject : MonoBehaviour
 			}
 			this.syncStackLabel_BelongToPlayerColor_Only();
 		}
-		return flag;
+		return anyOwnedByOther;
 	}
 }
