@@ -58,8 +58,8 @@ public class cCardSlot_GameObject : MonoBehaviour
 		Vector3 localPosition = base.transform.localPosition;
 		// Each card sits one stacking offset further along than the one below. With one card
 		// present, the next goes at the base plus one offset.
-		localPosition.x += this.mCardStackingDistance.localPosition.x * (float)this.mCardsOnSlot_Total;
-		localPosition.y += this.mCardStackingDistance.localPosition.y * (float)this.mCardsOnSlot_Total;
+		localPosition.x += this.mCardStackingDistance.localPosition.x * this.mCardsOnSlot_Total;
+		localPosition.y += this.mCardStackingDistance.localPosition.y * this.mCardsOnSlot_Total;
 		cardIn.mLocalPosition_CurrentlyParkedAt = localPosition;
 		cardIn.movement_GoTo(localPosition, true, false);
 	}
@@ -67,8 +67,8 @@ public class cCardSlot_GameObject : MonoBehaviour
 	public void setTargetLocalPositionForCard_MoveDownwards_AboutToBeCompared(cCard_GameObject cardIn)
 	{
 		Vector3 localPosition = base.transform.localPosition;
-		localPosition.x += this.mCardStackingDistance.localPosition.x * (float)this.mCardsOnSlot_Total;
-		localPosition.y += this.mCardStackingDistance.localPosition.y * (float)this.mCardsOnSlot_Total;
+		localPosition.x += this.mCardStackingDistance.localPosition.x * this.mCardsOnSlot_Total;
+		localPosition.y += this.mCardStackingDistance.localPosition.y * this.mCardsOnSlot_Total;
 		// Same spot as the next card to be placed, moved by an extra Y offset while it is compared
 		// with the card underneath.
 		localPosition.y += this.mTransform_CardBeingComparedToCardUnderneath_YDistance.localPosition.y;
