@@ -23,7 +23,7 @@ public class cCardSlot_GameObject : MonoBehaviour
 	public int mIndexInArray;
 
 	[NonSerialized]
-	public cCard_GameObject[] mCardsOnSlot = new cCard_GameObject[2];
+	public cCard_GameObject[] mCardsOnSlot = new cCard_GameObject[cCardGameManager.MAX_CARDS_ONSLOT];
 
 	[NonSerialized]
 	public int mCardsOnSlot_Total;
