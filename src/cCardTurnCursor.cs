@@ -79,20 +79,20 @@ public class cCardTurnCursor : MonoBehaviour
 	private void movement_Update()
 	{
 		Vector3 localPosition = base.transform.localPosition;
-		bool flag = false;
+		bool isMoving = false;
 		if (this.mPercChanger_AutomoveX.updateLerp(Time.deltaTime))
 		{
 			localPosition.x = this.mPercChanger_AutomoveX.mCurrent;
-			flag = true;
+			isMoving = true;
 		}
 		if (this.mPercChanger_AutomoveY.updateLerp(Time.deltaTime))
 		{
 			localPosition.y = this.mPercChanger_AutomoveY.mCurrent;
-			flag = true;
+			isMoving = true;
 		}
 		base.transform.localPosition = localPosition;
 		// Automove stops once neither axis changes.
-		this.mAutomove_IsActive = flag;
+		this.mAutomove_IsActive = isMoving;
 	}
 
 	public void Update()
