@@ -46,21 +46,21 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 	private bool movement_Update()
 	{
 		Vector3 position = base.transform.position;
-		bool flag = false;
+		bool isMoving = false;
 		if (this.mPercChanger_AutomoveX.updateLerp(Time.deltaTime))
 		{
 			position.x = this.mPercChanger_AutomoveX.mCurrent;
-			flag = true;
+			isMoving = true;
 		}
 		if (this.mPercChanger_AutomoveY.updateLerp(Time.deltaTime))
 		{
 			position.y = this.mPercChanger_AutomoveY.mCurrent;
-			flag = true;
+			isMoving = true;
 		}
 		base.transform.position = position;
 		// Automove stays on only while either axis is still changing.
-		this.mAutomove_IsActive = flag;
-		return flag;
+		this.mAutomove_IsActive = isMoving;
+		return isMoving;
 	}
 
 	public void request_Show(cCard_GameObject belongToCard, cCardBattleMarker_GameObject competitorMarker, int sourceStatIndex, Vector3 autoMoveTargetPositionIn, bool isWinner, bool isVerticalComparison = false)
