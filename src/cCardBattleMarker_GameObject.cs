@@ -12,7 +12,7 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 	public bool isActive()
 	{
 		// A marker still in the hiding state counts as active until the fade reaches its target.
-		return this.mState_Current != 0 && (this.mState_Current != 4 || this.mCanvasFader.mPercChanger_PageOpacity.mCurrent != this.mCanvasFader.mPercChanger_PageOpacity.mTarget);
+		return this.mState_Current != STATE_INACTIVE && (this.mState_Current != STATE_HIDING || this.mCanvasFader.mPercChanger_PageOpacity.mCurrent != this.mCanvasFader.mPercChanger_PageOpacity.mTarget);
 	}
 
 	public void animation_Show(bool immediately)
@@ -25,7 +25,7 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 		this.mCanvasFader.requestHidden(immediately, speedMultIn);
 		// A hide that isn't immediate passes through the hiding state so the fade can finish
 		// before the marker goes inactive.
-		this.state_Set((!immediately) ? 4 : 0, 0f);
+		this.state_Set((!immediately) ? STATE_HIDING : STATE_INACTIVE, 0f);
 	}
 
 	public void movement_GoTo(Vector3 posIn, bool immediately)
@@ -70,7 +70,7 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 		this.mIsWinner = isWinner;
 		this.mIsVerticalComparison = isVerticalComparison;
 		this.sync();
-		this.state_Set(1, 0.14f);
+		this.state_Set(STATE_GOING_UP, 0.14f);
 		// Starts on the card's attack stat text and moves vertically only.
 		base.transform.position = this.mLinkedCard.mText_StatArray_Attack[sourceStatIndex].transform.position;
 		this.movement_GoTo(new Vector3(base.transform.position.x, autoMoveTargetPositionIn.y), false);
@@ -103,16 +103,16 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 			this.mState_Delay -= Time.deltaTime;
 			return;
 		}
-		if (this.mState_Current == 1)
+		if (this.mState_Current == STATE_GOING_UP)
 		{
 			if (!this.mAutomove_IsActive)
 			{
-				this.state_Set(2, 0.25f);
+				this.state_Set(STATE_TOPREACHED, 0.25f);
 			}
 		}
-		else if (this.mState_Current == 2)
+		else if (this.mState_Current == STATE_TOPREACHED)
 		{
-			this.state_Set(3, 0.4f);
+			this.state_Set(STATE_CENTERING, 0.4f);
 			if (this.mIsVerticalComparison)
 			{
 				// Meets the competitor halfway, on the axis being compared.
@@ -129,7 +129,7 @@ public class cCardBattleMarker_GameObject : MonoBehaviour
 				this.animation_Hide(false, 0.8f);
 			}
 		}
-		else if (this.mState_Current == 3)
+		else if (this.mState_Current == STATE_CENTERING)
 		{
 			this.animation_Hide(false, 0.8f);
 		}
