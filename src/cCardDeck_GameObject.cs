@@ -436,7 +436,7 @@ public class cCardDeck_GameObject : MonoBehaviour
         // selected one.
         bool isDisplaying = mLinkedPlayer != null && mLinkedPlayer.isMyTurn(true) && (mLinkedPlayer.turnState_isPICKACARD() == true || mLinkedPlayer.turnState_isPLACESELECTEDCARD() == true);
         // In manager state 40 the graphic is also shown for the player who isn't the winner.
-        if (cCardGameManager.mState_Current == 40)
+        if (cCardGameManager.mState_Current == cCardGameManager.STATE_TAKE_CARD_FROM_OPPONENT)
         {
             if (mLinkedPlayer.mIsWinner == false)
             {
