@@ -186,15 +186,15 @@ public class cCard_GameObject : MonoBehaviour
 	private void movement_Update()
 	{
 		Vector3 pos = transform.localPosition;
-		bool rr = false;
+		bool isMoving = false;
 
-		if (mPercChanger_AutomoveX.updateLerp(Time.deltaTime)) { pos.x = mPercChanger_AutomoveX.mCurrent; rr = true; }
-		if (mPercChanger_AutomoveY.updateLerp(Time.deltaTime)) { pos.y = mPercChanger_AutomoveY.mCurrent; rr = true; }
+		if (mPercChanger_AutomoveX.updateLerp(Time.deltaTime)) { pos.x = mPercChanger_AutomoveX.mCurrent; isMoving = true; }
+		if (mPercChanger_AutomoveY.updateLerp(Time.deltaTime)) { pos.y = mPercChanger_AutomoveY.mCurrent; isMoving = true; }
 
 		transform.localPosition = pos;
 		// Automove stops once neither axis is still changing, so Update then skips
 		// movement_Update.
-		mAutomove_IsActive = rr;
+		mAutomove_IsActive = isMoving;
 	}
 	#endregion
 
@@ -523,11 +523,11 @@ public class cCard_GameObject : MonoBehaviour
 		}
 		
 		//card picker goes round robins a random selection of backgrounds
-		int bb = cardObjectIndexInContainerArrayIn;
+		int backgroundIndex = cardObjectIndexInContainerArrayIn;
 		// This is a modulo that wraps the index around the background list. For example, index 7
 		// with 3 backgrounds gives 1. It never ends if that list is empty.
-		while(bb >= cWindow_CardGame.mSpecificClassInstance.mBackgroundImages.Length) { bb -= cWindow_CardGame.mSpecificClassInstance.mBackgroundImages.Length; }
-		mImage_ColorBackground.sprite = cWindow_CardGame.mSpecificClassInstance.mBackgroundImages[bb];
+		while(backgroundIndex >= cWindow_CardGame.mSpecificClassInstance.mBackgroundImages.Length) { backgroundIndex -= cWindow_CardGame.mSpecificClassInstance.mBackgroundImages.Length; }
+		mImage_ColorBackground.sprite = cWindow_CardGame.mSpecificClassInstance.mBackgroundImages[backgroundIndex];
 
 		if ((cWindow_CardSelection.mSpecificClassInstance != null) && (cWindow_CardSelection.mSpecificClassInstance.mLinkedCardPlayer != null))
 		{
