@@ -473,18 +473,18 @@ public class cWindow_CardSelection : cWindow
 		// families too, so both use the same unit.
 		int firstCardIndexInThisPage = currentPage * cardsInGrid;
 
-		cCard_GameObject py1 = null;
+		cCard_GameObject pickerCard = null;
 		cCardData databaseCard = null;
 		for (int i = 0; i < cardsInGrid; i++)
 		{
 			// getSafe is used so the slots past the end of the database on the last page come back
 			// null and get hidden instead of throwing.
 			databaseCard = DBCard.getSafe((firstCardIndexInThisPage + i) * cCardGameManager.MAX_RARITY_LEVELS);
-			py1 = mCardPicker_CardContainer[i];
+			pickerCard = mCardPicker_CardContainer[i];
 			if (databaseCard != null)
 			{
-				if (!py1.gameObject.activeSelf)
-				{ py1.gameObject.SetActive(true); }
+				if (!pickerCard.gameObject.activeSelf)
+				{ pickerCard.gameObject.SetActive(true); }
 
 				// Resolve card.
                 bool hasAtLeast1_OfSameType = cardInventory.hasAtLeast1_OfAnyTier(databaseCard, out cCardData otherRarity);
@@ -493,26 +493,26 @@ public class cWindow_CardSelection : cWindow
                 // never collected.
                 if (resolveBestTierOfCardAvailable(databaseCard, out cCardData bestPossibleCard))
 				{
-					py1.mCardData = bestPossibleCard;
-					py1.syncToCard_FromCardPicker(i, true);
+					pickerCard.mCardData = bestPossibleCard;
+					pickerCard.syncToCard_FromCardPicker(i, true);
 				}
                 else if (hasAtLeast1_OfSameType)
                 {
                     // Owns another rarity please sync to that and indicate owns 0 of current.
-                    py1.mCardData = otherRarity;
-                    py1.syncToCard_FromCardPicker(i, true, true);
+                    pickerCard.mCardData = otherRarity;
+                    pickerCard.syncToCard_FromCardPicker(i, true, true);
                 }
 				else
 				{
 					// None of the same card family.
-					py1.mCardData = databaseCard;
-					py1.syncAsHidden();
+					pickerCard.mCardData = databaseCard;
+					pickerCard.syncAsHidden();
 				}
 			}
 			else
 			{
-				if (py1.gameObject.activeSelf)
-				{ py1.gameObject.SetActive(false); }
+				if (pickerCard.gameObject.activeSelf)
+				{ pickerCard.gameObject.SetActive(false); }
 			}
 		}
         mCardPicker_PageSystem.setText();
@@ -676,7 +676,7 @@ public class cWindow_CardSelection : cWindow
 		if (cardInventory == null)
 		{ return; }
 		cDeckPlayerPreset lnkDeck = null;
-		cCard_GameObject py1 = null;
+		cCard_GameObject pickerCard = null;
 
         int totalDecks = mDeckPicker_Card_ButtonTransform_AlsoContainsCardsAsChildren.Length;
         for (int deckIndex = 0; deckIndex < totalDecks; deckIndex++)
@@ -686,11 +686,11 @@ public class cWindow_CardSelection : cWindow
 			{
 				for (int cardIndex = 0; cardIndex < cCardGameManager.MAX_CARDS_IN_DECK; cardIndex++)
 				{
-					py1 = mDeckPicker_CardArray[deckIndex, cardIndex];
+					pickerCard = mDeckPicker_CardArray[deckIndex, cardIndex];
 					// Slots past the preset's card count get null data and are hidden.
-					py1.mCardData = (cardIndex < lnkDeck.mCardsInDeck ? lnkDeck.mCardData[cardIndex] : null);
-					mDeckPicker_CardArray[deckIndex, cardIndex].gameObject.SetActive(py1.mCardData != null);
-					py1.syncToCard_FromCardPicker(cardIndex, true, false);
+					pickerCard.mCardData = (cardIndex < lnkDeck.mCardsInDeck ? lnkDeck.mCardData[cardIndex] : null);
+					mDeckPicker_CardArray[deckIndex, cardIndex].gameObject.SetActive(pickerCard.mCardData != null);
+					pickerCard.syncToCard_FromCardPicker(cardIndex, true, false);
 				}
 				mDeckPicker_ClearDeck_Button[deckIndex].setActive(true);
 				mDeckPicker_DeckEmptyText[deckIndex].enabled = false;
