@@ -439,7 +439,7 @@ public class DBCardTQ : DBCard
             // Stat budget from level: base 20 with multiplier 0.75 gives (int)(15 / 100 * 40) + 1
             // = 7, and base 100 with the 0.99 override gives (int)39.6 + 1 = 40. The result is
             // capped at 40.
-            int t_Total = (int)(((float)(baseLevelIn * t_FinalLevelMult) / 100f) * 40f) + 1;
+            int t_Total = (int)(((baseLevelIn * t_FinalLevelMult) / 100f) * 40f) + 1;
             if (t_Total > 40) t_Total = 40;
 
             int[] t_Stat;
@@ -448,7 +448,7 @@ public class DBCardTQ : DBCard
             {
                 // Extra budget for copies after the first. For i = 1 at base level 20: 1 * 2.5 *
                 // 0.6 = 1.5, truncated to 1, and then raised to at least i, giving 1.
-                int b = (int)((float)(i * 2.5f) * Mathf.Min(1f, (baseLevelIn + 40f) / 100f));
+                int b = (int)((i * 2.5f) * Mathf.Min(1f, (baseLevelIn + 40f) / 100f));
                 if (b < i) b = i;
 
                 t_Total += b;
