@@ -173,15 +173,15 @@ public class cRecipeActivity
 		}
 		else if (this.mRecipe.mType == 0)
 		{
-			cRecipeData_Ingredient cRecipeData_Ingredient = this.mRecipe.findIngredient(itemDataIn);
+			cRecipeData_Ingredient ingredient = this.mRecipe.findIngredient(itemDataIn);
 			// A count recipe with an item it does not list uses 0 per item, so that slot is never
 			// depleted.
-			this.mRecipeItem_Ingredients[itemSlotIndexIn].mQuantity_NeededPerEach1RecipeItem = ((cRecipeData_Ingredient == null) ? 0 : cRecipeData_Ingredient.mQuantityNeeded);
+			this.mRecipeItem_Ingredients[itemSlotIndexIn].mQuantity_NeededPerEach1RecipeItem = ((ingredient == null) ? 0 : ingredient.mQuantityNeeded);
 		}
 		else if (this.mRecipe.mType == 1)
 		{
-			bool flag = false;
-			this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem(itemDataIn.mCraftData_CanBeNull, 1L, this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref flag);
+			bool wasCraftTypeMatched = false;
+			this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem(itemDataIn.mCraftData_CanBeNull, 1L, this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
 			// Points-based recipes pool the points of every slot. Points per item are fixed here,
 			// at start, and later reads use this stored value.
 			this.mMinigame_CurrentPointsLeft += this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity * (float)quantityIn;
@@ -239,8 +239,8 @@ public class cRecipeActivity
 	{
 		// The roll uses the current item's multiplier, which may have been drained by the
 		// minigame, not the base chance.
-		bool flag = cUtil.randomChance(this.mMinigame_CurrentOneChanceOfSuccessMult);
-		if (flag)
+		bool succeeded = cUtil.randomChance(this.mMinigame_CurrentOneChanceOfSuccessMult);
+		if (succeeded)
 		{
 			this.mRecipeItem_Result.mQuantityCurrent += 1L;
 			if (this.mBuff_YieldDoubleChance > 0f && cUtil.randomChance(this.mBuff_YieldDoubleChance))
@@ -254,8 +254,8 @@ public class cRecipeActivity
 		}
 		// A failed attempt earns 34% of the experience. Example: 35 + (2 + 1) * 10 * 0.5 = 50 per
 		// success, about 17 per failure, each with ±10% jitter.
-		float num = this.mSkillExpReward_ExpPerAttemptCalc * ((!flag) ? 0.34f : 1f) * cUtil.randomFloat(0.9f, 1.1f);
-		this.mSkillExpReward_FromAttempts += num;
+		float expGained = this.mSkillExpReward_ExpPerAttemptCalc * ((!succeeded) ? 0.34f : 1f) * cUtil.randomFloat(0.9f, 1.1f);
+		this.mSkillExpReward_FromAttempts += expGained;
 		this.mQuantitySoFar_Int++;
 		// The per-item chance drops while the cursor is out of band, so it is restored to the base
 		// value for the next item.
@@ -291,49 +291,49 @@ public class cRecipeActivity
 	/// </summary>
 	public void adjustQuantitiesBasedOnCurrentPointsLeft()
 	{
-		int num = 0;
-		while (num < 10)
+		int pass = 0;
+		while (pass < 10)
 		{
-			cRecipeActivityItem cRecipeActivityItem = null;
-			bool flag = false;
-			float num2 = 0f;
+			cRecipeActivityItem weakest = null;
+			bool weakestIsPriorityType = false;
+			float pointsHeld = 0f;
 			for (int i = 0; i < this.mTotalIngredientCount; i++)
 			{
-				cRecipeActivityItem cRecipeActivityItem2 = this.mRecipeItem_Ingredients[i];
-				if (num == 0)
+				cRecipeActivityItem ingredient = this.mRecipeItem_Ingredients[i];
+				if (pass == 0)
 				{
 					// The weakest-found marks are cleared only on the first pass. An item trimmed
 					// in an earlier pass stays excluded for the rest of the call.
-					cRecipeActivityItem2.mPointsBased_WeakestFoundCheck = false;
+					ingredient.mPointsBased_WeakestFoundCheck = false;
 				}
-				if (cRecipeActivityItem2.mItemData != null && cRecipeActivityItem2.mQuantityCurrent > 0L)
+				if (ingredient.mItemData != null && ingredient.mQuantityCurrent > 0L)
 				{
-					if (cRecipeActivityItem2.mItemData.mCraftData_CanBeNull != null && cRecipeActivityItem2.mItemData.mCraftData_CanBeNull.isBuff())
+					if (ingredient.mItemData.mCraftData_CanBeNull != null && ingredient.mItemData.mCraftData_CanBeNull.isBuff())
 					{
 						// Buff items hold no points and are marked so they are never picked as the
 						// weakest item.
-						cRecipeActivityItem2.mPointsBased_WeakestFoundCheck = true;
+						ingredient.mPointsBased_WeakestFoundCheck = true;
 					}
 					else
 					{
-						num2 += cRecipeActivityItem2.mPointsPerItem_AtTimeOfStartActivity * (float)cRecipeActivityItem2.mQuantityCurrent;
-						if (!cRecipeActivityItem2.mPointsBased_WeakestFoundCheck)
+						pointsHeld += ingredient.mPointsPerItem_AtTimeOfStartActivity * (float)ingredient.mQuantityCurrent;
+						if (!ingredient.mPointsBased_WeakestFoundCheck)
 						{
-							if (cRecipeActivityItem == null)
+							if (weakest == null)
 							{
-								cRecipeActivityItem = cRecipeActivityItem2;
+								weakest = ingredient;
 								// The candidate records whether it is of the priority craft type.
 								// Once a priority-type item is held, only other priority-type
 								// items can replace it, so priority items are consumed before the
 								// rest.
-								flag = (cRecipeActivityItem2.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority);
+								weakestIsPriorityType = (ingredient.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority);
 							}
-							else if (!flag || (flag && cRecipeActivityItem2.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority))
+							else if (!weakestIsPriorityType || (weakestIsPriorityType && ingredient.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority))
 							{
-								if (cRecipeActivityItem.mPointsPerItem_AtTimeOfStartActivity > cRecipeActivityItem2.mPointsPerItem_AtTimeOfStartActivity)
+								if (weakest.mPointsPerItem_AtTimeOfStartActivity > ingredient.mPointsPerItem_AtTimeOfStartActivity)
 								{
-									cRecipeActivityItem = cRecipeActivityItem2;
-									flag = (cRecipeActivityItem2.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority);
+									weakest = ingredient;
+									weakestIsPriorityType = (ingredient.mItemData.mCraftData_CanBeNull.mCraftTypeIndex == this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority);
 								}
 							}
 						}
@@ -342,19 +342,19 @@ public class cRecipeActivity
 			}
 			// Stops once nothing is left to trim or the held points fall below what is still owed.
 			// The outer counter stops it after at most 10 passes.
-			if (cRecipeActivityItem == null || !(num2 >= this.mMinigame_CurrentPointsLeft))
+			if (weakest == null || !(pointsHeld >= this.mMinigame_CurrentPointsLeft))
 			{
 				break;
 			}
-			cRecipeActivityItem.mPointsBased_WeakestFoundCheck = true;
+			weakest.mPointsBased_WeakestFoundCheck = true;
 			// Removes just enough of the weakest item to bring the total down to the points still
 			// owed, plus one. Example: total 30, owed 22, 4 points per item gives 1 + (8 / 4) = 3
 			// items removed.
-			long num3 = 1L + (long)((num2 - this.mMinigame_CurrentPointsLeft) / cRecipeActivityItem.mPointsPerItem_AtTimeOfStartActivity);
-			cRecipeActivityItem.mQuantityCurrent -= num3;
-			if (cRecipeActivityItem.mQuantityCurrent < 0L)
+			long quantityToRemove = 1L + (long)((pointsHeld - this.mMinigame_CurrentPointsLeft) / weakest.mPointsPerItem_AtTimeOfStartActivity);
+			weakest.mQuantityCurrent -= quantityToRemove;
+			if (weakest.mQuantityCurrent < 0L)
 			{
-				cRecipeActivityItem.mQuantityCurrent = 0L;
+				weakest.mQuantityCurrent = 0L;
 			}
 		}
 	}
