@@ -97,7 +97,7 @@ public class cRecipeActivity
 		this.mMinigame_BaseChanceOfSuccess = Mathf.Clamp(cFormulaManagerTQ.craft_GetChanceOfSuccess(this.mRecipe, playerDataIn, this.mBuff_SuccessRateMult), 0f, 1f);
 		// Experience per attempt is 35 plus a term that grows with recipe level and base chance.
 		// Example: level 1 at a chance of 0.5 gives 35 + 2 * 10 * 0.5 = 45.
-		this.mSkillExpReward_ExpPerAttemptCalc = 35f + (float)(this.mRecipe.mRelatedSkillLevel + 1) * 10f * this.mMinigame_BaseChanceOfSuccess;
+		this.mSkillExpReward_ExpPerAttemptCalc = 35f + (this.mRecipe.mRelatedSkillLevel + 1) * 10f * this.mMinigame_BaseChanceOfSuccess;
 	}
 
 	public void startActivity(cWindow_Crafting window, cRecipeData recipeIn, int quantityToMakeIn, cPlayerData playerDataIn)
@@ -184,7 +184,7 @@ public class cRecipeActivity
 			this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem(itemDataIn.mCraftData_CanBeNull, 1L, this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
 			// Points-based recipes pool the points of every slot. Points per item are fixed here,
 			// at start, and later reads use this stored value.
-			this.mMinigame_CurrentPointsLeft += this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity * (float)quantityIn;
+			this.mMinigame_CurrentPointsLeft += this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity * quantityIn;
 		}
 	}
 
@@ -197,7 +197,7 @@ public class cRecipeActivity
 		this.mMinigame_CurrentOneChanceOfSuccessMult = this.mMinigame_BaseChanceOfSuccess;
 		// Example: skill level 10 and recipe level 5 give (15 * 0.5 - 1.5) * 0.1 = 0.6 items per
 		// second before the clamp to 0.1..7. Results that do not stack are 40% of that.
-		this.mMinigame_CraftSpeedMult = ((float)level + 5f) * 0.5f - (float)this.mRecipe.mRelatedSkillLevel * 0.3f;
+		this.mMinigame_CraftSpeedMult = (level + 5f) * 0.5f - this.mRecipe.mRelatedSkillLevel * 0.3f;
 		this.mMinigame_CraftSpeedMult *= 0.1f;
 		this.mMinigame_CraftSpeedMult = Mathf.Clamp(this.mMinigame_CraftSpeedMult, 0.1f, 7f);
 		if (!this.mRecipe.mResult.mDoesStack)
@@ -316,7 +316,7 @@ public class cRecipeActivity
 					}
 					else
 					{
-						pointsHeld += ingredient.mPointsPerItem_AtTimeOfStartActivity * (float)ingredient.mQuantityCurrent;
+						pointsHeld += ingredient.mPointsPerItem_AtTimeOfStartActivity * ingredient.mQuantityCurrent;
 						if (!ingredient.mPointsBased_WeakestFoundCheck)
 						{
 							if (weakest == null)
