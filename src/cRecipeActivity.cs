@@ -275,7 +275,7 @@ public class cRecipeActivity
 		}
 		else
 		{
-			this.mMinigame_CurrentPointsLeft -= (float)this.mRecipe.mIngredients_PointsBased_PointsRequired;
+			this.mMinigame_CurrentPointsLeft -= this.mRecipe.mIngredients_PointsBased_PointsRequired;
 			this.adjustQuantitiesBasedOnCurrentPointsLeft();
 		}
 		if (this.mMinigamePercChanger.mCurrent < this.mMinigamePercChanger.mTarget)
