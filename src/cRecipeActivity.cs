@@ -268,8 +268,7 @@ public class cRecipeActivity
 				// ingredients are reduced.
 				if (this.mRecipeItem_Ingredients[i] != null && this.mRecipeItem_Ingredients[i].mItemData != null && (this.mRecipeItem_Ingredients[i].mItemData.mCraftData_CanBeNull == null || !this.mRecipeItem_Ingredients[i].mItemData.mCraftData_CanBeNull.isBuff_ThatShouldntBeDepleted()))
 				{
-					cRecipeActivityItem cRecipeActivityItem = this.mRecipeItem_Ingredients[i];
-					cRecipeActivityItem.mQuantityCurrent -= this.mRecipeItem_Ingredients[i].mQuantity_NeededPerEach1RecipeItem;
+					this.mRecipeItem_Ingredients[i].mQuantityCurrent -= this.mRecipeItem_Ingredients[i].mQuantity_NeededPerEach1RecipeItem;
 				}
 			}
 		}
@@ -372,10 +371,9 @@ public class cRecipeActivity
 		{
 			Array.Resize<cBuff>(ref this.mBuff_UniqueItemBuffsToGiveItem, this.mBuff_UniqueItemBuffsToGiveItem_Total + 2);
 		}
-		cBuff cBuff = null;
-		cBuff = new cBuff(buffTypeIn, amountIn, (elementDataIn == null) ? 0 : elementDataIn.mIndexInDatabase, actionIn);
+		cBuff buff = new cBuff(buffTypeIn, amountIn, (elementDataIn == null) ? 0 : elementDataIn.mIndexInDatabase, actionIn);
 		cUtil.log("Buff amount added =" + amountIn);
-		this.mBuff_UniqueItemBuffsToGiveItem[this.mBuff_UniqueItemBuffsToGiveItem_Total] = cBuff;
+		this.mBuff_UniqueItemBuffsToGiveItem[this.mBuff_UniqueItemBuffsToGiveItem_Total] = buff;
 		this.mBuff_UniqueItemBuffsToGiveItem_Total++;
 	}
 
