@@ -31,7 +31,7 @@ public class cRecipeActivity
 
 	public cRecipeData mRecipe;
 
-	public cPercChanger mMinigamePercChanger = new cPercChanger(0.5f, 0.2f, 0f);
+	public cPercChanger mMinigamePercChanger = new cPercChanger(0.5f, PERCCHANGER_STARTING_SPEED, 0f);
 
 	public const float PERCCHANGER_STARTING_SPEED = 0.2f;
 
@@ -84,7 +84,7 @@ public class cRecipeActivity
 		this.mIsActive = valIn;
 		if (!valIn)
 		{
-			this.mState = 0;
+			this.mState = STATE_INACTIVE;
 			this.mIsCompleteAndNotBeenGUISyncedYet = false;
 			this.mSkillExpReward_Base = 0f;
 			this.mSkillExpReward_FromAttempts = 0f;
@@ -103,7 +103,7 @@ public class cRecipeActivity
 	public void startActivity(cWindow_Crafting window, cRecipeData recipeIn, int quantityToMakeIn, cPlayerData playerDataIn)
 	{
 		this.setActive(true);
-		this.mState = 1;
+		this.mState = STATE_CRAFTING;
 		this.mRecipe = recipeIn;
 		this.mCurrentOne_Progress = 0f;
 		this.mQuantitySoFar_Int = 0;
@@ -152,17 +152,17 @@ public class cRecipeActivity
 		{
 			switch (itemDataIn.mCraftData_CanBeNull.mCraftBuff)
 			{
-			case 1:
+			case DBRecipe.CRAFTBUFF_YIELD:
 				this.mBuff_YieldDoubleChance += itemDataIn.mCraftData_CanBeNull.mPotency;
 				break;
-			case 2:
+			case DBRecipe.CRAFTBUFF_SUCCESSRATE:
 				this.mBuff_SuccessRateMult += itemDataIn.mCraftData_CanBeNull.mPotency;
 				break;
-			case 3:
+			case DBRecipe.CRAFTBUFF_ELEMENTALBUFF:
 			{
 				// Weapon results get buff type 6 scaled from physical attack, and other results
 				// get type 7 scaled from physical defence.
-				int buffTypeIn = (!this.mRecipeItem_Result.mItemData.isWeapon()) ? 7 : 6;
+				int buffTypeIn = (!this.mRecipeItem_Result.mItemData.isWeapon()) ? cBuff.TYPE_ELEMENTAL_MOD_DEFENCE : cBuff.TYPE_ELEMENTAL_MOD_ATTACK;
 				float d = (!this.mRecipeItem_Result.mItemData.isWeapon()) ? this.mRecipeItem_Result.mItemData.getPhysicalDefenceFromBuff_Slow() : this.mRecipeItem_Result.mItemData.getPhysicalAttackFromBuff_Slow();
 				this.buffs_AddUnique(buffTypeIn, d * itemDataIn.mCraftData_CanBeNull.mPotency, itemDataIn.mElementData, null);
 				break;
@@ -171,14 +171,14 @@ public class cRecipeActivity
 			// Buff items are used once per craft, whatever the recipe type.
 			this.mRecipeItem_Ingredients[itemSlotIndexIn].mQuantity_NeededPerEach1RecipeItem = 1L;
 		}
-		else if (this.mRecipe.mType == 0)
+		else if (this.mRecipe.mType == DBRecipe.BASETYPE_GENERIC)
 		{
 			cRecipeData_Ingredient ingredient = this.mRecipe.findIngredient(itemDataIn);
 			// A count recipe with an item it does not list uses 0 per item, so that slot is never
 			// depleted.
 			this.mRecipeItem_Ingredients[itemSlotIndexIn].mQuantity_NeededPerEach1RecipeItem = ((ingredient == null) ? 0 : ingredient.mQuantityNeeded);
 		}
-		else if (this.mRecipe.mType == 1)
+		else if (this.mRecipe.mType == DBRecipe.BASETYPE_POINTSBASED)
 		{
 			bool wasCraftTypeMatched = false;
 			this.mRecipeItem_Ingredients[itemSlotIndexIn].mPointsPerItem_AtTimeOfStartActivity = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem(itemDataIn.mCraftData_CanBeNull, 1L, this.mRecipe.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
@@ -207,9 +207,9 @@ public class cRecipeActivity
 		// A guaranteed success keeps the cursor resting at mid-bar, inside the safe band.
 		// Otherwise it starts at 0.77 and falls toward 0.
 		this.mMinigame_Cursor_MinAmount = ((this.mMinigame_BaseChanceOfSuccess >= 1f) ? 0.5f : 0f);
-		this.mMinigamePercChanger.setCurrentAndTarget_AsSame((this.mMinigame_BaseChanceOfSuccess >= 1f) ? this.mMinigame_Cursor_MinAmount : 0.77f);
+		this.mMinigamePercChanger.setCurrentAndTarget_AsSame((this.mMinigame_BaseChanceOfSuccess >= 1f) ? this.mMinigame_Cursor_MinAmount : PERCCHANGER_STARTING_TARGET);
 		this.mMinigamePercChanger.setTarget(this.mMinigame_Cursor_MinAmount);
-		this.mMinigamePercChanger.mSpeed = 0.2f;
+		this.mMinigamePercChanger.mSpeed = PERCCHANGER_STARTING_SPEED;
 	}
 
 	public void activityProcessAction()
@@ -218,18 +218,18 @@ public class cRecipeActivity
 		// at full speed.
 		float target = Mathf.Min(1f, this.mMinigamePercChanger.mCurrent + cUtil.randomFloat(0.2f, 0.4f));
 		this.mMinigamePercChanger.setTarget(target);
-		this.mMinigamePercChanger.mSpeed = 1f;
+		this.mMinigamePercChanger.mSpeed = PERCCHANGER_GOINGUP_SPEED;
 	}
 
 	public void activityFinish()
 	{
-		this.mState = 2;
+		this.mState = STATE_FINISHED;
 		this.mIsCompleteAndNotBeenGUISyncedYet = true;
 	}
 
 	public void activityCancel()
 	{
-		this.mState = 2;
+		this.mState = STATE_FINISHED;
 		this.mIsCompleteAndNotBeenGUISyncedYet = true;
 		this.mCurrentOne_Progress = 0f;
 		this.mSkillExpReward_Base = 0f;
@@ -260,7 +260,7 @@ public class cRecipeActivity
 		// The per-item chance drops while the cursor is out of band, so it is restored to the base
 		// value for the next item.
 		this.mMinigame_CurrentOneChanceOfSuccessMult = this.mMinigame_BaseChanceOfSuccess;
-		if (this.mRecipe.mType == 0)
+		if (this.mRecipe.mType == DBRecipe.BASETYPE_GENERIC)
 		{
 			for (int i = 0; i < this.mTotalIngredientCount; i++)
 			{
@@ -279,7 +279,7 @@ public class cRecipeActivity
 		}
 		if (this.mMinigamePercChanger.mCurrent < this.mMinigamePercChanger.mTarget)
 		{
-			this.mMinigamePercChanger.mSpeed = 1f;
+			this.mMinigamePercChanger.mSpeed = PERCCHANGER_GOINGUP_SPEED;
 		}
 	}
 
@@ -437,7 +437,7 @@ public class cRecipeActivity
 
 	public void updateManual(float deltaTimeIn)
 	{
-		if (this.mState != 1)
+		if (this.mState != STATE_CRAFTING)
 		{
 			return;
 		}
@@ -478,12 +478,12 @@ public class cRecipeActivity
 		{
 			this.mMinigamePercChanger.mSpeed += deltaTimeIn * 0.25f;
 		}
-		else if (this.mMinigamePercChanger.mSpeed > 0.2f)
+		else if (this.mMinigamePercChanger.mSpeed > PERCCHANGER_STARTING_SPEED)
 		{
 			this.mMinigamePercChanger.mSpeed -= deltaTimeIn * 0.5f;
-			if (this.mMinigamePercChanger.mSpeed < 0.2f)
+			if (this.mMinigamePercChanger.mSpeed < PERCCHANGER_STARTING_SPEED)
 			{
-				this.mMinigamePercChanger.mSpeed = 0.2f;
+				this.mMinigamePercChanger.mSpeed = PERCCHANGER_STARTING_SPEED;
 			}
 		}
 		// While the cursor is outside the 0.18 to 0.88 band, the success chance for the current
@@ -502,7 +502,7 @@ public class cRecipeActivity
 		if (!this.mMinigamePercChanger.updateLinear(deltaTimeIn * this.mMinigame_Cursor_SpeedFluctuationAmount) && this.mMinigamePercChanger.mTarget != this.mMinigame_Cursor_MinAmount)
 		{
 			this.mMinigamePercChanger.setTarget(this.mMinigame_Cursor_MinAmount);
-			this.mMinigamePercChanger.mSpeed = 0.2f;
+			this.mMinigamePercChanger.mSpeed = PERCCHANGER_STARTING_SPEED;
 		}
 	}
 }
