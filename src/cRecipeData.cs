@@ -170,14 +170,14 @@ public class cRecipeData
 				{
 					this.mIngredients[i].mDoItemsMatch_HasBeenAccountedfor = false;
 				}
-				int num = 0;
+				int matchedCount = 0;
 				// If the recipe has no flexible extras, or they are optional, the requirement is
 				// already met. Otherwise at least one placed item must be among the extras.
-				bool flag = this.mIngredients_ExtraThatsFlexible == null;
-				bool flag3 = flag || !this.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired;
+				bool flexibleRequirementMet = this.mIngredients_ExtraThatsFlexible == null;
+				bool flexibleExtrasOptional = flexibleRequirementMet || !this.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired;
 				for (int j = 0; j < itemDataSlots.mCurrentTotalSlots; j++)
 				{
-					bool flag2 = false;
+					bool itemAccountedFor = false;
 					if (itemDataSlots.mItemDataSlot[j] != null && (itemDataSlots.mItemDataSlot[j].mCraftData_CanBeNull == null || !itemDataSlots.mItemDataSlot[j].mCraftData_CanBeNull.isBuff()))
 					{
 						for (int k = 0; k < this.mIngredients.Length; k++)
@@ -187,25 +187,25 @@ public class cRecipeData
 							if (!this.mIngredients[k].mDoItemsMatch_HasBeenAccountedfor && itemDataSlots.mItemDataSlot[j] == this.mIngredients[k].mItemData)
 							{
 								this.mIngredients[k].mDoItemsMatch_HasBeenAccountedfor = true;
-								num++;
-								flag2 = true;
+								matchedCount++;
+								itemAccountedFor = true;
 								break;
 							}
 						}
-						if (!flag2 && !flag)
+						if (!itemAccountedFor && !flexibleRequirementMet)
 						{
 							for (int l = 0; l < this.mIngredients_ExtraThatsFlexible.Length; l++)
 							{
 								if (this.mIngredients_ExtraThatsFlexible[l].mItemData == itemDataSlots.mItemDataSlot[j])
 								{
-									flag = true;
-									flag2 = true;
+									flexibleRequirementMet = true;
+									itemAccountedFor = true;
 								}
 							}
 						}
 						// Any placed item that is not a buff and is neither required nor a
 						// flexible extra rejects the recipe.
-						if (!flag2)
+						if (!itemAccountedFor)
 						{
 							return false;
 						}
@@ -213,7 +213,7 @@ public class cRecipeData
 				}
 				// Every required entry must have been matched. A count recipe with a null
 				// ingredient list never matches.
-				if (num >= this.mIngredients.Length && (flag || flag3))
+				if (matchedCount >= this.mIngredients.Length && (flexibleRequirementMet || flexibleExtrasOptional))
 				{
 					return true;
 				}
@@ -221,12 +221,12 @@ public class cRecipeData
 		}
 		else if (this.mType == 1)
 		{
-			float num2 = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem_Total(itemDataSlots, this.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
+			float pointsTotal = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem_Total(itemDataSlots, this.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
 			// The points total is written back only on a match. On failure the caller's value is
 			// left as it was.
-			if (num2 >= this.mIngredients_PointsBased_PointsRequired)
+			if (pointsTotal >= this.mIngredients_PointsBased_PointsRequired)
 			{
-				pointsCalculatedTotalIn = num2;
+				pointsCalculatedTotalIn = pointsTotal;
 				return true;
 			}
 		}
