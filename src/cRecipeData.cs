@@ -161,7 +161,7 @@ public class cRecipeData
 		{
 			return false;
 		}
-		if (this.mType == 0)
+		if (this.mType == DBRecipe.BASETYPE_GENERIC)
 		{
 			wasCraftTypeMatched = true;
 			if (this.mIngredients != null)
@@ -219,7 +219,7 @@ public class cRecipeData
 				}
 			}
 		}
-		else if (this.mType == 1)
+		else if (this.mType == DBRecipe.BASETYPE_POINTSBASED)
 		{
 			float pointsTotal = cFormulaManagerTQ.craft_CalculateCraftPointsBasedOnItem_Total(itemDataSlots, this.mIngredients_PointsBased_ItemCraftType_Priority, playerSkillIn, ref wasCraftTypeMatched);
 			// The points total is written back only on a match. On failure the caller's value is
