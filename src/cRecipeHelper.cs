@@ -14,7 +14,7 @@ public class cRecipeHelper {
         }
 
         //=NORMAL CRAFTING = JUST PICK WHATEVER IS IN THE INGREDIENTS LIST
-        if (recipeIn.mType == 0) {
+        if (recipeIn.mType == DBRecipe.BASETYPE_GENERIC) {
             //BUFF
             cItemData buff_cd = null;
 
@@ -65,7 +65,7 @@ public class cRecipeHelper {
             }
         }
         //=POINTS BASED = PICK WHATEVER AN ITEM THATS COMPATIBLE BASED ON CRAFT TYPE
-        else if (recipeIn.mType == 1) {
+        else if (recipeIn.mType == DBRecipe.BASETYPE_POINTSBASED) {
             // This is the extra ingredient kept for a points recipe. It is protected from the
             // craft type cleanup below.
             cItemData itemToAlwaysIgnore_FromExtrasList_Priority = null;
@@ -164,7 +164,7 @@ public class cRecipeHelper {
         int _maxQuantityCraftablePossible_0is999 = -1;
 
         //-NORMAL ELEMENTS
-        if (r.mType == 0) {
+        if (r.mType == DBRecipe.BASETYPE_GENERIC) {
             // -100 marks "no minimum set yet", so the first ingredient always sets it.
             long _maxQuantityCraftable_0is999 = -100;
             long _tempQuantityCraftable_0is999 = 0;
@@ -216,7 +216,7 @@ public class cRecipeHelper {
             if (_maxQuantityCraftable_0is999 > 0) { //SPECIAL CASE
                 for (int i = 0; i < w.mItemDataSlots.mItemDataSlot.Length; i++) {
                     if (w.mItemDataSlots.mItemDataSlot[i] != null && w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull != null) {
-                        if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == 3) { //protective is not relevant to ingredients
+                        if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_ELEMENTALBUFF) { //protective is not relevant to ingredients
                             if (r.isNecessaryIngredient(w.mItemDataSlots.mItemDataSlot[i]) == false) {
                                 return 1;
                             }
@@ -236,7 +236,7 @@ public class cRecipeHelper {
             }
         }
         //-POINTS BASED
-        else if (r.mType == 1) {
+        else if (r.mType == DBRecipe.BASETYPE_POINTSBASED) {
             //Check if any of the items used in the stuffs
             bool _craftItemMatchIsPresent_phase1 = false;
 
@@ -249,13 +249,13 @@ public class cRecipeHelper {
             for (int i = 0; i < w.mItemDataSlots.mItemDataSlot.Length; i++) {
                 if (w.mItemDataSlots.mItemDataSlot[i] != null && w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull != null) {
                     //PROTECTIVE NOT RELEVANT HERE
-                    if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == 4) {
+                    if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_EXTRAINGREDIENTTHATISREQUIRED) {
                         if (_ingredientsMustIncludeExtra) {
                             _extraIngredientsQuantityFound += inv.getQuantity(w.mItemDataSlots.mItemDataSlot[i]);
                         }
                     }
                     else {
-                        if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == 3) { //protective is not relevant to ingredients
+                        if (w.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_ELEMENTALBUFF) { //protective is not relevant to ingredients
                             if (r.isNecessaryIngredient(w.mItemDataSlots.mItemDataSlot[i]) == false) {
                                 // A stray kind 3 buff limits the result to 1 here too. It is
                                 // applied below only if a matching craft type item is present.
@@ -321,7 +321,7 @@ public class cRecipeHelper {
         cRecipeData_Ingredient _foundIng;
         _foundIng = null;
 
-        if (r.mType == 0) {
+        if (r.mType == DBRecipe.BASETYPE_GENERIC) {
             for (int i = 0; i < w.mItemDataSlots.mCurrentTotalSlots; i++) {
                 if (canDoTheRecipe && w.mItemDataSlots.mItemDataSlot[i] != null) {
                     _foundIng = w.mRecipeResolvedCurrent.findIngredient(w.mItemDataSlots.mItemDataSlot[i]);
@@ -359,7 +359,7 @@ public class cRecipeHelper {
 
             }
         }
-        else if (r.mType == 1) {
+        else if (r.mType == DBRecipe.BASETYPE_POINTSBASED) {
             // The points still to cover decrease as each slot is processed, so earlier slots are
             // used first.
             float _pointsRequired = r.mIngredients_PointsBased_PointsRequired * w.mCurrentRequestedQuantity;
