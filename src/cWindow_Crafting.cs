@@ -328,10 +328,10 @@ public class cWindow_Crafting : cWindow {
 		}
 		
 		//Remove existing flexi-ingredients?
-		if (this.mRecipeResolvedCurrent != null && itemDataIn.mCraftData_CanBeNull != null && itemDataIn.mCraftData_CanBeNull.mCraftBuff == 4 && this.mRecipeResolvedCurrent.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired) {
+		if (this.mRecipeResolvedCurrent != null && itemDataIn.mCraftData_CanBeNull != null && itemDataIn.mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_EXTRAINGREDIENTTHATISREQUIRED && this.mRecipeResolvedCurrent.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired) {
 			for (int i = 0; i < this.mItemDataSlots.mCurrentTotalSlots; i += 1) {
 				if (indexIn != i) {
-					if (this.mItemDataSlots.mItemDataSlot[i] != null && this.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull != null && this.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == 4) {
+					if (this.mItemDataSlots.mItemDataSlot[i] != null && this.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull != null && this.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_EXTRAINGREDIENTTHATISREQUIRED) {
 						this.setItemSlot_Final(i, null, false, false);
 					}
 				}
@@ -554,15 +554,15 @@ public class cWindow_Crafting : cWindow {
 	//
 	public bool craftState_IsWaiting () {
 		return (this.mRecipeActivity == null
-			|| this.mRecipeActivity.mState == 0);
+			|| this.mRecipeActivity.mState == cRecipeActivity.STATE_INACTIVE);
 	}
 	
 	public bool craftState_IsCrafting() {
-		return (this.mRecipeActivity != null && this.mRecipeActivity.mState == 1);
+		return (this.mRecipeActivity != null && this.mRecipeActivity.mState == cRecipeActivity.STATE_CRAFTING);
 	}
 	
 	public bool craftState_IsComplete () {
-		return (this.mRecipeActivity != null && this.mRecipeActivity.mState == 2);
+		return (this.mRecipeActivity != null && this.mRecipeActivity.mState == cRecipeActivity.STATE_FINISHED);
 	}
 	
 	public void craftState_SetFromRecipeActivity (cMapPosition mapPositionIn, cRecipeActivity recipeActivityIn, bool isFirstTime = false, bool hasChangedCraftState = false) {
@@ -943,14 +943,14 @@ public class cWindow_Crafting : cWindow {
 		cGUIButton_InvSlot tButtonTemp;
 		// Recipe type 0 maps each ingredient to its window slot through mIndexInCraftingWindow.
 		// Type 1 fills slots by their own index.
-		if (this.mRecipeActivity.mRecipe.mType == 0) {
+		if (this.mRecipeActivity.mRecipe.mType == DBRecipe.BASETYPE_GENERIC) {
 			for (int i = 0; i < this.mRecipeActivity.mTotalIngredientCount; i += 1) {
 				tButtonTemp = this.getInvSlotButtonSafe(this.mRecipeActivity.mRecipeItem_Ingredients[i].mIndexInCraftingWindow);
 				if (tButtonTemp != null) {
 					tButtonTemp.setFromItemData_Crafting(this.mRecipeActivity.mRecipeItem_Ingredients[i].mItemData, this.mRecipeActivity.mRecipeItem_Ingredients[i].mQuantityCurrent, false);
 				}
 			}
-		} else if (this.mRecipeActivity.mRecipe.mType == 1) {
+		} else if (this.mRecipeActivity.mRecipe.mType == DBRecipe.BASETYPE_POINTSBASED) {
 			//Ingredients.
 			for (int i = 0; i < this.mItemDataSlots.mCurrentTotalSlots; i += 1) {
 				if (this.mRecipeActivity.mRecipeItem_Ingredients[i] != null) {
