@@ -38,7 +38,7 @@ public class cWindow_Crafting_ItemDataSlots
         for (int a = 0; a < mCurrentTotalSlots; a++)
             {
             // Reference comparison, so only the very same instance matches, not an equal one.
-            if ((object)mItemDataSlot[a] == (object)itemDataIn)
+            if (mItemDataSlot[a] == itemDataIn)
                 { return a;}
             }
         return -1;
