@@ -103,27 +103,27 @@ public class cItemData {
 	}
 
 	public bool isEquipment() {
-		return (mBaseType == 2 || mBaseType == 3);
+		return (mBaseType == DBItem.BASETYPE_EQUIPMENT || mBaseType == DBItem.BASETYPE_AMMO);
 	}
 
 	public bool shouldBeStoredInHotbarAsUniqueItem() {
-		return (mBaseType == 2 || mBaseType == 9);
+		return (mBaseType == DBItem.BASETYPE_EQUIPMENT || mBaseType == DBItem.BASETYPE_POWERGEM);
 	}
 
 	public bool isQuestItem() {
-		return (mBaseType == 4);
+		return (mBaseType == DBItem.BASETYPE_QUEST);
 	}
 
 	public bool isWeapon() {
-		return (mSubType == 100);
+		return (mSubType == DBItem.SUBTYPE_WEAPON);
 	}
 
 	public bool isShield_Agile() {
-		return (mSubType == 200);
+		return (mSubType == DBItem.SUBTYPE_SHIELD_AGILE);
 	}
 
 	public bool isShield_Heavy() {
-		return (mSubType == 201);
+		return (mSubType == DBItem.SUBTYPE_SHIELD_HEAVY);
 
 	}
 
@@ -191,7 +191,7 @@ public class cItemData {
 		}
 		
 		for(int i = 0; i < mBuffTotal; i++) {
-			if (mBuff[i].mType == 6 && mBuff[i].mCustomInt1 == DBElementTQ.rPhysical.mIndexInDatabase) {
+			if (mBuff[i].mType == cBuff.TYPE_ELEMENTAL_MOD_ATTACK && mBuff[i].mCustomInt1 == DBElementTQ.rPhysical.mIndexInDatabase) {
 				return mBuff[i].mAmount;
 			}
 		}
@@ -204,7 +204,7 @@ public class cItemData {
 		}
 		
 		for(int i = 0; i < mBuffTotal; i++ ) {
-			if (mBuff[i].mType == 7 && mBuff[i].mCustomInt1 == DBElementTQ.rPhysical.mIndexInDatabase) {
+			if (mBuff[i].mType == cBuff.TYPE_ELEMENTAL_MOD_DEFENCE && mBuff[i].mCustomInt1 == DBElementTQ.rPhysical.mIndexInDatabase) {
 				return mBuff[i].mAmount;
 			}
 		}
