@@ -107,15 +107,15 @@ public class cGUIButtonCollection_EquipSlot
 
         // Types 3 and 4 are fractions shown as whole percent: 0.255 shows "+25%". Type 5 shows the
         // raw amount; other types leave old text.
-        if (buffIn.mType == 3)
+        if (buffIn.mType == cBuff.TYPE_MOVEMENT)
         {
             mBuff_Text[buffIndexIn].text = "+" + (int)(buffIn.mAmount * 100) + "%";
         }
-        else if (buffIn.mType == 4)
+        else if (buffIn.mType == cBuff.TYPE_HPMULT)
         {
             mBuff_Text[buffIndexIn].text = "+" + (int)(buffIn.mAmount * 100) + "%";
         }
-        else if (buffIn.mType == 5)
+        else if (buffIn.mType == cBuff.TYPE_COMBATSPEED_DISPLAYPURPOSESONLY)
         {
             mBuff_Text[buffIndexIn].text = buffIn.mAmount + "";
         }
