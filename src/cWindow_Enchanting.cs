@@ -145,7 +145,7 @@ public class cWindow_Enchanting : cWindow
 		{
 			return;
 		}
-		if (itemIn.mItemData.mBaseType == 9)
+		if (itemIn.mItemData.mBaseType == DBItem.BASETYPE_POWERGEM)
 		{
 			if (targetButton_CanBeNull == null)
 			{
