@@ -11,18 +11,18 @@ public partial class cGameChanger
 	/// </summary>
 	public static void player_ResetAllVelocities(bool clearWaypointsToo)
 	{
-		cEntity cEntity = null;
+		cEntity playerEntity = null;
 		for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
 		{
-			cEntity = cGameSaveManager.mPlayerEntitiesInGameSave[i];
-			if (cEntity != null)
+			playerEntity = cGameSaveManager.mPlayerEntitiesInGameSave[i];
+			if (playerEntity != null)
 			{
-				if (clearWaypointsToo && cEntity.mWaypoint_Following != null)
+				if (clearWaypointsToo && playerEntity.mWaypoint_Following != null)
 				{
-					cEntity.waypoint_Discard();
+					playerEntity.waypoint_Discard();
 				}
-				cEntity.setRigidbyVelocityZero();
-				cEntity.animation_SetMoving(0f);
+				playerEntity.setRigidbyVelocityZero();
+				playerEntity.animation_SetMoving(0f);
 			}
 		}
 	}
@@ -33,19 +33,19 @@ public partial class cGameChanger
 	/// </summary>
 	public static void player_ClearAllPlayerWaypoints(bool setAsStopMovingToo)
 	{
-		cEntity cEntity = null;
+		cEntity playerEntity = null;
 		for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
 		{
-			cEntity = cGameSaveManager.mPlayerEntitiesInGameSave[i];
-			if (cEntity != null)
+			playerEntity = cGameSaveManager.mPlayerEntitiesInGameSave[i];
+			if (playerEntity != null)
 			{
-				if (cEntity.mWaypoint_Following != null)
+				if (playerEntity.mWaypoint_Following != null)
 				{
-					cEntity.waypoint_Discard();
+					playerEntity.waypoint_Discard();
 				}
 				if (setAsStopMovingToo)
 				{
-					cEntity.animation_SetMoving(0f);
+					playerEntity.animation_SetMoving(0f);
 				}
 			}
 		}
@@ -60,22 +60,22 @@ public partial class cGameChanger
 		// The leading entity gets its waypoint with no start delay; the final true argument is
 		// passed only for this entity.
 		mainEntityIn.waypoint_Get(true).setWaypoint(ref mainEntityIn.mWaypoint_Following.mCurrent_Override, w, true, speedMult, true, 0f, true);
-		int num = 0;
-		cEntity cEntity = null;
+		int followersPlaced = 0;
+		cEntity follower = null;
 		for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
 		{
-			cEntity = cGameSaveManager.mPlayerEntitiesInGameSave[i];
+			follower = cGameSaveManager.mPlayerEntitiesInGameSave[i];
 			// Only living followers whose player state is 1 are moved; the leader and dead or
 			// inactive entities are skipped.
-			if (cEntity != null && cEntity != mainEntityIn && !cEntity.mIsDead && cEntity.mPlayerData != null && cEntity.mPlayerData.mPlayerState == 1)
+			if (follower != null && follower != mainEntityIn && !follower.mIsDead && follower.mPlayerData != null && follower.mPlayerData.mPlayerState == 1)
 			{
 				// Followers are first placed on the leader's map cell so that all of them start
 				// from the same point.
 				cGameChanger.teleport_SendEntityTo(cGameSaveManager.mPlayerEntitiesInGameSave[i], mainEntityIn.mMapPosition.mX, mainEntityIn.mMapPosition.mY, -1, false);
 				// Each follower starts with a further half second of delay (0.5s, 1.0s, ...), so
 				// they line up behind the leader instead of stacking.
-				cEntity.waypoint_Get(true).setWaypoint(ref cEntity.mWaypoint_Following.mCurrent_Override, w, true, speedMult, true, 0.5f * (float)(num + 1), false);
-				num++;
+				follower.waypoint_Get(true).setWaypoint(ref follower.mWaypoint_Following.mCurrent_Override, w, true, speedMult, true, 0.5f * (float)(followersPlaced + 1), false);
+				followersPlaced++;
 			}
 		}
 	}
@@ -86,22 +86,22 @@ public partial class cGameChanger
 		{
 			return;
 		}
-		cEntity mCurrentlyControllingEntity = cPlayer.getMainPlayer().mCurrentlyControllingEntity;
-		cEntity mCurrentlyControllingEntity2 = cPlayer.getPlayer2().mCurrentlyControllingEntity;
-		if (!mCurrentlyControllingEntity.isOK(true) || !mCurrentlyControllingEntity2.isOK(true))
+		cEntity mainEntity = cPlayer.getMainPlayer().mCurrentlyControllingEntity;
+		cEntity player2Entity = cPlayer.getPlayer2().mCurrentlyControllingEntity;
+		if (!mainEntity.isOK(true) || !player2Entity.isOK(true))
 		{
 			return;
 		}
 		// Allowed separation is 1.1 screen widths or heights, raised to 1.6 when the main player's
 		// entity is mounted.
-		float num = 1.1f + (mCurrentlyControllingEntity.isInMount() ? 0.5f : 0f);
+		float separationMult = 1.1f + (mainEntity.isInMount() ? 0.5f : 0f);
 		// Each axis is checked on its own against the screen size in world units; either one
 		// exceeding the limit counts as out of bounds.
-		if (Mathf.Abs(mCurrentlyControllingEntity.transform.position.x - mCurrentlyControllingEntity2.transform.position.x) > cUtil.mUnityW * num || Mathf.Abs(mCurrentlyControllingEntity.transform.position.y - mCurrentlyControllingEntity2.transform.position.y) > cUtil.mUnityH * num)
+		if (Mathf.Abs(mainEntity.transform.position.x - player2Entity.transform.position.x) > cUtil.mUnityW * separationMult || Mathf.Abs(mainEntity.transform.position.y - player2Entity.transform.position.y) > cUtil.mUnityH * separationMult)
 		{
 			// Player 2's player is passed in, but the handler chooses the teleport target itself
 			// and may move player 1 instead.
-			cGameChanger.player_HandlePlayerOutOfCameraBounds(mCurrentlyControllingEntity2.mControlledByPlayer);
+			cGameChanger.player_HandlePlayerOutOfCameraBounds(player2Entity.mControlledByPlayer);
 		}
 	}
 
@@ -123,13 +123,13 @@ public partial class cGameChanger
 		// or fishing, then the other player of someone idle for more than 5 seconds, and finally
 		// the main player.
 		cPlayer targetPlayer = null;
-		cPlayer cPlayer2 = null;
+		cPlayer player = null;
 		for (int i = 0; i < cPlayer.mStaticContainer_TotalPlayers; i++)
 		{
-			cPlayer2 = cPlayer.mStaticContainer_Array[i];
-			if (cPlayer2 != null && cPlayer2.mIsActive_ && cPlayer2.mCurrentlyControllingEntity != null && cPlayer2.mCurrentlyControllingEntity.mIsActive && !cPlayer2.mCurrentlyControllingEntity.mIsDead && ((cPlayer2.mPlayerWindow != null && cPlayer2.mPlayerWindow.mAreAnyPlayerWindowsOpen) || (cWindow_Dialogue.mSpecificClassInstance != null && cWindow_Dialogue.mSpecificClassInstance.mIsActive && cWindow_Dialogue.mSpecificClassInstance.mLinkedPlayer == cPlayer2) || cPlayer2.mCurrentlyControllingEntity.isFishing()))
+			player = cPlayer.mStaticContainer_Array[i];
+			if (player != null && player.mIsActive_ && player.mCurrentlyControllingEntity != null && player.mCurrentlyControllingEntity.mIsActive && !player.mCurrentlyControllingEntity.mIsDead && ((player.mPlayerWindow != null && player.mPlayerWindow.mAreAnyPlayerWindowsOpen) || (cWindow_Dialogue.mSpecificClassInstance != null && cWindow_Dialogue.mSpecificClassInstance.mIsActive && cWindow_Dialogue.mSpecificClassInstance.mLinkedPlayer == player) || player.mCurrentlyControllingEntity.isFishing()))
 			{
-				targetPlayer = cPlayer2;
+				targetPlayer = player;
 				break;
 			}
 		}
@@ -139,10 +139,10 @@ public partial class cGameChanger
 			// so the idle one is the one brought back.
 			for (int j = 0; j < cPlayer.mStaticContainer_TotalPlayers; j++)
 			{
-				cPlayer2 = cPlayer.mStaticContainer_Array[j];
-				if (cPlayer2 != null && cPlayer2.mIsActive_ && cPlayer2.mCurrentlyControllingEntity != null && cPlayer2.mCurrentlyControllingEntity.mIsActive && !cPlayer2.mCurrentlyControllingEntity.mIsDead && cPlayer2.mCurrentlyControllingEntity.mPlayerData.mTimeSinceLastMoved > 5f)
+				player = cPlayer.mStaticContainer_Array[j];
+				if (player != null && player.mIsActive_ && player.mCurrentlyControllingEntity != null && player.mCurrentlyControllingEntity.mIsActive && !player.mCurrentlyControllingEntity.mIsDead && player.mCurrentlyControllingEntity.mPlayerData.mTimeSinceLastMoved > 5f)
 				{
-					cPlayer cOtherPlayer = cPlayer.getOtherPlayer(cPlayer2);
+					cPlayer cOtherPlayer = cPlayer.getOtherPlayer(player);
 					if (cOtherPlayer != null && cOtherPlayer.mIsActive_ && cOtherPlayer.mCurrentlyControllingEntity != null && cOtherPlayer.mCurrentlyControllingEntity.mIsActive && !cOtherPlayer.mCurrentlyControllingEntity.mIsDead)
 					{
 						targetPlayer = cOtherPlayer;
@@ -161,10 +161,10 @@ public partial class cGameChanger
 			// itself never moves.
 			for (int k = 0; k < cPlayer.mStaticContainer_TotalPlayers; k++)
 			{
-				cPlayer2 = cPlayer.mStaticContainer_Array[k];
-				if (cPlayer2 != null && cPlayer2 != targetPlayer && cPlayer2.mIsActive_ && cPlayer2.mCurrentlyControllingEntity != null && cPlayer2.mCurrentlyControllingEntity.mIsActive && !cPlayer2.mCurrentlyControllingEntity.mIsDead)
+				player = cPlayer.mStaticContainer_Array[k];
+				if (player != null && player != targetPlayer && player.mIsActive_ && player.mCurrentlyControllingEntity != null && player.mCurrentlyControllingEntity.mIsActive && !player.mCurrentlyControllingEntity.mIsDead)
 				{
-					cGameChanger.teleport_SendEntityTo(cPlayer2.mCurrentlyControllingEntity, targetPlayer.mCurrentlyControllingEntity.transform.position, false);
+					cGameChanger.teleport_SendEntityTo(player.mCurrentlyControllingEntity, targetPlayer.mCurrentlyControllingEntity.transform.position, false);
 				}
 			}
 			// One appear effect is drawn one sorting order above the target so it shows on top of
@@ -179,19 +179,19 @@ public partial class cGameChanger
 		cPlayer player2 = cPlayer.getPlayer(1);
 		if (player != null && player.mPlayerWindow != null && player.mPlayerWindow.mWindow_Interaction != null)
 		{
-			cInteractionManager cInteractionManager;
-			if (player.getInteractionManager(out cInteractionManager))
+			cInteractionManager interactionManager;
+			if (player.getInteractionManager(out interactionManager))
 			{
-				cInteractionManager.ResetFromSceneChange();
+				interactionManager.ResetFromSceneChange();
 			}
 			player.mPlayerWindow.mWindow_Interaction.setActive(false, true);
 		}
 		if (player2 != null && player2.mPlayerWindow != null && player2.mPlayerWindow.mWindow_Interaction != null)
 		{
-			cInteractionManager cInteractionManager2;
-			if (player2.getInteractionManager(out cInteractionManager2))
+			cInteractionManager interactionManager;
+			if (player2.getInteractionManager(out interactionManager))
 			{
-				cInteractionManager2.ResetFromSceneChange();
+				interactionManager.ResetFromSceneChange();
 			}
 			player2.mPlayerWindow.mWindow_Interaction.setActive(false, true);
 		}
@@ -206,7 +206,7 @@ public partial class cGameChanger
 		{
 			return;
 		}
-		cEntity cEntity = mainPlayer.mCurrentlyControllingEntity;
+		cEntity mainEntity = mainPlayer.mCurrentlyControllingEntity;
 		if (mainPlayer == null)
 		{
 			return;
@@ -214,37 +214,37 @@ public partial class cGameChanger
 		// The flag is set before the entity is activated and synced, so the syncs below already
 		// see two-player mode.
 		cPlayer.m2PlayerModeActive = true;
-		cEntity cEntity2 = cGameSaveManager.playerEntity_GetFromPlayerType(2);
-		cUtil.log("Found entity=" + (cEntity2 != null).ToString());
+		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(2);
+		cUtil.log("Found entity=" + (player2Entity != null).ToString());
 		// Player type 2 is assumed to exist; a null result would throw here after the log above.
-		cEntity2.mPlayerData.setPlayerState(1);
-		p.setCurrentlyControllingEntity(cEntity2, false);
-		cEntity2.setActive(true);
+		player2Entity.mPlayerData.setPlayerState(1);
+		p.setCurrentlyControllingEntity(player2Entity, false);
+		player2Entity.setActive(true);
 		p.initFromEnterGame();
-		bool flag = false;
+		bool openAppearanceEditor = false;
 		// A name of "NULL" marks a player 2 who has never been set up; it gets a default name, and
 		// the appearance editor is opened further down.
-		if (cEntity2.mPlayerData.mPlayerName == "NULL")
+		if (player2Entity.mPlayerData.mPlayerName == "NULL")
 		{
-			flag = true;
-			cEntity2.mPlayerData.mPlayerName = "Flewfie";
+			openAppearanceEditor = true;
+			player2Entity.mPlayerData.mPlayerName = "Flewfie";
 		}
 		// Player 2 appears at player 1's position, so both start on screen together.
-		cEntity2.transform.position = cEntity.transform.position;
-		cEntity2.SetSortingTypeFromLevelChange();
-		cEntity2.setSortingOrder(0f);
-		if (cEntity2.mEntityData.mSpineAnim_OnInit != null)
+		player2Entity.transform.position = mainEntity.transform.position;
+		player2Entity.SetSortingTypeFromLevelChange();
+		player2Entity.setSortingOrder(0f);
+		if (player2Entity.mEntityData.mSpineAnim_OnInit != null)
 		{
-			cEntity2.mEntityData.mSpineAnim_OnInit.play(cEntity2.mSpineHelper);
+			player2Entity.mEntityData.mSpineAnim_OnInit.play(player2Entity.mSpineHelper);
 		}
 		// Equipment skins have to be synced before recalc and the name/HP bar sync so the joined
 		// entity shows and uses its gear.
-		cGameChangerTQ.equip_SyncAllSpine_FromGameLoad(cEntity2);
-		cEntity2.recalc_Entity(false);
-		cQuickEffect_TeleportNPC_Appear.request(cEntity2.transform.position, cEntity2.mSortingGroup.sortingOrder + 1);
-		cEntity2.syncPlayer_EntityNameAndHPBarFromChange();
-		cEntity.syncPlayer_EntityNameAndHPBarFromChange();
-		cEntity2.syncPlayer_AnimationDeadOrIdleFromEnterGame(true);
+		cGameChangerTQ.equip_SyncAllSpine_FromGameLoad(player2Entity);
+		player2Entity.recalc_Entity(false);
+		cQuickEffect_TeleportNPC_Appear.request(player2Entity.transform.position, player2Entity.mSortingGroup.sortingOrder + 1);
+		player2Entity.syncPlayer_EntityNameAndHPBarFromChange();
+		mainEntity.syncPlayer_EntityNameAndHPBarFromChange();
+		player2Entity.syncPlayer_AnimationDeadOrIdleFromEnterGame(true);
 		cCamera.followTargetEntity_ResyncAllActiveEntities(false);
 		// Windows are resynced only after the camera knows about both entities, because layout
 		// depends on the final two-player state.
@@ -262,9 +262,9 @@ public partial class cGameChanger
 		{
 			cWindow_CardSelection.mSpecificClassInstance.sync(false);
 		}
-		if (flag)
+		if (openAppearanceEditor)
 		{
-			cGameChanger.appearance_RequestChange(cEntity2);
+			cGameChanger.appearance_RequestChange(player2Entity);
 		}
 		if (mainPlayer.mInputManager_Mem.mJoypadWrapper.mIsUsingJoypad)
 		{
@@ -272,13 +272,13 @@ public partial class cGameChanger
 		}
 		// When player 1 is mounted, player 2 runs every mount stage at once, so both ride together
 		// and no jump animation plays.
-		if (cEntity.isInMount())
+		if (mainEntity.isInMount())
 		{
-			cGameChanger.mount_RequestEnter(cEntity2, null, false);
-			cGameChanger.mount_RequestEnter_ReachedTopOfJump(cEntity2, true);
-			cGameChanger.mount_RequestEnter_EntityFinishedEntering(cEntity2, true);
-			cEntity2.mExtension_Mount.mCurrentMount.setActive(true);
-			cEntity2.mExtension_Mount.mCurrentMount.setTurretActive(true);
+			cGameChanger.mount_RequestEnter(player2Entity, null, false);
+			cGameChanger.mount_RequestEnter_ReachedTopOfJump(player2Entity, true);
+			cGameChanger.mount_RequestEnter_EntityFinishedEntering(player2Entity, true);
+			player2Entity.mExtension_Mount.mCurrentMount.setActive(true);
+			player2Entity.mExtension_Mount.mCurrentMount.setTurretActive(true);
 		}
 	}
 
@@ -295,35 +295,35 @@ public partial class cGameChanger
 		{
 			p.mPlayerWindow.setActive_(false);
 		}
-		cEntity cEntity = cGameSaveManager.playerEntity_GetFromPlayerType(2);
+		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(2);
 		// State 2 marks player 2 as having left; only state 1 entities are moved by
 		// player_SetAllPlayerWaypoints.
-		cEntity.mPlayerData.setPlayerState(2);
+		player2Entity.mPlayerData.setPlayerState(2);
 		cGameChanger.creatureParty_DeactivateAllFromPlayer2LeftGame(p);
-		cEntity.resetFromJustTeleported(false);
+		player2Entity.resetFromJustTeleported(false);
 		// The mount is removed without animation because the entity is deactivated right after.
-		cGameChanger.mount_ExitIMMEDIATELY_NoAnimation(cEntity, false);
-		if (cEntity.isFishing())
+		cGameChanger.mount_ExitIMMEDIATELY_NoAnimation(player2Entity, false);
+		if (player2Entity.isFishing())
 		{
-			cFishingGameManager.deactivate_Now(cEntity.mPlayerData.mFishingGameData, null);
+			cFishingGameManager.deactivate_Now(player2Entity.mPlayerData.mFishingGameData, null);
 		}
-		cEntity.setActive(false);
+		player2Entity.setActive(false);
 		// A type 3 entity that this player still controls is handed back: its controller is
 		// removed, and its state returns to 1 if it is active.
-		cEntity cEntity2 = cGameSaveManager.playerEntity_GetFromPlayerType(3);
-		if (cEntity2 != null && cEntity2.mControlledByPlayer == p)
+		cEntity companionEntity = cGameSaveManager.playerEntity_GetFromPlayerType(3);
+		if (companionEntity != null && companionEntity.mControlledByPlayer == p)
 		{
-			cEntity2.player_RemoveControllingPlayer(p);
-			if (cEntity2.mIsActive)
+			companionEntity.player_RemoveControllingPlayer(p);
+			if (companionEntity.mIsActive)
 			{
-				cEntity2.mPlayerData.setPlayerState(1);
+				companionEntity.mPlayerData.setPlayerState(1);
 			}
-			cEntity2.resetFromJustTeleported(false);
-			cEntity2.syncPlayer_EntityNameAndHPBarFromChange();
-			cGameChanger.mount_RequestExit(cEntity2, null, true, true);
-			if (cEntity2.isFishing())
+			companionEntity.resetFromJustTeleported(false);
+			companionEntity.syncPlayer_EntityNameAndHPBarFromChange();
+			cGameChanger.mount_RequestExit(companionEntity, null, true, true);
+			if (companionEntity.isFishing())
 			{
-				cFishingGameManager.deactivate_Now(cEntity2.mPlayerData.mFishingGameData, null);
+				cFishingGameManager.deactivate_Now(companionEntity.mPlayerData.mFishingGameData, null);
 			}
 		}
 		p.setPlayerActive(false);
@@ -342,7 +342,7 @@ public partial class cGameChanger
 		cPlayerWindowCollection.staticContainer_SetFullscreenOrSmall();
 		// A card game involving the departing player's data is quit because one side no longer has
 		// a player.
-		if (cCardGameManager.isActive() && (cCardGameManager.mPlayer1.mBelongTo_Player == cEntity.mPlayerData || cCardGameManager.mPlayer2.mBelongTo_Player == cEntity.mPlayerData))
+		if (cCardGameManager.isActive() && (cCardGameManager.mPlayer1.mBelongTo_Player == player2Entity.mPlayerData || cCardGameManager.mPlayer2.mBelongTo_Player == player2Entity.mPlayerData))
 		{
 			cCardGameManager.request_Quit(true);
 		}
@@ -356,7 +356,7 @@ public partial class cGameChanger
 			cWindow_MinimapNew.mSpecificClassInstance.notify_MoveToOriginalPosition();
 		}
 		cPlayer activePlayer = null;
-		bool flag = false;
+		bool anyPlayerAlive = false;
 		// When no living active player is left, the camera is cleared and the game fades to black
 		// with action 550 instead of resyncing the camera.
 		for (int j = 0; j < cPlayer.mStaticContainer_TotalPlayers; j++)
@@ -364,11 +364,11 @@ public partial class cGameChanger
 			activePlayer = cPlayer.mStaticContainer_Array[j];
 			if (activePlayer != null && activePlayer.mIsActive_ && activePlayer.mCurrentlyControllingEntity != null && activePlayer.mCurrentlyControllingEntity.mIsActive && !activePlayer.mCurrentlyControllingEntity.mIsDead)
 			{
-				flag = true;
+				anyPlayerAlive = true;
 				break;
 			}
 		}
-		if (flag)
+		if (anyPlayerAlive)
 		{
 			cCamera.followTargetEntity_ResyncAllActiveEntities(false);
 			return;
@@ -379,25 +379,25 @@ public partial class cGameChanger
 
 	public static void poi_RequestDiscover(int poiIndexIn)
 	{
-		cPOIData safe = DBPOI.getSafe(poiIndexIn);
-		if (safe == null)
+		cPOIData poi = DBPOI.getSafe(poiIndexIn);
+		if (poi == null)
 		{
 			return;
 		}
 		// Discovery happens once; canBeDiscovered gates repeats, and then the flag is set before
 		// the message and achievement go out.
-		if (!safe.canBeDiscovered())
+		if (!poi.canBeDiscovered())
 		{
 			return;
 		}
-		safe.mDiscovery_HasDiscovered = true;
-		if (safe.mDiscovery_ShowMessageOnDiscovery)
+		poi.mDiscovery_HasDiscovered = true;
+		if (poi.mDiscovery_ShowMessageOnDiscovery)
 		{
-			cVisualLogManager.addGeneric(cLanguage.poi_Discover(safe));
+			cVisualLogManager.addGeneric(cLanguage.poi_Discover(poi));
 		}
 		if (DBAchievement.mInstance != null)
 		{
-			DBAchievement.mInstance.notify_LocationFound(safe);
+			DBAchievement.mInstance.notify_LocationFound(poi);
 		}
 	}
 
@@ -498,27 +498,27 @@ public partial class cGameChanger
 			return;
 		}
 		cUtil.log("Setting quest =" + q.getTitle() + ", to=" + childSubIDIn.ToString());
-		cQuestNode safe = q.getSafe(childSubIDIn);
-		if (safe == null)
+		cQuestNode node = q.getSafe(childSubIDIn);
+		if (node == null)
 		{
 			cUtil.log("ERROR - cGameChaner.questSet(...) Cant find child quest data. childSubIDIn=" + childSubIDIn.ToString());
 			return;
 		}
 		// Each node activates only once; a second request is logged and ignored.
-		if (safe.mHasBeenActivated)
+		if (node.mHasBeenActivated)
 		{
 			cUtil.log("ERROR - cGameChaner.questSet(...) Quest child is already checked! childSubIDIn=" + childSubIDIn.ToString());
 			return;
 		}
-		safe.mHasBeenActivated = true;
-		q.mQuestCurrentlyAtNode = safe;
+		node.mHasBeenActivated = true;
+		q.mQuestCurrentlyAtNode = node;
 		if (q.questComplete())
 		{
-			cGameChanger.questNofifyComplete(q, safe);
+			cGameChanger.questNofifyComplete(q, node);
 		}
 		if (cWindow_PlayerStats.mSpecificClassInstance != null && q.mIsMainQuest)
 		{
-			cWindow_PlayerStats.mSpecificClassInstance.SyncMainQuestString(safe.getTitle(), false);
+			cWindow_PlayerStats.mSpecificClassInstance.SyncMainQuestString(node.getTitle(), false);
 		}
 		if (cWindow_Message.mSpecificClassInstance != null)
 		{
@@ -558,51 +558,51 @@ public partial class cGameChanger
 
 	public static void quest_ShowAsQuestLog(cPlayer sourcePlayer, cQuest q)
 	{
-		cLiteratureData cLiteratureData = DBLiteratureTQ.rQuestLogConstruct;
-		cLiteratureData.mTitle = q.getTitle();
-		cQuestNode cQuestNode = q.mQuestCurrentlyAtNode;
-		int num = 0;
+		cLiteratureData questLog = DBLiteratureTQ.rQuestLogConstruct;
+		questLog.mTitle = q.getTitle();
+		cQuestNode node = q.mQuestCurrentlyAtNode;
+		int activatedCount = 0;
 		cUtil.log("q=" + q.getTitle() + ", currently at=" + ((q.mQuestCurrentlyAtNode != null) ? ("#" + q.mQuestCurrentlyAtNode.mIndexInEnum.ToString() + " " + q.mQuestCurrentlyAtNode.getTitle()) : "null"));
 		// The first pass counts activated nodes walking back from the current node by index down
 		// to 0, so that the array has exactly that size.
-		while (cQuestNode != null)
+		while (node != null)
 		{
-			if (cQuestNode.mHasBeenActivated)
+			if (node.mHasBeenActivated)
 			{
-				num++;
+				activatedCount++;
 			}
-			cQuestNode = q.getSafe(cQuestNode.mIndexInEnum - 1);
+			node = q.getSafe(node.mIndexInEnum - 1);
 		}
 		// When no node is activated, the array is null and the log is not opened.
-		cLiteratureData.mText_Array = ((num > 0) ? new string[num] : null);
-		if (cLiteratureData.mText_Array == null)
+		questLog.mText_Array = ((activatedCount > 0) ? new string[activatedCount] : null);
+		if (questLog.mText_Array == null)
 		{
 			cUtil.log("Cannot open quest log, no text to display!");
 			return;
 		}
-		cQuestNode = q.mQuestCurrentlyAtNode;
+		node = q.mQuestCurrentlyAtNode;
 		// The walk goes backwards, so slots fill from the end and the earliest node ends up first;
 		// for example, with nodes 0..2 active, node 2 goes to slot 2 and node 0 to slot 0.
-		int num2 = num - 1;
-		while (cQuestNode != null)
+		int textIndex = activatedCount - 1;
+		while (node != null)
 		{
-			if (cQuestNode.mHasBeenActivated)
+			if (node.mHasBeenActivated)
 			{
 				// Node 0 shows only its description, because the book title already carries the
 				// quest title.
-				if (cQuestNode.mIndexInEnum == 0)
+				if (node.mIndexInEnum == 0)
 				{
-					cLiteratureData.mText_Array[num2] = cQuestNode.getDescription();
+					questLog.mText_Array[textIndex] = node.getDescription();
 				}
 				else
 				{
-					cLiteratureData.mText_Array[num2] = cQuestNode.getTitle() + "\n\n" + cQuestNode.getDescription();
+					questLog.mText_Array[textIndex] = node.getTitle() + "\n\n" + node.getDescription();
 				}
-				num2--;
+				textIndex--;
 			}
-			cQuestNode = q.getSafe(cQuestNode.mIndexInEnum - 1);
+			node = q.getSafe(node.mIndexInEnum - 1);
 		}
-		cGameChanger.literature_Request(sourcePlayer, cLiteratureData, true);
+		cGameChanger.literature_Request(sourcePlayer, questLog, true);
 	}
 
 	public static void quest_ShowAsMapTarget(cPlayer sourcePlayer, cQuest q)
@@ -611,12 +611,12 @@ public partial class cGameChanger
 
 	public static void recipe_Unlock_FromAction(int indexIn)
 	{
-		cRecipeData safe = DBRecipe.getSafe(indexIn);
-		if (safe == null)
+		cRecipeData recipe = DBRecipe.getSafe(indexIn);
+		if (recipe == null)
 		{
 			return;
 		}
-		safe.mLock.mIsLocked = false;
+		recipe.mLock.mIsLocked = false;
 		cUtil.log("RECIPE UNLOCKED!");
 	}
 
@@ -653,13 +653,13 @@ public partial class cGameChanger
 		}
 		// Every player data gets its own reward entry, but the message is shown only for the first
 		// one so it does not appear twice.
-		bool flag = false;
+		bool messageShown = false;
 		for (int i = 0; i < cGameSaveManager.mPlayerEntitiesInGameSave.Length; i++)
 		{
 			if (cGameSaveManager.mPlayerEntitiesInGameSave[i] != null && cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData != null)
 			{
-				cGameChanger.reward_Give__DontCallOutisdeAllPlayers(cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData, r, showMessage && !flag, autoSyncGUI);
-				flag = true;
+				cGameChanger.reward_Give__DontCallOutisdeAllPlayers(cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData, r, showMessage && !messageShown, autoSyncGUI);
+				messageShown = true;
 			}
 		}
 	}
@@ -695,12 +695,12 @@ public partial class cGameChanger
 			cWindow_Message.mSpecificClassInstance.reqNew_OK_Error(window.mLinkedPlayer, cLanguage.REWARD_PLEASE_SELECT_A_REWARD, null);
 			return;
 		}
-		cReward mCurrentlySyncedReward = window.mCurrentlySyncedReward;
+		cReward chosenReward = window.mCurrentlySyncedReward;
 		// The chosen reward is removed by reference, and later entries shift down to keep the list
 		// packed in order.
 		for (int i = 0; i < playerData.mRewardsPending_Total; i++)
 		{
-			if (playerData.mRewardsPending[i] == mCurrentlySyncedReward)
+			if (playerData.mRewardsPending[i] == chosenReward)
 			{
 				playerData.mRewardsPending[i] = null;
 				for (int j = i; j < playerData.mRewardsPending_Total - 1; j++)
@@ -712,7 +712,7 @@ public partial class cGameChanger
 			}
 		}
 		// The chosen option's action runs even when the reward was not found in the pending list.
-		cActionManager.processAction(mCurrentlySyncedReward.mRewardActionArray[rewardOption.indexInArray], playerData.mLinkedEntity, playerData.mLinkedEntity.mControlledByPlayer, null, 1f, null, null, null);
+		cActionManager.processAction(chosenReward.mRewardActionArray[rewardOption.indexInArray], playerData.mLinkedEntity, playerData.mLinkedEntity.mControlledByPlayer, null, 1f, null, null, null);
 		window.sync(false, true);
 		if (window.mLinkedPlayer != null && window.mLinkedPlayer.mPlayerWindow.mWindow_PlayerMenu != null)
 		{
