@@ -7,13 +7,13 @@ public partial class cGameChanger
 {
     public static void attributes_ConfirmCurrentlyEditingSpend(cPlayer player)
     {
-        cPlayerData mPlayerData = player.mCurrentlyControllingEntity.mPlayerData;
-        for (int i = 0; i < mPlayerData.mAttribute_ManuallyAdded.Length; i++)
+        cPlayerData playerData = player.mCurrentlyControllingEntity.mPlayerData;
+        for (int i = 0; i < playerData.mAttribute_ManuallyAdded.Length; i++)
         {
             // Pending points are folded into the permanent manual total and zeroed in the same
             // pass, so confirming twice adds nothing the second time.
-            mPlayerData.mAttribute_ManuallyAdded[i] += mPlayerData.mAttribute_CurrentlyEditing_PendingConfirm[i];
-            mPlayerData.mAttribute_CurrentlyEditing_PendingConfirm[i] = 0;
+            playerData.mAttribute_ManuallyAdded[i] += playerData.mAttribute_CurrentlyEditing_PendingConfirm[i];
+            playerData.mAttribute_CurrentlyEditing_PendingConfirm[i] = 0;
         }
         // Recalculated once after every slot is moved, so derived stats see the whole spend at
         // once rather than one attribute at a time.

@@ -693,19 +693,19 @@ public partial class cGameChanger {
         if( exp > 0 )
         {
             // Use a back up, safe target to find for people?
-            cEntity mTargetToUseSkillMoneyGiveTo = cGameSaveManager.playerEntity_GetFromPlayerType( ra.mSourePlayerType_WhoStartedTheCraft );
+            cEntity expTarget = cGameSaveManager.playerEntity_GetFromPlayerType( ra.mSourePlayerType_WhoStartedTheCraft );
 
             // Experience goes to the entity that started the craft when it is someone else, for
             // example a co-op partner who is collecting.
-            if( mTargetToUseSkillMoneyGiveTo != null && mTargetToUseSkillMoneyGiveTo != w.mLinkedPlayer.mCurrentlyControllingEntity )
+            if( expTarget != null && expTarget != w.mLinkedPlayer.mCurrentlyControllingEntity )
             {
-                float mSkillExperienceGained = skill_GiveExp(mTargetToUseSkillMoneyGiveTo, ra.mRecipe.mRelatedSkill, exp, 1.0f, false);
-                ent.mDescription += "\n" + cLanguage.skill_Experience_GainGeneric_OtherPlayer(mTargetToUseSkillMoneyGiveTo, ra.mRecipe.mRelatedSkill, mSkillExperienceGained);
+                float skillExpGained = skill_GiveExp(expTarget, ra.mRecipe.mRelatedSkill, exp, 1.0f, false);
+                ent.mDescription += "\n" + cLanguage.skill_Experience_GainGeneric_OtherPlayer(expTarget, ra.mRecipe.mRelatedSkill, skillExpGained);
             }
             else
             {
-                float mSkillExperienceGained = skill_GiveExp(w.mLinkedPlayer.mCurrentlyControllingEntity, ra.mRecipe.mRelatedSkill, exp, 1.0f, false);
-                ent.mDescription += "\n" + cLanguage.skill_Experience_GainGeneric(ra.mRecipe.mRelatedSkill, mSkillExperienceGained);
+                float skillExpGained = skill_GiveExp(w.mLinkedPlayer.mCurrentlyControllingEntity, ra.mRecipe.mRelatedSkill, exp, 1.0f, false);
+                ent.mDescription += "\n" + cLanguage.skill_Experience_GainGeneric(ra.mRecipe.mRelatedSkill, skillExpGained);
             }
         }
 
