@@ -260,14 +260,14 @@ public class cWindow_CreatureManage : cWindow {
 
         fullyInit(); //just in case
 
-        cCreatureParty mCurrentlySyncedCreatureStorage_To_Use = null;
+        cCreatureParty creatureStorageToUse = null;
         float creatureHP = 0;
         float creatureTHP = 0;
 
         // For a party entity, live HP is used, with a dead entity forced to 0 so the dead label
         // shows even if its HP field holds a value. Only "Move to Storage" is offered.
         if (mCurrentlySyncedEntity != null) {
-            mCurrentlySyncedCreatureStorage_To_Use = mCurrentlySyncedEntity.mCreaturePartyData;
+            creatureStorageToUse = mCurrentlySyncedEntity.mCreaturePartyData;
             creatureHP = mCurrentlySyncedEntity.mIsDead ? 0 : mCurrentlySyncedEntity.mStatHP_;
             creatureTHP = mCurrentlySyncedEntity.mStatTHP;
 
@@ -276,9 +276,9 @@ public class cWindow_CreatureManage : cWindow {
             mButton_RemoveFromParty.setText("Move to Storage");
 
         } else if (mCurrentlySyncedCreatureStorage != null) {
-            mCurrentlySyncedCreatureStorage_To_Use = mCurrentlySyncedCreatureStorage;
-            creatureHP = mCurrentlySyncedCreatureStorage_To_Use.mStatHP_Stored;
-            creatureTHP = cFormulaManagerTQ.calcTHP_CreatureParty(mCurrentlySyncedCreatureStorage_To_Use);
+            creatureStorageToUse = mCurrentlySyncedCreatureStorage;
+            creatureHP = creatureStorageToUse.mStatHP_Stored;
+            creatureTHP = cFormulaManagerTQ.calcTHP_CreatureParty(creatureStorageToUse);
 
             mButton_AddToParty.setActive(true);
             mButton_RemoveFromParty.setActive(true);
@@ -288,15 +288,15 @@ public class cWindow_CreatureManage : cWindow {
 
 
         setTitle(mText_EntityName ?
-            mCurrentlySyncedCreatureStorage_To_Use.mEntityData.mName :
-            mCurrentlySyncedCreatureStorage_To_Use.mName );
+            creatureStorageToUse.mEntityData.mName :
+            creatureStorageToUse.mName );
 
-        mText_EntityName.text = cLanguage.GUI_CREATURES_NAME + mCurrentlySyncedCreatureStorage_To_Use.mName;
+        mText_EntityName.text = cLanguage.GUI_CREATURES_NAME + creatureStorageToUse.mName;
 
-        mText_Level.text = cLanguage.GUI_CREATURES_LEVEL + mCurrentlySyncedCreatureStorage_To_Use.mLevel.ToString();
-        mImage_EntitySprite.sprite = mCurrentlySyncedCreatureStorage_To_Use.mEntityData.mSprite_GUIOnly;
+        mText_Level.text = cLanguage.GUI_CREATURES_LEVEL + creatureStorageToUse.mLevel.ToString();
+        mImage_EntitySprite.sprite = creatureStorageToUse.mEntityData.mSprite_GUIOnly;
 
-        mProgressBar_LevelEXP.setImmediate(mCurrentlySyncedCreatureStorage_To_Use.mEXP, mCurrentlySyncedCreatureStorage_To_Use.mEXPTNL);
+        mProgressBar_LevelEXP.setImmediate(creatureStorageToUse.mEXP, creatureStorageToUse.mEXPTNL);
 
         mText_DeadLabel.enabled = creatureHP <= 0;
 
@@ -306,17 +306,17 @@ public class cWindow_CreatureManage : cWindow {
         // Both values are truncated toward zero for display, e.g. 12.9/40.0 shows "12/40".
         mModule_Stats_HP.text = ((int)creatureHP).ToString() + "/" + ((int)creatureTHP).ToString();
 
-        mModule_Stats_CombatPower.text = mCurrentlySyncedCreatureStorage_To_Use.mCombatPower_CalculatedTotal.ToString();
-        mModule_Stats_Nature.text = cLanguage.creature_Nature(mCurrentlySyncedCreatureStorage_To_Use.mNature);
+        mModule_Stats_CombatPower.text = creatureStorageToUse.mCombatPower_CalculatedTotal.ToString();
+        mModule_Stats_Nature.text = cLanguage.creature_Nature(creatureStorageToUse.mNature);
 
         // Attribute slots 0, 2 and 3 feed STR, END and ITL; slot 1 is not shown here.
-        mModule_Stats_STR.text = mCurrentlySyncedCreatureStorage_To_Use.mAttribute_Total[0].ToString();
-        mModule_Stats_END.text = mCurrentlySyncedCreatureStorage_To_Use.mAttribute_Total[2].ToString();
-        mModule_Stats_ITL.text = mCurrentlySyncedCreatureStorage_To_Use.mAttribute_Total[3].ToString();
+        mModule_Stats_STR.text = creatureStorageToUse.mAttribute_Total[0].ToString();
+        mModule_Stats_END.text = creatureStorageToUse.mAttribute_Total[2].ToString();
+        mModule_Stats_ITL.text = creatureStorageToUse.mAttribute_Total[3].ToString();
 
         // Loyalty is a fraction scaled to a truncated percentage, e.g. 0.756 shows "75%".
-        mModule_Stats_Loyalty.text = ((int)(mCurrentlySyncedCreatureStorage_To_Use.mLoyalty * 100)).ToString() + "%";
-        mModule_Stats_MorphGen.text = mCurrentlySyncedCreatureStorage_To_Use.mMorphGeneration.ToString();
+        mModule_Stats_Loyalty.text = ((int)(creatureStorageToUse.mLoyalty * 100)).ToString() + "%";
+        mModule_Stats_MorphGen.text = creatureStorageToUse.mMorphGeneration.ToString();
     }
 
 

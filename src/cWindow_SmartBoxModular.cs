@@ -1099,11 +1099,11 @@ public class cWindow_SmartBoxModular : cWindow
         // A locked ability shows either that it can be unlocked now or why not, with a default
         // reason if none is given. The passive "active" header appears only when the ability is
         // not locked.
-        bool mIsLocked = false;
+        bool isLocked = false;
         // Locked?
         if (d.isLocked(mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData))
         {
-            mIsLocked = true;
+            isLocked = true;
             module_Header(cTextCol.red(cLanguage.ABILITY_LOCKED), cColor.mColor_Text_Red);
 
             string reason = "";
@@ -1142,7 +1142,7 @@ public class cWindow_SmartBoxModular : cWindow
 
         // The touch unlock button is offered only for locked abilities under touch input on
         // mobile.
-        if(mIsLocked && cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
+        if(isLocked && cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
         {
             module_AddSpacer();
             module_AddInputHelp_MobileButton("Unlock", new cAction(852));

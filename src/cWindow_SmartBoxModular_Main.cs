@@ -88,7 +88,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
 
         float tHeightMin = 0f;
 
-        bool mShouldBePlacedAboveTarget_Main = false;
+        bool shouldBePlacedAboveTarget = false;
         
         if (mLinkedComparisonWindow != null)
         {
@@ -100,10 +100,10 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
                         (getH() + mLinkedComparisonWindow.getH())*1.025f))
                 {
                     tHeightMin = mLinkedComparisonWindow.getH()*1.025f;
-                    mShouldBePlacedAboveTarget_Main = true;
+                    shouldBePlacedAboveTarget = true;
                 }
 
-                if (mShouldBePlacedAboveTarget_Main == false)
+                if (shouldBePlacedAboveTarget == false)
                 {
                     // Side by side, the space needed above the target is the taller of the two
                     // boxes.
@@ -143,7 +143,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
         {
             // Runs after the main box has moved, because the comparison box is placed relative to
             // its new position.
-            mLinkedComparisonWindow.ensureInCorrectPosition(this, mShouldBePlacedAboveTarget_Main);
+            mLinkedComparisonWindow.ensureInCorrectPosition(this, shouldBePlacedAboveTarget);
         }
     }
 
