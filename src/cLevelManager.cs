@@ -392,13 +392,13 @@ public class cLevelManager : MonoBehaviour
         if (gameObjectList != null)
         {
             cMapObject_SortingOrder so;
-            GameObject gameObject;
+            GameObject mapObjectGO;
             SpriteRenderer spriteRend;
             SortingGroup sg;
             for (int i = 0; i < gameObjectList.Length; i++) {
-                gameObject = gameObjectList[i];
-                so = gameObject.GetComponent<cMapObject_SortingOrder>();
-                sg = gameObject.GetComponent<SortingGroup>();
+                mapObjectGO = gameObjectList[i];
+                so = mapObjectGO.GetComponent<cMapObject_SortingOrder>();
+                sg = mapObjectGO.GetComponent<SortingGroup>();
 
                 // As in the single version, a Z-sort transform needs a SortingGroup on the same
                 // object.
@@ -408,10 +408,10 @@ public class cLevelManager : MonoBehaviour
                 }
                 else
                 {
-                    spriteRend = gameObject.GetComponent<SpriteRenderer>();
+                    spriteRend = mapObjectGO.GetComponent<SpriteRenderer>();
                     if (spriteRend != null) {
-                        float calculatedYPosition = gameObject.transform.position.y;
-                        calculatedYPosition -= spriteRend.bounds.extents.y * gameObject.transform.localScale.y * 0.9f; //Bit of a hack, means we go to the bottom of the sprite instead of the pivot point
+                        float calculatedYPosition = mapObjectGO.transform.position.y;
+                        calculatedYPosition -= spriteRend.bounds.extents.y * mapObjectGO.transform.localScale.y * 0.9f; //Bit of a hack, means we go to the bottom of the sprite instead of the pivot point
 
                         if (sg != null)
                         {
@@ -426,7 +426,7 @@ public class cLevelManager : MonoBehaviour
                     }
                     else if (sg != null)
                     {
-                        sg.sortingOrder = cUtil.calcSortingOrderFromUnityPosition(gameObject.transform.position.y);
+                        sg.sortingOrder = cUtil.calcSortingOrderFromUnityPosition(mapObjectGO.transform.position.y);
                     }
 
                 }
