@@ -829,8 +829,8 @@ public class cGameChangerTQ : cGameChanger
             }
 
             //  SkinColor
-            int indexx = Mathf.Clamp(loadedEntityIn.mPlayerData.mSkinColorIndex, 0, cColor.mColor_SkinColor_Array.Length - 1);
-            DBEntityTQ.mPlayerSkinColors[indexx].applyManualSkin_ColorOnly_UI(spineHelperIn);
+            int skinColorIndex = Mathf.Clamp(loadedEntityIn.mPlayerData.mSkinColorIndex, 0, cColor.mColor_SkinColor_Array.Length - 1);
+            DBEntityTQ.mPlayerSkinColors[skinColorIndex].applyManualSkin_ColorOnly_UI(spineHelperIn);
 
             //  Hair
             equip_Special_Player_ShowHair(true, spineHelperIn, loadedEntityIn.mPlayerData.mHairType, loadedEntityIn.mPlayerData.mHairColorIndex);
