@@ -47,7 +47,7 @@ public class cActionManagerTQ : cActionManager
 	{
 		// The branches test literal indexes that match the constants above, so changing a constant
 		// without its branch unhooks that item.
-		if (actionIn.mActionIndex == 1000 && (bool)entityIn)
+		if (actionIn.mActionIndex == 1000 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -57,7 +57,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.15f + 100f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2001 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2001 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -66,7 +66,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.2f + 600f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2002 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2002 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -76,7 +76,7 @@ public class cActionManagerTQ : cActionManager
 			return true;
 		}
 		// This restores MP, so it needs player data and ignores HP.
-		if (actionIn.mActionIndex == 2003 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2003 && entityIn != null)
 		{
 			if (entityIn.mPlayerData == null)
 			{
@@ -90,7 +90,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyMP(entityIn, entityIn.mPlayerData.mStatTMP);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2021 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2021 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -99,7 +99,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 15f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2022 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2022 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -108,7 +108,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 35f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2023 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2023 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -118,7 +118,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.01f + 45f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2024 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2024 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -127,7 +127,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 35f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2025 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2025 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -136,7 +136,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.008f + 25f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2026 && (bool)entityIn)
+		if (actionIn.mActionIndex == 2026 && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
