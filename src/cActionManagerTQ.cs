@@ -45,9 +45,9 @@ public class cActionManagerTQ : cActionManager
 	/// </summary>
 	public override bool processAction_GameSpecific(cAction actionIn, cEntity entityIn, cPlayer playerIn = null)
 	{
-		// The branches test literal indexes that match the constants above, so changing a constant
-		// without its branch unhooks that item.
-		if (actionIn.mActionIndex == 1000 && entityIn != null)
+		// Each branch tests one of the item constants above, so an item's action index is set in
+		// one place.
+		if (actionIn.mActionIndex == ACTION_ITEM_POTION_HP_S && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -57,7 +57,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.15f + 100f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2001 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_POTION_HP_M && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -66,7 +66,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.2f + 600f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2002 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_POTION_HP_L && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -76,7 +76,7 @@ public class cActionManagerTQ : cActionManager
 			return true;
 		}
 		// This restores MP, so it needs player data and ignores HP.
-		if (actionIn.mActionIndex == 2003 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_POTION_SPECIAL && entityIn != null)
 		{
 			if (entityIn.mPlayerData == null)
 			{
@@ -90,7 +90,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyMP(entityIn, entityIn.mPlayerData.mStatTMP);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2021 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_APPLE && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -99,7 +99,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 15f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2022 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_ORANGE && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -108,7 +108,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.02f + 35f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2023 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_MEAT_S && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -118,7 +118,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.01f + 45f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2024 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_MEAT_L && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -127,7 +127,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.04f + 35f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2025 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_CHEESE && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
@@ -136,7 +136,7 @@ public class cActionManagerTQ : cActionManager
 			cGameChanger.modifyHP(entityIn, (entityIn.mStatTHP * 0.008f + 25f) * 1.3f, null);
 			return true;
 		}
-		if (actionIn.mActionIndex == 2026 && entityIn != null)
+		if (actionIn.mActionIndex == ACTION_ITEM_FOOD_CARROT && entityIn != null)
 		{
 			if (entityIn.mStatHP_ >= entityIn.mStatTHP)
 			{
