@@ -157,14 +157,14 @@ public class cFadeManager : MonoBehaviour
 				{
 					// The state changes before the callback runs, so the callback can issue a new
 					// request without it being overwritten.
-					cFadeManager.mCurrentState = 0;
+					cFadeManager.mCurrentState = STATE_NOTFADING_BUTPOTENTIALLYACTIVEFORGUI;
 					cActionManager.processAction(cFadeManager.mAction_OnFadedFromBlackComplete);
 				}
 				else if (cFadeManager.mCurrentState == STATE_FADE_TOBLACK)
 				{
 					if (cFadeManager.mDONOTAUTOFADEFROMBLACK == true)
 					{
-						cFadeManager.mCurrentState = 0;
+						cFadeManager.mCurrentState = STATE_NOTFADING_BUTPOTENTIALLYACTIVEFORGUI;
 					}
 					else
 					{
