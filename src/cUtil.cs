@@ -536,7 +536,7 @@ public class cUtil {
 
 	#region Universal Timers
 	public static bool isChangingMapOrStage() {
-		return cFadeManager.mCurrentState == 1;
+		return cFadeManager.mCurrentState == cFadeManager.STATE_FADE_TOBLACK;
 	}
 	
 	/// <summary>
