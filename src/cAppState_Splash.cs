@@ -170,7 +170,7 @@ public class cAppState_Splash : cAppState
         {
             // The action passed in is run when the fade ends, which moves the splash on to its
             // next state.
-            cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack(2.5f, new cAction(10, 0, 0f, null, 0, 1f, null), true);
+            cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack(2.5f, new cAction(cActionManager.ACTION_GAMESTATE_SPLASH_LOADRESOURCES, 0, 0f, null, 0, 1f, null), true);
         }
         else if (mCurrentState == STATE_LOADINGRESOURCES)
         {
@@ -194,7 +194,7 @@ public class cAppState_Splash : cAppState
         }
         else if (mCurrentState == STATE_FADETOBLACK)
         {
-            cFadeManager.request_FadeToBlack(2.5f, new cAction(11, 0, 0f, null, 0, 1f, null), null, true);
+            cFadeManager.request_FadeToBlack(2.5f, new cAction(cActionManager.ACTION_GAMESTATE_SPLASH_COMPLETE, 0, 0f, null, 0, 1f, null), null, true);
         }
     }
     public override void updateManual()

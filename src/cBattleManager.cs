@@ -419,7 +419,7 @@ public class cBattleManager {
         //close as well as fade
         mIsActive = false;
         if (!immediately) {
-            cFadeManager.request_FadeToBlack(1f, new cAction(1200, 0), null, false);
+            cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_BATTLECLOSEFULFIL, 0), null, false);
         } 
         getWindow().setActive(false);
         cBattleTurnList.getWindow().setActive(false);

@@ -31,7 +31,7 @@ public class cCommandManager
     public static void requestPrompt(cPlayer playerIn)
     {
         string sResult;
-        cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(playerIn, cLanguage.COMMAND_PROMPT_DESCRIPTION( out sResult ), new cAction(90000), null, sResult, "", 1, 36);
+        cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(playerIn, cLanguage.COMMAND_PROMPT_DESCRIPTION( out sResult ), new cAction(cActionManager.ACTION_SYSTEM_COMMAND), null, sResult, "", 1, 36);
     }
     //
     public static void requestProcess(cPlayer playerIn, string stringIn)

@@ -108,7 +108,7 @@ public class cLevelManager : MonoBehaviour
         {
             // The fade ends in an action that carries on the level change. The request fields set
             // above must therefore still hold when the fade finishes.
-            cFadeManager.request_FadeToBlack(1f, new cAction(1100, 0, 0f, null, 0, 1f, null));
+            cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_LEVELCHANGEFULFIL, 0, 0f, null, 0, 1f, null));
         }
         else
         {
@@ -127,7 +127,7 @@ public class cLevelManager : MonoBehaviour
 
         mLevelChangeRequest_TargetLevelEnum = mCurrentLevelData.mSceneEnum;
         mLevelChangeRequest_TargetBattleRoom = battleRoom;
-        cFadeManager.request_FadeToBlack(1f, new cAction(1100, 0, 0f, null, 0, 1f, null));
+        cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_LEVELCHANGEFULFIL, 0, 0f, null, 0, 1f, null));
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class cLevelManager : MonoBehaviour
         }
         else
         {
-            cFadeManager.request_FadeToBlack(1f, new cAction(1100, 0, 0f, null, 0, 1f, null));
+            cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_LEVELCHANGEFULFIL, 0, 0f, null, 0, 1f, null));
         }
     }
 
