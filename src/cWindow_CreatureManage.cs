@@ -365,13 +365,13 @@ public class cWindow_CreatureManage : cWindow {
             // set.
             if (mCurrentlySyncedEntity != null && mCurrentlySyncedEntity.mCreaturePartyData != null) {
                 cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(mLinkedPlayer, cLanguage.CREATURE_EDIT_NAME,
-                    new cAction(578, 0, 0f, null, 0, 1f, null)
+                    new cAction(cActionManager.GAME_CREATURE_SETNAME, 0, 0f, null, 0, 1f, null)
                     , null, cLanguage.CREATURE_EDIT_NAME_TITLE, mCurrentlySyncedEntity.mCreaturePartyData.mName, 1, 18);
             }
 
             if (mCurrentlySyncedCreatureStorage != null) {
                 cWindow_Message.mSpecificClassInstance.reqNew_STRING_INPUT(mLinkedPlayer, cLanguage.CREATURE_EDIT_NAME,
-                    new cAction(578, 0, 0f, null, 0, 1f, null)
+                    new cAction(cActionManager.GAME_CREATURE_SETNAME, 0, 0f, null, 0, 1f, null)
                     , null, cLanguage.CREATURE_EDIT_NAME_TITLE, mCurrentlySyncedCreatureStorage.mName, 1, 18);
             }
             return true;

@@ -116,7 +116,7 @@ public class cWindow_MainMenuNewTemp : cWindow
 			// carries on.
 			cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(this.mLinkedPlayer,
 										titleAndMessage, //player only gets a confirm message
-										 new cAction(104),
+										 new cAction(cActionManager.ACTION_SYSTEMBUTTON_EXITGAME),
 										 null,
 										 cLanguage.GUI_MESSAGE_EXIT_APPLICATION_TITLE, null
 										 );

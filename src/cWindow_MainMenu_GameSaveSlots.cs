@@ -706,7 +706,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         {
             cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(this.mLinkedPlayer, 
                                                                  cLanguage.GUI_MESSAGE_EXIT_APPLICATION, 
-                                                                 new cAction(104),
+                                                                 new cAction(cActionManager.ACTION_SYSTEMBUTTON_EXITGAME),
                                                                  null, 
                                                                  cLanguage.GUI_MESSAGE_EXIT_APPLICATION_TITLE);
             return true;

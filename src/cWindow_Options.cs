@@ -417,14 +417,14 @@ public class cWindow_Options : cWindow
             {
                 if (cCore.isInGame())
                 {
-                    cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT, new cAction(42), null, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT_TITLE);
+                    cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT, new cAction(cActionManager.ACTION_GAMESTATE_GAME_PLAYER2_LEAVE), null, cLanguage.GUI_MESSAGE_PLAYER_2_LEAVE_GAME_PROMPT_TITLE);
                 }
             }
             else
             {
                 if (cCore.isInGame())
                 {
-                    cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_EXIT_TO_MAINMENU_PROMPT, new cAction(40), null, cLanguage.GUI_MESSAGE_EXIT_TO_MAINMENU_TITLE);
+                    cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_EXIT_TO_MAINMENU_PROMPT, new cAction(cActionManager.ACTION_GAMESTATE_GAME_GOBACKTOMAINMENU_REQUEST), null, cLanguage.GUI_MESSAGE_EXIT_TO_MAINMENU_TITLE);
                 }
                 else if (cCore.isInMainMenu())
                 {
@@ -466,7 +466,7 @@ public class cWindow_Options : cWindow
             string tTitle;
             // GUI_MESSAGE_FORCEKILL returns the body text and fills the title through its out
             // parameter.
-            cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_FORCEKILL(out tTitle), new cAction(103), null, tTitle);
+            cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, cLanguage.GUI_MESSAGE_FORCEKILL(out tTitle), new cAction(cActionManager.ACTION_SYSTEMBUTTON_FORCEKILLALLPLAYERS), null, tTitle);
             return true;
         }
         else if (bIn == m_Button_GamepadAssignment)

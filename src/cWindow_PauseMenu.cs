@@ -129,7 +129,7 @@ public class cWindow_PauseMenu : cWindow
 
 		if (m_ExitType_Current == enumExitType.exitStage)
 		{
-			cFadeManager.request_FadeToBlack(1.404f, new cAction(550));
+			cFadeManager.request_FadeToBlack(1.404f, new cAction(cActionManager.GAME_PLAYER_RESPAWNALLPLAYERS_FROMDEATHSCREENFADE));
 		}
 		else
 		{

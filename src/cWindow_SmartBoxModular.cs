@@ -394,7 +394,7 @@ public class cWindow_SmartBoxModular : cWindow
         if (cWindow_Fullmap.mSpecificClassInstance != null && cWindow_Fullmap.mSpecificClassInstance.isContext_FastTravel())
         {
             if(cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
-                module_AddInputHelp_MobileButton(cLanguage.GUI_POIMAP_FASTTRAVEL_TO, new cAction(850));
+                module_AddInputHelp_MobileButton(cLanguage.GUI_POIMAP_FASTTRAVEL_TO, new cAction(cActionManager.GAME_MOBILE_SMARTBOX_FASTTRAVELCONFIRM));
             else
                 module_AddInputHelp(mLinkedPlayer.mInputManager_Mem.buttonWrapper_GetSprite_GUI_Submit(), cLanguage.GUI_POIMAP_FASTTRAVEL_TO);
         }
@@ -632,7 +632,7 @@ public class cWindow_SmartBoxModular : cWindow
                         BREAKPOINTUSING = true;
                     }
 
-                    module_AddInputHelp_MobileButton(s, new cAction(851));
+                    module_AddInputHelp_MobileButton(s, new cAction(cActionManager.GAME_MOBILE_SMARTBOX_USEITEM));
                 }
             }
             else
@@ -1145,7 +1145,7 @@ public class cWindow_SmartBoxModular : cWindow
         if(isLocked && cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
         {
             module_AddSpacer();
-            module_AddInputHelp_MobileButton("Unlock", new cAction(852));
+            module_AddInputHelp_MobileButton("Unlock", new cAction(cActionManager.GAME_MOBILE_SMARTBOX_UNLOCKABILITY));
         }
 
         module_Complete();
