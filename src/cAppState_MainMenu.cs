@@ -47,7 +47,7 @@ public class cAppState_MainMenu : cAppState
     {
         m_IsReady = true;
         cAppState_Game.mReturnToMainMenuRequested = false;
-        cASyncManager.setState(0, 0);
+        cASyncManager.setState(cASyncManager.STATE_INACTIVE, 0);
         cAudioAmbienceManager.mInstance.init();
         cAudioMusic.playTitleMusic();
         cLightManager.setColor(cGameSettings.MAINMENU_LIGHTING_COLOR_PRESSTART);

@@ -177,7 +177,7 @@ public class cAppState_Splash : cAppState
             mWaitingTimeout = 0.7f;
             mStopwatchTimerForLoadingResource = new System.Diagnostics.Stopwatch();
             mStopwatchTimerForLoadingResource.Start();
-            cASyncManager.setState(1, 0);
+            cASyncManager.setState(cASyncManager.STATE_SPLASH_LOADINGRESOURCES, 0);
         }
         else if (mCurrentState == STATE_FINISHEDLOADINGRESOURCES_WAITFORDISPLAYDELAY)
         {
@@ -190,7 +190,7 @@ public class cAppState_Splash : cAppState
                 cUtil.log("Resources loaded, time was = " + mStopwatchTimerForLoadingResource.ElapsedMilliseconds.ToString() +
                     "ms, new waiting time=" + mWaitingTimeout.ToString());
             }
-            cASyncManager.setState(2, 0);
+            cASyncManager.setState(cASyncManager.STATE_SPLASH_LOADINGCONFIG, 0);
         }
         else if (mCurrentState == STATE_FADETOBLACK)
         {

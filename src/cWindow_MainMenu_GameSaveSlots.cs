@@ -372,7 +372,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     public void currentGame_Delete(bool createNewImmediatelyAfter = false)
     {
         state_Set(createNewImmediatelyAfter ? STATE_DELETE_GAME_WAITING_CREATENEWAFTER : STATE_DELETE_GAME_WAITING);
-        cASyncManager.setState(40);//CLEAR GAME SAVE SAVE-GAME-SPECIFIC FILES IN ANOTHER THREAD
+        cASyncManager.setState(cASyncManager.STATE_MAINMENU_DELETEGAME);//CLEAR GAME SAVE SAVE-GAME-SPECIFIC FILES IN ANOTHER THREAD
     }
 
     /// <summary>
