@@ -331,7 +331,7 @@ public class cWindow_Rewards : cWindow
 
         // For this action the item id is read from mCustomInt1 and the quantity from mCustomInt2.
         // An unknown item id shows the error text instead of a slot.
-        if (a.mActionIndex == 558)
+        if (a.mActionIndex == cActionManager.GAME_ITEM_GIVE)
         {   cItemData tempItem = DBItem.getSafe(a.mCustomInt1);
             if (tempItem != null)
             {   w.mInvSlot.setActive(true);
