@@ -458,7 +458,7 @@ public class cGuideMaker
 				if (regionEntry.mRegion.mLanguage != null)
 				{
 					// Only these two region types show a dungeon level in their heading.
-					if (regionEntry.mRegion.mType == 1 || regionEntry.mRegion.mType == 6)
+					if (regionEntry.mRegion.mType == DBPOI.BASETYPE_DUNGEON || regionEntry.mRegion.mType == DBPOI.BASETYPE_DUNGEON_COMPLETEABLE)
 					{
 						html_AddHeading_Main(regionEntry.mRegion.mLanguage.getName() + " - Level: " + regionEntry.mRegion.mDungeonLevel.ToString());
 					}
@@ -471,7 +471,7 @@ public class cGuideMaker
 				{
 					html_AddHeading_Main("region null name, index=" + i.ToString());
 				}
-				if (regionEntry.mRegion.mType == 5)
+				if (regionEntry.mRegion.mType == DBPOI.BASETYPE_SETTLEMENT)
 				{
 					html_ImageSimple(getPath_ImageTownLayout() + regionEntry.mRegion.getFileName_ForGuideMaker() + ".png");
 				}
@@ -511,7 +511,7 @@ public class cGuideMaker
 	}
 
 	/// <summary>
-	/// Writes one page per discoverable region, except type 4. If a page fails to open, the whole
+	/// Writes one page per discoverable region, except fast-travel points. If a page fails to open, the whole
 	/// loop stops and no later region page is written.
 	/// </summary>
 	public static void makePage_POI_IndividualPages()
@@ -520,7 +520,7 @@ public class cGuideMaker
 		for (int i = 0; i < mPOIDataArray.Length; i++)
 		{
 			regionEntry = mPOIDataArray[i];
-			if (regionEntry.mRegion.mDiscovery_Enabled && regionEntry.mRegion.mType != 4)
+			if (regionEntry.mRegion.mDiscovery_Enabled && regionEntry.mRegion.mType != DBPOI.BASETYPE_FASTTRAVEL)
 			{
 				if (!file_Open(PATHNAME_SUBPAGES + "\\location_" + regionEntry.mRegion.getFileName_ForGuideMaker(), 1, true))
 				{
@@ -531,7 +531,7 @@ public class cGuideMaker
 				// be left from either end.
 				html_AddLink_ReturnButton(getPath_HtmlPage(PATHNAME_SUBPAGES + "\\" + PAGENAME_LOCATIONLIST), PAGETITLE_LOCATIONS);
 				html_AddHeading_Main(regionEntry.mRegion.mLanguage != null ? regionEntry.mRegion.mLanguage.getName() : "region null name, index=" + i.ToString());
-				if (regionEntry.mRegion.mType == 5)
+				if (regionEntry.mRegion.mType == DBPOI.BASETYPE_SETTLEMENT)
 				{
 					html_ImageSimple(getPath_ImageTownLayout() + regionEntry.mRegion.getFileName_ForGuideMaker() + ".png");
 				}
@@ -896,7 +896,7 @@ public class cGuideMaker
 	}
 
 	/// <summary>
-	/// Every character is counted in the heading, but rows are left out for types 3 and 4, so the
+	/// Every character is counted in the heading, but rows are left out for mounts and bosses, so the
 	/// heading can be higher than the number of rows.
 	/// </summary>
 	public static void makePage_CharacterList()
@@ -914,7 +914,7 @@ public class cGuideMaker
 		for (int i = 0; i < DBCharacter.mTotal; i++)
 		{
 			cCharacterData character = DBCharacter.mData[i];
-			if (character != null && character.mType != 4 && character.mType != 3)
+			if (character != null && character.mType != DBCharacter.BASETYPE_BOSS && character.mType != DBCharacter.BASETYPE_MOUNT)
 			{
 				html_Table_NextRow();
 				html_Table_AddItem("#" + i.ToString());
@@ -949,7 +949,7 @@ public class cGuideMaker
 			if (DBEntity.mData[i].mHuntingJournal_IncludedInHuntingJournal)
 			{
 				cReward reward = cGameChangerTQ.reward_GenerateHuntingJournalRewardBasedOnEntityData(DBEntity.mData[i]);
-				if (reward.mRewardActionArray[0].mActionIndex == 580)
+				if (reward.mRewardActionArray[0].mActionIndex == cActionManager.GAME_ABILITY_GIVECOIN)
 				{
 					coins_FromHuntingJournal += reward.mRewardActionArray[0].mCustomInt1;
 				}
