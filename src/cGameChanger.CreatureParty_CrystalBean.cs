@@ -289,9 +289,9 @@ public partial class cGameChanger {
         if( otherEntity == null || otherEntity.mIsDead == true ) // Allow going to locked entities 
             return;
 
-        // State 3 is set directly rather than through a named constant; the follow order below
-        // resets it to the normal state.
-        otherEntity.mPlayerData.setPlayerState( 3 );
+        // The companion is set to wait on the map; the follow order below resets it to the normal
+        // state.
+        otherEntity.mPlayerData.setPlayerState( cPlayerData.STATE_WAITING_ON_MAP );
         otherEntity.resetFromJustTeleported( false );
         // Don't give the other companion a target.
 

@@ -67,7 +67,7 @@ public partial class cGameChanger
 			follower = cGameSaveManager.mPlayerEntitiesInGameSave[i];
 			// Only living followers whose player state is 1 are moved; the leader and dead or
 			// inactive entities are skipped.
-			if (follower != null && follower != mainEntityIn && !follower.mIsDead && follower.mPlayerData != null && follower.mPlayerData.mPlayerState == 1)
+			if (follower != null && follower != mainEntityIn && !follower.mIsDead && follower.mPlayerData != null && follower.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY)
 			{
 				// Followers are first placed on the leader's map cell so that all of them start
 				// from the same point.
@@ -214,10 +214,10 @@ public partial class cGameChanger
 		// The flag is set before the entity is activated and synced, so the syncs below already
 		// see two-player mode.
 		cPlayer.m2PlayerModeActive = true;
-		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(2);
+		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(cPlayerData.TYPE_PLAYER_2);
 		cUtil.log("Found entity=" + (player2Entity != null).ToString());
 		// Player type 2 is assumed to exist; a null result would throw here after the log above.
-		player2Entity.mPlayerData.setPlayerState(1);
+		player2Entity.mPlayerData.setPlayerState(cPlayerData.STATE_ACTIVE_IN_PARTY);
 		p.setCurrentlyControllingEntity(player2Entity, false);
 		player2Entity.setActive(true);
 		p.initFromEnterGame();
@@ -295,10 +295,10 @@ public partial class cGameChanger
 		{
 			p.mPlayerWindow.setActive_(false);
 		}
-		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(2);
+		cEntity player2Entity = cGameSaveManager.playerEntity_GetFromPlayerType(cPlayerData.TYPE_PLAYER_2);
 		// State 2 marks player 2 as having left; only state 1 entities are moved by
 		// player_SetAllPlayerWaypoints.
-		player2Entity.mPlayerData.setPlayerState(2);
+		player2Entity.mPlayerData.setPlayerState(cPlayerData.STATE_BENCHED_AND_HIDDEN);
 		cGameChanger.creatureParty_DeactivateAllFromPlayer2LeftGame(p);
 		player2Entity.resetFromJustTeleported(false);
 		// The mount is removed without animation because the entity is deactivated right after.
@@ -310,13 +310,13 @@ public partial class cGameChanger
 		player2Entity.setActive(false);
 		// A type 3 entity that this player still controls is handed back: its controller is
 		// removed, and its state returns to 1 if it is active.
-		cEntity companionEntity = cGameSaveManager.playerEntity_GetFromPlayerType(3);
+		cEntity companionEntity = cGameSaveManager.playerEntity_GetFromPlayerType(cPlayerData.TYPE_AI_COMPANION);
 		if (companionEntity != null && companionEntity.mControlledByPlayer == p)
 		{
 			companionEntity.player_RemoveControllingPlayer(p);
 			if (companionEntity.mIsActive)
 			{
-				companionEntity.mPlayerData.setPlayerState(1);
+				companionEntity.mPlayerData.setPlayerState(cPlayerData.STATE_ACTIVE_IN_PARTY);
 			}
 			companionEntity.resetFromJustTeleported(false);
 			companionEntity.syncPlayer_EntityNameAndHPBarFromChange();

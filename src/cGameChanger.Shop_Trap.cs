@@ -189,7 +189,7 @@ public partial class cGameChanger {
             // state 1 are included.
             if (entityCheck != null && entityCheck.mIsActive && entityCheck != entityParty) {
                 if (entityCheck.mPlayerData != null && !entityCheck.mIsDead) {
-                    if (entityCheck.mPlayerData.mPlayerState == 1) {
+                    if (entityCheck.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY) {
                         cGameSaveManager.mPlayerEntitiesInGameSave_WORKING_USEWITHLOOPS[max] = entityCheck;
                         max++;
                     }
@@ -335,7 +335,7 @@ public partial class cGameChanger {
 	public static void teleport_SendEntityTo(cEntity e, float tileXIn, float tileYIn, int mapIndex_ONLYWORKSWITHPLAYERS = -1, bool teleportCameraInstantlyIfMainPlayer = true)
 	{
 		// An inactive entity is still moved if it is a player in a non-zero state.
-		if (e.mIsActive || (e.mPlayerData != null && e.mPlayerData.mPlayerState != 0)) 
+		if (e.mIsActive || (e.mPlayerData != null && e.mPlayerData.mPlayerState != cPlayerData.STATE_INACTIVE_NOTPARTOFGAME)) 
 		{
             e.mMapPosition.mX = tileXIn;
             e.mMapPosition.mY = tileYIn;

@@ -135,7 +135,7 @@ public partial class cGameChanger //modify game data while providing cool effect
                                 cGameSaveManager.mPlayerEntitiesInGameSave[i].mIsActive &&
                                 cGameSaveManager.mPlayerEntitiesInGameSave[i].mIsDead == false &&
                                 cGameSaveManager.mPlayerEntitiesInGameSave[i].mControlledByPlayer == null &&
-                                cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerState == 1 &&
+                                cGameSaveManager.mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY &&
                                 cGameSaveManager.mPlayerEntitiesInGameSave[i].mAI_CombatTarget == null &&
                                 cAIManagerTQ.isCombatTargetValid(cGameSaveManager.mPlayerEntitiesInGameSave[i], sourceEntityIn, true))
                             {
