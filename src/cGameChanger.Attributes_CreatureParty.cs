@@ -255,8 +255,8 @@ public partial class cGameChanger
                 for (int i = 0; i < c.mMapObjectPlaceholderTotal; i++)
                 {
                     placeHolder = c.mMapObjectPlaceholderData[i];
-                    // Only placeholders with a spawned map object of base type 10 are considered.
-                    if (placeHolder.mLinkedMapObject != null && placeHolder.mLinkedMapObject.mMapObjectData.mBaseType == 10)
+                    // Only placeholders with a spawned map object of the gate base type are considered.
+                    if (placeHolder.mLinkedMapObject != null && placeHolder.mLinkedMapObject.mMapObjectData.mBaseType == DBMapObject.BASETYPE_GATE)
                     {
                         if (result == null)
                         {
@@ -582,7 +582,7 @@ public partial class cGameChanger
             || e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader.mControlledByPlayer == null) return;
         string t = "";
         // Only asks here; action 574 runs the removal once the player says yes.
-        cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader.mControlledByPlayer, cLanguage.creature_RemoveFromParty(e, ref t), new cAction(574), null, t);
+        cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader.mControlledByPlayer, cLanguage.creature_RemoveFromParty(e, ref t), new cAction(cActionManager.GAME_MOVECREATUREPARTY_FROMPARTY_TOSTORAGE), null, t);
     }
     public static void creatureParty_RequestRemoveFromParty_Fulfil(cPlayer p, cEntity overrideEntityIn = null)
     {

@@ -541,7 +541,7 @@ public partial class cGameChanger {
             {
                 // Action 800 gets its amount from the final potency; any other action is copied
                 // unchanged.
-                if( ra.mRecipe.mUniqueItemBuffToGiveItems_Action.mActionIndex == 800 )
+                if( ra.mRecipe.mUniqueItemBuffToGiveItems_Action.mActionIndex == cActionManager.GAME_STATUS_GIVE )
                 {
                     actionToUse = cAction.crStatusGive( ra.mRecipe.mUniqueItemBuffToGiveItems_Action, totalBonusPotency * ra.mRecipe.mUniqueItemBuffToGiveItems_FinalAmountMult , totalBonusPotency * ra.mRecipe.mUniqueItemBuffToGiveItems_FinalAmountMult );
                 }

@@ -509,7 +509,7 @@ public partial class cGameChanger
 			//enemy or semi fixed npc's
 			if(e.hasCharacterData())
 			{
-				if(e.getCharacter().mType == 4 || e.getCharacter().mEntityState_Current == cEntityPlaceholder.STATE_DEAD)
+				if(e.getCharacter().mType == DBCharacter.BASETYPE_BOSS || e.getCharacter().mEntityState_Current == cEntityPlaceholder.STATE_DEAD)
 				{
 					e.setActive(false);
 				}

@@ -3,10 +3,10 @@ using UnityEngine;
 public partial class cGameChanger {
   public static void hotbar_RequestSet(cWindow_Hotbar w, cGUIButton b, cItem itemIn, cAbilityData abilityIn = null, bool autoSyncNow = true) {
 		if (w == null || b == null) { return; }
-		// Locked abilities and abilities with base type 0 cannot be bound. Each case shows an
+		// Locked abilities and passive abilities cannot be bound. Each case shows an
 		// error to the player.
 		if (abilityIn != null) { if (abilityIn.isLocked(w.mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData) == true) { cWindow_Message.mSpecificClassInstance.reqNew_OK_Error(w.mLinkedPlayer, cLanguage.ABILITY_CANTBIND_ITSLOCKED(abilityIn), null); return; } }
-		if (abilityIn != null) { if (abilityIn.mBaseType == 0) { cWindow_Message.mSpecificClassInstance.reqNew_OK_Error(w.mLinkedPlayer, cLanguage.ABILITY_CANTBIND_ITSPASSIVE(abilityIn), null); return; } }
+		if (abilityIn != null) { if (abilityIn.mBaseType == DBAbility.BASETYPE_PASSIVE) { cWindow_Message.mSpecificClassInstance.reqNew_OK_Error(w.mLinkedPlayer, cLanguage.ABILITY_CANTBIND_ITSPASSIVE(abilityIn), null); return; } }
 		cHotbarSlot h = w.mCurrentlySyncedHotbar.getHotbarSlotSafe(b.mIndexInContainer);
 		if (h == null) { return; }
     if (abilityIn != null) {

@@ -239,7 +239,7 @@ public partial class cGameChanger {
 
     public static void itemMap_RequestDropOnFloorFromEntity(cItem itemIn, cEntity eIn) {
         if (itemIn == null) return;
-        if (itemIn.mItemData.mBaseType == 4/*Quest*/) {
+        if (itemIn.mItemData.mBaseType == DBItem.BASETYPE_QUEST) {
             cUtil.log("CANNOT DROP QUEST ITEMS");
             return;
         }
@@ -596,7 +596,7 @@ public partial class cGameChanger {
         if (e == null || m == null)
             return;
         e.mountExtension_Get().setMount(m, true);
-        e.mountExtension_Get().setState(1); //entering
+        e.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_ENTERING); //entering
         e.mExtension_Mount.mCurrentMount.setSortingLayer(cGameSettings.SORTINGORDER_ID_MOUNT_BEINGUSED);
 
         mount_RequestEnter_EntityFinishedEntering(e, true);
@@ -626,7 +626,7 @@ public partial class cGameChanger {
 
 
         e.mountExtension_Get().setMount(m, true);
-        e.mountExtension_Get().setState(1); //entering
+        e.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_ENTERING); //entering
         if (e.mControlledByPlayer != null)
             e.mControlledByPlayer.movement_ResetMovementPhysics();
 
@@ -669,7 +669,7 @@ public partial class cGameChanger {
             // that wait.
             s.mCurrentMount.anim_Set_StartUp(ref inTrackMode);
             if (inTrackMode)
-                s.setState(2); //Preparing for takeoff
+                s.setState(cEntityExtension_Mount.MOUNTSTATE_STARTINGUP); //Preparing for takeoff
         }
 
         if (e.mControlledByPlayer != null)
@@ -683,7 +683,7 @@ public partial class cGameChanger {
 
     public static void mount_RequestEnter_StartupComple(cEntity e) {
         if (e != null && e.mExtension_Mount != null) {
-            e.mExtension_Mount.setState(3); //Riding, playing animation
+            e.mExtension_Mount.setState(cEntityExtension_Mount.MOUNTSTATE_ACTIVE); //Riding, playing animation
             if (e.mExtension_Mount.mCurrentMount != null) {
                 e.mExtension_Mount.mCurrentMount.anim_Set_Idle();
             }

@@ -373,7 +373,7 @@ public partial class cGameChanger
 			cCamera.followTargetEntity_ResyncAllActiveEntities(false);
 			return;
 		}
-		cFadeManager.request_FadeToBlack(1.8f, new cAction(550, 0, 0f, null, 0, 1f, null), null, true);
+		cFadeManager.request_FadeToBlack(1.8f, new cAction(cActionManager.GAME_PLAYER_RESPAWNALLPLAYERS_FROMDEATHSCREENFADE, 0, 0f, null, 0, 1f, null), null, true);
 		cCamera.followTargetEntity_ClearAll();
 	}
 

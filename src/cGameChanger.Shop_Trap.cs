@@ -21,7 +21,7 @@ public partial class cGameChanger {
             return;
         }
 
-        if (entityItemToBeSold.mItemData.mBaseType == 4) {
+        if (entityItemToBeSold.mItemData.mBaseType == DBItem.BASETYPE_QUEST) {
             if (cLanguage.GUI_SHOP_SELL_CANNOTSELLQUESTITEMS != "") {
                 if (eIn.mControlledByPlayer != null) {
                     cWindow_Message.mSpecificClassInstance.reqNew_OK_Error(eIn.mControlledByPlayer, cLanguage.GUI_SHOP_SELL_CANNOTSELLQUESTITEMS, null);
@@ -472,7 +472,7 @@ public partial class cGameChanger {
 
         e.automove_Get(true).set(0, m.transform.position, 0.12f, 5f, null, true, null, true);
         // Action 552 is passed to the fade as its completion action.
-        cFadeManager.request_FadeToBlack(1f, new cAction(552, 0, 0f, null, 0, 1f, null), null, false);
+        cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_SLEEP_FULFIL, 0, 0f, null, 0, 1f, null), null, false);
     }
     public static void sleep_Fulfil() {
         GAMEBOOL_NeedToSleepBeforeContinuing = false;
@@ -757,23 +757,23 @@ public partial class cGameChanger {
 
     #region Trap
     public static void trap_ProcessTrap_MapObject(cEntity e, cMapObject mo) {
-        if (mo.mMapObjectData.mSubType == 25) {
+        if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_CASTPROJECTILEONCOLLIDEWITHENTITY) {
             // The trap fires only while alive and only if the shot succeeds. It then goes
             // inactive, so it fires once.
             if ((mo.getState() == cMapObjectPlaceholder.STATE_ALIVE) && trap_RequestShoot(mo, Vector2.zero, e)) {
                 mo.setState(cMapObjectPlaceholder.STATE_INACTIVE);
                 mo.animPlay_Trap(false, false);
             }
-        } else if (mo.mMapObjectData.mSubType == 14) {
+        } else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SPIKES) {
             // Non-player entities take 30% of the damage. Example: 0.28 * 0.3 = 8.4% of HP.
             modifyHP_Percent(e, -0.28f * ((e.mPlayerData != null) ? 1f : 0.3f), null, true, true);
-        } else if (mo.mMapObjectData.mSubType == 15) {
+        } else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SPIKES_SWITCHABLE) {
             modifyHP_Percent(e, -0.28f * ((e.mPlayerData != null) ? 1f : 0.3f), null, true, true);
-        } else if (mo.mMapObjectData.mSubType == 4) {
+        } else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_WALLSLAMMER) {
             modifyHP_Percent(e, -0.28f * ((e.mPlayerData != null) ? 1f : 0.3f), null, true, true);
-        } else if (mo.mMapObjectData.mSubType == 5) {
+        } else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_CIELINGAXE) {
             modifyHP_Percent(e, -0.28f * ((e.mPlayerData != null) ? 1f : 0.3f), null, true, true);
-        } else if (mo.mMapObjectData.mSubType == 11) {
+        } else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_ROTATINGSPINNERS) {
             modifyHP_Percent(e, -0.18f * ((e.mPlayerData != null) ? 1f : 0.3f), null, true, true);
         }
     }

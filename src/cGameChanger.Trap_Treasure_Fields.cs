@@ -11,14 +11,14 @@ public partial class cGameChanger
     {
         if (cGameTimer.mIsPausedOverall == true) return false;
 
-        if (mo.mMapObjectData.mSubType == 13)//Shooter Projectile
+        if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_ROTATINGSHOOT)//Shooter Projectile
         {
             // Subtype 13 fires from its significant transform rather than the map object's own
             // position.
             cMapPosition sp = new cMapPosition(mo.mTransform_MiscSignificantTransform.position);
             cCombatManager.mapObject_RequestProjectile_(mo, mo.mMapObjectData.mCombat_ProjectileItemData, sp, dirIn, 1.0f, 1.0f, null);
         }
-        else if (mo.mMapObjectData.mSubType == 25)//Dart Trap
+        else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_CASTPROJECTILEONCOLLIDEWITHENTITY)//Dart Trap
         {
             // A positive scripted attack id takes priority over any projectile data, and its
             // result becomes the return value.
@@ -32,10 +32,10 @@ public partial class cGameChanger
                 cCombatManager.mapObject_RequestProjectile_(mo, null, mo.mMapPosition, dirIn, 1.0f, 1.0f, mo.mMapObjectData.mCombat_ProjectileData);
             }
         }
-        else if (mo.mMapObjectData.mSubType == 16 ||
-                 mo.mMapObjectData.mSubType == 17 ||
-                 mo.mMapObjectData.mSubType == 18 ||
-                 mo.mMapObjectData.mSubType == 19)
+        else if (mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_U ||
+                 mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_D ||
+                 mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_L ||
+                 mo.mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_R)
        {
            cCombatManager.mapObject_RequestProjectile_(mo, mo.mMapObjectData.mCombat_ProjectileItemData, mo.mMapPosition, dirIn, 1.0f, 1.0f, null);
        }

@@ -644,7 +644,7 @@ public partial class cGameChanger //modify game data while providing cool effect
         //
         //
         //IS PASSIVE CHECK
-        if (abilityIn.mBaseType == 0) //is passive (cannot use passives)
+        if (abilityIn.mBaseType == DBAbility.BASETYPE_PASSIVE) //is passive (cannot use passives)
         {
             // Passive abilities can never be cast. The error is shown only when no important
             // window is open, unlike the other checks.
