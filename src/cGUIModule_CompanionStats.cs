@@ -69,7 +69,7 @@ public class cGUIModule_CompanionStats : MonoBehaviour
 
         // The panel is shown only when the entity exists, has player data, is alive and has
         // mPlayerState 1; in every other case the link is cleared and the panel hidden.
-        if ( e == null || e.mPlayerData == null || e.mIsDead || e.mPlayerData.mPlayerState != 1)
+        if ( e == null || e.mPlayerData == null || e.mIsDead || e.mPlayerData.mPlayerState != cPlayerData.STATE_ACTIVE_IN_PARTY)
         {
             mCurrentLinkdEntity = null;
 

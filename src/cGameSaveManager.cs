@@ -284,12 +284,12 @@ public class cGameSaveManager
                 {
                     if (mPlayerEntitiesInGameSave_Companion.mPlayerData != null)
                     {
-                        if (mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerType == 3)
+                        if (mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION)
                         {
                             if (mustBeUnlocked == false ||
-                                mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerState != 4)
+                                mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerState != cPlayerData.STATE_WAITING_ON_MAP_NOTUNLOCKEDYET)
                             {
-                                if (mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerState != 0)
+                                if (mPlayerEntitiesInGameSave_Companion.mPlayerData.mPlayerState != cPlayerData.STATE_INACTIVE_NOTPARTOFGAME)
                                 {
                                     return mPlayerEntitiesInGameSave_Companion;
                                 }
@@ -316,7 +316,7 @@ public class cGameSaveManager
             {
                 if (mPlayerEntitiesInGameSave[i].mPlayerData != null)
                 {
-                    if (mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerType == 3)
+                    if (mPlayerEntitiesInGameSave[i].mPlayerData.mPlayerType == cPlayerData.TYPE_AI_COMPANION)
                     {
                         // The first entity of player type 3 wins; the companion is left as it was
                         // when none is found.

@@ -266,7 +266,7 @@ public class cLevelManager : MonoBehaviour
             }
             // Only players in state 1 lose their automove, get followed by the camera and have
             // their sorting reset. Entities with no player data are just moved.
-            if (entityPlayer.mPlayerData != null && entityPlayer.mPlayerData.mPlayerState == 1) //Used when changing between levels. Usually an entity will have a player data. But is possible for it to be null if it is just an ai
+            if (entityPlayer.mPlayerData != null && entityPlayer.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY) //Used when changing between levels. Usually an entity will have a player data. But is possible for it to be null if it is just an ai
             {                
                 entityPlayer.automove_Delete();
 

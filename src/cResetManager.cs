@@ -146,7 +146,7 @@ public class cResetManager {
             // Player 2 is switched off and put in state 2 before its player loses control and is
             // deactivated.
             cPlayer.m2PlayerModeActive = false;
-            cGameSaveManager.playerEntity_GetFromPlayerType(2).mPlayerData.setPlayerState(2);
+            cGameSaveManager.playerEntity_GetFromPlayerType(cPlayerData.TYPE_PLAYER_2).mPlayerData.setPlayerState(cPlayerData.STATE_BENCHED_AND_HIDDEN);
             cPlayer playerTemp = cPlayer.getPlayer2();
             if (playerTemp != null) {
                 playerTemp.setCurrentlyControllingEntity(null, false);
