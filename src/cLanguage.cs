@@ -756,7 +756,7 @@ public class cLanguage
             // State 1 is checked first; in that state the entity this player controls shows
             // "Controlling" ahead of any alive/dead state. Outside state 1, death is checked
             // before state 3.
-            if (e.mPlayerData.mPlayerState == 1)
+            if (e.mPlayerData.mPlayerState == cPlayerData.STATE_ACTIVE_IN_PARTY)
             {
                 if (e.mControlledByPlayer == sourcePlayer)
                 {
@@ -782,7 +782,7 @@ public class cLanguage
                 }
                 else
                 {
-                    if (e.mPlayerData.mPlayerState == 3)
+                    if (e.mPlayerData.mPlayerState == cPlayerData.STATE_WAITING_ON_MAP)
                     {
                         return "\n" + e.mPlayerData.mPlayerName + ": Waiting";
                     }
@@ -1173,7 +1173,7 @@ public class cLanguage
     {
         // Base type 2 is equipment. Weapons, shields and armour classes are resolved here before
         // the currency check and the general base-type switch.
-        if (itemDataIn.mBaseType == 2)
+        if (itemDataIn.mBaseType == DBItem.BASETYPE_EQUIPMENT)
         {
             if (itemDataIn.isWeapon())
             {
