@@ -1521,7 +1521,7 @@ public class cWindow_SmartBoxModular : cWindow
             text = module_AddText();
             text.text = itemDataIn.mLastResortDescription;
         }
-        else if(itemDataIn.mBaseType == 7)
+        else if(itemDataIn.mBaseType == DBItem.BASETYPE_MONSTERDROP)
         {
             if(itemDataIn.mCraftData_CanBeNull != null)
             {
