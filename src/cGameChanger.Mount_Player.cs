@@ -417,7 +417,7 @@ public partial class cGameChanger
         cPlayer tPlayer = eIn.mControlledByPlayer;
         if (tFlag.mInt1 == 0)
         {
-            attributes_GiveAllPlayerEntities((int)tFlag.mInt2, (int)tFlag.mInt3);
+            attributes_GiveAllPlayerEntities(tFlag.mInt2, tFlag.mInt3);
         }
         else if (tFlag.mInt1 == 1)
         {

@@ -74,7 +74,7 @@ public partial class cGameChanger
 				cGameChanger.teleport_SendEntityTo(cGameSaveManager.mPlayerEntitiesInGameSave[i], mainEntityIn.mMapPosition.mX, mainEntityIn.mMapPosition.mY, -1, false);
 				// Each follower starts with a further half second of delay (0.5s, 1.0s, ...), so
 				// they line up behind the leader instead of stacking.
-				follower.waypoint_Get(true).setWaypoint(ref follower.mWaypoint_Following.mCurrent_Override, w, true, speedMult, true, 0.5f * (float)(followersPlaced + 1), false);
+				follower.waypoint_Get(true).setWaypoint(ref follower.mWaypoint_Following.mCurrent_Override, w, true, speedMult, true, 0.5f * (followersPlaced + 1), false);
 				followersPlaced++;
 			}
 		}
@@ -626,7 +626,7 @@ public partial class cGameChanger
 		{
 			return;
 		}
-		cGameChanger.modifyHP(e, cGameSettings.PLAYER_REGEN_BASEHP + cGameSettings.PLAYER_REGEN_THPMULT * (float)e.mStatTHP, null, true, true);
+		cGameChanger.modifyHP(e, cGameSettings.PLAYER_REGEN_BASEHP + cGameSettings.PLAYER_REGEN_THPMULT * e.mStatTHP, null, true, true);
 	}
 
 	public static void regen_Process_Player_MP_SP(cEntity e)
@@ -637,7 +637,7 @@ public partial class cGameChanger
 		}
 		if (e.mPlayerData != null)
 		{
-			cGameChanger.modifyMP(e, cGameSettings.PLAYER_REGEN_BASEMP + cGameSettings.PLAYER_REGEN_TMPMULT * (float)e.mPlayerData.mStatMP);
+			cGameChanger.modifyMP(e, cGameSettings.PLAYER_REGEN_BASEMP + cGameSettings.PLAYER_REGEN_TMPMULT * e.mPlayerData.mStatMP);
 			if (!e.mPlayerData.mSprint_Active)
 			{
 				cGameChanger.modifySP_Percent(e, cGameSettings.PLAYER_REGEN_SPMULT);
