@@ -69,9 +69,8 @@ public class cAppState_MainMenu : cAppState
 
         cFadeManager.request_FadeFromBlack_AsssumedAlreadyBlack(1f, null, true);
 
-        // The save slot window must already exist as its class instance; the cast fails if that
-        // instance is of another type.
-        mWindowGameSaveSlots = (cWindow_MainMenu_GameSaveSlots)cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;
+        // The save slot window must already exist as its class instance.
+        mWindowGameSaveSlots = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;
         mWindowGameSaveSlots.state_Set(1);
 
         cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_APPSTATE_GOBACKTOMAINMENU, false);

@@ -136,7 +136,7 @@ public class cLanguage
     {
         // Shows the multiplier truncated, not rounded, to two decimals. For example, 1.756 shows
         // as "1.75x".
-        return (isRanged ? cTextCol.gold("Sneak attack success! " + ((int)((int)(multIn * 100f)) / 100f) + "x damage multiplier!") : cTextCol.gold("Backstab success! " + ((int)((int)(multIn * 100f)) / 100f) + "x damage multiplier!"));
+        return (isRanged ? cTextCol.gold("Sneak attack success! " + ((int)(multIn * 100f) / 100f) + "x damage multiplier!") : cTextCol.gold("Backstab success! " + ((int)(multIn * 100f) / 100f) + "x damage multiplier!"));
     }
 
     public static string ABILITY_STEALTH_BACKSTAB_FAILED(bool isRanged)

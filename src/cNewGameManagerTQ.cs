@@ -19,7 +19,7 @@ public class cNewGameManagerTQ : cNewGameManager
     /// save.
     /// </summary>
     static private DBLevelTQ.levelSceneEnum LEVEL_STARTINGLEVEL_ENUM = DBLevelTQ.levelSceneEnum.Cutemellow_WorldMap;
-    static private int LEVEL_STARTINGLEVEL___ENTRY_INDEX = (int)0;
+    static private int LEVEL_STARTINGLEVEL___ENTRY_INDEX = 0;
 
     public cMapPosition NEWGAME_COMPANION_STARTINGPOSITION = new cMapPosition(347.5f, 534.5f, 0);
 
