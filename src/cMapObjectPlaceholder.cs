@@ -56,10 +56,10 @@ public class cMapObjectPlaceholder
 	{
 		if (mMapObjectData.mBaseType == 6 && mFlag != null)
 		{
-			cTreasureData safe = DBTreasure.getSafe(mFlag.mInt1);
-			if (safe != null)
+			cTreasureData treasure = DBTreasure.getSafe(mFlag.mInt1);
+			if (treasure != null)
 			{
-				return safe.mReward_Inventory_CurrentGame;
+				return treasure.mReward_Inventory_CurrentGame;
 			}
 		}
 		return null;
@@ -94,10 +94,10 @@ public class cMapObjectPlaceholder
 			mStaticArrayTotal++;
 			return mStaticArray[mStaticArrayTotal - 1];
 		}
-		cMapObjectPlaceholder cMapObjectPlaceholder2 = new cMapObjectPlaceholder();
-		mStaticArray[mStaticArrayTotal] = cMapObjectPlaceholder2;
+		cMapObjectPlaceholder placeholder = new cMapObjectPlaceholder();
+		mStaticArray[mStaticArrayTotal] = placeholder;
 		mStaticArrayTotal++;
-		return cMapObjectPlaceholder2;
+		return placeholder;
 	}
 
 	public static cMapObjectPlaceholder container_FindFromPositionAndType_EXACTLY(cMapPosition positionIn, cMapObjectData moDataIn)
@@ -105,16 +105,16 @@ public class cMapObjectPlaceholder
 		// Positions map to chunks of 13 tiles; an x of 27 falls in chunk 2.
 		int px = (int)(positionIn.mX / 13f);
 		int py = (int)(positionIn.mY / 13f);
-		cChunk safe = cChunkManager.getSafe(px, py);
-		if (safe != null)
+		cChunk chunk = cChunkManager.getSafe(px, py);
+		if (chunk != null)
 		{
-			for (int i = 0; i < safe.mMapObjectPlaceholderTotal; i++)
+			for (int i = 0; i < chunk.mMapObjectPlaceholderTotal; i++)
 			{
 				// Needs the same data reference and exactly equal coordinates, and skips deleted
 				// or deleting entries.
-				if (safe.mMapObjectPlaceholderData[i].mMapObjectData == moDataIn && safe.mMapObjectPlaceholderData[i].mCurrentState != STATE_DELETED && safe.mMapObjectPlaceholderData[i].mCurrentState != STATE_DELETINGANIMATION && safe.mMapObjectPlaceholderData[i].mMapPosition.mX == positionIn.mX && safe.mMapObjectPlaceholderData[i].mMapPosition.mY == positionIn.mY)
+				if (chunk.mMapObjectPlaceholderData[i].mMapObjectData == moDataIn && chunk.mMapObjectPlaceholderData[i].mCurrentState != STATE_DELETED && chunk.mMapObjectPlaceholderData[i].mCurrentState != STATE_DELETINGANIMATION && chunk.mMapObjectPlaceholderData[i].mMapPosition.mX == positionIn.mX && chunk.mMapObjectPlaceholderData[i].mMapPosition.mY == positionIn.mY)
 				{
-					return safe.mMapObjectPlaceholderData[i];
+					return chunk.mMapObjectPlaceholderData[i];
 				}
 			}
 		}
@@ -128,20 +128,20 @@ public class cMapObjectPlaceholder
 	/// </summary>
 	public static cMapObjectPlaceholder container_FindFromPositionAndType_Nearby(cMapPosition positionIn, cMapObjectData moDataIn, float mustAlsoBeWithinSquaredTileDistance = -1f)
 	{
-		int num = (int)(positionIn.mX / 13f);
-		int num2 = (int)(positionIn.mY / 13f);
+		int px = (int)(positionIn.mX / 13f);
+		int py = (int)(positionIn.mY / 13f);
 		for (int i = -1; i < 2; i++)
 		{
 			for (int j = -1; j < 2; j++)
 			{
-				cChunk safe = cChunkManager.getSafe(num + i, num2 + j);
-				if (safe != null)
+				cChunk chunk = cChunkManager.getSafe(px + i, py + j);
+				if (chunk != null)
 				{
-					for (int k = 0; k < safe.mMapObjectPlaceholderTotal; k++)
+					for (int k = 0; k < chunk.mMapObjectPlaceholderTotal; k++)
 					{
-						if (safe.mMapObjectPlaceholderData[k].mMapObjectData == moDataIn && safe.mMapObjectPlaceholderData[k].mCurrentState != STATE_DELETED && safe.mMapObjectPlaceholderData[k].mCurrentState != STATE_DELETINGANIMATION && (mustAlsoBeWithinSquaredTileDistance == -1f || safe.mMapObjectPlaceholderData[k].mMapPosition.calcDistance_NOSQUAREROOT(positionIn.mX, positionIn.mY) < mustAlsoBeWithinSquaredTileDistance))
+						if (chunk.mMapObjectPlaceholderData[k].mMapObjectData == moDataIn && chunk.mMapObjectPlaceholderData[k].mCurrentState != STATE_DELETED && chunk.mMapObjectPlaceholderData[k].mCurrentState != STATE_DELETINGANIMATION && (mustAlsoBeWithinSquaredTileDistance == -1f || chunk.mMapObjectPlaceholderData[k].mMapPosition.calcDistance_NOSQUAREROOT(positionIn.mX, positionIn.mY) < mustAlsoBeWithinSquaredTileDistance))
 						{
-							return safe.mMapObjectPlaceholderData[k];
+							return chunk.mMapObjectPlaceholderData[k];
 						}
 					}
 				}
