@@ -27,12 +27,12 @@ public class cMapObjectType_AnimationBasedOffSavedSwitch : cMapObjectType
 	/// </summary>
 	public void anim_SyncFromSwtich()
 	{
-		cSavedSwitch component = GetComponent<cSavedSwitch>();
-		cUtil.log("Saved switch=" + (component != null));
-		if (component != null)
+		cSavedSwitch savedSwitch = GetComponent<cSavedSwitch>();
+		cUtil.log("Saved switch=" + (savedSwitch != null));
+		if (savedSwitch != null)
 		{
-			cUtil.log("Saved switch active=" + component.mHasBeenActivated__);
-			if (component.mHasBeenActivated__)
+			cUtil.log("Saved switch active=" + savedSwitch.mHasBeenActivated__);
+			if (savedSwitch.mHasBeenActivated__)
 			{
 				mSpineHelper.play(m_Anim_SwitchActivated, true);
 			}

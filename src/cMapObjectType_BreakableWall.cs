@@ -65,10 +65,10 @@ public class cMapObjectType_BreakableWall : cMapObjectType
 		if (mHP <= 0f)
 		{
 			// Disabling the collider stops further hits during the delete animation.
-			Collider2D component = base.transform.GetComponent<Collider2D>();
-			if (component != null)
+			Collider2D wallCollider = base.transform.GetComponent<Collider2D>();
+			if (wallCollider != null)
 			{
-				component.enabled = false;
+				wallCollider.enabled = false;
 			}
 			if ((bool)mMapHPBar)
 			{

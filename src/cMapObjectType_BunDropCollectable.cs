@@ -152,18 +152,18 @@ public class cMapObjectType_BunDropCollectable : cMapObjectType
 		// Moves onto the item-obtain sorting layer so the rescue animation shows above other
 		// objects.
 		mSortingGroup.sortingLayerID = cGameSettings.SORTINGORDER_ID_ITEM_OBTAIN;
-		Rigidbody2D component = GetComponent<Rigidbody2D>();
-		if (component != null)
+		Rigidbody2D body = GetComponent<Rigidbody2D>();
+		if (body != null)
 		{
 			// Freezes the body so it stays in place during the animation.
-			component.gravityScale = 0f;
-			component.constraints = RigidbodyConstraints2D.FreezeAll;
+			body.gravityScale = 0f;
+			body.constraints = RigidbodyConstraints2D.FreezeAll;
 		}
 		cWindow_QuickMessage.request("Bundrop Rescued!", true);
-		cDia component2 = GetComponent<cDia>();
-		if (component2 != null)
+		cDia dialogue = GetComponent<cDia>();
+		if (dialogue != null)
 		{
-			cGameChanger.dialogue_ReqestFromInteraction_(e.mControlledByPlayer, null, component2);
+			cGameChanger.dialogue_ReqestFromInteraction_(e.mControlledByPlayer, null, dialogue);
 			// Pushes the dialogue window above the quick message opened just before it.
 			if (cWindow_Dialogue.mSpecificClassInstance != null && cWindow_Dialogue.mSpecificClassInstance.mIsActive)
 			{

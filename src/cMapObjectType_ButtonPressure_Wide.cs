@@ -68,13 +68,13 @@ public class cMapObjectType_ButtonPressure_Wide : cMapObjectType_ButtonPressure
 		{
 			// In the editor the full requirement is shown; at runtime the remaining count, clamped
 			// to 0..m_TotalNeeded (3 needed, 1 placed shows 2).
-			int num = (fromInspectorEditor ? m_TotalNeeded : Mathf.Clamp(m_TotalNeeded - m_CurrentBlocks.Count, 0, m_TotalNeeded));
+			int countShown = (fromInspectorEditor ? m_TotalNeeded : Mathf.Clamp(m_TotalNeeded - m_CurrentBlocks.Count, 0, m_TotalNeeded));
 			// Once activated the display reads 0 even if blocks were later taken away.
 			if (!fromInspectorEditor && switch_IsActivated())
 			{
-				num = 0;
+				countShown = 0;
 			}
-			m_Sprite_Number.sprite = m_SpriteNumberCount.GetSafe(num);
+			m_Sprite_Number.sprite = m_SpriteNumberCount.GetSafe(countShown);
 		}
 	}
 

@@ -71,28 +71,28 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 		}
 		// Set first so repeated collisions in the same session cannot collect twice.
 		mHasGotSinceAwake = true;
-		bool flag = true;
+		bool alreadyGot = true;
 		// Inventory reward only when a saved switch exists and was not yet set; without a
 		// cSavedSwitch no item is ever given.
 		if (mSavedSwitch != null && !mSavedSwitch.mHasBeenActivated__)
 		{
-			flag = false;
-			cItemData safe = DBItem.getSafe(mItem);
-			if (safe != null)
+			alreadyGot = false;
+			cItemData itemData = DBItem.getSafe(mItem);
+			if (itemData != null)
 			{
-				e.mInventory.addItem(safe, mQuantity);
+				e.mInventory.addItem(itemData, mQuantity);
 			}
 			mSavedSwitch.SetValue(true, true);
 		}
-		cLevelData cLevelData2 = cLevelManager.mCurrentLevelData;
+		cLevelData levelData = cLevelManager.mCurrentLevelData;
 		// Bounds check guards against a coin index beyond the level's coin array.
-		if (cLevelData2 != null && mCollectableCoinIndex - 1 < cLevelData2.mCoinGot___KindaNeededAsPatchedInForLevelProgress.Length)
+		if (levelData != null && mCollectableCoinIndex - 1 < levelData.mCoinGot___KindaNeededAsPatchedInForLevelProgress.Length)
 		{
-			cLevelData2.mCoinGot___KindaNeededAsPatchedInForLevelProgress[mCollectableCoinIndex - 1] = true;
+			levelData.mCoinGot___KindaNeededAsPatchedInForLevelProgress[mCollectableCoinIndex - 1] = true;
 		}
 		PlaySFX(fromPosition: false);
 		cGUIModule_CollectableCoin.notify_CollectCoin(this);
-		mSpineHelper.play(flag ? "collect_AlreadyGot" : "collect");
+		mSpineHelper.play(alreadyGot ? "collect_AlreadyGot" : "collect");
 	}
 
 	public override void missle_ProcessHit(cMissle m, out bool shouldDestroyAfter)
