@@ -146,10 +146,10 @@ public class c2DSideScroller_Turret : MonoBehaviour {
 
     private void updateManual_AsPlayerControlled(cEntity e, cPlayer p) {
         // player controls rotation here
-        float num = Mathf.Rad2Deg * Mathf.Atan2(p.mInputManager_Mem.mCombatVector_Preview.y, p.mInputManager_Mem.mCombatVector_Preview.x);
+        float aimAngle = Mathf.Rad2Deg * Mathf.Atan2(p.mInputManager_Mem.mCombatVector_Preview.y, p.mInputManager_Mem.mCombatVector_Preview.x);
         // Atan2 gives degrees from the x axis; subtracting 90 matches the same up-facing rest
         // direction as the AI aim.
-        mPercChanger_Rotation.setTarget(-90.0f + num);
+        mPercChanger_Rotation.setTarget(-90.0f + aimAngle);
     }
 
     private void updateManual_AsAI(cEntity e) {
