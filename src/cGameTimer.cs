@@ -155,26 +155,26 @@ public class cGameTimer
 	public static void setPauseCondition(int pauseConditionIn, bool valIn)
 	{
 		cGameTimer.mPauseConditions[pauseConditionIn] = valIn;
-		bool flag = false;
-		bool flag2 = false;
-		// Stops at the first set condition, so only that one decides the Spine flag.
+		bool pausedOverall = false;
+		bool pauseSpineToo = false;
+		// Stops at the first set condition, so only that one decides the Spine pausedOverall.
 		for (int i = 0; i < cGameTimer.mPauseConditions.Length; i++)
 		{
 			if (cGameTimer.mPauseConditions[i])
 			{
-				flag = true;
+				pausedOverall = true;
 				if (!cGameTimer.mPauseConditions_PauseSpineToo[i])
 				{
 					break;
 				}
-				flag2 = true;
+				pauseSpineToo = true;
 				break;
 			}
 		}
 		// setPausedOverall runs only on a change of overall state.
-		if (flag != cGameTimer.mIsPausedOverall)
+		if (pausedOverall != cGameTimer.mIsPausedOverall)
 		{
-			cGameTimer.setPausedOverall(flag, flag2);
+			cGameTimer.setPausedOverall(pausedOverall, pauseSpineToo);
 		}
 	}
 
