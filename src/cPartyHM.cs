@@ -360,10 +360,10 @@ public class cPartyHM_Member : cMoreIndepthData
             return;
         }
         
-        GameObject original = m_CharacterData.mCharacterNewData.m_HM_Party_Prefab;
-        if (original != null)
+        GameObject partyPrefab = m_CharacterData.mCharacterNewData.m_HM_Party_Prefab;
+        if (partyPrefab != null)
         {
-            mLinkedEntity = ((GameObject)GameObject.Instantiate(original)).GetComponent<cEntity>();
+            mLinkedEntity = ((GameObject)GameObject.Instantiate(partyPrefab)).GetComponent<cEntity>();
             // Kept across scene loads so party members survive map changes.
             GameObject.DontDestroyOnLoad(mLinkedEntity);
 
