@@ -95,17 +95,17 @@ public class cSnapshot
 
         bool returnValue = true;
         
-        using (System.IO.MemoryStream ss = new System.IO.MemoryStream(mSnapshot_Data))
+        using (System.IO.MemoryStream stream = new System.IO.MemoryStream(mSnapshot_Data))
         {
-            System.IO.BinaryReader write = new System.IO.BinaryReader(ss);
+            System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
 
             //total switches
-            int totalSwitch = write.ReadInt32();
+            int totalSwitch = reader.ReadInt32();
             for (int i = 0; i < totalSwitch; i++)
             {
                 // Indexes DBSwitch by the stored count, so the switch table must be at least as
                 // large as it was at snapshot time.
-                DBSwitch.mData[i].mIsActive = write.ReadBoolean();
+                DBSwitch.mData[i].mIsActive = reader.ReadBoolean();
             }
 
             for (int i = 0; i < DBLevel.mTotal; i++)
@@ -113,36 +113,36 @@ public class cSnapshot
                 cLevelData lvlData = DBLevel.mData[i];
                 for (int co = 0; co < lvlData.mCoinGot___KindaNeededAsPatchedInForLevelProgress.Length; co++)
                 {                
-                    lvlData.mCoinGot___KindaNeededAsPatchedInForLevelProgress[co] = write.ReadBoolean();
+                    lvlData.mCoinGot___KindaNeededAsPatchedInForLevelProgress[co] = reader.ReadBoolean();
                 }
             }
 
             //load player data
             cEntity e = null;
-            int totalPlayerEnties = write.ReadInt32();
+            int totalPlayerEnties = reader.ReadInt32();
             for (int k = 0; k < totalPlayerEnties; k++)
             {
                 // Slots are matched by position, so the live player array must be at least as long
                 // as the saved one.
                 e = cGameSaveManager.mPlayerEntitiesInGameSave[k];
-                if (write.ReadBoolean())
+                if (reader.ReadBoolean())
                 {
                     //inventory
                     e.mInventory.resetToEmpty_ForLoading();
 
-                    int iTotal = write.ReadInt32();
+                    int iTotal = reader.ReadInt32();
                     // Reserves room for the saved items plus 20 spare slots before parsing into
                     // them.
                     e.mInventory.array_EnsureHasSize(iTotal + 20);
                     for (int i = 0; i < iTotal; i++)
                     {
-                        if(!e.mInventory.getItemIndex_CreateIfNull(i).parseFromString_AsCoreItem_(write))
+                        if(!e.mInventory.getItemIndex_CreateIfNull(i).parseFromString_AsCoreItem_(reader))
                             throw new System.ArgumentException("Could not parse inventory item", "");
                     }
 
                     //equip
                     e.mPlayerData.equip_ResetToEmpty_ForLoading();
-                    int totalEquipSlots = write.ReadInt32();
+                    int totalEquipSlots = reader.ReadInt32();
                     
                     for (int i = 0; i < totalEquipSlots; i++)
                     {
@@ -150,13 +150,13 @@ public class cSnapshot
                         // stream stays aligned, and their item is discarded.
                         if (i < e.mPlayerData.mEquipSlot.Length)
                         {                        
-                            if (!e.mInventory.parseFromString_GetItemRef(write, ref e.mPlayerData.mEquipSlot[i].mItem))
+                            if (!e.mInventory.parseFromString_GetItemRef(reader, ref e.mPlayerData.mEquipSlot[i].mItem))
                                 throw new System.ArgumentException("equipment slot failed to parse", "");
                         }
                         else
                         {                        
                             cItem nullItem = null;
-                            if (!e.mInventory.parseFromString_GetItemRef(write, ref nullItem))
+                            if (!e.mInventory.parseFromString_GetItemRef(reader, ref nullItem))
                                 throw new System.ArgumentException("equipment slot failed to parse", "");
                         }
                     }
