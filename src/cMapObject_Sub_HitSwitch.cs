@@ -11,9 +11,9 @@ public class cMapObject_Sub_HitSwitch : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		for (Transform transform = base.transform.parent; transform != null && mLinkedMapObject == null; transform = transform.parent)
+		for (Transform parent = base.transform.parent; parent != null && mLinkedMapObject == null; parent = parent.parent)
 		{
-			mLinkedMapObject = transform.GetComponent<cMapObject>();
+			mLinkedMapObject = parent.GetComponent<cMapObject>();
 		}
 	}
 

@@ -10,9 +10,9 @@ public class cMapObject_Sub_Trap_BladeCollider : MonoBehaviour
 
 	public void Start()
 	{
-		for (Transform transform = base.transform.parent; transform != null && mLinkedMapObject == null; transform = transform.parent)
+		for (Transform parent = base.transform.parent; parent != null && mLinkedMapObject == null; parent = parent.parent)
 		{
-			mLinkedMapObject = transform.GetComponent<cMapObject>();
+			mLinkedMapObject = parent.GetComponent<cMapObject>();
 		}
 	}
 
