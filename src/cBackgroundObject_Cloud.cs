@@ -45,11 +45,11 @@ public class cBackgroundObject_Cloud : MonoBehaviour
 	{
 
 
-		SpriteRenderer sprite = this.GetComponent<SpriteRenderer>();
+		SpriteRenderer spriteRenderer = this.GetComponent<SpriteRenderer>();
 
 		// Half the sprite's width in world units, used to wrap only once the sprite is fully past
 		// the bounds.
-		mSpriteWidthHalf = sprite.sprite.bounds.extents.x * this.transform.localScale.x;
+		mSpriteWidthHalf = spriteRenderer.sprite.bounds.extents.x * this.transform.localScale.x;
 
 
 
@@ -66,7 +66,7 @@ public class cBackgroundObject_Cloud : MonoBehaviour
 
 				// Matches the face's sorting order to the cloud sprite so it draws in the same
 				// layer.
-				meshRenderer.sortingOrder = sprite.sortingOrder ;
+				meshRenderer.sortingOrder = spriteRenderer.sortingOrder ;
 
 
 				break;
