@@ -50,7 +50,7 @@ public class cDia_Crystal_MissingFriend_OneThatsMissing : cDia__BrilalorHelper {
 
 		string randStr_CardGame = cLanguage.CARDGAME_NAME.mNameWithColor;
 		// Read but not used in this method.
-		cCardInventory_CharacterUnique mInventory = cDialogueManager.mSource_TalkingToCharacter.mCardInventory;
+		cCardInventory_CharacterUnique inventory = cDialogueManager.mSource_TalkingToCharacter.mCardInventory;
 
 		int rand = cUtil.randomInt(0, 10);
 		if(rand == 0){

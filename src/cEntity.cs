@@ -1590,7 +1590,7 @@ public class cEntity : MonoBehaviour
     /// </summary>
     public void animation_SetMoving(float movementSpeedIn)
     {
-        bool mMovementStates_isAttacking = false;
+        bool isAttacking = false;
 
         if (mPlayerData != null && mSpineHelper != null)
         {
@@ -1658,8 +1658,8 @@ public class cEntity : MonoBehaviour
             }
             else
             {
-                // mMovementStates_isAttacking is always false here, so idle is always chosen.
-                mSpineHelper.play(mMovementStates_isAttacking ? SPINE_ANIMATIONNAME_IDLE_BATTLE : SPINE_ANIMATIONNAME_IDLE, true
+                // isAttacking is always false here, so idle is always chosen.
+                mSpineHelper.play(isAttacking ? SPINE_ANIMATIONNAME_IDLE_BATTLE : SPINE_ANIMATIONNAME_IDLE, true
                 , 0, true, false, true, 1.5f, false, 0.25f);
             }
         }
@@ -1694,7 +1694,7 @@ public class cEntity : MonoBehaviour
             }
             else
             {
-                mSpineHelper.play(mMovementStates_isAttacking ? SPINE_ANIMATIONNAME_IDLE_BATTLE : SPINE_ANIMATIONNAME_IDLE, true, 0, true, false, true, 1.5f, false, 0.25f);
+                mSpineHelper.play(isAttacking ? SPINE_ANIMATIONNAME_IDLE_BATTLE : SPINE_ANIMATIONNAME_IDLE, true, 0, true, false, true, 1.5f, false, 0.25f);
             }
         }
     }

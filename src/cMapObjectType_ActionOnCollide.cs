@@ -10,7 +10,7 @@ public class cMapObjectType_ActionOnCollide : cMapObjectType
 
 	public void Start()
 	{
-		bool mHasLoadedAppResources = cCore.mHasLoadedAppResources;
+		bool hasLoadedAppResources = cCore.mHasLoadedAppResources;
 	}
 
 	public override bool interaction_CanInteractWith(cEntity e)

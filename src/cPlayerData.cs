@@ -1031,12 +1031,12 @@ public class cPlayerData : cMoreIndepthData    //Player
     public void SpecialAttack_SyncToGUI()
     {
         //GUI connection required
-        cGUIModule_SpecialAttackBar mGUI = (mLinkedEntity.mControlledByPlayer != null && mLinkedEntity.mControlledByPlayer.mPlayerWindow != null && mLinkedEntity.mControlledByPlayer.mPlayerWindow.mWindow_PlayerStats != null) ? mLinkedEntity.mControlledByPlayer.mPlayerWindow.mWindow_PlayerStats.m_SpecialAttackBar : null;
+        cGUIModule_SpecialAttackBar specialAttackBar = (mLinkedEntity.mControlledByPlayer != null && mLinkedEntity.mControlledByPlayer.mPlayerWindow != null && mLinkedEntity.mControlledByPlayer.mPlayerWindow.mWindow_PlayerStats != null) ? mLinkedEntity.mControlledByPlayer.mPlayerWindow.mWindow_PlayerStats.m_SpecialAttackBar : null;
 
         //Sync visuals
-        if (mGUI)
+        if (specialAttackBar)
         {
-            mGUI.Sync(m_SpecialAttackBar);
+            specialAttackBar.Sync(m_SpecialAttackBar);
         }
     }
     //

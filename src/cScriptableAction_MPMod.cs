@@ -34,11 +34,11 @@ public class cScriptableAction_MPMod : cScriptableAction
             targetEntity_IfApplicable = sourceEntity;
         }
 
-        cMoreIndepthData mDataSource = targetEntity_IfApplicable != null ? targetEntity_IfApplicable.getMoreIndepthData() : null;
-        if (mDataSource == null) return false;
+        cMoreIndepthData dataSource = targetEntity_IfApplicable != null ? targetEntity_IfApplicable.getMoreIndepthData() : null;
+        if (dataSource == null) return false;
         // Only restoring is blocked at full mana; a negative or zero amount still goes through, so
         // drains work on a full bar.
-        if (mModAmount > 0 && mDataSource.mStatMP >= mDataSource.mStatTMP)
+        if (mModAmount > 0 && dataSource.mStatMP >= dataSource.mStatTMP)
             return false;
         // Returning false when nothing changed lets the caller tell a used action from one that
         // had no effect.
@@ -65,9 +65,9 @@ public class cScriptableAction_MPMod : cScriptableAction
             targetEntity_IfApplicable = sourceEntity;
         }
 
-        cMoreIndepthData mDataSource = targetEntity_IfApplicable != null ? targetEntity_IfApplicable.getMoreIndepthData() : null;
-        if (mDataSource == null) return false;
-        if (mModAmount > 0 && mDataSource.mStatMP >= mDataSource.mStatTMP)
+        cMoreIndepthData dataSource = targetEntity_IfApplicable != null ? targetEntity_IfApplicable.getMoreIndepthData() : null;
+        if (dataSource == null) return false;
+        if (mModAmount > 0 && dataSource.mStatMP >= dataSource.mStatTMP)
         {
             // Set only for the full-mana case; a target without data returns false with
             // errorString left unchanged.
