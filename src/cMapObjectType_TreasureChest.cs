@@ -66,10 +66,10 @@ public class cMapObjectType_TreasureChest : cMapObjectType
             {
                 // Lock checked against player entity 0, since no interacting entity exists yet at
                 // start.
-                bool lckd = lock_IsLocked(cGameSaveManager.playerEntity_Get(0), false);
-                if (m_ExtraEffect_Locked && !lckd)
+                bool isLocked = lock_IsLocked(cGameSaveManager.playerEntity_Get(0), false);
+                if (m_ExtraEffect_Locked && !isLocked)
                 { m_ExtraEffect_Locked.gameObject.SetActive(false); }
-                if (m_ExtraEffect_ReadyToBeOpened && lckd)
+                if (m_ExtraEffect_ReadyToBeOpened && isLocked)
                 { m_ExtraEffect_ReadyToBeOpened.gameObject.SetActive(false); }
             }
         }
