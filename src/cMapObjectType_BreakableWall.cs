@@ -26,7 +26,7 @@ public class cMapObjectType_BreakableWall : cMapObjectType
 	public void Awake()
 	{
 		base.Awake();
-		if ((bool)mMapHPBar)
+		if (mMapHPBar)
 		{
 			mMapHPBar.setActive(false);
 		}
@@ -70,7 +70,7 @@ public class cMapObjectType_BreakableWall : cMapObjectType
 			{
 				wallCollider.enabled = false;
 			}
-			if ((bool)mMapHPBar)
+			if (mMapHPBar)
 			{
 				mMapHPBar.setActive(false);
 			}
@@ -81,7 +81,7 @@ public class cMapObjectType_BreakableWall : cMapObjectType
 		{
 			mSpineHelper.play(ANIM_HIT, false, 0, true);
 			cAudioSFX.play(m_SFX_Hit, 1f, null);
-			if ((bool)mMapHPBar)
+			if (mMapHPBar)
 			{
 				mMapHPBar.setActive(true);
 				mMapHPBar.set(mHP, 1f);

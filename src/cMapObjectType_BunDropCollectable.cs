@@ -53,7 +53,7 @@ public class cMapObjectType_BunDropCollectable : cMapObjectType
 			// rescued again.
 			mSpineHelper.mSkeleton.A = 0.34f;
 		}
-		if ((bool)mParticle)
+		if (mParticle)
 		{
 			mParticle.Stop();
 		}
@@ -101,7 +101,7 @@ public class cMapObjectType_BunDropCollectable : cMapObjectType
 	{
 		if (e.Data.Name == ANIM_EVENT_COLLECTPARTICLEBURST)
 		{
-			if ((bool)mParticle)
+			if (mParticle)
 			{
 				mParticle.Play();
 			}

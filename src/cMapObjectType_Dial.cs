@@ -33,11 +33,11 @@ public class cMapObjectType_Dial : cMapObjectType
 	{
 		base.Awake();
 		// Endpoints are captured once on Awake; moving m_TargetPos later has no effect.
-		if ((bool)m_AffectedPlatform)
+		if (m_AffectedPlatform)
 		{
 			m_OriginalPosition = m_AffectedPlatform.transform.position;
 		}
-		if ((bool)m_TargetPos)
+		if (m_TargetPos)
 		{
 			m_TargetPosition = m_TargetPos.position;
 		}

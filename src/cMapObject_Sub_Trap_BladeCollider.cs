@@ -20,7 +20,7 @@ public class cMapObject_Sub_Trap_BladeCollider : MonoBehaviour
 	{
 		// Ignores triggers from objects that have no cEntity, and does nothing until a parent map
 		// object is found.
-		if (!(mLinkedMapObject == null) && (bool)c.gameObject.GetComponent<cEntity>())
+		if (!(mLinkedMapObject == null) && c.gameObject.GetComponent<cEntity>())
 		{
 			cGameChanger.trap_ProcessTrap_MapObject(c.gameObject.GetComponent<cEntity>(), mLinkedMapObject);
 		}
