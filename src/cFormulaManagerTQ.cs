@@ -29,10 +29,10 @@ public class cFormulaManagerTQ : cFormulaManager
 		{
 			// c.mLevel/100 is integer division, so this term adds 10 only per full 100 levels. At
 			// level 99 it adds 0.
-			h.mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += ((float)c.mAttribute_Total[0] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + (float)c.mLoyalty * 0.2f) * 1f;
+			h.mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += ((float)c.mAttribute_Total[0] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
 			return;
 		}
-		float magicalMult = ((float)c.mAttribute_Total[3] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + (float)c.mLoyalty * 0.2f) * 1f;
+		float magicalMult = ((float)c.mAttribute_Total[3] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
 		// Every element from the magical index up to 7 gets the same bonus, based on attribute 3
 		// rather than attribute 0.
 		for (int i = DBElementTQ.rMagical.mIndexInDatabase; i < 7; i++)
@@ -157,14 +157,14 @@ public class cFormulaManagerTQ : cFormulaManager
 	{
 		if (c.mCreatureParty_BelongToPartyLeader != null && c.mCreatureParty_BelongToPartyLeader.mPlayerData != null)
 		{
-			return (1f + (c.mCreatureParty_BelongToPartyLeader.mPlayerData.mBuff_Ability_Creature_RaisingMult - 1f) * 0.4f) * (1f + (float)c.mLoyalty * 0.3f);
+			return (1f + (c.mCreatureParty_BelongToPartyLeader.mPlayerData.mBuff_Ability_Creature_RaisingMult - 1f) * 0.4f) * (1f + c.mLoyalty * 0.3f);
 		}
 		return 1f;
 	}
 
 	public static float creature_MovementSpeedMult(cCreatureParty c)
 	{
-		return 1.14f + 0.25f * (float)c.mLoyalty;
+		return 1.14f + 0.25f * c.mLoyalty;
 	}
 
 	public static float calcTHP_CreatureParty(cCreatureParty c)
