@@ -92,11 +92,11 @@ public class cMapPresenter : MonoBehaviour
 		cMapPresenter.mTilesOnShowX = (int)(11f * (cUtil.mUnityW / cUtil.mUnityH)) + 5;
 		// If the estimated count does not fully cover the screen width, fall back to screen width
 		// over tile width plus 2 spare columns.
-		if (((float)cMapPresenter.mTilesOnShowX * (float)cGameSettings.UNITY_TILEW) <= cUtil.mUnityW) // then use another size
+		if (((float)cMapPresenter.mTilesOnShowX * cGameSettings.UNITY_TILEW) <= cUtil.mUnityW) // then use another size
 		{
 			cMapPresenter.mTilesOnShowX = ((int)(cUtil.mUnityW / cGameSettings.UNITY_TILEW)) + 2;
 		}
-		if (((float)cMapPresenter.mTilesOnShowY * (float)cGameSettings.UNITY_TILEH) <= cUtil.mUnityH) // then use another size
+		if (((float)cMapPresenter.mTilesOnShowY * cGameSettings.UNITY_TILEH) <= cUtil.mUnityH) // then use another size
 		{
 			cMapPresenter.mTilesOnShowY = ((int)(cUtil.mUnityH / cGameSettings.UNITY_TILEH)) + 2;
 		}
@@ -111,8 +111,8 @@ public class cMapPresenter : MonoBehaviour
 		{
 			cMapPresenter.mTilesOnShowY += 1;
 		}
-		cMapPresenter.mTilesOnShowMidpointX = (int)(cMapPresenter.mTilesOnShowX / 2);
-		cMapPresenter.mTilesOnShowMidpointY = (int)(cMapPresenter.mTilesOnShowY / 2);
+		cMapPresenter.mTilesOnShowMidpointX = cMapPresenter.mTilesOnShowX / 2;
+		cMapPresenter.mTilesOnShowMidpointY = cMapPresenter.mTilesOnShowY / 2;
 		//
 		float lSizeX = (int)((float)cMapPresenter.mTilesOnShowX * 0.5f) * cGameSettings.UNITY_TILEW;
 		float lSizeY = (int)((float)cMapPresenter.mTilesOnShowY * 0.5f) * cGameSettings.UNITY_TILEH;
