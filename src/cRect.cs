@@ -60,16 +60,16 @@ public class cRect {
 		return mRect.height;
 	}
 	public int getHalfWInt() {
-		return (int)(((float)mRect.width) * 0.5f);
+		return (int)(mRect.width * 0.5f);
 	}
 	public int getHalfHInt() {
-		return (int)(((float)mRect.height) * 0.5f);
+		return (int)(mRect.height * 0.5f);
 	}
 	public float getHalfWFloat() {
-		return ((float)mRect.width) * 0.5f;
+		return mRect.width * 0.5f;
 	}
 	public float getHalfHFloat() {
-		return ((float)mRect.height) * 0.5f;
+		return mRect.height * 0.5f;
 	}
 	public int getXMaxInt() {
 		return (int)mRect.xMax;
