@@ -710,7 +710,7 @@ public class cPlayerData : cMoreIndepthData    //Player
         }
 
         //New Stat - Attack
-        m_NewStat_AttackBonus += (float)((float)mLevel * 0.5f) + ((float)mLevel * (float)mLevel * 0.03f);
+        m_NewStat_AttackBonus += ((float)mLevel * 0.5f) + ((float)mLevel * (float)mLevel * 0.03f);
 
         //Abilities/Buffs - #COMBINE_FROM_ABILITIESANDBUFFS
         for (int a = 0; a < DBAbility.mTotal; a++)
