@@ -137,7 +137,7 @@ public class cAudioAmbienceManager : MonoBehaviour
         }
         if (mWorkingAudioClipGroup.mAmbienceSpecific_VolumePoints >= 1) return; // going to break early, so no point adding more
 
-        mWorkingAudioClipGroup.mAmbienceSpecific_VolumePoints += (1 - Mathf.Min(((Vector2)cCamera.mCurrentTransformPosition_AsVector2 - mapPositionIn.getUnityPosition()).magnitude / 1.6f, 1f)) * 
+        mWorkingAudioClipGroup.mAmbienceSpecific_VolumePoints += (1 - Mathf.Min((cCamera.mCurrentTransformPosition_AsVector2 - mapPositionIn.getUnityPosition()).magnitude / 1.6f, 1f)) * 
             cGameSettings.AUDIO_AMBIENCE_VOLUMEMUTBASE * mWorkingAudioClipGroup.mAmbienceOnly_VolumePointsMult * multIn;
         if (mWorkingAudioClipGroup.mAmbienceSpecific_VolumePoints > 1) mWorkingAudioClipGroup.mAmbienceSpecific_VolumePoints = 1;
     }

@@ -77,7 +77,7 @@ public class cChunkManager
 
         //
         if(tX >= 0 && tY >= 0 && tX < 77 && tY < 77)
-            mChunkData[(int)tX, (int)tY].mapObjectPlaceholder_Add(placeholderIn);
+            mChunkData[tX, tY].mapObjectPlaceholder_Add(placeholderIn);
     }
 
 }

@@ -116,7 +116,7 @@ public class cDataContainer {
 
 	public bool find(cData dataIn, ref int indexIn) {
 		for (int i = 0; i < mTotal; i++) {
-			if (mData[i] == (cData)dataIn) {
+			if (mData[i] == dataIn) {
 				indexIn = i;
 				return true;
 			}
@@ -168,7 +168,7 @@ public class cDataContainer {
 
 	public void delete(cData dataIn, bool reorderToFillTheEmptyGap=false) {
 		for (int i = 0; i < mTotal; i++) {
-			if (mData[i] == (cData)dataIn) {
+			if (mData[i] == dataIn) {
 				deleteAtIndex(i, reorderToFillTheEmptyGap, true);
 				return;
 			}

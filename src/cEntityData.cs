@@ -143,7 +143,7 @@ public class cEntityData {
             return null;
 
         // The cast truncates toward zero, so negative inputs above -1 still land on index 0.
-        return mSpriteData[(int)((float)variationIn * mSpriteVarations)];
+        return mSpriteData[(int)(variationIn * mSpriteVarations)];
     }
 
 }

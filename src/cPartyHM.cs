@@ -363,7 +363,7 @@ public class cPartyHM_Member : cMoreIndepthData
         GameObject partyPrefab = m_CharacterData.mCharacterNewData.m_HM_Party_Prefab;
         if (partyPrefab != null)
         {
-            mLinkedEntity = ((GameObject)GameObject.Instantiate(partyPrefab)).GetComponent<cEntity>();
+            mLinkedEntity = GameObject.Instantiate(partyPrefab).GetComponent<cEntity>();
             // Kept across scene loads so party members survive map changes.
             GameObject.DontDestroyOnLoad(mLinkedEntity);
 

@@ -506,7 +506,7 @@ public class cProjectile : MonoBehaviour
             if (mapObjectTemp != null)
             {
                 // Switches are toggled only by player projectiles.
-                if (mSourceEntity_PlayerOnly != null) { cGameChanger.switch_Process_AsToggle((int)mapObjectTemp.getFlag_Int1(), mSourceEntity_PlayerOnly, false); } //...for not null player, assume activated
+                if (mSourceEntity_PlayerOnly != null) { cGameChanger.switch_Process_AsToggle(mapObjectTemp.getFlag_Int1(), mSourceEntity_PlayerOnly, false); } //...for not null player, assume activated
             }
         }
 

@@ -114,7 +114,7 @@ public class cWeatherParticleSystemModule : MonoBehaviour
         {
             // Scales the original shape uniformly so its world width matches the screen width,
             // keeping its aspect ratio.
-            float sizeMult = (float)cUtil.mUnityW * SCREEN_FILL_SURPLUS;
+            float sizeMult = cUtil.mUnityW * SCREEN_FILL_SURPLUS;
 
             sizeMult /= mOriginalScale_ParticleShape.x * mOriginalScale_GameObject.x;
 
