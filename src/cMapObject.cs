@@ -267,7 +267,7 @@ public class cMapObject : MonoBehaviour
             if (mMapObjectData.mSpriteData != null)
             {
                 mSpriteRenderer.sprite = mMapObjectData.resolveSprite(cUtil.randomFloat(0, 1));
-                if (mMapObjectData.mBaseType == 8)
+                if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE)
                 {
                     mSpriteRenderer.color = new Color(mSpriteRenderer.color.r, mSpriteRenderer.color.g, mSpriteRenderer.color.b, 1);
                 }
@@ -529,14 +529,14 @@ public class cMapObject : MonoBehaviour
     void OnCollisionEnter2D(Collision2D c)
     {
         // Base type 0 objects never react to collisions.
-        if (mIsActive == false || mMapObjectData.mBaseType == 0)
+        if (mIsActive == false || mMapObjectData.mBaseType == DBMapObject.BASETYPE_GENERIC)
         {
             return;
         }
 
         // Type 46 only deals damage while an entity rides it. The rider itself and its friends are
         // skipped.
-        if (mMapObjectData.mBaseType == 46 && mMount_BeingRiddenByEntity != null)
+        if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_MINECARTMOUNT && mMount_BeingRiddenByEntity != null)
         {
 
             cEntity vEntity = c.gameObject.GetComponent<cEntity>();
@@ -548,12 +548,12 @@ public class cMapObject : MonoBehaviour
             }
 
             cMapObject vMapObject = c.gameObject.GetComponent<cMapObject>();
-            if (vMapObject != null && vMapObject.mMapObjectData != null && vMapObject.mMapObjectData.mBaseType == 8)
+            if (vMapObject != null && vMapObject.mMapObjectData != null && vMapObject.mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE)
             {
                 cCamera.shake_Request(0.4f * cUtil.randomFloat(0.9f, 1.1f));
                 vMapObject.collision_DoMapObjectDeath(mMount_BeingRiddenByEntity);
             }
-            else if (vMapObject != null && vMapObject.mMapObjectData != null && vMapObject.mMapObjectData.mBaseType == 9)
+            else if (vMapObject != null && vMapObject.mMapObjectData != null && vMapObject.mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE_MINECARTONLY)
             {
                 cCamera.shake_Request(1f * cUtil.randomFloat(0.9f, 1.1f));
                 vMapObject.collision_DoMapObjectDeath(mMount_BeingRiddenByEntity);
@@ -565,7 +565,7 @@ public class cMapObject : MonoBehaviour
                 }
             }
         }
-        else if (mMapObjectData.mBaseType == 25)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_TRAP)
         {
             //Colliding.
             if (c.gameObject.GetComponent<cEntity>() != null)
@@ -606,12 +606,12 @@ public class cMapObject : MonoBehaviour
               return false;
           }
 
-          if (mMapObjectData.mBaseType == 1)
+          if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_AUTODOOR)
           {
               //If open, we will go through door.
               return mLinkedPlaceholder.mCurrentState != cMapObjectPlaceholder.STATE_AUTODOOR_OPEN && pIn.mProjectileData.mDestroy_OnMapObjectHit;
           }
-          else if (mMapObjectData.mBaseType == 8)
+          else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE)
           {
               if (mSpineHelper != null)
               {
@@ -636,14 +636,14 @@ public class cMapObject : MonoBehaviour
 
               return pIn.mProjectileData.mDestroy_OnMapObjectHit;
           }
-          else if (mMapObjectData.mBaseType == 5
-          || mMapObjectData.mBaseType == 4
-          || mMapObjectData.mBaseType == 7)
+          else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_LADDER_D
+          || mMapObjectData.mBaseType == DBMapObject.BASETYPE_LADDER_U
+          || mMapObjectData.mBaseType == DBMapObject.BASETYPE_SPAWN)
           {
               //These cannot be hit, it is an actual wall they use.
               return false;
           }
-          else if (mMapObjectData.mBaseType == 3 && pIn.mProjectileData.mProcess_CanProcessImportantMapObjects)
+          else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_SWITCH && pIn.mProjectileData.mProcess_CanProcessImportantMapObjects)
           {
               if (pIn.mProjectileData.mProcess_CanProcessImportantMapObjects && (pIn.mSourceEntity_PlayerOnly != null))
               {
@@ -660,7 +660,7 @@ public class cMapObject : MonoBehaviour
                   return pIn.mProjectileData.mDestroy_OnMapObjectHit;
               }
           }
-          else if (mMapObjectData.mSubType == 12 && pIn.mProjectileData.mProcess_CanProcessImportantMapObjects)
+          else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_ROTATINGSWITCH && pIn.mProjectileData.mProcess_CanProcessImportantMapObjects)
           {
 
               if (pIn.mProjectileData.mProcess_CanProcessImportantMapObjects == true && (pIn.mSourceEntity_PlayerOnly != null))
@@ -673,7 +673,7 @@ public class cMapObject : MonoBehaviour
                   return pIn.mProjectileData.mDestroy_OnMapObjectHit;
               }
           }
-          else if (mMapObjectData.mBaseType == 6)
+          else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_CHEST)
           {
               if (mSpineHelper != null)
               {
@@ -863,14 +863,14 @@ public class cMapObject : MonoBehaviour
     public void state_SyncFromJustComeIntoScope(bool skipToEndOfAnimationIn)
     {
         // Type 44 only gets its light colour set. No switch state applies to it.
-        if(mMapObjectData.mBaseType == 44)
+        if(mMapObjectData.mBaseType == DBMapObject.BASETYPE_COLOREDLIGHT_SPECIAL)
         {
             //Assign color, never will change.
             GetComponent<LightingSpriteRenderer2D>().color = mMapObjectData.mColor_SpecialUse.mColor;
             return;
         }
 
-        if (mMapObjectData.mBaseType == 9)
+        if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE_MINECARTONLY)
         {
             //Get switch and sync based on this.
             cSwitchData vSwitchData = DBSwitch.getSafe_MustNotBe0(getFlag_Int1());
@@ -895,7 +895,7 @@ public class cMapObject : MonoBehaviour
             }
             return;
         }
-        else if(mMapObjectData.mBaseType == 3)
+        else if(mMapObjectData.mBaseType == DBMapObject.BASETYPE_SWITCH)
         {
             //Validate to see if the treasure chest is here. Get switch and sync based on this, if one is used.
             cSwitchData vSwitchData = DBSwitch.getSafeIndex(getFlag_Int1());
@@ -910,7 +910,7 @@ public class cMapObject : MonoBehaviour
         }
 
 
-        else if (mMapObjectData.mBaseType == 32)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_SWITCH_LEVELTEMPORARY)
         {
             //Get switch and sync based on this, if one is used.
             cSwitchData vSwitchData = DBSwitch.getSafe_LevelTemporary(getFlag_Int1());
@@ -930,7 +930,7 @@ public class cMapObject : MonoBehaviour
 
             return;
         }
-        else if (mMapObjectData.mBaseType == 10)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_GATE)
         {
             //Update door data in case it has been forced open serverside.
 
@@ -955,7 +955,7 @@ public class cMapObject : MonoBehaviour
             }
             return;
         }
-        else if(mMapObjectData.mBaseType == 33)
+        else if(mMapObjectData.mBaseType == DBMapObject.BASETYPE_GATE_LEVELTEMPORARY)
         {
              //Get switch and sync based on this, if one is used.
             cSwitchData vSwitchData = DBSwitch.getSafe_LevelTemporary(getFlag_Int1());
@@ -988,18 +988,18 @@ public class cMapObject : MonoBehaviour
 
             return;
         }
-        else if(mMapObjectData.mBaseType == 6)
+        else if(mMapObjectData.mBaseType == DBMapObject.BASETYPE_CHEST)
         {
             return;
         }
-        else if(mMapObjectData.mBaseType == 8 || mMapObjectData.mBaseType == 9)
+        else if(mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE || mMapObjectData.mBaseType == DBMapObject.BASETYPE_BREAKABLE_MINECARTONLY)
         {
             if(mSpineHelper != null)
             {
                 mSpineHelper.resetToInitialState(0, 0f);
             }
         }
-        else if (mMapObjectData.mBaseType == 25)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_TRAP)
         {
             
             switch (mMapObjectData.mSubType)
@@ -1090,7 +1090,7 @@ public class cMapObject : MonoBehaviour
 
                 // These subtype checks run after the switch above, so subtypes 15 and 4 also get
                 // handled here.
-                if(mMapObjectData.mSubType == 15)
+                if(mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SPIKES_SWITCHABLE)
                 {
                     //Get switch and sync based on this, if one is used.
                     cSwitchData vSwitchData = DBSwitch.getSafeIndex(getFlag_Int1());
@@ -1104,13 +1104,13 @@ public class cMapObject : MonoBehaviour
                     mCollider.enabled = vSwitchData.mIsActive;
                     return;
                 }
-                if(mMapObjectData.mSubType == 4)
+                if(mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_WALLSLAMMER)
                 {
                     mCollider.enabled = false;
                     return;
                 }
             }
-            else   if (mMapObjectData.mBaseType == 23)
+            else   if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_ORB)
             {
                     //Get switch and sync based on this, if one is used.
                     cSwitchData vSwitchData = DBSwitch.getSafeIndex(getFlag_Int1());
@@ -1132,7 +1132,7 @@ public class cMapObject : MonoBehaviour
             }
         
 
-            else if (mMapObjectData.mBaseType == 43)
+            else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_ABILITYCOIN)
             {
                 //Get switch and sync based on this, if one is used.
                 cSwitchData vSwitchData = DBSwitch.getSafeIndex(getFlag_Int1());
@@ -1152,11 +1152,11 @@ public class cMapObject : MonoBehaviour
 
                 return;
         }
-            else if (mMapObjectData.mBaseType == 24)
+            else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_FASTTRAVEL)
             {
                 mSpineHelper.play(ANIM_TRAP_ACTIVE, true, 0, false, true);
             }
-            else if (mMapObjectData.mBaseType == 22)
+            else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_PORTAL)
             {
                 if(cLevelManager.mCurrentLevelData != null && cLevelManager.mCurrentLevelData.isTopdown())
                 {
@@ -1181,14 +1181,14 @@ public class cMapObject : MonoBehaviour
     /// </summary>
     public void state_SyncToSwitchChanged_AlreadyCheckedSwitchMatches(cSwitchData s)
     {
-        if (mMapObjectData.mBaseType == 3)
+        if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_SWITCH)
         {
             if (mSpineHelper != null)
             {
                 mSpineHelper.play(s.mIsActive ? "open" : "close", false, 0, true, false);
             }
         }
-        else if (mMapObjectData.mBaseType == 10)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_GATE)
         {
             if (mSpineHelper != null)
             {
@@ -1202,9 +1202,9 @@ public class cMapObject : MonoBehaviour
 
             cMapManager.bake_HandleMapObject_Changed_Or_ComeIntoScope_Collision_AlreadyChecked(this);
         }
-        else if (mMapObjectData.mBaseType == 25)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_TRAP)
         {
-            if (mMapObjectData.mSubType == 15)
+            if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SPIKES_SWITCHABLE)
             {
                 //Get switch and sync based on this, if one is used.
 
@@ -1215,7 +1215,7 @@ public class cMapObject : MonoBehaviour
 
                 return;
             }
-            else if (mMapObjectData.mSubType == 12)
+            else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_ROTATINGSWITCH)
             {
                 //Get switch and sync based on this, if one is used.
 
@@ -1240,7 +1240,7 @@ public class cMapObject : MonoBehaviour
 
                 return;
             }
-            else if (mMapObjectData.mSubType == 14)
+            else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SPIKES)
             {
                 if (mSpineHelper != null)
                 {
@@ -1255,7 +1255,7 @@ public class cMapObject : MonoBehaviour
                 return;
             }
         }
-        else if (mMapObjectData.mBaseType == 23)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_ORB)
         {
             if (mSpineHelper != null)
             {
@@ -1270,7 +1270,7 @@ public class cMapObject : MonoBehaviour
             }
             return;
         }
-        else if (mMapObjectData.mBaseType == 43)
+        else if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_ABILITYCOIN)
         {
             if (mSpineHelper != null)
             {
@@ -1293,7 +1293,7 @@ public class cMapObject : MonoBehaviour
     /// </summary>
     public void state_SyncToTreasureChanged_AlreadyCheckedTreasureMatches(cTreasureData t)
     {
-        if (mMapObjectData.mBaseType == 6)
+        if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_CHEST)
         {
             mSpineHelper.play(t.mHasBeenClaimed ? "open" : "close", false, 0, true, false);
             // The placeholder state mirrors the treasure's claimed flag, so it survives this
@@ -1402,9 +1402,9 @@ public class cMapObject : MonoBehaviour
             mSpriteRenderer.color = new Color(mSpriteRenderer.color.r, mSpriteRenderer.color.g, mSpriteRenderer.color.b, 1 - mSpineHelper.getPercThroughTrackAnim_Slow(0));
         }
 
-        if (mMapObjectData.mBaseType == 25 && mMapObjectData.mSubType != 14)
+        if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_TRAP && mMapObjectData.mSubType != DBMapObject.SUBTYPE_TRAP_SPIKES)
         {
-            if (mMapObjectData.mSubType == 11)
+            if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_ROTATINGSPINNERS)
             {
                 // This fires at most once per 500 ms tick, not every frame.
                 if (cUtil.isUniversalTimeActiveThisFrame_500ms())
@@ -1414,28 +1414,28 @@ public class cMapObject : MonoBehaviour
             }
             else
             {
-                if (mMapObjectData.mSubType == 16)
+                if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_U)
                 {
                     if (cUtil.isUniversalTimeActiveThisFrame_500ms())
                     {
                         cGameChanger.trap_RequestShoot(this, cUtil.VECTOR2_N, null);
                     }
                 }
-                else if (mMapObjectData.mSubType == 17)
+                else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_D)
                 {
                     if (cUtil.isUniversalTimeActiveThisFrame_500ms())
                     {
                         cGameChanger.trap_RequestShoot(this, cUtil.VECTOR2_S, null);
                     }
                 }
-                else if (mMapObjectData.mSubType == 18)
+                else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_L)
                 {
                     if (cUtil.isUniversalTimeActiveThisFrame_500ms())
                     {
                         cGameChanger.trap_RequestShoot(this, cUtil.VECTOR2_W, null);
                     }
                 }
-                else if (mMapObjectData.mSubType == 19)
+                else if (mMapObjectData.mSubType == DBMapObject.SUBTYPE_TRAP_SHOOTVIACODE_R)
                 {
                     if (cUtil.isUniversalTimeActiveThisFrame_500ms())
                     {
