@@ -54,7 +54,7 @@ public class cMapObjectPlaceholder
 
 	public cInventory getIsChest_AndInventoryFromTreasure_Slow()
 	{
-		if (mMapObjectData.mBaseType == 6 && mFlag != null)
+		if (mMapObjectData.mBaseType == DBMapObject.BASETYPE_CHEST && mFlag != null)
 		{
 			cTreasureData treasure = DBTreasure.getSafe(mFlag.mInt1);
 			if (treasure != null)
