@@ -102,13 +102,13 @@ public class cMapItem : MonoBehaviour {
 	public void setSortingOrder() {
 		mSpriteRenderer.sortingLayerID = cGameSettings.SORTINGORDER_ID_MAPITEM_NORMALITEM;
 		mSpriteRenderer.sortingOrder = cUtil.calcSortingOrderFromMapPosition(
-			mLinkedItem.mMapPosition.mY - (mLinkedItem != null && mLinkedItem.mItemData != null && mLinkedItem.mItemData.mBaseType == 6 ? 0.97f : 0.37f));
+			mLinkedItem.mMapPosition.mY - (mLinkedItem != null && mLinkedItem.mItemData != null && mLinkedItem.mItemData.mBaseType == DBItem.BASETYPE_ITEMTRAP ? 0.97f : 0.37f));
 	}
 
 	public void setSortingOrder(cMapPosition mapPositionIn) {
 		mSpriteRenderer.sortingLayerID = cGameSettings.SORTINGORDER_ID_MAPITEM_NORMALITEM;
 		mSpriteRenderer.sortingOrder = cUtil.calcSortingOrderFromMapPosition(
-			mapPositionIn.mY - (mLinkedItem != null && mLinkedItem.mItemData != null && mLinkedItem.mItemData.mBaseType == 6 ? 0.97f : 0.37f));
+			mapPositionIn.mY - (mLinkedItem != null && mLinkedItem.mItemData != null && mLinkedItem.mItemData.mBaseType == DBItem.BASETYPE_ITEMTRAP ? 0.97f : 0.37f));
 	}
 
 	public void setSortingOrder_AsMapGraphic(cMapPosition mapPositionIn) {
