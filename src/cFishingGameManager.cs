@@ -723,7 +723,7 @@ public class cFishingGameManager
             cTile t = cMapManager.getTileSafe((int)pos.mX, (int)pos.mY);
             // The lure must land on terrain with base type 2. Otherwise the game ends, and no cast
             // experience is given.
-            if (t == null || t.mTerrainData == null || t.mTerrainData.mBaseType != 2)
+            if (t == null || t.mTerrainData == null || t.mTerrainData.mBaseType != DBTerrain.BASETYPE_WATER)
             {
                 deactivate_Now(f, cLanguage.FISHING_FAILED_INVALID_TERRAIN);
             }

@@ -572,7 +572,7 @@ public class cMapPresenter : MonoBehaviour
 			//
 			cMapPresenter.sync_Main(true); //isFromCameraMovement, will do a low priority sync of entitity
 			// Point-of-interest discovery only runs on maps whose base type is 0.
-			if (cMapManager.mCurrentMapData.mBaseType == 0) //only searchable if world map
+			if (cMapManager.mCurrentMapData.mBaseType == DBMap.BASETYPE_OVERWORLD) //only searchable if world map
 			{
 				DBPOI.discovery_SyncFromMapPosition_RequestLowPriority();
 			}
@@ -656,8 +656,8 @@ public class cMapPresenter : MonoBehaviour
 
 					// Base types 2 and 3 animate from the shared 250 ms timer; others use the
 					// stored per-tile variation.
-					if ( lMapTile.mTerrainData.mBaseType == 2 
-						|| lMapTile.mTerrainData.mBaseType == 3)
+					if ( lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER 
+						|| lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER_TRANSITION)
 					{
 						lMapPreTile.mSpriteRenderer.sprite = lMapTile.mTerrainData.resolveSprite(cUtil.mUniversalTimeLeft_Counter_250ms);
 						lMapPreTile.setBehaviourType(1);
@@ -669,7 +669,7 @@ public class cMapPresenter : MonoBehaviour
 					}
 					lMapPreTile.mSpriteRenderer.color = (lMapTile.mTerrainData.mRenderColor != null) ? lMapTile.mTerrainData.mRenderColor.mColor : Color.white;
 					//walls and water experiment
-					if (lMapTile.mTerrainData.mBaseType == 1)
+					if (lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WALL)
 					{
 						//layer change
 						lMapPreTile.gameObject.layer = cGameSettings.LAYER_TERRAIN_WALL;
@@ -683,7 +683,7 @@ public class cMapPresenter : MonoBehaviour
 						//loc change
 						b.transform.position = lMapPreTile.transform.position;
 					}
-					else if (lMapTile.mTerrainData.mBaseType == 2)
+					else if (lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER)
 					{
 						if (cGameSettings.MAPPING_TERRAINRENDERORDER_USEPREDEFINEDGROUPS == false)
 						{
