@@ -441,7 +441,7 @@ public class DBPOI : MonoBehaviour {
         cMapData mapDataForIndex = DBMap.getSafe (mapPositionIn.mMapIndex);
         // Only maps whose base type is 0 are searched; any other base type, or an unknown map
         // index, returns null.
-        if (mapDataForIndex==null||mapDataForIndex.mBaseType != 0) { return null; }
+        if (mapDataForIndex==null||mapDataForIndex.mBaseType != DBMap.BASETYPE_OVERWORLD) { return null; }
         for (int i=0; i<mTotal; i++) {
             // Weather regions are checked only when includeWeatherRegions is set; every other type
             // is always checked.
@@ -677,7 +677,7 @@ public class cProsperityData {
 				for (int i = 0; i < mCharacter_Residents.Length; i++) {
                     // Type 4 residents count toward progress when dead; all other types count when
                     // alive.
-                    if (mCharacter_Residents[i].mType == 4) {
+                    if (mCharacter_Residents[i].mType == DBCharacter.BASETYPE_BOSS) {
                         if (mCharacter_Residents[i].isDead()) {
                             // Uses Length, not mCharacter_Residents_Total, so every slot must be
                             // filled or this throws.
