@@ -1415,7 +1415,7 @@ public class cAIManagerTQ : cAIManager
 		direction = (direction / distance).normalized;
 		e.flip_Set(direction.x < 0f);
 		e.setRigidbyVelocity(ref direction, speedMultIn);
-		if (allowMoveIntoPit || e.mEntityData.mBaseType == 1)
+		if (allowMoveIntoPit || e.mEntityData.mBaseType == DBEntity.BASETYPE_FLYING)
 		{
 			cAIManagerTQ.mWorkingPosition.setFromUnityPosition(e.transform.position);
 		}

@@ -150,7 +150,7 @@ public class cCharacterData
 
     public bool isMount()
     {
-        return (mType == 3);
+        return (mType == DBCharacter.BASETYPE_MOUNT);
     }
 
 

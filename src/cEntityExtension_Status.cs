@@ -126,7 +126,7 @@ public class cEntityExtension_Status
 
                 // Only base type 0 runs its first tick right away on a refresh. A new status
                 // defers it through mJustBeenInit_PlayFirstTickNow.
-                if (processFirstTickNow && temp.mStatusData.mBaseType == 0)
+                if (processFirstTickNow && temp.mStatusData.mBaseType == DBStatus.TYPE_TICKBASEDACTION)
                 {
 					cActionManager.processAction(temp.mStatusData.mActionPerTick, mLinkedEntity, mLinkedEntity.mControlledByPlayer, mLinkedEntity.getCharacter(), temp.mStrengthMult);
 				}
