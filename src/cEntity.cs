@@ -1068,7 +1068,7 @@ public class cEntity : MonoBehaviour
                 if (mDeleteLinkedPlaceholderOnSetActiveFalse)
                 {
                     // State 0 is written when the flag asks the placeholder to be discarded.
-                    mLinkedPlaceholder.mCurrentState = 0;
+                    mLinkedPlaceholder.mCurrentState = cEntityPlaceholder.STATE_INACTIVE;
                 }
 
                 mLinkedPlaceholder.mLinkedEntity = null;

@@ -43,7 +43,7 @@ public class cFishingGameData
 	}
     public bool isActive()
     {
-		return (this.mCurrentState != 0);
+		return (this.mCurrentState != cFishingGameManager.STATE_INACTIVE);
     }
 	/// <summary>
 	/// Leaves the lure object and the catch values untouched; only the state, the area and the
@@ -51,7 +51,7 @@ public class cFishingGameData
 	/// </summary>
 	public void resetForNewGame()
 	{
-		this.mCurrentState = 0;
+		this.mCurrentState = cFishingGameManager.STATE_INACTIVE;
 		this.mMinigame_Catching_CurrentFishingArea = null;
 		this.mMinigame_IsReeling = false;
 	}

@@ -87,7 +87,7 @@ public class cRandomMiniBoss {
         if (p.mLinkedEntity != null)
             return false;
 
-        if (p.mCurrentState != 1)
+        if (p.mCurrentState != cEntityPlaceholder.STATE_ALIVE)
             return false;
 
         if (p.mEntityData.mAIType != (int)cAIManagerTQ.aiType.enemyGeneric_StayStill_NoGravity && p.mEntityData.mAIType != (int)cAIManagerTQ.aiType.enemyGeneric_StayStill)

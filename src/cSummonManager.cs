@@ -73,7 +73,7 @@ public class cSummonManager
         for (int a=0; a< mTotal_Current; a++)
         {
             // Only counts down summons whose state is 1.
-            if (mStaticArray[ a ] != null && mStaticArray[a].mCurrentState == 1)
+            if (mStaticArray[ a ] != null && mStaticArray[a].mCurrentState == cEntityPlaceholder.STATE_ALIVE)
             {
                 if (mStaticArray[ a ].mSummon_TimeLeft  > 0)
                 {
