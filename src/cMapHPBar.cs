@@ -177,8 +177,6 @@ public class cMapHPBar : MonoBehaviour
             // Only the first call marks the bar set; every call syncs the sprite right away.
             mPercChanger_Bar.setCurrent(mPercChanger_Bar.mTarget);
             mHasBeenSetSinceSpawning = true;
-
-            sync();
         }
 
         //
