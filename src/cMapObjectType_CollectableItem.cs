@@ -40,7 +40,7 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 		mSavedSwitch = GetComponent<cSavedSwitch>();
 		if (mSavedSwitch != null && mSavedSwitch.mHasBeenActivated__)
 		{
-			mSpineHelper.play("idle_AlreadyGot", loop: true);
+			mSpineHelper.play(ANIM_IDLE_ALREADYGOT, loop: true);
 			// Already-collected coins are drawn semi-transparent.
 			mSpineHelper.mSkeleton.A = 0.6f;
 		}
@@ -92,7 +92,7 @@ public class cMapObjectType_CollectableItem : cMapObjectType
 		}
 		PlaySFX(fromPosition: false);
 		cGUIModule_CollectableCoin.notify_CollectCoin(this);
-		mSpineHelper.play(alreadyGot ? "collect_AlreadyGot" : "collect");
+		mSpineHelper.play(alreadyGot ? ANIM_COLLECT_ALREADYGOT : ANIM_COLLECT);
 	}
 
 	public override void missle_ProcessHit(cMissle m, out bool shouldDestroyAfter)
