@@ -118,7 +118,8 @@ public class InputTests
     }
 
     // A coin (taken on touch) and a chest (opened with the interact key), each with its saved
-    // switch: the walk over the coin to the chest is made twice; each gives its item once.
+    // switch: the walk over the coin to the chest is made twice; each gives its item once, and
+    // the coin first touched plays its collect animation.
     [Fact]
     public void TouchingACoinOrAChest_GivesItsItemOnce()
     {
@@ -129,7 +130,8 @@ public class InputTests
         GameObject go = Place(2f);
         go.AddComponent<cSavedSwitch>();
         go.AddComponent<Spine.Unity.SkeletonAnimation>();   // the coin's animation
-        go.AddComponent<cMapObjectType_CollectableItem>().mItem = Item.ufo_Body_04;
+        cMapObjectType_CollectableItem coin = go.AddComponent<cMapObjectType_CollectableItem>();
+        coin.mItem = Item.ufo_Body_04;
         go.SetActive(true);
         go = Place(6f);
         go.AddComponent<cSavedSwitch>();
@@ -150,6 +152,7 @@ public class InputTests
             EngineHost.PressKey(KeyCode.E);
             GameStart.Frames(5);
             Assert.Equal((coins + 1, chests + 1), (player.mInventory.getQuantity(coinItem), player.mInventory.getQuantity(chestItem)));
+            if (pass == 0) Assert.Equal("collect", coin.mSpineHelper.mLastPlayedAnimationArray[0]);   // not the already-got one
             Walk(player, KeyCode.A, 0f);
         }
         Assert.Empty(EngineHost.Exceptions);
@@ -175,25 +178,6 @@ public class InputTests
         EngineHost.PressKey(KeyCode.E);
         GameStart.Frames(5);
         Assert.Equal(chests + 1, player.mInventory.getQuantity(chestItem));
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    // A coin touched for the first time plays its collect animation, not the one for a coin
-    // already got.
-    [Fact]
-    public void ACoinTouchedForTheFirstTime_PlaysItsCollectAnimation()
-    {
-        GameStart.ToMainMenu();
-        cEntity player = EnterWithKeyboard();
-        GameObject go = Place(2f);
-        go.AddComponent<cSavedSwitch>();
-        go.AddComponent<Spine.Unity.SkeletonAnimation>();   // the coin's animation
-        cMapObjectType_CollectableItem coin = go.AddComponent<cMapObjectType_CollectableItem>();
-        coin.mItem = Item.ufo_Body_04;
-        go.SetActive(true);
-
-        Walk(player, KeyCode.D, 3f);
-        Assert.Equal("collect", coin.mSpineHelper.mLastPlayedAnimationArray[0]);
         Assert.Empty(EngineHost.Exceptions);
     }
 

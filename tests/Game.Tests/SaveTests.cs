@@ -188,14 +188,21 @@ public class SaveTests
         cGameSettings.CAMERA_SHAKE_ENABLED = shake;
     }
 
-    [Fact]
-    public void KeyboardRemap_FromTheOptionsWindow_IsSaved_AndReadAtTheNextPressStart()
+    // At the main menu past the gate, the options window's keyboard remap button is clicked.
+    static cWindow_Options OpenKeyboardRemap()
     {
         GameStart.ToMainMenu();
         GameStart.PastGate();
         GameStart.Click(Menu.mButton_Options);
         cWindow_Options options = cWindow_Options.mSpecificClassInstance;
         options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        return options;
+    }
+
+    [Fact]
+    public void KeyboardRemap_FromTheOptionsWindow_IsSaved_AndReadAtTheNextPressStart()
+    {
+        cWindow_Options options = OpenKeyboardRemap();
         cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
         Assert.True(keys.mIsActive && !options.mIsActive);
 
@@ -223,21 +230,13 @@ public class SaveTests
     [Fact]
     public void KeyboardRemap_KeepsTheSessionsKeys_WhenTheNextScenesRemapWindowOpens()
     {
-        GameStart.ToMainMenu();
-        GameStart.PastGate();
-        GameStart.Click(Menu.mButton_Options);
-        cWindow_Options options = cWindow_Options.mSpecificClassInstance;
-        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        OpenKeyboardRemap();
         cWindow_KeyboardRemap keys = cWindow_KeyboardRemap.mSpecificClassInstance;
         GameStart.Frames(40);
         for (int i = 0; i < keys.mButtonData.Length; i++) { EngineHost.PressKey(KeyCode.A + i); GameStart.Frames(20); }
         Assert.Equal(KeyCode.B, cWindow_KeyboardRemap.mButtonKB_Interact.mResolvedKeycode);
 
-        GameStart.ToMainMenu();
-        GameStart.PastGate();
-        GameStart.Click(Menu.mButton_Options);
-        options = cWindow_Options.mSpecificClassInstance;
-        options.button_HandleClick(ButtonOn(options, options.mT_Button_Input_KeyboardRemap), Mouse);
+        OpenKeyboardRemap();
         Assert.NotSame(keys, cWindow_KeyboardRemap.mSpecificClassInstance);
         keys = cWindow_KeyboardRemap.mSpecificClassInstance;
         Assert.True(keys.mIsActive);
