@@ -25,7 +25,7 @@ public class cCardGamePlayer
 
 	public bool mIsWinner;
 
-	private int mTurnState_Current = 0;
+	private int mTurnState_Current = TURNSTATE_DISABLED;
 
 	public int mAIState;
 
@@ -123,32 +123,32 @@ public class cCardGamePlayer
 
 	public void turnState_SetDisabled()
 	{
-		this.mTurnState_Current = 0;
+		this.mTurnState_Current = TURNSTATE_DISABLED;
 	}
 
 	public void turnState_SetPickACard()
 	{
-		this.mTurnState_Current = 1;
+		this.mTurnState_Current = TURNSTATE_PICKACARD;
 	}
 
 	public void turnState_SetPlaceSelectedCard()
 	{
-		this.mTurnState_Current = 2;
+		this.mTurnState_Current = TURNSTATE_PLACESELECTEDTHECARD;
 	}
 
 	public void turnState_SetDone()
 	{
-		this.mTurnState_Current = 3;
+		this.mTurnState_Current = TURNSTATE_DONE;
 	}
 
 	public void turnState_SetPickACard_ToTakeFromOpponent()
 	{
-		this.mTurnState_Current = 4;
+		this.mTurnState_Current = TURNSTATE_TAKEACARDFROMOPPONENT;
 	}
 
 	public void turnState_SetPickACard_ToTakeFromOpponent_Confirm()
 	{
-		this.mTurnState_Current = 5;
+		this.mTurnState_Current = TURNSTATE_TAKEACARDFROMOPPONENT_CONFIRM;
 	}
 
 	public int turnState_Get()
@@ -158,11 +158,11 @@ public class cCardGamePlayer
 
 	public bool turnState_isPICKACARD()
 	{
-		return this.mTurnState_Current == 1;
+		return this.mTurnState_Current == TURNSTATE_PICKACARD;
 	}
 
 	public bool turnState_isPLACESELECTEDCARD()
 	{
-		return this.mTurnState_Current == 2;
+		return this.mTurnState_Current == TURNSTATE_PLACESELECTEDTHECARD;
 	}
 }
