@@ -38,6 +38,6 @@ public class cAudioAmbienceManagerTQ : cAudioAmbienceManager
     // On a 5000 ms tick there is a 3.6% chance of a dungeon ambience sound at a random volume from
     // 0.1 to 1, only where the map's base type is 1.
     if (cUtil.isUniversalTimeActiveThisFrame_5000ms() && cUtil.randomChance(0.036f) && cMapManager.mCurrentMapData != null && cMapManager.mCurrentMapData.mBaseType == DBMap.BASETYPE_DUNGEON)
-      cAudioSFX.play(DBAudioSFX_SO.enumMisc.Dungeon_Ambience, cUtil.randomFloat(0.1f, 1f), (Transform) null);
+      cAudioSFX.play(DBAudioSFX_SO.enumMisc.Dungeon_Ambience, cUtil.randomFloat(0.1f, 1f), null);
   }
 }

@@ -30,8 +30,8 @@ public class cClickInfo
   public void reset()
   {
     this.mIsMouse = false;
-    this.mJoypad = (cJoypadWrapper) null;
-    this.mTouch = (cTouch) null;
+    this.mJoypad = null;
+    this.mTouch = null;
     this.mMouse_LeftClick = false;
     this.mMouse_MiddleClick = false;
     this.mMouse_RightClick = false;
