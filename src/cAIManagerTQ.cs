@@ -884,7 +884,7 @@ public class cAIManagerTQ : cAIManager
 		{
 			return false;
 		}
-		if (p.mBehaviourType == 0)
+		if (p.mBehaviourType == cPathFinding_2DTopDown.BEHAVIOUR_NPC_CHASINGCOMBATTARGET)
 		{
 			// Type 0 (chase) paths are dropped on 100 ms ticks when the target is lost or reached,
 			// or has moved more than 1.5 tiles from the path's end.
@@ -894,7 +894,7 @@ public class cAIManagerTQ : cAIManager
 				return false;
 			}
 		}
-		else if (p.mBehaviourType == 2)
+		else if (p.mBehaviourType == cPathFinding_2DTopDown.BEHAVIOUR_NPC_FOLLOWINGLEADER)
 		{
 			// Type 2 paths follow the creature's party leader, with the same drop rules.
 			if (e.mCreaturePartyData != null && e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader != null && cUtil.isUniversalTimeActiveThisFrame_FIXED_UPDATE_100ms() && (e.mMapPosition.isInRange(e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader.mMapPosition, 1.5f, 1.5f) || !e.mCreaturePartyData.mCreatureParty_BelongToPartyLeader.mMapPosition.isInRange(p.getFinalTargetPos(), 1.5f, 1.5f)))
@@ -935,7 +935,7 @@ public class cAIManagerTQ : cAIManager
 			if (p.mNumberOfAttemptsAtThisNode >= 6)
 			{
 				e.automove_Delete();
-				if (p.mBehaviourType == 1)
+				if (p.mBehaviourType == cPathFinding_2DTopDown.BEHAVIOUR_NPC_RETURNINGTOSPAWN)
 				{
 					cGameChanger.teleport_SendEntityTo(e, e.mLinkedPlaceholder.mMapPosition_FromMapLoad.mX, e.mLinkedPlaceholder.mMapPosition_FromMapLoad.mY, -1, true);
 				}
@@ -1147,7 +1147,7 @@ public class cAIManagerTQ : cAIManager
 				{
 					if (e.mMapPosition.isInRange(e.mPathFinding_LastCheckedTilePosX, e.mPathFinding_LastCheckedTilePosY, 0.9f, 0.9f))
 					{
-						if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, 0))
+						if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, cPathFinding_2DTopDown.BEHAVIOUR_NPC_CHASINGCOMBATTARGET))
 						{
 							return;
 						}
@@ -1239,7 +1239,7 @@ public class cAIManagerTQ : cAIManager
 					{
 						if (e.mMapPosition.isInRange(e.mPathFinding_LastCheckedTilePosX, e.mPathFinding_LastCheckedTilePosY, 0.9f, 0.9f))
 						{
-							if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, 0))
+							if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, cPathFinding_2DTopDown.BEHAVIOUR_NPC_CHASINGCOMBATTARGET))
 							{
 								return;
 							}
@@ -1285,7 +1285,7 @@ public class cAIManagerTQ : cAIManager
 				{
 					if (e.mMapPosition.isInRange(e.mPathFinding_LastCheckedTilePosX, e.mPathFinding_LastCheckedTilePosY, 0.9f, 0.9f))
 					{
-						if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, 0))
+						if (cPathFinding_2DTopDown.request(e, e.mAI_CombatTarget.mMapPosition, 1f, cPathFinding_2DTopDown.BEHAVIOUR_NPC_CHASINGCOMBATTARGET))
 						{
 							return;
 						}
