@@ -1323,7 +1323,7 @@ public class cCardGameManager
           }
           else
           {
-            cCard_GameObject firstCardAwaitingPLacement = cp.mDeck.getCard_WhichHasState(1);
+            cCard_GameObject firstCardAwaitingPLacement = cp.mDeck.getCard_WhichHasState(cCard_GameObject.STATE_INDECK);
             if (firstCardAwaitingPLacement != null)
               setMainDefaultGUINavButton = firstCardAwaitingPLacement.mButton;
           }
@@ -1332,7 +1332,7 @@ public class cCardGameManager
      else if (mState_Current == STATE_TAKE_CARD_FROM_OPPONENT)
      {
        // The winner gets to take the other players card 
-       cCard_GameObject firstCardAvailable_2 = otherCardPlayer.mDeck.getCard_WhichHasState(1);
+       cCard_GameObject firstCardAvailable_2 = otherCardPlayer.mDeck.getCard_WhichHasState(cCard_GameObject.STATE_INDECK);
        if (firstCardAvailable_2 != null)
          setMainDefaultGUINavButton = firstCardAvailable_2.mButton;
      }
@@ -1421,7 +1421,7 @@ public class cCardGameManager
 
      // The card to place is found by its deck state, not passed in. If none is waiting, placement
      // is refused.
-     card = player.mDeck.getCard_WhichHasState(2);
+     card = player.mDeck.getCard_WhichHasState(cCard_GameObject.STATE_HASBEENSELECTEDFROMDECK_ABOUTOTPLACE);
      if (card == null)
      {
        cUtil.log("333 - Can't place card - No card with correct state resolved");
