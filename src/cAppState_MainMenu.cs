@@ -71,7 +71,7 @@ public class cAppState_MainMenu : cAppState
 
         // The save slot window must already exist as its class instance.
         mWindowGameSaveSlots = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;
-        mWindowGameSaveSlots.state_Set(1);
+        mWindowGameSaveSlots.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_PRESS_START);
 
         cGameTimer.setPauseCondition(cGameTimer.PAUSECONDITION_APPSTATE_GOBACKTOMAINMENU, false);
     }

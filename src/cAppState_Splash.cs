@@ -220,7 +220,7 @@ public class cAppState_Splash : cAppState
 
             if (mWaitingTimeout > 0) mWaitingTimeout -= Time.deltaTime;
 
-            if (mWaitingTimeout <= 0 && cASyncManager.checkState(3))
+            if (mWaitingTimeout <= 0 && cASyncManager.checkState(cASyncManager.STATE_SPLASH_LOADINGCONFIG_COMPLETE))
             {
                 state_Set(STATE_FADETOBLACK);
             }
