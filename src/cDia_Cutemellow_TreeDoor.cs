@@ -47,9 +47,9 @@ public class cDia_Cutemellow_TreeDoor : cDia__BrilalorHelper
 
         cSwitchData depsSa = DBSwitch.get(m_DependsOnSwitch);
         // A missing switch record counts as locked.
-        bool cond =  depsSa !=null ? depsSa.mIsActive : false;
+        bool isUnlocked =  depsSa !=null ? depsSa.mIsActive : false;
 
-        if(!cond && !cGameSettings.CHEAT_IMMORTAL)
+        if(!isUnlocked && !cGameSettings.CHEAT_IMMORTAL)
         {
             // Moves the player entity to m_MoveToPosition so it lines up with the dialogue
             // background while the locked message shows.
