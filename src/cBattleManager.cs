@@ -596,13 +596,13 @@ public class cBattleManager {
         }
 
         //add all to inventory
-        cEntity et2 = cPlayer.getMainPlayer().mCurrentlyControllingEntity;
+        cEntity playerEntity = cPlayer.getMainPlayer().mCurrentlyControllingEntity;
         cUtil.log("Total items=" + mReward_ItemsToGive_Total);
         for (int i = 0; i < mReward_ItemsToGive_Total; i++) {
 
             // Only the last item's add passes true for the final flag, so that step happens once
             // per batch rather than once per item.
-            et2.mInventory.addItem(mReward_ItemsToGive[i], false, i == mReward_ItemsToGive_Total - 1);
+            playerEntity.mInventory.addItem(mReward_ItemsToGive[i], false, i == mReward_ItemsToGive_Total - 1);
         }
     }
 
