@@ -204,9 +204,7 @@ public class cActionManager {
 		}else
 		if(actionIn.mActionIndex==ACTION_GAMESTATE_MAINMENU_RETURNTOCHOOSEGAMESAVE){
 			if(cCore.mAppState_Current is cAppState_MainMenu){
-				// The save-slot window state is set with the splash-load constant's value (10);
-				// both must keep the same number for this step to land on the intended state.
-				cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.state_Set(ACTION_GAMESTATE_SPLASH_LOADRESOURCES);
+				cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_CHOOSE_GAME_SAVE);
 			}
 			return true;
 		}else
