@@ -240,9 +240,7 @@ public class cActionManager {
 			
 			return true;
 		}else if(actionIn.mActionIndex==ACTION_GAMESTATE_GAME_GOBACKTOMAINMENU){
-			// The async manager is given the value 100; this shares its number with the interact
-			// button code, and only that number matters to setState.
-			cASyncManager.setState(ACTION_SYSTEMBUTTON_INTERACT);
+			cASyncManager.setState(cASyncManager.STATE_GAME_EXITTOMAINMENU);
 			return true;
 		}else if(actionIn.mActionIndex==ACTION_GAMESTATE_GAME_PLAYER2_LEAVE) {
 			cGameChanger.player_ForcePlayer2LeaveGame_FromDropOut();
