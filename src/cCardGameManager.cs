@@ -1293,7 +1293,7 @@ public class cCardGameManager
         (otherCardPlayer.mBelongTo_Player.mLinkedEntity.mControlledByPlayer.mInputManager_Mem.mJoypadWrapper.mIsUsingJoypad))
       otherCardPlayer.mBelongTo_Player.mLinkedEntity.mControlledByPlayer.mInputManager_Mem.mJoypadWrapper.guiNav_SetActive(false);
     
-     if ((mainCardPlayer == null) || (mainCardPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod != 3))
+     if ((mainCardPlayer == null) || (mainCardPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod != cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD))
        return;
 
      // Close button 
