@@ -44,8 +44,7 @@ public class cFishingGameManager
     public const string ENTITY_ANIMATION_REELING = "fishingReeling";
 
     /// <summary>
-    /// Sub-states of the fish while in STATE_CATCHING. state_SetFishState compares the first four
-    /// by their literal values 0 to 3, so renumbering these breaks that method.
+    /// Sub-states of the fish while in STATE_CATCHING.
     /// </summary>
     public const int FISHSTATE_SWIMMING_AWAY = 0;
     public const int FISHSTATE_RESTING = 1;
@@ -914,7 +913,7 @@ public class cFishingGameManager
     {
         f.mMinigame_Catching_FishState = stateIn;
 
-        if (f.mMinigame_Catching_FishState == 0)
+        if (f.mMinigame_Catching_FishState == FISHSTATE_SWIMMING_AWAY)
         {
             f.mMinigame_Catching_PercChanger_FishDirectionScaleX.setTarget(1f);
             f.mMinigame_Catching_PercChanger_FishVelocityRandom.setTarget(cUtil.randomFloat(0.3f, 1f));
@@ -924,7 +923,7 @@ public class cFishingGameManager
                 f.mMinigame_Catching_PercChanger_FishHorizontal_Random.setTarget(cUtil.randomFloat(0f, 1f));
             }
         }
-        else if (f.mMinigame_Catching_FishState == 1)
+        else if (f.mMinigame_Catching_FishState == FISHSTATE_RESTING)
         {
             f.mMinigame_Catching_PercChanger_FishDirectionScaleX.setTarget(1f);
             f.mMinigame_Catching_PercChanger_FishVelocityRandom.setTarget(0f);
@@ -934,7 +933,7 @@ public class cFishingGameManager
                 f.mMinigame_Catching_PercChanger_FishHorizontal_Random.setTarget(0f);
             }
         }
-        else if (f.mMinigame_Catching_FishState == 2)
+        else if (f.mMinigame_Catching_FishState == FISHSTATE_BEING_REELED_IN)
         {
             // -1 flips the fish to face the player while it is being reeled in.
             f.mMinigame_Catching_PercChanger_FishDirectionScaleX.setTarget(-1f);
@@ -948,7 +947,7 @@ public class cFishingGameManager
 
             sfx_Reeling(1);
         }
-        else if (f.mMinigame_Catching_FishState == 3)
+        else if (f.mMinigame_Catching_FishState == FISHSTATE_DEADLOCK)
         {
             // A deadlock starts a hard twist of 0.7 to 1 in a random direction.
             f.mMinigame_Catching_PercChanger_FishRotation_Random.setTarget(cUtil.randomFloat(0.7f, 1f) * cUtil.randomFloat1orMinus1());
