@@ -527,7 +527,7 @@ public partial class cGameChanger
         {
             if (e.mCreaturePartyData != null)
             {
-                e.mCreaturePartyData.mEntityState_Current = 3;
+                e.mCreaturePartyData.mEntityState_Current = cEntityPlaceholder.STATE_DEAD_BUTCANBEREVIVED;
                 // Its death message is turned off since it was already dead, not killed now.
                 e.mCreaturePartyData.mTemporariliyDisableDeathMessage = true;
             }
@@ -545,7 +545,7 @@ public partial class cGameChanger
             }
             if (e.mCreaturePartyData != null)
             {
-                e.mCreaturePartyData.mEntityState_Current = 1;
+                e.mCreaturePartyData.mEntityState_Current = cEntityPlaceholder.STATE_ALIVE;
             }
         }
         cMapPresenter.sync_Request();
@@ -634,7 +634,7 @@ public partial class cGameChanger
             {
                 c = e.mCreaturePartyData;
                 c.mTemporariliyNotInGame = false;
-                c.mEntityState_Current = 1;
+                c.mEntityState_Current = cEntityPlaceholder.STATE_ALIVE;
                 cEntity leader = c.mCreatureParty_BelongToPartyLeader;
                 // A creature with no leader stops the whole loop, leaving later party members
                 // hidden.
@@ -669,7 +669,7 @@ public partial class cGameChanger
                 e.mIsDead = true;
                 e.entityName_Remove();
                 e.mapHPBar_Remove();
-                c.mEntityState_Current = 3;
+                c.mEntityState_Current = cEntityPlaceholder.STATE_DEAD_BUTCANBEREVIVED;
                 c.mTemporariliyNotInGame = true;
                 // Hidden by zero scale rather than switched off, so the entity stays in the party
                 // list for when player two returns.
