@@ -1497,25 +1497,25 @@ public class cGameChangerTQ : cGameChanger
         cIn.mLevel++;
         int vAmountForOneStat = cFormulaManagerTQ.creature_CalcAttributePointsPerLevel(cIn);
 
-        if (cIn.mNature == 0)
+        if (cIn.mNature == cCreatureParty.NATURE_ALLROUNDER)
         {
             cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat*0.33f);
             cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.33f);
             cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.33f);
         }
-        else if (cIn.mNature == 1)
+        else if (cIn.mNature == cCreatureParty.NATURE_STRBASED)
         {
             cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.6f);
             cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.25f);
             cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.15f);
         }
-        else if (cIn.mNature == 2)
+        else if (cIn.mNature == cCreatureParty.NATURE_ENDBASED)
         {
             cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.25f);
             cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.6f);
             cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.15f);
         }
-        else if (cIn.mNature == 3)
+        else if (cIn.mNature == cCreatureParty.NATURE_ITLBASED)
         {
             cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.25f);
             cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.25f);
