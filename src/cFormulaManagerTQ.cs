@@ -29,10 +29,10 @@ public class cFormulaManagerTQ : cFormulaManager
 		{
 			// c.mLevel/100 is integer division, so this term adds 10 only per full 100 levels. At
 			// level 99 it adds 0.
-			h.mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += ((float)c.mAttribute_Total[0] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
+			h.mElementStats_Attack.mStat_MULT[DBElementTQ.rPhysical.mIndexInDatabase] += ((float)c.mAttribute_Total[cGameSettings.ATTRIBUTE_STR] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
 			return;
 		}
-		float magicalMult = ((float)c.mAttribute_Total[3] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
+		float magicalMult = ((float)c.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL] / 500f * 30f + (float)(c.mLevel / 100) * 10f + (float)c.mEntityData.mLevel / 250f * 5f + c.mCombatPower_CalculatedTotal / 500f * 20f + c.mLoyalty * 0.2f) * 1f;
 		// Every element from the magical index up to 7 gets the same bonus, based on attribute 3
 		// rather than attribute 0.
 		for (int i = DBElementTQ.rMagical.mIndexInDatabase; i < 7; i++)
@@ -149,7 +149,7 @@ public class cFormulaManagerTQ : cFormulaManager
 		// total, about 0.71, is clamped to 0–1.
 		chance -= r.mDifficulty * 0.4f;
 		chance += Mathf.Max(0f, ((float)pIn.mSkill[r.mRelatedSkill.mIndexInDatabase].mLevel - (float)r.mRelatedSkillLevel * 0.7f) / 47f);
-		chance += 0.3f * (((float)Mathf.Clamp(pIn.mAttribute_Total[3], 10, 180) - 10f) / 180f);
+		chance += 0.3f * (((float)Mathf.Clamp(pIn.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL], 10, 180) - 10f) / 180f);
 		return Mathf.Clamp(chance * pIn.mBuff_Ability_CraftmanshipMult * extraMultIn * 1f, 0f, 1f);
 	}
 
@@ -169,7 +169,7 @@ public class cFormulaManagerTQ : cFormulaManager
 
 	public static float calcTHP_CreatureParty(cCreatureParty c)
 	{
-		return 150f + (float)c.mLevel * 14f + (float)c.mEntityData.mLevel * 10f + c.mCombatPower_CalculatedTotal * 1.4f + (float)c.mAttribute_Total[0] * 3f + (float)c.mAttribute_Total[2] * 9f;
+		return 150f + (float)c.mLevel * 14f + (float)c.mEntityData.mLevel * 10f + c.mCombatPower_CalculatedTotal * 1.4f + (float)c.mAttribute_Total[cGameSettings.ATTRIBUTE_STR] * 3f + (float)c.mAttribute_Total[cGameSettings.ATTRIBUTE_END] * 9f;
 	}
 
 	public static float calcEXPTNL_CreatureParty(cCreatureParty c)
@@ -254,7 +254,7 @@ public class cFormulaManagerTQ : cFormulaManager
 		if (entity_StealthTest_SourceVsTarget(enemyEntity, playerEntity, isForBackstab: true))
 		{
 			float backstabMult = (float)playerEntity.mPlayerData.mSkill[DBSkillTQ.rStealth.mIndexInDatabase].mLevel / 100f * 8f;
-			float attributeBonus = (float)playerEntity.mPlayerData.mAttribute_Total[1] / 200f;
+			float attributeBonus = (float)playerEntity.mPlayerData.mAttribute_Total[cGameSettings.ATTRIBUTE_DEX] / 200f;
 			float heavyArmour = playerEntity.mPlayerData.mEquipment_PercentageOfArmour_Heavy;
 			if (isRangedAttack)
 			{
@@ -296,7 +296,7 @@ public class cFormulaManagerTQ : cFormulaManager
 		int enemyLevel = entity_LevelTest_SourceVsTarget_CalcLevel(enemyEntity);
 		int playerLevel = entity_LevelTest_SourceVsTarget_CalcLevel(playerEntity);
 		float stealthSkill = (float)playerEntity.mPlayerData.mSkill[DBSkillTQ.rStealth.mIndexInDatabase].mLevel / 100f;
-		float attributeBonus = (float)playerEntity.mPlayerData.mAttribute_Total[1] / 200f;
+		float attributeBonus = (float)playerEntity.mPlayerData.mAttribute_Total[cGameSettings.ATTRIBUTE_DEX] / 200f;
 		float expMult = ((!isForBackstab) ? 1f : 12f);
 		float proximityMult = 1f;
 		float heavyArmour = playerEntity.mPlayerData.mEquipment_PercentageOfArmour_Heavy;
@@ -365,7 +365,7 @@ public class cFormulaManagerTQ : cFormulaManager
 
 	public static void calcTSP_Player(cMoreIndepthData p)
 	{
-		p.mStatTSP = 100f + (float)p.mLevel * (float)p.mLevel * 0.5f + p.mAttribute_Total[2] * 6f;
+		p.mStatTSP = 100f + (float)p.mLevel * (float)p.mLevel * 0.5f + p.mAttribute_Total[cGameSettings.ATTRIBUTE_END] * 6f;
 		if (p.mStatSP > p.mStatTSP)
 		{
 			p.mStatSP = p.mStatTSP;
@@ -390,9 +390,9 @@ public class cFormulaManagerTQ : cFormulaManager
 	public static void calc_SpellMults(cPlayerData p)
 	{
 		// Uses += so the caller must reset the build multipliers first, or repeated calls stack.
-		p.mBuff_Spell_AttackMult_FromBuild += 1f + p.mAttribute_Total[3] * 0.045f + p.mSkill[DBSkillTQ.rMagicDestruction.mIndexInDatabase].mLevel * 0.01f;
+		p.mBuff_Spell_AttackMult_FromBuild += 1f + p.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL] * 0.045f + p.mSkill[DBSkillTQ.rMagicDestruction.mIndexInDatabase].mLevel * 0.01f;
 		p.mBuff_Spell_AttackMult_FromBuild *= 4.2f;
-		p.mBuff_Spell_RestorativeMult_FromBuild += 1f + p.mAttribute_Total[3] * 0.035f + p.mSkill[DBSkillTQ.rMagicRestoration.mIndexInDatabase].mLevel * 0.01f;
+		p.mBuff_Spell_RestorativeMult_FromBuild += 1f + p.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL] * 0.035f + p.mSkill[DBSkillTQ.rMagicRestoration.mIndexInDatabase].mLevel * 0.01f;
 	}
 
 	public static int calcTHP_Enemy_InitialStoredIntoEntityData(cEntityData entityData)
@@ -540,7 +540,7 @@ public class cFormulaManagerTQ : cFormulaManager
 
 	public static float soulBind_CalcIntBonus(cPlayerData p)
 	{
-		return Mathf.Clamp(1f + p.mAttribute_Total[3] / 100f, 1f, 5f) * ((!cGameSettings.CHEAT_IMMORTAL) ? 1 : 50);
+		return Mathf.Clamp(1f + p.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL] / 100f, 1f, 5f) * ((!cGameSettings.CHEAT_IMMORTAL) ? 1 : 50);
 	}
 
 	public override int calcItemPrice_Weapon(int attackIn_BeforeSpeedModCalc, int rankIn)

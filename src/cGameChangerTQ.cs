@@ -1172,9 +1172,9 @@ public class cGameChangerTQ : cGameChanger
         // Example: level 10 gives 10 to 20.
         e.mCreaturePartyData.mCombatPower_FromGenetics = 5 + (int)(e.mEntityData.mLevel * cUtil.randomFloat(0.5f, 1.5f));
         
-        e.mCreaturePartyData.mAttribute_ManuallyAdded[0] = 5; //Strength
-        e.mCreaturePartyData.mAttribute_ManuallyAdded[2] = 5; //Stamina
-        e.mCreaturePartyData.mAttribute_ManuallyAdded[3] = 5; //Intelligence
+        e.mCreaturePartyData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] = 5; //Strength
+        e.mCreaturePartyData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] = 5; //Stamina
+        e.mCreaturePartyData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] = 5; //Intelligence
         
         e.mCreaturePartyData.mMorphGeneration = 1;
         // Nature picks the stat split used in level_HandleLevelUp. Only 0 to 3 have a split there.
@@ -1499,27 +1499,27 @@ public class cGameChangerTQ : cGameChanger
 
         if (cIn.mNature == cCreatureParty.NATURE_ALLROUNDER)
         {
-            cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat*0.33f);
-            cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.33f);
-            cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.33f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += (int)(vAmountForOneStat*0.33f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += (int)(vAmountForOneStat * 0.33f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += (int)(vAmountForOneStat * 0.33f);
         }
         else if (cIn.mNature == cCreatureParty.NATURE_STRBASED)
         {
-            cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.6f);
-            cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.25f);
-            cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.15f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += (int)(vAmountForOneStat * 0.6f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += (int)(vAmountForOneStat * 0.25f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += (int)(vAmountForOneStat * 0.15f);
         }
         else if (cIn.mNature == cCreatureParty.NATURE_ENDBASED)
         {
-            cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.25f);
-            cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.6f);
-            cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.15f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += (int)(vAmountForOneStat * 0.25f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += (int)(vAmountForOneStat * 0.6f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += (int)(vAmountForOneStat * 0.15f);
         }
         else if (cIn.mNature == cCreatureParty.NATURE_ITLBASED)
         {
-            cIn.mAttribute_ManuallyAdded[0] += (int)(vAmountForOneStat * 0.25f);
-            cIn.mAttribute_ManuallyAdded[2] += (int)(vAmountForOneStat * 0.25f);
-            cIn.mAttribute_ManuallyAdded[3] += (int)(vAmountForOneStat * 0.5f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += (int)(vAmountForOneStat * 0.25f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += (int)(vAmountForOneStat * 0.25f);
+            cIn.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += (int)(vAmountForOneStat * 0.5f);
         }
     }
 
