@@ -14,10 +14,10 @@ public partial class cGameChanger
 		}
 
 		//window
-		cWindow_Respawn_CrystalBean i_cWindow_Respawn_CrystalBean = cWindow_Respawn_CrystalBean.mSpecificClassInstance;
-		if(i_cWindow_Respawn_CrystalBean != null)
+		cWindow_Respawn_CrystalBean respawnWindow = cWindow_Respawn_CrystalBean.mSpecificClassInstance;
+		if(respawnWindow != null)
 		{
-			i_cWindow_Respawn_CrystalBean.setActive(false, true);
+			respawnWindow.setActive(false, true);
 		}
 
 		//delete crystal bean
@@ -65,21 +65,21 @@ public partial class cGameChanger
 		//request fulfil previous
 		cutscene_LoadFulfil();
 
-		cCutsceneData i_cCutsceneData = DBCutscene.getFromName(cutsceneNameIn);
-		DBCutscene.mCutsceneData_QueuedLoadRequest = i_cCutsceneData;
-		if(i_cCutsceneData == null)
+		cCutsceneData cutsceneData = DBCutscene.getFromName(cutsceneNameIn);
+		DBCutscene.mCutsceneData_QueuedLoadRequest = cutsceneData;
+		if(cutsceneData == null)
 		{
 			cUtil.log("Could not load cutscene! Name="+cutsceneNameIn);
 			return;
 		}
 
 
-		if(i_cCutsceneData.mOnLoad_Dialogue_CloseDialogue && cWindow_Dialogue.mSpecificClassInstance != null)
+		if(cutsceneData.mOnLoad_Dialogue_CloseDialogue && cWindow_Dialogue.mSpecificClassInstance != null)
 		{
 			cWindow_Dialogue.mSpecificClassInstance.request_Hide();
 		}
 
-		if(i_cCutsceneData.mOnLoad_DoScreenFade)
+		if(cutsceneData.mOnLoad_DoScreenFade)
 		{
 			cFadeManager.request_FadeToBlack(1f, cAction.crCutsceneLoadFulfil());
 		}
@@ -212,14 +212,14 @@ public partial class cGameChanger
 
 
 			float timerDuration = 1f;
-			cEntityType_Battle i_cEntityType_Battle = deadEntityIn.GetComponent<cEntityType_Battle>();
+			cEntityType_Battle battleEntityType = deadEntityIn.GetComponent<cEntityType_Battle>();
 
 			
-			if(i_cEntityType_Battle != null && i_cEntityType_Battle.mDialogue_AfterDeathBeforeFormChange != null && i_cEntityType_Battle.mBattleData.mEnemy_NextForm != null)
+			if(battleEntityType != null && battleEntityType.mDialogue_AfterDeathBeforeFormChange != null && battleEntityType.mBattleData.mEnemy_NextForm != null)
 			{
 				timerDuration = deadEntityIn.animation_SetPreDeathForDialogue();
 				deadEntityIn.m_PlayDieAfterDialogue = true;
-				cDialogueManager.dia_Request(i_cEntityType_Battle.mDialogue_AfterDeathBeforeFormChange, cPlayer.getMainPlayer(), null, deadEntityIn);
+				cDialogueManager.dia_Request(battleEntityType.mDialogue_AfterDeathBeforeFormChange, cPlayer.getMainPlayer(), null, deadEntityIn);
 			}
 			else
 			{
@@ -247,9 +247,9 @@ public partial class cGameChanger
 			deadEntityIn.m_Death_AutofadeTimeLeft = timerDuration;
 
 			//player but form changes will be done later
-			if(cBattleManager.mIsActive && i_cEntityType_Battle != null && i_cEntityType_Battle.mBattleData.mEnemy_NextForm != null)
+			if(cBattleManager.mIsActive && battleEntityType != null && battleEntityType.mBattleData.mEnemy_NextForm != null)
 			{
-				cBattleManager.formChange_NotifyNeedToWaitOn(i_cEntityType_Battle.mBattleData.mEnemy_NextForm);
+				cBattleManager.formChange_NotifyNeedToWaitOn(battleEntityType.mBattleData.mEnemy_NextForm);
 				deadEntityIn.mDeathBackupCounter = timerDuration * 1.1f;
 			}
 
