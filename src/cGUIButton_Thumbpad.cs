@@ -30,8 +30,7 @@ public class cGUIButton_Thumbpad : cGUIButton
         //find images
         mImage_OuterRing = mGameObject.GetComponent<Image>();
 
-        Transform tempT = mGameObject.transform.GetChild(0);
-        mImage_InnerRing = tempT.GetComponent<Image>();
+        mImage_InnerRing = mGameObject.transform.GetChild(0).GetComponent<Image>();
         // The inner ring's x position in the prefab sets the radius, so it has to be placed
         // off-centre at design time; a 0 there would divide by zero below.
         mRadius = mImage_InnerRing.transform.localPosition.x;
