@@ -110,66 +110,66 @@ public class cEntityExtension_Status
         if (statusDataIn.mStrengthMult_Max > 0)
             timeAndStrengthMultIn = Mathf.Min(timeAndStrengthMultIn, statusDataIn.mStrengthMult_Max);
 
-        cStatus temp = getStatus(statusDataIn);
+        cStatus status = getStatus(statusDataIn);
 
-        if (temp != null)
+        if (status != null)
         {
             // Reapplying an equal or stronger effect refreshes it. A weaker one leaves the
             // existing effect untouched and returns false.
-            if (temp.mStrengthMult <= timeAndStrengthMultIn)
+            if (status.mStrengthMult <= timeAndStrengthMultIn)
             {
-                temp.mStrengthMult = timeAndStrengthMultIn;
+                status.mStrengthMult = timeAndStrengthMultIn;
                 // The tick count is 40% fixed plus 60% scaled by strength. With base 10 ticks and
                 // strength 2: (int)(12 + 4) = 16.
-                temp.mNumberOfTicksLeft = (int)(statusDataIn.mTick_Total_Base * timeAndStrengthMultIn*0.6f + statusDataIn.mTick_Total_Base*0.4f);
-                temp.mTickDurationLeft = statusDataIn.mTick_Duration_Base;
+                status.mNumberOfTicksLeft = (int)(statusDataIn.mTick_Total_Base * timeAndStrengthMultIn*0.6f + statusDataIn.mTick_Total_Base*0.4f);
+                status.mTickDurationLeft = statusDataIn.mTick_Duration_Base;
 
                 // Only base type 0 runs its first tick right away on a refresh. A new status
                 // defers it through mJustBeenInit_PlayFirstTickNow.
-                if (processFirstTickNow && temp.mStatusData.mBaseType == DBStatus.TYPE_TICKBASEDACTION)
+                if (processFirstTickNow && status.mStatusData.mBaseType == DBStatus.TYPE_TICKBASEDACTION)
                 {
-					cActionManager.processAction(temp.mStatusData.mActionPerTick, mLinkedEntity, mLinkedEntity.mControlledByPlayer, mLinkedEntity.getCharacter(), temp.mStrengthMult);
+					cActionManager.processAction(status.mStatusData.mActionPerTick, mLinkedEntity, mLinkedEntity.mControlledByPlayer, mLinkedEntity.getCharacter(), status.mStrengthMult);
 				}
 
-                statusRef = temp;
+                statusRef = status;
                 return true;
             }
-            statusRef = temp;
+            statusRef = status;
             return false;
         }
 
-        temp = findFree();
-        temp.mExtraValue_ForMiscPurposes = 0;
-        temp.mBuff_Copy = null;
-        temp.mStatusData = statusDataIn;
-        temp.mStrengthMult = timeAndStrengthMultIn;
+        status = findFree();
+        status.mExtraValue_ForMiscPurposes = 0;
+        status.mBuff_Copy = null;
+        status.mStatusData = statusDataIn;
+        status.mStrengthMult = timeAndStrengthMultIn;
 
-        temp.mNumberOfTicksLeft = (int)(statusDataIn.mTick_Total_Base * timeAndStrengthMultIn*0.6f + statusDataIn.mTick_Total_Base*0.4f);
-        temp.mTickDurationLeft = statusDataIn.mTick_Duration_Base;
+        status.mNumberOfTicksLeft = (int)(statusDataIn.mTick_Total_Base * timeAndStrengthMultIn*0.6f + statusDataIn.mTick_Total_Base*0.4f);
+        status.mTickDurationLeft = statusDataIn.mTick_Duration_Base;
 
         // The flag is set before setActive, so code reacting to activation already sees the status
         // as present.
         mHasStatus[statusDataIn.mIndexInDatabase] = true;
-        temp.setActive(true, true);
+        status.setActive(true, true);
 
 		//Spawn GameObjects
-		temp.respawnGameObjectOnly_FromEntityInScope();
+		status.respawnGameObjectOnly_FromEntityInScope();
 
-		temp.mJustBeenInit_PlayFirstTickNow = processFirstTickNow;
+		status.mJustBeenInit_PlayFirstTickNow = processFirstTickNow;
 
         if (statusDataIn.mBuffs != null)
         {
 			// Buffs are copied per status so changes to them never touch the shared cStatusData.
-			temp.mBuff_Copy = new cBuff[statusDataIn.mBuffs.Length];
+			status.mBuff_Copy = new cBuff[statusDataIn.mBuffs.Length];
 
 			for (int i = 0; i < statusDataIn.mBuffs.Length; i++)
-                temp.mBuff_Copy[i] = new cBuff(statusDataIn.mBuffs[i]);
+                status.mBuff_Copy[i] = new cBuff(statusDataIn.mBuffs[i]);
         }
 
         if (syncGUINow)
             syncGUI();
 
-        statusRef = temp;
+        statusRef = status;
         return true;
     }
     #endregion
@@ -177,11 +177,11 @@ public class cEntityExtension_Status
     #region "Removers"
 	public bool removeStatus(cStatusData statusDataIn, bool syncGUINow)
 	{
-		cStatus temp = getStatus(statusDataIn);
-		if (temp != null)
+		cStatus status = getStatus(statusDataIn);
+		if (status != null)
 		{
 			mHasStatus[statusDataIn.mIndexInDatabase] = false;
-			temp.setActive(false, false);
+			status.setActive(false, false);
 
 			if (syncGUINow)
 				syncGUI();
