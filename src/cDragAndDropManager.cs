@@ -701,10 +701,10 @@ public class cDragAndDropManager
             }
             else if (windowHovering is cWindow_Equipment)
             {
-                cWindow_Equipment windowHover_AsInvSlot = (cWindow_Equipment)windowHovering;
+                cWindow_Equipment windowHover_AsEquipment = (cWindow_Equipment)windowHovering;
 
                 if (buttonHovering is cGUIButton_InvSlot &&
-                    mLinkedPlayer == windowHover_AsInvSlot.mLinkedPlayer)
+                    mLinkedPlayer == windowHover_AsEquipment.mLinkedPlayer)
                 {
                     cGUIButton_InvSlot buttonHover_AsEquipSlot = (cGUIButton_InvSlot)buttonHovering;
 
@@ -772,10 +772,10 @@ public class cDragAndDropManager
         {
             if (windowHovering is cWindow_Hotbar)
             {
-                cWindow_Hotbar windowHover_AsInvSlot = (cWindow_Hotbar)windowHovering;
+                cWindow_Hotbar windowHover_AsHotbar = (cWindow_Hotbar)windowHovering;
 
-                if (buttonHovering is cGUIButton_InvSlot && mLinkedPlayer == windowHover_AsInvSlot.mLinkedPlayer &&
-                    windowHover_AsInvSlot == mSource_HotbarWindow)
+                if (buttonHovering is cGUIButton_InvSlot && mLinkedPlayer == windowHover_AsHotbar.mLinkedPlayer &&
+                    windowHover_AsHotbar == mSource_HotbarWindow)
                 {
                     // A touch released on its own hotbar within 0.4 seconds of starting is treated
                     // as a tap. The slot is used instead of swapped, so a short touch can never be
@@ -787,7 +787,7 @@ public class cDragAndDropManager
                     }
                     else if (mSource_HotbarButton != buttonHovering)
                     {
-                        cGameChanger.hotbar_SwapSlots(mSource_HotbarWindow, mSource_HotbarButton, windowHover_AsInvSlot, (cGUIButton_InvSlot)buttonHovering, true);
+                        cGameChanger.hotbar_SwapSlots(mSource_HotbarWindow, mSource_HotbarButton, windowHover_AsHotbar, (cGUIButton_InvSlot)buttonHovering, true);
                     }
                 }
             }
