@@ -40,15 +40,15 @@ public partial class cGameChanger
         eIn.recalc_Entity(true);
         if (showMessage)
         {
-            string tIn = cLanguage.attribute_GetTextFromGain(attributeType, amount);
+            string gainText = cLanguage.attribute_GetTextFromGain(attributeType, amount);
             // An empty text from the language lookup means nothing is worth telling, so both the
             // log entry and the popup are skipped.
-            if (tIn != "")
+            if (gainText != "")
             {
-                cVisualLogManager.addGeneric(tIn);
+                cVisualLogManager.addGeneric(gainText);
                 // An entity with no controlling player still gets its message, shown to the main
                 // player instead.
-                cWindow_Message.mSpecificClassInstance.reqNew_OK(eIn.mControlledByPlayer != null ? eIn.mControlledByPlayer : cPlayer.getMainPlayer(), tIn, null, cLanguage.ATTRIBUTE_GAINED);
+                cWindow_Message.mSpecificClassInstance.reqNew_OK(eIn.mControlledByPlayer != null ? eIn.mControlledByPlayer : cPlayer.getMainPlayer(), gainText, null, cLanguage.ATTRIBUTE_GAINED);
             }
         }
         if (syncGUI && eIn.mControlledByPlayer != null)

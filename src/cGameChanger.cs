@@ -282,12 +282,12 @@ public partial class cGameChanger //modify game data while providing cool effect
                     // The caption is built from amountIn after the reductions, not from
                     // amountModifiedRef. That means overkill damage and overheal still show their
                     // full size, while the green/red choice comes from amountModifiedRef's sign.
-                    float inWorkingWithIn = amountIn; //the caption itself needs to be the exact value that was added
+                    float captionAmount = amountIn; //the caption itself needs to be the exact value that was added
                     if (is_PlayerMode_2P_POSSTATUS_With_pvpEdit)
                     {
                         // This divides out the earlier 0.6 scale, so the caption shows the damage
                         // before scaling. Example: -10 became -6, and the text shows 10.
-                        inWorkingWithIn = inWorkingWithIn / 0.6f;
+                        captionAmount = captionAmount / 0.6f;
                     }
                     if (t != null)
                     {
@@ -295,13 +295,13 @@ public partial class cGameChanger //modify game data while providing cool effect
                         // cEntityType.
                         if ((e as cEntityType).isEnemy() == false)
                         {
-                            t.initFromNewData(((int)Mathf.Abs(inWorkingWithIn)).ToString(), amountModifiedRef < 0 ? cColor.mColor_Text_Red : cColor.mColor_Text_Green, e.mHPBarLocation != null ? e.mHPBarLocation.position : e.gameObject.transform.position, 0f);
+                            t.initFromNewData(((int)Mathf.Abs(captionAmount)).ToString(), amountModifiedRef < 0 ? cColor.mColor_Text_Red : cColor.mColor_Text_Green, e.mHPBarLocation != null ? e.mHPBarLocation.position : e.gameObject.transform.position, 0f);
                         }
                         else
                         {
                             // Enemy damage text gets a random horizontal offset between -1 and 1,
                             // so repeated hits do not stack on one spot.
-                            t.initFromNewData(((int)Mathf.Abs(inWorkingWithIn)).ToString(), amountModifiedRef < 0 ? cColor.mColor_Text_EnemyTakingDamage : cColor.mColor_Text_Green, e.mHPBarLocation != null ? e.mHPBarLocation.position : e.gameObject.transform.position, cUtil.randomFloat(0, 2) - 1);
+                            t.initFromNewData(((int)Mathf.Abs(captionAmount)).ToString(), amountModifiedRef < 0 ? cColor.mColor_Text_EnemyTakingDamage : cColor.mColor_Text_Green, e.mHPBarLocation != null ? e.mHPBarLocation.position : e.gameObject.transform.position, cUtil.randomFloat(0, 2) - 1);
                         }
                     }
                 }

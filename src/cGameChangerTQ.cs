@@ -1647,10 +1647,10 @@ public class cGameChangerTQ : cGameChanger
             // needs them afterwards.
             int vPower = item.mLinkedItem.mItemData.mScriptedAttackForTrap;
             cItemData vOriginalTerrainItem = item.mLinkedItem.mItemData;
-            cEntity vPlayerIn = item.mLinkedItem.mPlacedAsTrap_SourceEntity;
+            cEntity vSourceEntity = item.mLinkedItem.mPlacedAsTrap_SourceEntity;
             cMapPosition vMapPos = new cMapPosition(item.mLinkedItem.mMapPosition);
             cGameChanger.itemMap_RemoveItem(item.mLinkedItem);
-            DBProjectileTQ.scriptedAttack_Process_ItemAsTrap(vOriginalTerrainItem, vMapPos, vPower, e, vPlayerIn);
+            DBProjectileTQ.scriptedAttack_Process_ItemAsTrap(vOriginalTerrainItem, vMapPos, vPower, e, vSourceEntity);
         }
         else
         {
