@@ -34,7 +34,7 @@ public partial class cGameChanger {
         if (!cCore.mAppState_QuickBool_IsInGame || itemIn.mCurrentGame_HasFoundOne)
             return;
         itemIn.mCurrentGame_HasFoundOne = true;
-        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(4/*ItemCollected*/);
+        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(cWindow_Journal.CONTEXT_ITEMCOLLECTING);
     }
 
     /// <summary>
@@ -269,7 +269,7 @@ public partial class cGameChanger {
             cGameChangerTQ.reward_GenerateHuntingJournalRewardBasedOnEntityData(e.mEntityData);
         }
 
-        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(1/*Hunting*/);
+        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(cWindow_Journal.CONTEXT_ENTITY_HUNTING);
     }
     public static void journal_EntityHunting_NotifyCaptured(cEntity e) {
         if (!e.mEntityData.mHuntingJournal_IncludedInHuntingJournal)
@@ -277,7 +277,7 @@ public partial class cGameChanger {
         if (e.mEntityData.mHuntingJournal_HasBeenCaptured)
             return;
         e.mEntityData.mHuntingJournal_HasBeenCaptured = true;
-        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(1);
+        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(cWindow_Journal.CONTEXT_ENTITY_HUNTING);
     }
 
     public static void journal_Crafting_NotifyCreated(cEntity playerEntity, cRecipeData r, long quantityIn) {
@@ -295,7 +295,7 @@ public partial class cGameChanger {
         }
 
 
-        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(2/*Crafting*/);
+        cPlayerWindowCollection.staticContainer_SyncAllJournals_IfHasContext(cWindow_Journal.CONTEXT_CRAFT_CHOOSINGRECIPE);
 
     }
 
