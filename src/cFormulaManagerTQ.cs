@@ -484,7 +484,7 @@ public class cFormulaManagerTQ : cFormulaManager
 	{
 		// Kills count toward completion up to 100. Drops found and capture each take 10%, scaling
 		// the earlier progress by 0.9.
-		float completion = ((e.mHuntingJournal_NumberKilled < 100) ? ((float)e.mHuntingJournal_NumberKilled / 100f) : 1f);
+		float completion = ((e.mHuntingJournal_NumberKilled < cGameSettings.JOURNAL_ENTITY_HUNTING_KILLSNEEDEDFORJOURNAL) ? ((float)e.mHuntingJournal_NumberKilled / cGameSettings.JOURNAL_ENTITY_HUNTING_KILLSNEEDEDFORJOURNAL) : 1f);
 		if (e.mDropData != null)
 		{
 			int dropsFound = 0;

@@ -262,10 +262,10 @@ public partial class cGameChanger {
             return;
         // The kill count is capped at 10000. The reward fires once, on the kill that reaches the
         // cap, and later kills change nothing.
-        if (e.mEntityData.mHuntingJournal_NumberKilled >= 10000)
+        if (e.mEntityData.mHuntingJournal_NumberKilled >= cGameSettings.JOURNAL_ENTITY_HUNTING_ABSOLUTELYNOMORE_MAXKILLS)
             return;
         e.mEntityData.mHuntingJournal_NumberKilled++;
-        if (e.mEntityData.mHuntingJournal_NumberKilled >= 10000) {
+        if (e.mEntityData.mHuntingJournal_NumberKilled >= cGameSettings.JOURNAL_ENTITY_HUNTING_ABSOLUTELYNOMORE_MAXKILLS) {
             cGameChangerTQ.reward_GenerateHuntingJournalRewardBasedOnEntityData(e.mEntityData);
         }
 
