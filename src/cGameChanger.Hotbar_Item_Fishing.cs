@@ -466,7 +466,7 @@ public partial class cGameChanger {
 			leveledUp = true;
 	    // At level 100 and above, experience is zeroed and the threshold pinned at 100, and the
 	    // loop ends. Any surplus from the award is discarded rather than carried over.
-	    if (cIn.mLevel >= 100) {
+	    if (cIn.mLevel >= cGameSettings.CREATURE_MAXLEVEL) {
         cIn.mEXP = 0f;
         cIn.mEXPTNL = 100f;
         break;

@@ -239,7 +239,7 @@ public partial class cGameChanger {
             return 0f;
         }
         // A skill at level 100 or above gains nothing, which caps the level at 100.
-        if (skillIn.mLevel >= 100) {
+        if (skillIn.mLevel >= cGameSettings.SKILL_MAXLEVEL) {
             return 0f;
         }
         // A negative buff multiplier makes the result non-positive, and the check below then
@@ -266,7 +266,7 @@ public partial class cGameChanger {
 
             // On reaching 100, leftover experience is discarded and mEXPTNL is pinned to 100, so
             // the bar stays at 0 of 100.
-            if (skillIn.mLevel >= 100) {
+            if (skillIn.mLevel >= cGameSettings.SKILL_MAXLEVEL) {
                 skillIn.mEXP = 0f;
                 skillIn.mEXPTNL = 100f;
                 break;
