@@ -194,7 +194,7 @@ public class cGameSaveDataTQ : cGameSaveData {
     public void load_PostLoad_EnsurePlayerEntityIntegrity(cEntity e) {
 
         // Skips a null entity, missing player data or a default player state.
-        if (e == null || e.mPlayerData == null || e.mPlayerData.mPlayerState == default(int))
+        if (e == null || e.mPlayerData == null || e.mPlayerData.mPlayerState == cPlayerData.STATE_INACTIVE_NOTPARTOFGAME)
             return;
 
         //New: If we load a save while being at a health pickup (this shouldnt be possible anymore) we want to ensure we aren't overtly stuck on a broken map
