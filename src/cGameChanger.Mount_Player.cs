@@ -415,18 +415,18 @@ public partial class cGameChanger
 		cSwitchData tSwitch = DBSwitch.getSafeIndex(moIn.getFlag_Int1()); if (tSwitch == null) { return; }
 		cFlag tFlag = tSwitch.mFlagData;
         cPlayer tPlayer = eIn.mControlledByPlayer;
-        if (tFlag.mInt1 == 0)
+        if (tFlag.mInt1 == DBMapObject.FLAGTYPE_ORB_ATTRIBUTE)
         {
             attributes_GiveAllPlayerEntities(tFlag.mInt2, tFlag.mInt3);
         }
-        else if (tFlag.mInt1 == 1)
+        else if (tFlag.mInt1 == DBMapObject.FLAGTYPE_ORB_EXPERIENCE)
         {
             float tGained = exp_Give(eIn, tFlag.mFloat1);
             string tString = cLanguage.experience_GetTextFromOrb(tGained);
             // A message is shown only when the text is not empty and a player controls the entity.
             if (tString != "" && tPlayer != null) { cVisualLogManager.addGeneric(tString); cWindow_Message.mSpecificClassInstance.reqNew_OK(tPlayer, tString, null, cLanguage.EXPERIENCE_GAINED); }
         }
-        else if (tFlag.mInt1 == 2)
+        else if (tFlag.mInt1 == DBMapObject.FLAGTYPE_ORB_SKILLEXPERIENCE)
         {
             cSkillData tData = DBSkill.getSafe(tFlag.mInt2);
             if (tData != null)
