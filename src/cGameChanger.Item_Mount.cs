@@ -362,7 +362,7 @@ public partial class cGameChanger {
         pe.create(e.mMapPosition, e.mPlayerData.mSpawnPosition, 0, -0.01f, 0, -2.0f, true);
 
         var r = e.automove_Get();
-        r.set(0, e.mMapPosition.getUnityPosition(0, 0.7f), 1.0f, 0.3f, cAction.crInteractionLookForNew(), true, null);
+        r.set(cEntityExtension_Automove.TYPE_WALKTO, e.mMapPosition.getUnityPosition(0, 0.7f), 1.0f, 0.3f, cAction.crInteractionLookForNew(), true, null);
         e.mPlayerData.mInteractionManager.resetAndLookForNew();
     }
 
@@ -622,7 +622,7 @@ public partial class cGameChanger {
             m.transform.position = cMount.m_Instance_Player1.transform.position;
         }
 
-        e.automove_Get().set(0, m.transform.position, 1.6f, 4, null, true, null);
+        e.automove_Get().set(cEntityExtension_Automove.TYPE_WALKTO, m.transform.position, 1.6f, 4, null, true, null);
 
 
         e.mountExtension_Get().setMount(m, true);

@@ -24,7 +24,7 @@ public partial class cGameChanger
         }
         //---
         //---
-        otherPlayer.mCurrentlyControllingEntity.automove_Get(true).set(0, tMount.transform.position, 1.6f, 4f, null, true);
+        otherPlayer.mCurrentlyControllingEntity.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, tMount.transform.position, 1.6f, 4f, null, true);
         otherPlayer.mCurrentlyControllingEntity.mountExtension_Get().setMount(tMount);
         otherPlayer.mCurrentlyControllingEntity.mountExtension_Get().setState(cEntityExtension_Mount.MOUNTSTATE_ENTERING);
         otherPlayer.movement_ResetMovementPhysics();

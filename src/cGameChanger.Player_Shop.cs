@@ -454,7 +454,7 @@ public partial class cGameChanger
 		}
 		cLevelManager.levelChange_Request(p.mDestination, p.mEntryPositionIndex, 1f, true, false, null);
 		// The entity is walked toward the portal while the level change goes on.
-		eIn.automove_Get(true).set(0, p.transform.position, 0.2f, 5f, null, true, null, true);
+		eIn.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, p.transform.position, 0.2f, 5f, null, true, null, true);
 		cUtil.log("TODO: Play portal animation");
 	}
 
@@ -468,7 +468,7 @@ public partial class cGameChanger
 		// A same-map portal reloads the current scene and uses the target's sibling index as the
 		// entry position.
 		cLevelManager.levelChange_Request(cLevelManager.mCurrentLevelData.mSceneEnum, p.mTarget.transform.GetSiblingIndex(), 1f, true, false, null);
-		eIn.automove_Get(true).set(0, p.transform.position, 0.2f, 5f, null, true, null, true);
+		eIn.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, p.transform.position, 0.2f, 5f, null, true, null, true);
 		cUtil.log("TODO: Play portal animation");
 	}
 

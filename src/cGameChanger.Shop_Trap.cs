@@ -395,7 +395,7 @@ public partial class cGameChanger {
                 for (int i = 0; i < cMapManager.mCarryOverEntityList_Total; i++) {
 					if (autoMoveToThisPosition && sourcePositionIn != null) {
 						cMapManager.mCarryOverEntityList[i].automove_Get(true).set(
-							0, 
+							cEntityExtension_Automove.TYPE_WALKTO, 
 							(Vector3)sourcePositionIn.getUnityPosition(autoMoveTileOffsetXIn, autoMoveTileOffsetYIn),
 							autoMoveSpeedIn, 
 							5f,
@@ -426,7 +426,7 @@ public partial class cGameChanger {
 				if (autoMoveToThisPosition && sourcePositionIn != null) 
 				{
 					cMapManager.mCarryOverEntityList[i].automove_Get(true).set(
-						0, 
+						cEntityExtension_Automove.TYPE_WALKTO, 
 						(Vector3)sourcePositionIn.getUnityPosition(autoMoveTileOffsetXIn, autoMoveTileOffsetYIn),
 						autoMoveSpeedIn, 
 						5f,
@@ -470,7 +470,7 @@ public partial class cGameChanger {
             e.mPlayerData.mAutoMovePosition_StoredForBackup.set(e.mMapPosition);
         }
 
-        e.automove_Get(true).set(0, m.transform.position, 0.12f, 5f, null, true, null, true);
+        e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, m.transform.position, 0.12f, 5f, null, true, null, true);
         // Action 552 is passed to the fade as its completion action.
         cFadeManager.request_FadeToBlack(1f, new cAction(cActionManager.GAME_SLEEP_FULFIL, 0, 0f, null, 0, 1f, null), null, false);
     }
