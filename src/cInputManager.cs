@@ -1571,7 +1571,7 @@ public class cInputManager
 			// now test critical windows
 			for ( int i = 0; i < cGUIManager.mWindowContainer_Total; i++ )
 			{
-				if ( ( cGUIManager.mWindowContainer[i].mWindowType == 2 ) && ( cGUIManager.mWindowContainer[i].button_CheckClicks( clickInfoIn ) ) )
+				if ( ( cGUIManager.mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_CRITICAL ) && ( cGUIManager.mWindowContainer[i].button_CheckClicks( clickInfoIn ) ) )
 				{
 					mGUIClickedThisFrame = true;
 					return true;
@@ -1722,7 +1722,7 @@ public class cInputManager
 			mMovementVector_GUI.x = Mathf.Clamp( mMovementVector_GUI.x, -1.0f, 1.0f );
 			mMovementVector_GUI.y = Mathf.Clamp( mMovementVector_GUI.y, -1.0f, 1.0f );
 			
-			if ( ( cWindow_Fullmap.mSpecificClassInstance.mContext_Requested == 0 ) || ( cWindow_Fullmap.mSpecificClassInstance.mContext_Requested == 2 ) )
+			if ( ( cWindow_Fullmap.mSpecificClassInstance.mContext_Requested == cWindow_Fullmap.CONTEXT_NORMAL ) || ( cWindow_Fullmap.mSpecificClassInstance.mContext_Requested == cWindow_Fullmap.CONTEXT_FISHINGMAP ) )
 			{
 				if ( this.buttonWrapper_IsFreshPress_Map( true ) )
 				{
@@ -1753,7 +1753,7 @@ public class cInputManager
 						// try to trigger the 'main' of a critical window - like EXIT for the charselect
 						for ( int i = 0; i < cGUIManager.mWindowContainer_Total; i++ )
 						{
-							if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == 2 ) )
+							if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_CRITICAL ) )
 							{
 								if ( cGUIManager.mWindowContainer[i].button_HandleEnterPressedOn() )
 								{
@@ -1767,7 +1767,7 @@ public class cInputManager
 						// try to trigger the 'main' of a normal button - ope version as critical
 						for ( int i = 0; i < cGUIManager.mWindowContainer_Total; i++ )
 						{
-							if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == 1 ) )
+							if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_NONCRITICAL ) )
 							{
 								if ( cGUIManager.mWindowContainer[i].button_HandleEnterPressedOn() )
 								{
@@ -2089,7 +2089,7 @@ public class cInputManager
 			// stop 'background clicks' of critical windows dropping through and also activating sprite tables
 			for ( int i = 0; i < cGUIManager.mWindowContainer_Total; i++ )
 			{
-				if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == 2 ) && ( !cGUIManager.mWindowContainer[i].isInArray( exludeWindowsIn ) ) )
+				if ( ( cGUIManager.mWindowContainer[i].mLinkedPlayer == mLinkedPlayer ) && ( cGUIManager.mWindowContainer[i].mWindowType == cWindow.WINDOWTYPE_CRITICAL ) && ( !cGUIManager.mWindowContainer[i].isInArray( exludeWindowsIn ) ) )
 				{
 					if ( cGUIManager.mWindowContainer[i].button_GetIsOver( screenPositionIn, ref windowRef, ref buttonRef, surplusMult ) )
 					{
