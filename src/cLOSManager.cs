@@ -38,15 +38,15 @@ public class cLOSManager
     {
         cTile tile = cMapManager.getTileSafe((int)mo.mMapPosition.mX, (int)mo.mMapPosition.mY);
         if (tile == null) return;
-        if (mo.mMapObjectData.mVisibleBlockType == 1)
+        if (mo.mMapObjectData.mVisibleBlockType == DBMapObject.VISIBLEBLOCKTYPE_SWITCHBASED_BLOCKWHEN_STATE_0)
         {
             tile.mIsVisibilityBlock = mo.mLinkedPlaceholder.mCurrentState == cMapObjectPlaceholder.STATE_ALIVE;
         }
-        else if (mo.mMapObjectData.mVisibleBlockType == 2)
+        else if (mo.mMapObjectData.mVisibleBlockType == DBMapObject.VISIBLEBLOCKTYPE_SWITCHBASED_BLOCKWHEN_STATE_1)
         {
             tile.mIsVisibilityBlock = mo.mLinkedPlaceholder.mCurrentState != cMapObjectPlaceholder.STATE_ALIVE;
         }
-        else if (mo.mMapObjectData.mVisibleBlockType == 3)
+        else if (mo.mMapObjectData.mVisibleBlockType == DBMapObject.VISIBLEBLOCKTYPE_WINDOW)
         {
             tile.mIsVisibilityBlock = false;
         }

@@ -297,7 +297,7 @@ public class cMapObject : MonoBehaviour
         enabled = DBMapObject.mBaseTypesRequireUpdate[mMapObjectData.mBaseType] || mMapObjectData.mAudioAmbienceType >= 0;
 
         //Process FOV
-        if (mMapObjectData.mVisibleBlockType != 0)
+        if (mMapObjectData.mVisibleBlockType != DBMapObject.VISIBLEBLOCKTYPE_NONE)
         {
             cLOSManager.bake_HandleMapObject_Changed_Or_ComeIntoScope(this);
         }
@@ -1004,7 +1004,7 @@ public class cMapObject : MonoBehaviour
             
             switch (mMapObjectData.mSubType)
             {
-                case 13:
+                case DBMapObject.SUBTYPE_TRAP_ROTATINGSHOOT:
                     //Activate animation.
                     if (mSpineHelper != null)
                     {
@@ -1019,7 +1019,7 @@ public class cMapObject : MonoBehaviour
 
                     break;
                 
-                case 11:
+                case DBMapObject.SUBTYPE_TRAP_ROTATINGSPINNERS:
                     //Activate animation.
                     if (mSpineHelper != null)
                     {
@@ -1027,7 +1027,7 @@ public class cMapObject : MonoBehaviour
                    
                     }
                     break;
-                case 12:
+                case DBMapObject.SUBTYPE_TRAP_ROTATINGSWITCH:
                     //Activate animation.
                     if (mSpineHelper != null)
                     {
@@ -1067,7 +1067,7 @@ public class cMapObject : MonoBehaviour
                         mSpineHelper.play("idleActive", true, 0, true, false);
                 }
                     break;
-                case 14:
+                case DBMapObject.SUBTYPE_TRAP_SPIKES:
                     //Get switch and sync based on this, if one is used.
                     cSwitchData vSwitchDataTimedSpikes_Player = DBSwitch.getSafeIndex(getFlag_Int1());
                     if (vSwitchDataTimedSpikes_Player != null)

@@ -100,11 +100,11 @@ public class cMapObjectData
 	/// </summary>
 	public bool potentiallyHasPOIDiscoveryInfo()
 	{
-		if (mBaseType == 5)
+		if (mBaseType == DBMapObject.BASETYPE_LADDER_D)
 		{
 			return true;
 		}
-		if (mBaseType == 36)
+		if (mBaseType == DBMapObject.BASETYPE_POIDISCOVER_INVISIBLE)
 		{
 			return true;
 		}
