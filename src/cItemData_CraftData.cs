@@ -32,7 +32,7 @@ public class cItemData_CraftData {
 
 	public void setAsSimpleIngredient(cSkillData[] craftSkillIn) {
 		mRelevantCraftSkill                    = craftSkillIn;
-		mCraftTypeIndex                        = 100;
+		mCraftTypeIndex                        = DBItemTQ.CRAFT_SIMPLEINGREDIENT;
 		mPotency                               = 1;
 	}
 
@@ -44,7 +44,7 @@ public class cItemData_CraftData {
 			mRelevantCraftSkill = craftSkillIn;
 		}
 		
-		mCraftBuff             = 4;
+		mCraftBuff             = DBRecipe.CRAFTBUFF_EXTRAINGREDIENTTHATISREQUIRED;
 		mCraftTypeIndex        = 100;
 		mPotency               = potencyIn;
 	}
@@ -54,7 +54,7 @@ public class cItemData_CraftData {
 	}
 
 	public bool isBuff_ThatShouldntBeDepleted() {
-		return mCraftBuff == 2 || mCraftBuff == 1;
+		return mCraftBuff == DBRecipe.CRAFTBUFF_SUCCESSRATE || mCraftBuff == DBRecipe.CRAFTBUFF_YIELD;
 	}
 
 	public bool hasSkill(cSkillData skillIn) {
