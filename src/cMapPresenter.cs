@@ -660,12 +660,12 @@ public class cMapPresenter : MonoBehaviour
 						|| lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER_TRANSITION)
 					{
 						lMapPreTile.mSpriteRenderer.sprite = lMapTile.mTerrainData.resolveSprite(cUtil.mUniversalTimeLeft_Counter_250ms);
-						lMapPreTile.setBehaviourType(1);
+						lMapPreTile.setBehaviourType(cMapPresenterTile.BEHAVIOURTYPE_2D_WATERANIMATION);
 					}
 					else
 					{
 						lMapPreTile.mSpriteRenderer.sprite = lMapTile.mTerrainData.resolveSprite(lMapTile.mVariation);
-						lMapPreTile.setBehaviourType(0);
+						lMapPreTile.setBehaviourType(cMapPresenterTile.BEHAVIOURTYPE_NULL);
 					}
 					lMapPreTile.mSpriteRenderer.color = (lMapTile.mTerrainData.mRenderColor != null) ? lMapTile.mTerrainData.mRenderColor.mColor : Color.white;
 					//walls and water experiment
@@ -730,7 +730,7 @@ public class cMapPresenter : MonoBehaviour
 				{
 					lLOSShadowCounter = 0;
 					lMapPreTile.mCurrentLinkedTerrainData = null;
-					lMapPreTile.setBehaviourType(0);
+					lMapPreTile.setBehaviourType(cMapPresenterTile.BEHAVIOURTYPE_NULL);
 				}
 			}
 		}
