@@ -717,7 +717,7 @@ public class cInteractionManager : MonoBehaviour
 
         // An entity with sub routine 500 can always be talked to and skips every placeholder and
         // faction check below.
-        if (e.mAI_SubRoutine == 500)
+        if (e.mAI_SubRoutine == cAIManagerTQ.SUBROUTINE_ENEMY_BOSS_IMMORTAL_WAITINGFORDIALOGUE)
         {
             return true;
         }

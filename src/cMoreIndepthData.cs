@@ -42,7 +42,7 @@ public class cMoreIndepthData {
 
 	// AI
 	public cMapPosition mAutoMovePosition_StoredForBackup;
-	public int mAI_CompanionAIType = 800;	// need this because they are on the same script for both player & companions
+	public int mAI_CompanionAIType = cAIManager.AITYPE_PLAYERCOMPANION_NORMAL;	// need this because they are on the same script for both player & companions
 	public float mAIExtra_IDLING_TimeBeforeTryingPathfindingToTarget = 2f;	// so when the companion changes attack targets they don't try to walk towards the target
 
 	public float mBuff_EXPGainMult = 1f;
