@@ -46,15 +46,15 @@ public class cGUIModule_SpecialAttackBar : MonoBehaviour
             m_Bar.Set(valIn, 1.0f, false);
         }
 
-        bool val = valIn >= 1.0f;
+        bool isReady = valIn >= 1.0f;
         // The first ready graphic serves as the state flag, so the sound and juice only fire on
         // the frame the state flips. The array must hold at least one element.
         if (m_ActiveGraphics[0] != null)
         {
-            if (m_ActiveGraphics[0].activeSelf != val)
+            if (m_ActiveGraphics[0].activeSelf != isReady)
             {
-                SetActiveGraphicsVisible(val);
-                if (val)
+                SetActiveGraphicsVisible(isReady);
+                if (isReady)
                 {
                     cAudioSFX.play(m_SFX_OnReady, 1.0f);
                     if (m_Juice_OnReady)

@@ -23,8 +23,8 @@ public class cGUI_UserScale_Ignore : MonoBehaviour
 		{
 			mLastsyncedScale = cGUI_UserScale.mTargetScale; 
 
-			float val = 1.0f / cGUI_UserScale.mTargetScale;
-			transform.localScale = new Vector3( val, val, val ); 
+			float inverseScale = 1.0f / cGUI_UserScale.mTargetScale;
+			transform.localScale = new Vector3( inverseScale, inverseScale, inverseScale ); 
 		}
 	}
 	public void Update()
