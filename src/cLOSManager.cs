@@ -71,12 +71,12 @@ public class cLOSManager
             {
                 for (int yy = 0; yy < cMapPresenter.mTilesOnShowY; yy++)
                 {
-                    cMapPresenterTile tempF = cMapPresenter.mMapPresenterTile[xx, yy];
-                    tempF.mLOS_HasBeenDone = true;
-                    tempF.mLOS_IsBlack = false;
-                    tempF.mLOS_IsBlack_Final = false;
+                    cMapPresenterTile presenterTile = cMapPresenter.mMapPresenterTile[xx, yy];
+                    presenterTile.mLOS_HasBeenDone = true;
+                    presenterTile.mLOS_IsBlack = false;
+                    presenterTile.mLOS_IsBlack_Final = false;
 
-                    tempF.mLOS_BakedValue = cMapManager.getTileSafe_GETDOESVISBLYBLOCK(cMapPresenter.mSync_LastSyncedCameraTileX + xx - cMapPresenter.mTilesOnShowMidpointX, //not directionalStarting, since we use centered tilemapping versus normal..
+                    presenterTile.mLOS_BakedValue = cMapManager.getTileSafe_GETDOESVISBLYBLOCK(cMapPresenter.mSync_LastSyncedCameraTileX + xx - cMapPresenter.mTilesOnShowMidpointX, //not directionalStarting, since we use centered tilemapping versus normal..
                         cMapPresenter.mSync_LastSyncedCameraTileY + yy - cMapPresenter.mTilesOnShowMidpointY);
                 }
             }
@@ -88,12 +88,12 @@ public class cLOSManager
         {
             for (int yy = 0; yy < cMapPresenter.mTilesOnShowY; yy++)
             {
-                cMapPresenterTile tempF = cMapPresenter.mMapPresenterTile[xx, yy];
-                tempF.mLOS_HasBeenDone = false;
-                tempF.mLOS_IsBlack = true;
-                tempF.mLOS_IsBlack_Final = true;
+                cMapPresenterTile presenterTile = cMapPresenter.mMapPresenterTile[xx, yy];
+                presenterTile.mLOS_HasBeenDone = false;
+                presenterTile.mLOS_IsBlack = true;
+                presenterTile.mLOS_IsBlack_Final = true;
 
-                tempF.mLOS_BakedValue = cMapManager.getTileSafe_GETDOESVISBLYBLOCK(cMapPresenter.mSync_LastSyncedCameraTileX + xx - cMapPresenter.mTilesOnShowMidpointX, //not directionalStarting, since we use centered tilemapping versus normal..
+                presenterTile.mLOS_BakedValue = cMapManager.getTileSafe_GETDOESVISBLYBLOCK(cMapPresenter.mSync_LastSyncedCameraTileX + xx - cMapPresenter.mTilesOnShowMidpointX, //not directionalStarting, since we use centered tilemapping versus normal..
                     cMapPresenter.mSync_LastSyncedCameraTileY + yy - cMapPresenter.mTilesOnShowMidpointY);
             }
         }

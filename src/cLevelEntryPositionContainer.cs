@@ -15,11 +15,11 @@ public class cLevelEntryPositionContainer : MonoBehaviour {
         //pre-size..
         mEntryPositions = new Vector3[transform.childCount];
 
-        Transform tempFTransform = null;
+        Transform child = null;
         for (int e=0; e < mEntryPositions.Length; e++) {
-	        tempFTransform = transform.GetChild(e);
-	        mEntryPositions [e] = tempFTransform.position;
-	        tempFTransform.gameObject.SetActive (false);
+	        child = transform.GetChild(e);
+	        mEntryPositions [e] = child.position;
+	        child.gameObject.SetActive (false);
 	    }
     }
 

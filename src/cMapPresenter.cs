@@ -259,7 +259,7 @@ public class cMapPresenter : MonoBehaviour
 	public static void mapObject_SpawnAllNearby()
 	{
 		cUniquePrefabData lUniquePrefabData = null;
-		cMapObject lMapPresenter = null;
+		cMapObject lMapObject = null;
 		// First pass returns active map objects that left the view (margin 2) to the pool; ones in
 		// a deleting animation are left to finish it.
 		for (int i = 0; i < DBMapObject.mUniquePrefabData_Total; i++)
@@ -267,11 +267,11 @@ public class cMapPresenter : MonoBehaviour
 			lUniquePrefabData = DBMapObject.mUniquePrefabData[i];
 			for (int j = 0; j < lUniquePrefabData.mMapPresenterTotalInUse; j++)
 			{
-				lMapPresenter = lUniquePrefabData.mMapPresenter_MapObject[j];
+				lMapObject = lUniquePrefabData.mMapPresenter_MapObject[j];
 				if (
-					(lMapPresenter.mIsActive == false)
-					|| (lMapPresenter.mLinkedPlaceholder.mCurrentState == cMapObjectPlaceholder.STATE_DELETINGANIMATION)
-					|| (lMapPresenter.mMapPosition.isInCameraScope_SurplusXY(cMapPresenter.mSync_LastSyncedCameraTileX
+					(lMapObject.mIsActive == false)
+					|| (lMapObject.mLinkedPlaceholder.mCurrentState == cMapObjectPlaceholder.STATE_DELETINGANIMATION)
+					|| (lMapObject.mMapPosition.isInCameraScope_SurplusXY(cMapPresenter.mSync_LastSyncedCameraTileX
 					, cMapPresenter.mSync_LastSyncedCameraTileY, 2) == true)
 				)
 				{
@@ -279,7 +279,7 @@ public class cMapPresenter : MonoBehaviour
 				}
 				else
 				{
-					lMapPresenter.setActive(false);
+					lMapObject.setActive(false);
 				}
 			}
 		}
