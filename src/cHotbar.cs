@@ -21,7 +21,7 @@ public class cHotbar
   {
     // Returns null for any index outside the array, where getHotbarSlot would throw; callers must
     // check for null.
-    return indexIn >= 0 && indexIn < this.mHotbarSlot.Length ? this.mHotbarSlot[indexIn] : (cHotbarSlot) null;
+    return indexIn >= 0 && indexIn < this.mHotbarSlot.Length ? this.mHotbarSlot[indexIn] : null;
   }
 
   public void notifyItemAboutToBeRemoved(cItem itemIn)

@@ -24,21 +24,21 @@ public class cHotbarSlot
       return this.mLinkedItem.mItemData.mItemNewData.mSprite;
     if (this.mLinkedItemData != null)
       return this.mLinkedItemData.mItemNewData.mSprite;
-    return this.mAbilityData != null ? this.mAbilityData.mSprite : (Sprite) null;
+    return this.mAbilityData != null ? this.mAbilityData.mSprite : null;
   }
 
   public void reset()
   {
-    this.mLinkedItem = (cItem) null;
-    this.mLinkedItemData = (cItemData) null;
-    this.mAbilityData = (cAbilityData) null;
+    this.mLinkedItem = null;
+    this.mLinkedItemData = null;
+    this.mAbilityData = null;
   }
 
   public void set(cItemData itemDataIn)
   {
-    this.mLinkedItem = (cItem) null;
+    this.mLinkedItem = null;
     this.mLinkedItemData = itemDataIn;
-    this.mAbilityData = (cAbilityData) null;
+    this.mAbilityData = null;
   }
 
   /// <summary>
@@ -47,7 +47,7 @@ public class cHotbarSlot
   public void set(cItem itemIn, cAbilityData abilityIn = null)
   {
     this.mLinkedItem = itemIn;
-    this.mLinkedItemData = (cItemData) null;
+    this.mLinkedItemData = null;
     this.mAbilityData = abilityIn;
   }
 
