@@ -166,7 +166,7 @@ public class cPlayerData : cMoreIndepthData    //Player
         mInteractionManager.mBelongToEntity = eIn;
 
         //Soulbind
-        if(DBItem.mSoulBound_ArrayForPlayers_TotalCount > 0)        //#9899
+        if(DBItem.mSoulBound_ArrayForPlayers_TotalCount > 0)
         {
             mSoulBindData = new cSoulBindData[DBItem.mSoulBound_ArrayForPlayers_TotalCount];
 
@@ -267,7 +267,7 @@ public class cPlayerData : cMoreIndepthData    //Player
         mRewardsPending_Total = 0;
 
         //Soulbind
-        if(mSoulBindData != null) //#9899
+        if(mSoulBindData != null)
         {
             for(int a = 0; a < mSoulBindData.Length; a++)
             {
