@@ -772,7 +772,7 @@ public class cInventory
     {
         if (itemDataIn == null) { return false; }
 
-        long oldQuantity = quantityIn;
+        long quantityLeftToRemove = quantityIn;
         this.mHasBeenModified_TreasureOnly = true;
 
         for (int a = 0; a < this.mTotalInArray; a++)
@@ -787,15 +787,15 @@ public class cInventory
                 }
 
                 //---
-                if (this.mItem[a].mQuantity < oldQuantity)
+                if (this.mItem[a].mQuantity < quantityLeftToRemove)
                 {
-                    oldQuantity -= this.mItem[a].mQuantity;
+                    quantityLeftToRemove -= this.mItem[a].mQuantity;
                     cGameChanger.item_NotifyAboutToBeRemoved(this, this.mItem[a]);
                     this.mItem[a].setActive(false);
                 }
                 else
                 {
-                    this.mItem[a].mQuantity -= oldQuantity;
+                    this.mItem[a].mQuantity -= quantityLeftToRemove;
 
                     if (this.mItem[a].mQuantity <= 0)
                     {
