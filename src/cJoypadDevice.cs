@@ -428,22 +428,22 @@ public class cJoypadDevice
     mAxisName_CombatX = "Joypad_ios_CombatX";
     mAxisName_CombatY = "Joypad_ios_CombatY";
     
-    mButton_DPad_U.setMappingName("Joypad_ios_DPad_U", 0);
-    mButton_DPad_D.setMappingName("Joypad_ios_DPad_D", 0);
-    mButton_DPad_L.setMappingName("Joypad_ios_DPad_L", 0);
-    mButton_DPad_R.setMappingName("Joypad_ios_DPad_R", 0);
-    mButton_Start.setMappingName("Joypad_ios_Start", 0);
-    mButton_Select.setMappingName("Joypad_ios_Select", 0);
-    mButton_Cross.setMappingName("Joypad_ios_Cross", 0);
-    mButton_Circle.setMappingName("Joypad_ios_Circle", 0);
-    mButton_Square.setMappingName("Joypad_ios_Square", 0);
-    mButton_Triangle.setMappingName("Joypad_ios_Triangle", 0);
-    mButton_L1_.setMappingName("Joypad_ios_L1", 0);
-    mButton_L2_.setMappingName("Joypad_ios_L2", 0);
-    mButton_L3.setMappingName("Joypad_ios_L3", 0);
-    mButton_R1_.setMappingName("Joypad_ios_R1", 0);
-    mButton_R2_.setMappingName("Joypad_ios_R2", 0);
-    mButton_R3.setMappingName("Joypad_ios_R3", 0);
+    mButton_DPad_U.setMappingName("Joypad_ios_DPad_U", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_DPad_D.setMappingName("Joypad_ios_DPad_D", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_DPad_L.setMappingName("Joypad_ios_DPad_L", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_DPad_R.setMappingName("Joypad_ios_DPad_R", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Start.setMappingName("Joypad_ios_Start", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Select.setMappingName("Joypad_ios_Select", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Cross.setMappingName("Joypad_ios_Cross", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Circle.setMappingName("Joypad_ios_Circle", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Square.setMappingName("Joypad_ios_Square", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_Triangle.setMappingName("Joypad_ios_Triangle", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_L1_.setMappingName("Joypad_ios_L1", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_L2_.setMappingName("Joypad_ios_L2", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_L3.setMappingName("Joypad_ios_L3", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_R1_.setMappingName("Joypad_ios_R1", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_R2_.setMappingName("Joypad_ios_R2", cInputManagerButton.UPDATETYPE_NORMAL);
+    mButton_R3.setMappingName("Joypad_ios_R3", cInputManagerButton.UPDATETYPE_NORMAL);
   }
   
   /// <summary>
