@@ -297,7 +297,7 @@ public class cLanguage
 
         switch (a.mActionIndex)
         {
-            case 564:
+            case cActionManager.GAME_HPMOD:
                 {
                     // Zero counts as non-positive and takes the red branch, showing "0 HP" with no
                     // plus sign.
@@ -312,7 +312,7 @@ public class cLanguage
                         return cTextCol.red("" + (int)a.mCustomFloat1) + " HP" + (a.mChildAction != null ? "\n" + action_GetDescription(a.mChildAction, ref chanceStringIn) : "");
                     }
                 }
-            case 565:
+            case cActionManager.GAME_HPMOD_PERCENT:
                 {
                     if (a.mCustomFloat1 > 0f)
                     {
@@ -325,7 +325,7 @@ public class cLanguage
                         return cTextCol.red("" + (int)(a.mCustomFloat1 * 100f)) + "% HP" + (a.mChildAction != null ? "\n" + action_GetDescription(a.mChildAction, ref chanceStringIn) : "");
                     }
                 }
-            case 567:
+            case cActionManager.GAME_MPMOD:
                 {
                     if (a.mCustomFloat1 > 0f)
                     {
@@ -336,7 +336,7 @@ public class cLanguage
                         return cTextCol.red("" + (int)a.mCustomFloat1) + " MP" + (a.mChildAction != null ? "\n" + action_GetDescription(a.mChildAction, ref chanceStringIn) : "");
                     }
                 }
-            case 568:
+            case cActionManager.GAME_MPMOD_PERCENT:
                 {
                     if (a.mCustomFloat1 > 0f)
                     {
@@ -349,9 +349,9 @@ public class cLanguage
                 }
             // The float amount is cast to int before formatting, so fractional experience is
             // dropped.
-            case 556:
+            case cActionManager.GAME_EXPERIENCE_GIVE:
                 return cTextCol.gold(cUtil.intToFormattedString((int)a.mCustomFloat1) + " Experience points");
-            case 557:
+            case cActionManager.GAME_SKILL_EXPERIENCE_GIVE:
 
                 // The reward layout puts the skill name on its own line; otherwise the amount and
                 // skill name share a line.
@@ -364,7 +364,7 @@ public class cLanguage
                     return cUtil.intToFormattedString((int)a.mCustomFloat1) + " " + DBSkill.getNameSafe(a.mCustomInt1) + " Experience points";
                 }
 
-            case 800:
+            case cActionManager.GAME_STATUS_GIVE:
                 {
                     // An unknown status id gives the placeholder text but still describes any
                     // child action.
@@ -387,7 +387,7 @@ public class cLanguage
                         }
                     }
                 }
-            case 802:
+            case cActionManager.GAME_STATUS_REMOVE:
                 {
                     cStatusData sd = DBStatus.getSafe(a.mCustomInt1);
                     if (sd == null)
@@ -400,34 +400,34 @@ public class cLanguage
                     }
                 }
 
-            case 575:
+            case cActionManager.GAME_CREATURE_ATTRIBUTEBOOST:
                 {
                     // mCustomInt1 indexes the attribute arrays, so it must be 0 to 4.
                     return "Give +1 " + ATTRIBUTE_NAME_LONG_COL_QUOTES[a.mCustomInt1] + " to a creature";
                 }
-            case 576:
+            case cActionManager.GAME_CREATURE_MORPHSTONE_REQUESTUSEITEM:
                 {
                     return "Morph a creature back to level 1, retaining some of their stats. Multiple morphs make a creature stronger every time.";
                 }
-            case 601:
+            case cActionManager.GAME_DRAGONWING:
                 {
                     return cTextCol.gold("Teleport back to your " + BLOODSPAWNNAME);
                 }
-            case 602:
+            case cActionManager.GAME_CRYSTALBEAN_LABELONLY:
                 {
                     return cTextCol.gold("Upon death, you can use one of these special beans to respawn at your current location!");
                 }
-            case 555:
+            case cActionManager.GAME_PORTAL_CREATEPERSONAL:
                 {
                     return "Create a portal back to your " + BLOODSPAWNNAME + ", also allowing you to return back to your current position.";
                 }
-            case 603:
+            case cActionManager.GAME_ATTRIBUTE_GIVE:
                 {
                     // mCustomInt2 is the point count and mCustomInt1 the attribute index (0 to 4).
                     return "Receive x" + a.mCustomInt2 + " " + ATTRIBUTE_NAME_LONG_COL[a.mCustomInt1] + " attribute point";
                 }
 
-            case 740:
+            case cActionManager.GAME_REQUEST_LITERATURE:
                 return "Read";
             default:
                 return "Action " + a.mActionIndex + " NOT DEF";
@@ -444,7 +444,7 @@ public class cLanguage
 
         switch (a.mActionIndex)
         {
-            case 800:
+            case cActionManager.GAME_STATUS_GIVE:
                 {
                     cStatusData sd = DBStatus.getSafe(a.mCustomInt1);
                     if (sd == null)
