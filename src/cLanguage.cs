@@ -1086,31 +1086,31 @@ public class cLanguage
     {
         switch (mapObjectBaseTypeIn)
         {
-            case 1: return "Open door";
-            case 3: return "Activate lever";
-            case 4: return "Go up";
-            case 5: return "Go down";
-            case 6: return "Open chest";
-            case 7: return "Set " + BLOODSPAWNNAME;
-            case 10: return "Check gate";
-            case 19: return "Sleep in bed";
-            case 18: return "Shop";
-            case 22: return "Enter portal";
-            case 23: return "Activate orb";
-            case 24: return "Travel";
-            case 27: return "Read sign";
-            case 28: return "Cook";
-            case 34: return "Enter portal";
-            case 35: return "Enter";
-            case 37: return "Alchemize";
-            case 38: return "Smelt ore";
-            case 39: return "Weapon smith";
-            case 40: return "Armour craft";
-            case 41: return "Jewel craft";
-            case 42: return "Magic Weave";
-            case 43: return "Collect Ability Coin";
-            case 46: return "Ride Minecart";
-            case 47: return "Change appearance";
+            case DBMapObject.BASETYPE_AUTODOOR: return "Open door";
+            case DBMapObject.BASETYPE_SWITCH: return "Activate lever";
+            case DBMapObject.BASETYPE_LADDER_U: return "Go up";
+            case DBMapObject.BASETYPE_LADDER_D: return "Go down";
+            case DBMapObject.BASETYPE_CHEST: return "Open chest";
+            case DBMapObject.BASETYPE_SPAWN: return "Set " + BLOODSPAWNNAME;
+            case DBMapObject.BASETYPE_GATE: return "Check gate";
+            case DBMapObject.BASETYPE_BED: return "Sleep in bed";
+            case DBMapObject.BASETYPE_SHOP: return "Shop";
+            case DBMapObject.BASETYPE_PORTAL: return "Enter portal";
+            case DBMapObject.BASETYPE_ORB: return "Activate orb";
+            case DBMapObject.BASETYPE_FASTTRAVEL: return "Travel";
+            case DBMapObject.BASETYPE_SIGN: return "Read sign";
+            case DBMapObject.BASETYPE_COOKER: return "Cook";
+            case DBMapObject.BASETYPE_PORTAL_PERSONAL: return "Enter portal";
+            case DBMapObject.BASETYPE_LADDER_FLAG_MAPBASED: return "Enter";
+            case DBMapObject.BASETYPE_ALCHEMYBENCH: return "Alchemize";
+            case DBMapObject.BASETYPE_SMELTING: return "Smelt ore";
+            case DBMapObject.BASETYPE_WEAPONSMITH: return "Weapon smith";
+            case DBMapObject.BASETYPE_ARMOURSMITH: return "Armour craft";
+            case DBMapObject.BASETYPE_JEWELCRAFT: return "Jewel craft";
+            case DBMapObject.BASETYPE_MAGICWEAVING: return "Magic Weave";
+            case DBMapObject.BASETYPE_ABILITYCOIN: return "Collect Ability Coin";
+            case DBMapObject.BASETYPE_MINECARTMOUNT: return "Ride Minecart";
+            case DBMapObject.BASETYPE_APPEARANCECHANGE: return "Change appearance";
         }
         return "Interact";
     }
@@ -1234,13 +1234,13 @@ public class cLanguage
         }
         switch (itemDataIn.mBaseType)
         {
-            case 1: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Consumable";
-            case 3: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Ammo";
-            case 4: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Quest Item";
-            case 6: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Trap";
-            case 7: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Craft Item";
-            case 8: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Craft Buff";
-            case 9: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Enchantment";
+            case DBItem.BASETYPE_CONSUMABLE: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Consumable";
+            case DBItem.BASETYPE_AMMO: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Ammo";
+            case DBItem.BASETYPE_QUEST: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Quest Item";
+            case DBItem.BASETYPE_ITEMTRAP: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Trap";
+            case DBItem.BASETYPE_MONSTERDROP: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Craft Item";
+            case DBItem.BASETYPE_CRAFTBUFF: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Craft Buff";
+            case DBItem.BASETYPE_POWERGEM: smartBoxWindowCol = cColor.mColor_ItemType_Consumable; return "Enchantment";
 
             // An unknown base type leaves smartBoxWindowCol unchanged.
             default: return "Null Item Type";
