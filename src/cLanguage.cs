@@ -567,20 +567,20 @@ public class cLanguage
     {
         switch (buffIndex)
         {
-            case 3: return "Movement speed bonus";
-            case 4: return "Health bonus";
-            case 6: return element_GetSafe_WithColor(elementIndex) + " attack +";
-            case 7: return element_GetSafe_WithColor(elementIndex) + " defence +";
-            case 8: return element_GetSafe_WithColor(elementIndex) + " attack +%";
-            case 9: return element_GetSafe_WithColor(elementIndex) + " defence +%";
-            case 10: return "Exp gain bonus";
-            case 11: return "Skill exp gain bonus";
+            case cBuff.TYPE_MOVEMENT: return "Movement speed bonus";
+            case cBuff.TYPE_HPMULT: return "Health bonus";
+            case cBuff.TYPE_ELEMENTAL_MOD_ATTACK: return element_GetSafe_WithColor(elementIndex) + " attack +";
+            case cBuff.TYPE_ELEMENTAL_MOD_DEFENCE: return element_GetSafe_WithColor(elementIndex) + " defence +";
+            case cBuff.TYPE_ELEMENTAL_MULT_ATTACK: return element_GetSafe_WithColor(elementIndex) + " attack +%";
+            case cBuff.TYPE_ELEMENTAL_MULT_DEFENCE: return element_GetSafe_WithColor(elementIndex) + " defence +%";
+            case cBuff.TYPE_EXP_BOOST: return "Exp gain bonus";
+            case cBuff.TYPE_SKILLEXP_BOOST: return "Skill exp gain bonus";
             // Passing the non-empty on-hit chance string makes the status text include its
             // probability line. It is passed by ref, so the callee can reach the shared static.
-            case 14: return buffType_OnHitAction != null ? action_GetDescription_AsRecipe(buffType_OnHitAction, ref BUFF_CHANCESTRING_ONHIT) : "Action " + buffIndex + " NOT DEF";
-            case 15: return "Spell attack bonus";
-            case 16: return "Crafting bonus";
-            case 17: return "Shadow Kill";
+            case cBuff.TYPE_WEAPON_ONHIT_ACTION: return buffType_OnHitAction != null ? action_GetDescription_AsRecipe(buffType_OnHitAction, ref BUFF_CHANCESTRING_ONHIT) : "Action " + buffIndex + " NOT DEF";
+            case cBuff.TYPE_SPELL_ATTACK_UP: return "Spell attack bonus";
+            case cBuff.TYPE_CRAFT_CHANCE_BUFF: return "Crafting bonus";
+            case cBuff.TYPE_KILLFRIENDLYNPC: return "Shadow Kill";
 
             default: return "Action " + buffIndex + " NOT DEF";
         }
@@ -594,20 +594,20 @@ public class cLanguage
         {
             // mAmount is a fraction shown as a percent with two decimals. For example, 0.125 shows
             // as "12.50%", depending on floatToString2DP.
-            case 3: return "Movement speed: " + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 4: return "Health: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_MOVEMENT: return "Movement speed: " + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_HPMULT: return "Health: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
             // Flat element values are truncated to int; the +% cases (8, 9) treat mAmount as a
             // fraction instead.
-            case 6: return element_GetSafe_WithColor(b.mCustomInt1) + " attack: " + (int)b.mAmount;
-            case 7: return element_GetSafe_WithColor(b.mCustomInt1) + " defence: " + (int)b.mAmount;
-            case 8: return element_GetSafe_WithColor(b.mCustomInt1) + " attack: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 9: return element_GetSafe_WithColor(b.mCustomInt1) + " defence: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 10: return cTextCol.gold("Exp Gain") + " +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 11: return cTextCol.skillName("Skill Exp Gain") + " +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 14: return b.mActionOnHit != null ? action_GetDescription(b.mActionOnHit, ref BUFF_CHANCESTRING_ONHIT) : "Action " + b.mType + " NOT DEF";
-            case 15: return "Spell attack +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 16: return "Craft success rate +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
-            case 17: return "Allows you to hit friendly characters.";
+            case cBuff.TYPE_ELEMENTAL_MOD_ATTACK: return element_GetSafe_WithColor(b.mCustomInt1) + " attack: " + (int)b.mAmount;
+            case cBuff.TYPE_ELEMENTAL_MOD_DEFENCE: return element_GetSafe_WithColor(b.mCustomInt1) + " defence: " + (int)b.mAmount;
+            case cBuff.TYPE_ELEMENTAL_MULT_ATTACK: return element_GetSafe_WithColor(b.mCustomInt1) + " attack: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_ELEMENTAL_MULT_DEFENCE: return element_GetSafe_WithColor(b.mCustomInt1) + " defence: +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_EXP_BOOST: return cTextCol.gold("Exp Gain") + " +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_SKILLEXP_BOOST: return cTextCol.skillName("Skill Exp Gain") + " +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_WEAPON_ONHIT_ACTION: return b.mActionOnHit != null ? action_GetDescription(b.mActionOnHit, ref BUFF_CHANCESTRING_ONHIT) : "Action " + b.mType + " NOT DEF";
+            case cBuff.TYPE_SPELL_ATTACK_UP: return "Spell attack +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_CRAFT_CHANCE_BUFF: return "Craft success rate +" + cUtil.floatToString2DP(b.mAmount * 100f) + "%";
+            case cBuff.TYPE_KILLFRIENDLYNPC: return "Allows you to hit friendly characters.";
 
             default: return "Action " + b.mType + " NOT DEF";
         }
@@ -850,9 +850,9 @@ public class cLanguage
         switch (c.mCraftBuff)
         {
             // Potency is a fraction shown as a whole percent through floatToPercentInt.
-            case 2: return "Multiply your success rate by " + cUtil.floatToPercentInt(c.mPotency) + "%<br><br>When crafting, place this into an item slot to use it.";
-            case 1: return "Gives a " + cUtil.floatToPercentInt(c.mPotency) + "% chance to get two items per every successful item crafted.<br><br>When crafting, place this into an item slot to use it.";
-            case 3: return "Give the resulting item an elemental buff of " + cUtil.floatToPercentInt(c.mPotency) + "%";
+            case DBRecipe.CRAFTBUFF_SUCCESSRATE: return "Multiply your success rate by " + cUtil.floatToPercentInt(c.mPotency) + "%<br><br>When crafting, place this into an item slot to use it.";
+            case DBRecipe.CRAFTBUFF_YIELD: return "Gives a " + cUtil.floatToPercentInt(c.mPotency) + "% chance to get two items per every successful item crafted.<br><br>When crafting, place this into an item slot to use it.";
+            case DBRecipe.CRAFTBUFF_ELEMENTALBUFF: return "Give the resulting item an elemental buff of " + cUtil.floatToPercentInt(c.mPotency) + "%";
             default: return "Null craft buff";
         }
     }
@@ -937,10 +937,10 @@ public class cLanguage
         {
             default: return "";
 
-            case 0: return "All-rounder";
-            case 1: return "Strong";
-            case 2: return "Defensive";
-            case 3: return "Clever";
+            case cCreatureParty.NATURE_ALLROUNDER: return "All-rounder";
+            case cCreatureParty.NATURE_STRBASED: return "Strong";
+            case cCreatureParty.NATURE_ENDBASED: return "Defensive";
+            case cCreatureParty.NATURE_ITLBASED: return "Clever";
         }
     }
 
@@ -1302,22 +1302,22 @@ public class cLanguage
         switch (lockIn.mLockType)
         {
             //level
-            case 1: return "Player level " + lockIn.mRequirementInt1 + " required";
+            case cLock.LOCKTYPE_PLAYER_LEVEL: return "Player level " + lockIn.mRequirementInt1 + " required";
 
             //item
-            case 2: return "Item " + DBItem.getNameSafe(lockIn.mRequirementInt1) + " required";
+            case cLock.LOCKTYPE_ITEM_REQUIREMENT: return "Item " + DBItem.getNameSafe(lockIn.mRequirementInt1) + " required";
 
             //quest
-            case 3: return "You must complete Stage " + lockIn.mRequirementInt1;
+            case cLock.LOCKTYPE_STAGE_COMPLETE: return "You must complete Stage " + lockIn.mRequirementInt1;
 
             //skill
-            case 4: return (lockIn.mRequirementInt2) + " " + DBSkill.getNameSafe(lockIn.mRequirementInt1) + " skill required";
+            case cLock.LOCKTYPE_PLAYER_SKILL_LEVEL: return (lockIn.mRequirementInt2) + " " + DBSkill.getNameSafe(lockIn.mRequirementInt1) + " skill required";
 
             //trial & error:
-            case 6: return "Experiment until you get it";
+            case cLock.LOCKTYPE_CRAFT_EXPERIMENT: return "Experiment until you get it";
 
             //attribute
-            case 8: return lockIn.mRequirementInt2 + " " + ATTRIBUTE_NAME_LONG_COL_QUOTES[lockIn.mRequirementInt1] + " required";
+            case cLock.LOCKTYPE_ATTRIBUTE_REQUIREMENT: return lockIn.mRequirementInt2 + " " + ATTRIBUTE_NAME_LONG_COL_QUOTES[lockIn.mRequirementInt1] + " required";
 
             default: return "Null lock type";
         }
@@ -1344,16 +1344,16 @@ public class cLanguage
     {
         switch (typeIn)
         {
-            case 0: return cTextCol.pinkStamina("Me");
-            case 1: return cTextCol.red("Dungeon");
-            case 2: return cTextCol.red("Ladder");
-            case 3: return cTextCol.red("Castle");
-            case 4: return cTextCol.gold("Fast Travel");
-            case 5: return cTextCol.blue("Settlement");
-            case 6: return cTextCol.red("Dungeon");
-            case 7: return cTextCol.blue("Portal");
-            case 8: return cTextCol.blue("Weather");
-            case 9: return cTextCol.pinkStamina(BLOODSPAWNNAME);
+            case DBPOI.BASETYPE_MYLOCATION: return cTextCol.pinkStamina("Me");
+            case DBPOI.BASETYPE_DUNGEON: return cTextCol.red("Dungeon");
+            case DBPOI.BASETYPE_LADDER: return cTextCol.red("Ladder");
+            case DBPOI.BASETYPE_CASTLE: return cTextCol.red("Castle");
+            case DBPOI.BASETYPE_FASTTRAVEL: return cTextCol.gold("Fast Travel");
+            case DBPOI.BASETYPE_SETTLEMENT: return cTextCol.blue("Settlement");
+            case DBPOI.BASETYPE_DUNGEON_COMPLETEABLE: return cTextCol.red("Dungeon");
+            case DBPOI.BASETYPE_PORTAL: return cTextCol.blue("Portal");
+            case DBPOI.BASETYPE_WEATHERREGION: return cTextCol.blue("Weather");
+            case DBPOI.BASETYPE_BLOODSPAWN: return cTextCol.pinkStamina(BLOODSPAWNNAME);
         }
         return "";
     }
