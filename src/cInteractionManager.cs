@@ -911,8 +911,8 @@ public class cInteractionManager : MonoBehaviour
         // valid.
         if (mCurrentEntry != null && mCurrentEntry.mEntity != null)
         {
-            bool b;
-            if (!interaction_CanInteractWith(mCurrentEntry.mEntity, out b))
+            bool hasAlternativeInteraction;
+            if (!interaction_CanInteractWith(mCurrentEntry.mEntity, out hasAlternativeInteraction))
             {
                 interaction_ResyncFromObjectLeft(mCurrentEntry.mEntity);
                 return;

@@ -438,12 +438,12 @@ public class cMapPresenter : MonoBehaviour
 	//
 	public static void losShadow_SetAt(cMapPresenterTile tileIn, float mapYPositionIn) 
 	{
-		cMapPresenterLOSShadow f = cMapPresenterLOSShadow.container_FindFree();
-		f.transform.position = tileIn.transform.position;
+		cMapPresenterLOSShadow losShadow = cMapPresenterLOSShadow.container_FindFree();
+		losShadow.transform.position = tileIn.transform.position;
 		//
-		f.setAtctive(true);
+		losShadow.setAtctive(true);
 		// Sorting by the given map Y decides which sprites the shadow covers.
-		f.mSpriteRenderer.sortingOrder = cUtil.calcSortingOrderFromMapPosition(mapYPositionIn);
+		losShadow.mSpriteRenderer.sortingOrder = cUtil.calcSortingOrderFromMapPosition(mapYPositionIn);
 	}
 	//terrain
 	public static void terrain_CopyTerrainVariationsFromCameraMovement(int newXIn, int newYIn, int oldXIn, int oldYIn)
@@ -678,10 +678,10 @@ public class cMapPresenter : MonoBehaviour
 						// draw over them.
 						lMapPreTile.mSpriteRenderer.sortingOrder = cUtil.calcSortingOrderFromMapPosition(y - 0.03f);
 						//
-						cMapPresenterWallShadow b = cMapPresenterWallShadow.container_SpawnNew();
+						cMapPresenterWallShadow wallShadow = cMapPresenterWallShadow.container_SpawnNew();
 						//
 						//loc change
-						b.transform.position = lMapPreTile.transform.position;
+						wallShadow.transform.position = lMapPreTile.transform.position;
 					}
 					else if (lMapTile.mTerrainData.mBaseType == DBTerrain.BASETYPE_WATER)
 					{
