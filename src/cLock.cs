@@ -91,19 +91,19 @@ public class cLock {
     /// Int2 holds the required value.
     /// </summary>
     public static cLock cr_Attribute_STR(int valIn, cLock childLockIn = null) {
-        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, 0, valIn, 0, 0, null, null, null, true, childLockIn);
+        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, cGameSettings.ATTRIBUTE_STR, valIn, 0, 0, null, null, null, true, childLockIn);
     }
     public static cLock cr_Attribute_DEX(int valIn, cLock childLockIn = null) {
-        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, 1, valIn, 0, 0, null, null, null, true, childLockIn);
+        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, cGameSettings.ATTRIBUTE_DEX, valIn, 0, 0, null, null, null, true, childLockIn);
     }
     public static cLock cr_Attribute_END(int valIn, cLock childLockIn = null) {
-        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, 2, valIn, 0, 0, null, null, null, true, childLockIn);
+        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, cGameSettings.ATTRIBUTE_END, valIn, 0, 0, null, null, null, true, childLockIn);
     }
     public static cLock cr_Attribute_ITL(int valIn, cLock childLockIn = null) {
-        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, 3, valIn, 0, 0, null, null, null, true, childLockIn);
+        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, cGameSettings.ATTRIBUTE_ITL, valIn, 0, 0, null, null, null, true, childLockIn);
     }
     public static cLock cr_Attribute_WIS(int valIn, cLock childLockIn = null) {
-        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, 4, valIn, 0, 0, null, null, null, true, childLockIn);
+        return cr(LOCKTYPE_ATTRIBUTE_REQUIREMENT, cGameSettings.ATTRIBUTE_WIS, valIn, 0, 0, null, null, null, true, childLockIn);
     }
     /// <summary>
     /// Int1 holds the skill's database index and Int2 the required level.
