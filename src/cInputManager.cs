@@ -1243,27 +1243,27 @@ public class cInputManager
 				int totalPtsAvailable = e.mPlayerData.mAttribute_PointsToSpend;
 				if ( stRandom == stMelee )
 				{
-					e.mPlayerData.mAttribute_ManuallyAdded[0] += ( int ) ( totalPtsAvailable * 0.60f );
-					e.mPlayerData.mAttribute_ManuallyAdded[1] += ( int ) ( totalPtsAvailable * 0.11f );
-					e.mPlayerData.mAttribute_ManuallyAdded[2] += ( int ) ( totalPtsAvailable * 0.25f );
-					e.mPlayerData.mAttribute_ManuallyAdded[3] += ( int ) ( totalPtsAvailable * 0.02f );
-					e.mPlayerData.mAttribute_ManuallyAdded[4] += ( int ) ( totalPtsAvailable * 0.02f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += ( int ) ( totalPtsAvailable * 0.60f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_DEX] += ( int ) ( totalPtsAvailable * 0.11f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += ( int ) ( totalPtsAvailable * 0.25f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += ( int ) ( totalPtsAvailable * 0.02f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_WIS] += ( int ) ( totalPtsAvailable * 0.02f );
 				}
 				else if ( stRandom == stArcher )
 				{
-					e.mPlayerData.mAttribute_ManuallyAdded[0] += ( int ) ( totalPtsAvailable * 0.20f );
-					e.mPlayerData.mAttribute_ManuallyAdded[1] += ( int ) ( totalPtsAvailable * 0.50f );
-					e.mPlayerData.mAttribute_ManuallyAdded[2] += ( int ) ( totalPtsAvailable * 0.25f );
-					e.mPlayerData.mAttribute_ManuallyAdded[3] += ( int ) ( totalPtsAvailable * 0.04f );
-					e.mPlayerData.mAttribute_ManuallyAdded[4] += ( int ) ( totalPtsAvailable * 0.05f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += ( int ) ( totalPtsAvailable * 0.20f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_DEX] += ( int ) ( totalPtsAvailable * 0.50f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += ( int ) ( totalPtsAvailable * 0.25f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += ( int ) ( totalPtsAvailable * 0.04f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_WIS] += ( int ) ( totalPtsAvailable * 0.05f );
 				}
 				else if ( stRandom == stMage )
 				{
-					e.mPlayerData.mAttribute_ManuallyAdded[0] += ( int ) ( totalPtsAvailable * 0.04f );
-					e.mPlayerData.mAttribute_ManuallyAdded[1] += ( int ) ( totalPtsAvailable * 0.02f );
-					e.mPlayerData.mAttribute_ManuallyAdded[2] += ( int ) ( totalPtsAvailable * 0.20f );
-					e.mPlayerData.mAttribute_ManuallyAdded[3] += ( int ) ( totalPtsAvailable * 0.37f );
-					e.mPlayerData.mAttribute_ManuallyAdded[4] += ( int ) ( totalPtsAvailable * 0.37f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_STR] += ( int ) ( totalPtsAvailable * 0.04f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_DEX] += ( int ) ( totalPtsAvailable * 0.02f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_END] += ( int ) ( totalPtsAvailable * 0.20f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_ITL] += ( int ) ( totalPtsAvailable * 0.37f );
+					e.mPlayerData.mAttribute_ManuallyAdded[cGameSettings.ATTRIBUTE_WIS] += ( int ) ( totalPtsAvailable * 0.37f );
 				}
 				for ( int i = 0; i < DBAbility.mTotal; i++ )
 				{
