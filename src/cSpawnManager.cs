@@ -282,31 +282,31 @@ public class cSpawnManager
 
     /// <summary>
     /// Opens the bundle, instantiates its prefab, then unloads the bundle with all its loaded
-    /// objects and returns the clone. If the bundle file cannot be loaded, a is null and the next
+    /// objects and returns the clone. If the bundle file cannot be loaded, bundle is null and the next
     /// line throws.
     /// </summary>
     static public GameObject nintendoSwitch_SpawnGameObject()
     {
-        AssetBundle a = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_SWITCH));
-        GameObject b = UnityEngine.Object.Instantiate<GameObject>(a.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_SWITCH));
-        a.Unload(true);
-        return b;
+        AssetBundle bundle = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_SWITCH));
+        GameObject clone = UnityEngine.Object.Instantiate<GameObject>(bundle.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_SWITCH));
+        bundle.Unload(true);
+        return clone;
     }
     static public GameObject xboxOne_SpawnGameObject()
     {
-        AssetBundle a = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_XBOXONE));
-        GameObject b = UnityEngine.Object.Instantiate<GameObject>(a.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_XBOXONE));
-        a.Unload(true);
-        return b;
+        AssetBundle bundle = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_XBOXONE));
+        GameObject clone = UnityEngine.Object.Instantiate<GameObject>(bundle.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_XBOXONE));
+        bundle.Unload(true);
+        return clone;
     }
     static public GameObject ps4_SpawnGameObject()
     {
-        AssetBundle a = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_PS4));
-        GameObject b = UnityEngine.Object.Instantiate<GameObject>(a.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_PS4));
+        AssetBundle bundle = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, ABNAME_PLATFORM_MAINOBJECT_PS4));
+        GameObject clone = UnityEngine.Object.Instantiate<GameObject>(bundle.LoadAsset<GameObject>(PREFABNAME_PLATFORM_MAINOBJECT_PS4));
         // Same unload as the other platforms, through the helper, which also nulls the local
         // reference.
-        unloadAssetBundles_Sub(ref a);
-        return b;
+        unloadAssetBundles_Sub(ref bundle);
+        return clone;
     }
 
 
