@@ -76,13 +76,13 @@ public class cWindow_Ability : cWindow
 		}
 
 		cWindow_Ability_Sub_Row rowT = null;
-		Transform x = this.transform.Find("container");
+		Transform container = this.transform.Find("container");
 		// One row per child of "container"; the rows are fixed here, and sync only hides or shows
 		// them per page.
-		mAbilityRowArray = new cWindow_Ability_Sub_Row[x.childCount];
-		for (int count = 0; count < x.childCount; count++)
+		mAbilityRowArray = new cWindow_Ability_Sub_Row[container.childCount];
+		for (int count = 0; count < container.childCount; count++)
 		{
-			Transform child = x.GetChild(count);
+			Transform child = container.GetChild(count);
 			rowT = new cWindow_Ability_Sub_Row(child.gameObject, count);
 			mAbilityRowArray[count] = rowT;
 

@@ -200,9 +200,9 @@ public class cWindow_Attributes : cWindow
 
 		for (int i = 0; i < mAttributeData.Length; i++)
 		{
-			int a = mAttributeData[i].mIndexInArray;
-			int pending = l_PlayerData.mAttribute_CurrentlyEditing_PendingConfirm[a];
-			mAttributeData[i].setValue(l_PlayerData.mAttribute_Total[a] + pending, pending > 0, l_CanSpendAnyMore, l_HasSpentPoints);
+			int attributeIndex = mAttributeData[i].mIndexInArray;
+			int pending = l_PlayerData.mAttribute_CurrentlyEditing_PendingConfirm[attributeIndex];
+			mAttributeData[i].setValue(l_PlayerData.mAttribute_Total[attributeIndex] + pending, pending > 0, l_CanSpendAnyMore, l_HasSpentPoints);
 		}
 
 		// Confirm only has something to do while points are pending.
