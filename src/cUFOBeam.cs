@@ -219,9 +219,9 @@ public class cUFOBeam:MonoBehaviour
                 float dist = (this.transform.position - (Vector3)hit.point).y;
 
                 // Example: a 4 unit drop with a 2 unit sprite gives a Y scale of 2.
-                float val = dist / mOriginalBeamHeight;
+                float scaleY = dist / mOriginalBeamHeight;
 
-                mPercChanger_ScaleY.setTarget(val);
+                mPercChanger_ScaleY.setTarget(scaleY);
                 mPercChanger_ParticleBottomPositionY.setTarget(dist);
             }
 

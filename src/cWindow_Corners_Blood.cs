@@ -125,8 +125,8 @@ public class cWindow_Corners_Blood : cWindow
         // updateLinear returning false is read as the alpha having reached its target; the first
         // time that happens the target drops to zero at fade-out speed, the second time the window
         // hides.
-        bool valBool = mPercChanger_Alpha.updateLinear(Time.deltaTime);
-        if (valBool == true) {
+        bool moved = mPercChanger_Alpha.updateLinear(Time.deltaTime);
+        if (moved == true) {
             sync();
         } else {
             if (mPercChanger_Alpha.mTarget > 0f) {
