@@ -252,7 +252,7 @@ public class cPlayerWindowCollection : MonoBehaviour
         {
             this.mAreAnyPlayerWindowsOpen = true;
 
-            if (w.mWindowType == 0)
+            if (w.mWindowType == cWindow.WINDOWTYPE_PASSIVE)
             {
                 this.mAreAnyPlayerWindowsOpen_OnlyPassiveOnesAreOpen = true;
             }
@@ -1184,7 +1184,7 @@ public class cPlayerWindowCollection : MonoBehaviour
             {
                 if (this.mWindowArray_PlayerMenuType[i] != null && this.mWindowArray_PlayerMenuType[i].mIsActive == true)
                 {
-                    if (this.mWindowArray_PlayerMenuType[i].mWindowType == 0)
+                    if (this.mWindowArray_PlayerMenuType[i].mWindowType == cWindow.WINDOWTYPE_PASSIVE)
                     {
                         this.mAreAnyPlayerWindowsOpen = true;
                     }

@@ -74,7 +74,7 @@ public class cWindow_Crafting : cWindow {
 	
 	void Awake() {
 		this.mOriginalLocalScale = this.transform.localScale;
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 	
 	// Use this for initialization

@@ -96,7 +96,7 @@ public class cWindow_Dialogue : cWindow {
 	private void Awake() {
 		this.mOriginalLocalScale = base.transform.localScale;
 		cWindow_Dialogue.mSpecificClassInstance = this;
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	private void Start() {

@@ -15,7 +15,7 @@ public class cWindow_DialoguePortrait : cWindow
 		// Last instance to wake wins; OnDestroy clears the field only if it still points here, so
 		// a newer instance is never unset.
 		cWindow_DialoguePortrait.mSpecificClassInstance = this;
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	private void Start()

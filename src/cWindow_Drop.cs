@@ -8,7 +8,7 @@ public class cWindow_Drop : cWindow
 	private void Awake()
 	{
 		this.mOriginalLocalScale = base.transform.localScale;
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	private void Start()

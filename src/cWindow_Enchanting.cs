@@ -11,7 +11,7 @@ public class cWindow_Enchanting : cWindow
 	private void Awake()
 	{
 		this.mOriginalLocalScale = base.transform.localScale;
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	private void Start()

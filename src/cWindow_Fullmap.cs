@@ -76,7 +76,7 @@ public class cWindow_Fullmap : cWindow
         // Last instance to wake wins. OnDestroy clears it only if it still points here, so a newer
         // instance is never wiped.
         mSpecificClassInstance = this;
-        this.mWindowType = 2;
+        this.mWindowType = cWindow.WINDOWTYPE_CRITICAL;
         mSmartBox_ShouldBeToTheLeft = true;
     }
 

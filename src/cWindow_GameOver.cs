@@ -22,7 +22,7 @@ public class cWindow_GameOver : cWindow
     {
         this.mOriginalLocalScale = this.transform.localScale;
         cWindow_GameOver.mSpecificClassInstance = this;
-        this.mWindowType = 1;
+        this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
     // Use this for initialization

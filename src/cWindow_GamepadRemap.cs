@@ -102,7 +102,7 @@ public class cWindow_GamepadRemap : cWindow
 
         mSpecificClassInstance = this;
 
-        mWindowType = 2;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
     void Start()
     {

@@ -11,7 +11,7 @@ public class cWindow_Inventory_Other : cWindow_Inventory
         // Stores the starting scale and sets this window to container mode before anything reads
         // isPlayerWindow.
         mOriginalLocalScale = transform.localScale;
-        mWindowType = 1;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
         mInventoryWindowType = INVENTORYWINDOWTYPE_OTHER;
     }
 

@@ -11,7 +11,7 @@ public class cWindow_Inventory_Player : cWindow_Inventory
         // Stores the starting scale and sets this window to player mode, which anchors it on the
         // right in fullyInit.
         mOriginalLocalScale = transform.localScale;
-        mWindowType = 1;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
         mInventoryWindowType = INVENTORYWINDOWTYPE_PLAYER;
 
         mSmartBox_ShouldBeToTheLeft = true;

@@ -32,7 +32,7 @@ public class cWindow_JoypadAssign : cWindow {
     void Awake() {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     void Start() {
