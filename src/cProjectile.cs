@@ -511,7 +511,7 @@ public class cProjectile : MonoBehaviour
         }
 
         //...check terrain hit
-        if (c.gameObject.GetComponent<cMapPresenterTile>() != null && mProjectileData.mBase_Type == 7 && cGameChangerTQ.mining_ProcessProjectileHitTerrain_ReturnTrueToDestroy(this, c.gameObject.GetComponent<cMapPresenterTile>())) { this.setActive_False_WaitForParticleToStopIfHasParticleSystem(); }
+        if (c.gameObject.GetComponent<cMapPresenterTile>() != null && mProjectileData.mBase_Type == DBProjectile.BASETYPE_MINING && cGameChangerTQ.mining_ProcessProjectileHitTerrain_ReturnTrueToDestroy(this, c.gameObject.GetComponent<cMapPresenterTile>())) { this.setActive_False_WaitForParticleToStopIfHasParticleSystem(); }
         // This applies to any collider that reaches this point, not only terrain, so it can retire
         // a projectile a second time after an earlier check already did.
         if (mProjectileData.mDestroy_OnTerrainHit) { this.setActive_False_WaitForParticleToStopIfHasParticleSystem(); }

@@ -213,7 +213,7 @@ public class cProjectileData_Container
 		for(int i = 0; i < dataIn.Length; i++)
 		{
 			//default is just the biggest prob
-			if (mData[i].mBase_Type == 4)
+			if (mData[i].mBase_Type == DBProjectile.BASETYPE_ENEMY_RANGED_UNIQUEPREFAB)
 			{
 				mContainsRanged = true;
 
