@@ -40,7 +40,7 @@ public class cWindow_BattleWin : cWindow
         //
         backdrop_Create(this.transform.Find("backdrop"), null);
         //
-        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, 1);
+        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
         //
         for (int tmpI = 0; tmpI < mBattleWinCollection.Length; tmpI++)
         {
@@ -52,7 +52,7 @@ public class cWindow_BattleWin : cWindow
             mButton_InvSlot = new cGUIButton_InvSlot[mInvSlotContainer.childCount];
             for (int tmpI = 0; tmpI < mButton_InvSlot.Length; tmpI++)
             {
-                mButton_InvSlot[tmpI] = button_CreateFromUIImageTransform_AsInvSlot(mInvSlotContainer.GetChild(tmpI), null, 1);
+                mButton_InvSlot[tmpI] = button_CreateFromUIImageTransform_AsInvSlot(mInvSlotContainer.GetChild(tmpI), null, cWindow.AUDIOTYPE_NORMALCLICK);
             }
         }
         //

@@ -93,10 +93,10 @@ public class cWindow_Crafting : cWindow {
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create (this.transform.Find("backdrop"));
-		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, -1, 4);
-		this.mButton_Cancel = this.button_CreateFromUIImageTransform(this.transform.Find("buttonCancel"), null, 0, 4);
-		this.mButton_Confirm = this.button_CreateFromUIImageTransform(this.transform.Find("buttonConfirm"), null, 0, 3);
-		this.mButton_Recipes = this.button_CreateFromUIImageTransform(this.transform.Find("buttonRecipes"), null, 0, 1);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Cancel = this.button_CreateFromUIImageTransform(this.transform.Find("buttonCancel"), null, 0, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Confirm = this.button_CreateFromUIImageTransform(this.transform.Find("buttonConfirm"), null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		this.mButton_Recipes = this.button_CreateFromUIImageTransform(this.transform.Find("buttonRecipes"), null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
 		
 		Transform t = this.transform.Find ("imgNamebar/text");
 		if (t) {
@@ -156,12 +156,12 @@ public class cWindow_Crafting : cWindow {
 		this.mItemDataSlots.createArrays (ccInventorySlotsToUse);
 		this.mInvSlots = new cGUIButton_InvSlot[ccInventorySlotsToUse];
 		for (int i = 0; i < ccInventorySlotsToUse; i += 1) {
-			this.mInvSlots[i] = this.button_CreateFromUIImageTransform_AsInvSlot(slot_container.GetChild(i), null, 1);
+			this.mInvSlots[i] = this.button_CreateFromUIImageTransform_AsInvSlot(slot_container.GetChild(i), null, cWindow.AUDIOTYPE_NORMALCLICK);
 			this.mInvSlots[i].setFromItem(null, null, false);
 		}
 		
 		//Result
-		this.mInvSlot_Result = this.button_CreateFromUIImageTransform_AsInvSlot(this.transform.Find ("Result/buttonItemSlot"), null, 1);
+		this.mInvSlot_Result = this.button_CreateFromUIImageTransform_AsInvSlot(this.transform.Find ("Result/buttonItemSlot"), null, cWindow.AUDIOTYPE_NORMALCLICK);
 		
 		// Crafting.
 		Transform tCrafting = this.transform.Find ("Crafting");
@@ -181,7 +181,7 @@ public class cWindow_Crafting : cWindow {
 		}
 		t = tMinigame.Find ("button");
 		if (t) {
-			this.mCrafting_Action = this.button_CreateFromUIImageTransform(t, null, 0, 0);
+			this.mCrafting_Action = this.button_CreateFromUIImageTransform(t, null, 0, cWindow.AUDIOTYPE_NONE);
 		}
 		t = tMinigame.Find ("textLow");
 		if (t) {

@@ -28,7 +28,7 @@ public class cWindow_Drop : cWindow
 		this.windowPosition_Set();
 		// Requires a child named "arrow"; without it the next line throws.
 		Transform arrowTransform = base.transform.Find("arrow");
-		this.mButtonDrop = new cGUIButton(this, arrowTransform.gameObject, 1);
+		this.mButtonDrop = new cGUIButton(this, arrowTransform.gameObject, cWindow.AUDIOTYPE_NORMALCLICK);
 		this.buttons_RecalcAllPixelSizes();
 		this.joypad_SetupMapping();
 	}

@@ -30,10 +30,10 @@ public class cWindow_Enchanting : cWindow
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create(this.mTransform_Backdrop, null);
-		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, -1, 4);
-		this.mButton_Cancel = this.button_CreateFromUIImageTransform(base.transform.Find("buttonCancel"), null, 0, 4);
-		this.mButton_Confirm = this.button_CreateFromUIImageTransform(base.transform.Find("buttonConfirm"), null, 0, 3);
-		this.mButton_ItemToEnchant = this.button_CreateFromUIImageTransform_AsInvSlot(this.mButtonTransform_ItemToEnchant_InitOnly, null, 1);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Cancel = this.button_CreateFromUIImageTransform(base.transform.Find("buttonCancel"), null, 0, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Confirm = this.button_CreateFromUIImageTransform(base.transform.Find("buttonConfirm"), null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		this.mButton_ItemToEnchant = this.button_CreateFromUIImageTransform_AsInvSlot(this.mButtonTransform_ItemToEnchant_InitOnly, null, cWindow.AUDIOTYPE_NORMALCLICK);
 		// Gem slot transforms and canvas groups are paired by index, so the canvas group array
 		// must be at least as long.
 		if (this.mButtonTransformArray_GemSlots_InitOnly != null && this.mButtonTransformArray_GemSlots_InitOnly.Length != 0)
@@ -42,7 +42,7 @@ public class cWindow_Enchanting : cWindow
 			for (int i = 0; i < this.mGemSlots.Length; i++)
 			{
 				this.mGemSlots[i] = new cWindow_Enchanting_Sub();
-				this.mGemSlots[i].mButtonInvSlot = this.button_CreateFromUIImageTransform_AsInvSlot(this.mButtonTransformArray_GemSlots_InitOnly[i], null, 1);
+				this.mGemSlots[i].mButtonInvSlot = this.button_CreateFromUIImageTransform_AsInvSlot(this.mButtonTransformArray_GemSlots_InitOnly[i], null, cWindow.AUDIOTYPE_NORMALCLICK);
 				this.mGemSlots[i].mCanvasGroup = this.mButtonCanvasGroupArray_GemSlots_InitOnly[i];
 			}
 		}

@@ -56,8 +56,8 @@ public class cWindow_Inventory : cWindow
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"));
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, 4);
-        mButton_AutoSort = button_CreateFromUIImageTransform(mT_Button_Autosort, null, -1, 1);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+        mButton_AutoSort = button_CreateFromUIImageTransform(mT_Button_Autosort, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
         mButton_TakeAll = button_CreateFromUIImageTransform(transform.Find("buttonTakeAll"));
         if (mButton_TakeAll != null)
         {

@@ -53,7 +53,7 @@ public class cWindow_JoypadAssign : cWindow {
 
         //buttons
 
-        mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, 0, 1);
+        mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
 
         buttons_RecalcAllPixelSizes();
     }
