@@ -87,7 +87,7 @@ public class cSummonManager
                             cGameChanger.modifyHP_Percent(mStaticArray[ a ].mLinkedEntity, -1.2f  , null, false , false);
                         }else
                         {
-                            mStaticArray[ a ].setState(0);
+                            mStaticArray[ a ].setState(cEntityPlaceholder.STATE_INACTIVE);
                         }
                         
                         // Frees the slot in both cases.

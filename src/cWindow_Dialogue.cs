@@ -427,7 +427,7 @@ public class cWindow_Dialogue : cWindow {
 			else {
 				this.mNameBarL.setActive(false);
 				this.mNameBarR.setActive(false);
-				this.mNameBarL.setState(3);
+				this.mNameBarL.setState(cWindow_Dialogue_NameBar.STATE_WAITINGFORSPINEEVENT);
 			}
 		}
 		else {
@@ -450,7 +450,7 @@ public class cWindow_Dialogue : cWindow {
 			else {
 				this.mNameBarL.setActive(false);
 				this.mNameBarR.setActive(false);
-				this.mNameBarR.setState(3);
+				this.mNameBarR.setState(cWindow_Dialogue_NameBar.STATE_WAITINGFORSPINEEVENT);
 			}
 		}
 		else {
