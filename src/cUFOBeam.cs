@@ -188,7 +188,7 @@ public class cUFOBeam:MonoBehaviour
 
             // Input method 2 uses the on-screen toggle button; other methods need the beam button
             // to be held.
-            if (getLinkedPlayer().mInputManager_Mem.mMostRecentlyUsedInputMethod == 2)
+            if (getLinkedPlayer().mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
             {
                 setShouldBeOn(cWindow_MobileSideButtons.mSpecificClassInstance != null && cWindow_MobileSideButtons.mSpecificClassInstance.m_BeamToggleOn);
             }

@@ -366,7 +366,7 @@ public class cWindow_Battle : cWindow
 
         // With input method 3, focus moves to another button on this window if the focused one has
         // just been hidden.
-        if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 3)
+        if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_JOYPAD)
         {
             mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.guiNav_LookForNewOnSameWindow_IfCurrentButtonIsNoLongerActive(true);
         }
