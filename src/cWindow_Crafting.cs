@@ -765,7 +765,7 @@ public class cWindow_Crafting : cWindow {
 					this.mItemDataSlots.mJustBeforeCraft_BakedQuantitiesToUseForCrafting[i] = 1;
 					// Only buff type 2 adds to the point bonus. It starts at 1.0, so two such
 					// items of potency 0.25 each give 1.5.
-					if (this.mItemDataSlots.mItemDataSlot [i].mCraftData_CanBeNull.mCraftBuff == 2) {
+					if (this.mItemDataSlots.mItemDataSlot [i].mCraftData_CanBeNull.mCraftBuff == DBRecipe.CRAFTBUFF_SUCCESSRATE) {
 						storedRecipeBonusForPointBasedOnly += this.mItemDataSlots.mItemDataSlot[i].mCraftData_CanBeNull.mPotency;
 					}
 				} else {
