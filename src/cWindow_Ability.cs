@@ -232,7 +232,7 @@ public class cWindow_Ability : cWindow
 	/// </summary>
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		int idArray;
 		cGUIButton b;

@@ -107,7 +107,7 @@ public class cWindow_AppearanceEdit : cWindow
 	/// </summary>
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		cGUIModule_PlayerCreation pc = mPlayerCreationModule;
 		if (pc != null)

@@ -138,7 +138,7 @@ public class cWindow_Attributes : cWindow
 	/// </summary>
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		cWindow[] navToRight = mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight;
 		int last = mAttributeData.Length - 1;

@@ -207,7 +207,7 @@ public class cWindow_Battle : cWindow
 
     void joypad_SetupMapping()
     {
-        joypad_CreateExtension(1);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_CALCULATENEAREST);
         mButton_Back_SubMenu.joypad_CreateExtension(0.8f, 0.6f);
         mButton_Back_Targetting.joypad_CreateExtension(0.8f, 0.6f);
 

@@ -106,7 +106,7 @@ public class cWindow_BattleWin : cWindow
     void joypad_SetupMapping()
     {
         //backdrop
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         //close
         mButton_Close.joypad_CreateExtension(0.8f, 0.6f);

@@ -446,7 +446,7 @@ public class cWindow_Crafting : cWindow {
 	
 	private void joypad_SetupMapping () {
 		// Joypad mapping.
-		this.joypad_CreateExtension (0);
+		this.joypad_CreateExtension (cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		
 		//From: Close.
 		this.mButton_Close.joypad_CreateExtension ().setU (this.mButton_Cancel)

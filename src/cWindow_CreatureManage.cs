@@ -202,7 +202,7 @@ public class cWindow_CreatureManage : cWindow {
 
     //I set it so that the buttons will have a high certainty, but not too high.
     private void joypad_SetupMapping() {
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         // In these calls, 0.8 and 0.6 are the navigation certainty values the class comment above
         // refers to. When a direction lists several targets, they appear in order of preference.

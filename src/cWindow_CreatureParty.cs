@@ -222,7 +222,7 @@ public class cWindow_CreatureParty : cWindow {
     private void joypad_SetupMapping() {
         // The window-level extension carries no real weight, since every button gets its own
         // mapping below.
-        joypad_CreateExtension(0); //doesn't have to be anything, all the buttons have extensions set
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED); //doesn't have to be anything, all the buttons have extensions set
 
         for (int i = 0; i < mCreaturePartyData.Length; i++) {
             // Slot manage buttons chain vertically. The top slot goes up to Close, and the last

@@ -686,7 +686,7 @@ public class cWindow_Dialogue : cWindow {
 	}
 	
 	private void joypad_SetupMapping() {
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		if(cDialogueManager.mChoice == null) {
 			return;

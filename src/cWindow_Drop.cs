@@ -49,7 +49,7 @@ public class cWindow_Drop : cWindow
 
 	private void joypad_SetupMapping()
 	{
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		// Left and right move gamepad focus to the neighbouring player windows.
 		this.mButtonDrop.joypad_CreateExtension(0.8f, 0.6f).setL(this.mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToLeft).setR(this.mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight);
 	}

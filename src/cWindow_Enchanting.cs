@@ -352,7 +352,7 @@ public class cWindow_Enchanting : cWindow
 
 	private void joypad_SetupMapping()
 	{
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		// Down from the target lands on the middle of the top row: 3/2 = 1.
 		this.mButton_ItemToEnchant.joypad_CreateExtension(0.8f, 0.6f).setD(this.mGemSlots[this.mGridSizeX / 2].mButtonInvSlot).setU(this.mButton_Close).setL(this.mGemSlots[0].mButtonInvSlot).setR(this.mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight);
 		this.mButton_Close.joypad_CreateExtension(0.8f, 0.6f).setD(this.mButton_ItemToEnchant).setU(this.mButton_Cancel).setR(this.mButton_Confirm);

@@ -90,7 +90,7 @@ public class cWindow_Equipment : cWindow
 	/// </summary>
 	private void joypad_SetupMapping()
 	{
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		cGUIButton firstSlotButton = this.mButton_EquipSlot[0].mInvSlotButton;
 		cGUIButton secondSlotButton = this.mButton_EquipSlot[1].mInvSlotButton;
 		cWindow[] navToRight = this.mLinkedPlayer.mPlayerWindow.mWindowArray_PossibleGUINavToRight;

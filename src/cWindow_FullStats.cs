@@ -95,7 +95,7 @@ public class cWindow_FullStats : cWindow
     private void joypad_SetupMapping()
     {
         // The window-level extension is made before its buttons are linked.
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         //--
         mPageSystem.mButton_PageNext.joypad_CreateExtension(0.8f, 0.6f)
