@@ -8,8 +8,8 @@ public class cWaypointData
     public int mMapIndex;
     public int mScheduleState_AtEnd;
     public int mScheduleState_AtStart;
-    public int mScheduleState_WalkingTowards_End = 5;
-    public int mScheduleState_WalkingTowards_Start = 5;
+    public int mScheduleState_WalkingTowards_End = cSchedule.STATE_WALKING_WAYPOINT_GENERIC;
+    public int mScheduleState_WalkingTowards_Start = cSchedule.STATE_WALKING_WAYPOINT_GENERIC;
 
     public cAction mAction_Complete_ArrivedAtStart;
     public cAction mAction_Complete_ArrivedAtEnd;
