@@ -11,7 +11,7 @@ public class cSpineHelper_HumanNPCSkinOverride : cSpineHelper_HumanNPCSkin
     {
         // Nine entries, one per setter below; index a here must line up with index a in the base
         // skin's mData, since applyManualSkin pairs them by position.
-        mData = new cSpineHelper_ManualSkin_Data[ 9 ];
+        mData = new cSpineHelper_ManualSkin_Data[ TOTALSLOTS ];
         for (int a = 0; a < mData.Length; a++)
         {
             // Null marks "not overridden", which applyManualSkin treats as "use the base skin".
@@ -24,55 +24,55 @@ public class cSpineHelper_HumanNPCSkinOverride : cSpineHelper_HumanNPCSkin
     {
         // Each setter writes one fixed index and returns this so calls can be chained; setting the
         // same part twice keeps only the last call.
-        mData[ 0 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotBody, nameIn, colIn);
+        mData[ SLOT_BODY ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotBody, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setHair(string nameIn, cColor colIn = null)
     {
-        mData[ 1 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotHair, nameIn, colIn);
+        mData[ SLOT_HAIR ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotHair, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setWeapB(string nameIn, cColor colIn = null)
     {
-        mData[ 2 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotWeapB, nameIn, colIn);
+        mData[ SLOT_WEAPB ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotWeapB, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setWeapF(string nameIn, cColor colIn = null)
     {
-        mData[ 3 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotWeapF, nameIn, colIn);
+        mData[ SLOT_WEAPF ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotWeapF, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setHips(string nameIn, cColor colIn = null)
     {
-        mData[ 4 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotHips, nameIn, colIn);
+        mData[ SLOT_HIPS ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotHips, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setLegBU(string nameIn, cColor colIn = null)
     {
-        mData[ 5 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegBU, nameIn, colIn);
+        mData[ SLOT_LEGBU ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegBU, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setLegBL(string nameIn, cColor colIn = null)
     {
-        mData[ 6 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegBL, nameIn, colIn);
+        mData[ SLOT_LEGBL ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegBL, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setLegFU(string nameIn, cColor colIn = null)
     {
-        mData[ 7 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegFU, nameIn, colIn);
+        mData[ SLOT_LEGFU ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegFU, nameIn, colIn);
         return this;
     }
     public
     cSpineHelper_HumanNPCSkinOverride setLegFL(string nameIn, cColor colIn = null)
     {
-        mData[ 8 ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegFL, nameIn, colIn);
+        mData[ SLOT_LEGFL ] = new cSpineHelper_ManualSkin_Data(cSpineHelper_HumanNPCSkin.mSlotLegFL, nameIn, colIn);
         return this;
     }
 
