@@ -470,7 +470,7 @@ public class cWindow_Enchanting : cWindow
 		else
 		{
 			this.mButton_ItemToEnchant.setFromItem_Enchanting(null);
-			int usedGems2 = 0;
+			int usedGems = 0;
 			for (int l = 0; l < this.mGemSlots.Length; l++)
 			{
 				// After the first sync since opening, gems stay in their slots with no target
@@ -487,10 +487,10 @@ public class cWindow_Enchanting : cWindow
 				}
 				if (this.mGemSlots[l].mLinkedItem != null)
 				{
-					usedGems2++;
+					usedGems++;
 				}
 			}
-			this.mText_GemsLabel.text = "Enchantment Gems: " + usedGems2.ToString() + "/" + cTextCol.red("?");
+			this.mText_GemsLabel.text = "Enchantment Gems: " + usedGems.ToString() + "/" + cTextCol.red("?");
 		}
 		this.mHasBeenSyncedSinceActive = true;
 		// Inventory is refreshed so it reflects the items now placed in this window.
