@@ -44,8 +44,7 @@ public class cWindow_BattleTurn : cWindow
         mBattle_TurnIcon = new cGUIModule_BattleTurnIcon[mT_Container.childCount];
         for (int tmpI = 0; tmpI < mBattle_TurnIcon.Length; tmpI++)
         {
-            Transform tmpT = mT_Container.GetChild(tmpI);
-            mBattle_TurnIcon[tmpI] = tmpT.GetComponent<cGUIModule_BattleTurnIcon>();
+            mBattle_TurnIcon[tmpI] = mT_Container.GetChild(tmpI).GetComponent<cGUIModule_BattleTurnIcon>();
             // The rest position is captured once here; every slide in sync() targets these stored
             // positions, so moving children later shifts the whole strip.
             mBattle_TurnIcon[tmpI].mOriginalLocalPosition = mBattle_TurnIcon[tmpI].transform.localPosition;

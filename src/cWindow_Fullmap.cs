@@ -262,8 +262,7 @@ public class cWindow_Fullmap : cWindow
             {
                 // Needs mLinkedPlayer to be set, which every setActive_Context_* method does
                 // before opening.
-                Vector2 joypad = this.mLinkedPlayer.mInputManager_Mem.mMovementVector_GUI;
-                this.zoom_Move(joypad);
+                this.zoom_Move(this.mLinkedPlayer.mInputManager_Mem.mMovementVector_GUI);
             }
         }
     }
