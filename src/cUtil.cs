@@ -485,16 +485,16 @@ public class cUtil {
 			float imageW = cUtil.mScreenRect.getWInt()/image.rectTransform.sizeDelta.x;	//this should be relative in the sizedelta.x/y
 			float imageH = cUtil.mScreenRect.getHInt()/image.rectTransform.sizeDelta.y;	//this should be relative in the sizedelta.x/y
 			// Read before sizeDelta is overwritten, so the original image shape is kept.
-			float aspect1 = image.rectTransform.sizeDelta.x/image.rectTransform.sizeDelta.y;
+			float imageAspect = image.rectTransform.sizeDelta.x/image.rectTransform.sizeDelta.y;
 
 			if(imageW > imageH) {
 				image.transform.localScale = Vector3.one;
-				image.rectTransform.sizeDelta = ((new Vector2(cUtil.mScreenRect.getWInt(), cUtil.mScreenRect.getWInt()/aspect1))
+				image.rectTransform.sizeDelta = ((new Vector2(cUtil.mScreenRect.getWInt(), cUtil.mScreenRect.getWInt()/imageAspect))
 						* cGameSettings.GUI_SCREENSIZESCALE/cGameSettings.GUI_SUBSCALE)*extraMultIn;
 			}
 			else {
 				image.transform.localScale = Vector3.one;
-				image.rectTransform.sizeDelta = ((new Vector2(cUtil.mScreenRect.getHInt()*aspect1, cUtil.mScreenRect.getHInt()))
+				image.rectTransform.sizeDelta = ((new Vector2(cUtil.mScreenRect.getHInt()*imageAspect, cUtil.mScreenRect.getHInt()))
 						* cGameSettings.GUI_SCREENSIZESCALE/cGameSettings.GUI_SUBSCALE)*extraMultIn;
 			}
 		}

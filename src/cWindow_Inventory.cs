@@ -96,9 +96,9 @@ public class cWindow_Inventory : cWindow
                 if (x == 0 && y == 0)
                 {
                     mButton_InventorySlot[buttonCounter] = button_CreateFromUIImageTransform_AsInvSlot(mGameObject_TemplateInventoryButton.transform);
-                    Vector2 v2 = mButton_InventorySlot[buttonCounter].getRectSize_Slow_ForManualButtonPlacement();
-                    xOffsetAverage = v2.x + mInventorySlotSpacingOffsetX;
-                    yOffsetAverage = v2.y + mInventorySlotSpacingOffsetY;
+                    Vector2 slotSize = mButton_InventorySlot[buttonCounter].getRectSize_Slow_ForManualButtonPlacement();
+                    xOffsetAverage = slotSize.x + mInventorySlotSpacingOffsetX;
+                    yOffsetAverage = slotSize.y + mInventorySlotSpacingOffsetY;
                 }
                 else
                 {
