@@ -539,18 +539,18 @@ public class cWindow_GamepadRemap : cWindow
                 // The last two arguments choose the axis update type: the first when the axis is
                 // positive, the second when it is negative. For example, DPadU bound to a negative
                 // axis gets type 3 instead of 2.
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_U, pc.mHighlight_DPadU_GRS, 2, 3);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_D, pc.mHighlight_DPadD_GRS, 2, 3);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_L, pc.mHighlight_DPadL_GRS, 2, 3);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_R, pc.mHighlight_DPadR_GRS, 2, 3);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_U, pc.mHighlight_DPadU_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_D, pc.mHighlight_DPadD_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_L, pc.mHighlight_DPadL_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_DPad_R, pc.mHighlight_DPadR_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE);
 
                 // The menu navigation directions reuse the left stick axes. Down and left pass 5,4
                 // where up and right pass 4,5, so for example a positive vertical axis gives type
                 // 4 for up and type 5 for down.
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_U, pc.mHighlight_StickL_V_GRS, 4, 5);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_D, pc.mHighlight_StickL_V_GRS, 5, 4);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_L, pc.mHighlight_StickL_H_GRS, 5, 4);
-                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_R, pc.mHighlight_StickL_H_GRS, 4, 5);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_U, pc.mHighlight_StickL_V_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_D, pc.mHighlight_StickL_V_GRS, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_L, pc.mHighlight_StickL_H_GRS, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
+                detection_Apply_Sub(joypadDeviceResolved, joypadDeviceResolved.mButton_Analog_GUINAV_R, pc.mHighlight_StickL_H_GRS, cInputManagerButton.UPDATETYPE_AXIS_POSITIVE_IS_TRUE__ONLYIFGUINAVACTIVE, cInputManagerButton.UPDATETYPE_AXIS_NEGATIVE_IS_TRUE__ONLYIFGUINAVACTIVE);
 
                 detection_Apply_Sub(joypadDeviceResolved, ref joypadDeviceResolved.mAxisName_MovementX, ref joypadDeviceResolved.mAxisSignMult_MovementX, pc.mHighlight_StickL_H_GRS);
                 detection_Apply_Sub(joypadDeviceResolved, ref joypadDeviceResolved.mAxisName_MovementY, ref joypadDeviceResolved.mAxisSignMult_MovementY, pc.mHighlight_StickL_V_GRS);
