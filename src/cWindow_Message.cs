@@ -888,23 +888,23 @@ public class cWindow_Message : cWindow
 		if (m != null)
 		{
 			mWindowMessageEntry_Current = m;
-			if (m.mMessageType == 2)
+			if (m.mMessageType == TYPE_OK)
 			{
 				request_OK(m.mSourcePlayer, m.mDescription, null, m.mActionOnYesPressed, m.mTitle, m.mItemTotal, m.mItemArray);
 			}
-			else if (m.mMessageType == 1)
+			else if (m.mMessageType == TYPE_YESNO)
 			{
 				request_YESNO(m.mSourcePlayer, m.mDescription, null, m.mActionOnYesPressed, m.mActionOnNoPressed, m.mTitle, m.mStringInput_Enabled, m.mStringInput_StartingString, m.mStringInput_Type, m.mStringInput_MaxCharacters);
 			}
-			else if (m.mMessageType == 4)
+			else if (m.mMessageType == TYPE_SPECIAL_IDENTIFYITEM)
 			{
 				request_SPECIAL_IDENTIFYITEM(m.mSourcePlayer, m.mDescription, m.mTitle);
 			}
-			else if (m.mMessageType == 5)
+			else if (m.mMessageType == TYPE_SPECIAL_ENCHANTITEM)
 			{
 				request_SPECIAL_ENCHANTITEM(m.mSourcePlayer, m.mDescription, m.mTitle);
 			}
-			else if (m.mMessageType == 3)
+			else if (m.mMessageType == TYPE_WAIT)
 			{
 				request_WAIT(m.mSourcePlayer, m.mDescription, m.mTitle, null, m.mUseProgressBar, m.mItemTotal, m.mItemArray);
 			}
@@ -916,7 +916,7 @@ public class cWindow_Message : cWindow
 		// The entry is taken from a shared pool, shown at once, and replaces any current entry
 		// without closing it.
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 2;
+		entry.mMessageType = TYPE_OK;
 		entry.mTitle = ((titleIn == null) ? cLanguage.GUI_MESSAGE_TITLE_INFO : titleIn);
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -927,7 +927,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_OK_Error(cPlayer p, string descriptionIn, cAction actionOnYesPressedIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 2;
+		entry.mMessageType = TYPE_OK;
 		entry.mTitle = cLanguage.GUI_MESSAGE_TITLE_ERROR;
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -941,7 +941,7 @@ public class cWindow_Message : cWindow
 	public cWindow_Message_Entry reqNew_OK_Error_NotYet(cPlayer p, string descriptionIn, cAction actionOnYesPressedIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 2;
+		entry.mMessageType = TYPE_OK;
 		entry.mTitle = cLanguage.GUI_MESSAGE_TITLE_ERROR;
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -952,7 +952,7 @@ public class cWindow_Message : cWindow
 	public cWindow_Message_Entry reqNew_OK_NotYet(cPlayer p, string titleIn, string descriptionIn, cAction actionOnYesPressedIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 2;
+		entry.mMessageType = TYPE_OK;
 		entry.mTitle = titleIn;
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -963,7 +963,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_IdentifyItem(cPlayer p, cItem itemIn, string titleIn, string descriptionIn, cAction actionOnYesPressedIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 4;
+		entry.mMessageType = TYPE_SPECIAL_IDENTIFYITEM;
 		entry.mTitle = titleIn;
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -975,7 +975,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_EnchantingItem(cPlayer p, cItem itemIn, string titleIn, string descriptionIn, cAction actionOnYesPressedIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 5;
+		entry.mMessageType = TYPE_SPECIAL_ENCHANTITEM;
 		entry.mTitle = titleIn;
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -987,7 +987,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_WAIT(cPlayer p, string descriptionIn, bool useProgressBar, string titleIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 3;
+		entry.mMessageType = TYPE_WAIT;
 		entry.mTitle = ((titleIn == null) ? cLanguage.GUI_MESSAGE_TITLE_INFO : titleIn);
 		entry.mDescription = descriptionIn;
 		entry.mUseProgressBar = useProgressBar;
@@ -998,7 +998,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_YES_NO(cPlayer p, string descriptionIn, cAction actionOnYesPressedIn = null, cAction actionOnNoPressedIn = null, string titleIn = null, cItem sourceItemIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 1;
+		entry.mMessageType = TYPE_YESNO;
 		entry.mTitle = ((titleIn == null) ? cLanguage.GUI_MESSAGE_TITLE_INFO : titleIn);
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -1011,7 +1011,7 @@ public class cWindow_Message : cWindow
 	public cWindow_Message_Entry reqNew_YES_NO_NotYet(cPlayer p, string descriptionIn, cAction actionOnYesPressedIn = null, cAction actionOnNoPressedIn = null, string titleIn = null, cItem sourceItemIn = null)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 1;
+		entry.mMessageType = TYPE_YESNO;
 		entry.mTitle = ((titleIn == null) ? cLanguage.GUI_MESSAGE_TITLE_INFO : titleIn);
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -1028,7 +1028,7 @@ public class cWindow_Message : cWindow
 	public void reqNew_STRING_INPUT(cPlayer p, string descriptionIn, cAction actionOnYesPressedIn = null, cAction actionOnNoPressedIn = null, string titleIn = null, string startingStringIn = null, int stringInputTypeIn = 1, int maxCharactersIn = -1)
 	{
 		cWindow_Message_Entry entry = cWindow_Message_Entry.findFree();
-		entry.mMessageType = 1;
+		entry.mMessageType = TYPE_YESNO;
 		entry.mTitle = ((titleIn == null) ? cLanguage.GUI_MESSAGE_TITLE_INFO : titleIn);
 		entry.mDescription = descriptionIn;
 		entry.mActionOnYesPressed = actionOnYesPressedIn;
@@ -1328,7 +1328,7 @@ public class cWindow_Message : cWindow
 		// methods start the bar from 0 toward 1.
 		if (mIsActive && mWindowMessageEntry_Current != null)
 		{
-			if (mWindowMessageEntry_Current.mMessageType == 4)
+			if (mWindowMessageEntry_Current.mMessageType == TYPE_SPECIAL_IDENTIFYITEM)
 			{
 				// This fires on every frame that the bar stays full while this entry is current.
 				// Only one call per finish relies on the callee moving the window on.
@@ -1337,7 +1337,7 @@ public class cWindow_Message : cWindow
 					cGameChanger.item_Identify_Fulfil(mLinkedPlayer);
 				}
 			}
-			else if (mWindowMessageEntry_Current.mMessageType == 5 && mItemEnchant_ProgressBar.mPercChanger.mCurrent >= 1f)
+			else if (mWindowMessageEntry_Current.mMessageType == TYPE_SPECIAL_ENCHANTITEM && mItemEnchant_ProgressBar.mPercChanger.mCurrent >= 1f)
 			{
 				cGameChanger.enchant_RequestFinallyPerform_ShowConfirmation(mLinkedPlayer);
 			}
