@@ -204,8 +204,8 @@ public class cWindow_Minimap : cWindow {
 
     public void syncKeySprites(int inputTypeIn)
     {
-        // Input type 2 hides the key prompt; the touch buttons show only on mobile.
-        if(inputTypeIn == 2)
+        // Touch input hides the key prompt; the touch buttons show only on mobile.
+        if(inputTypeIn == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
         {
             if (mImage_KeySprite != null) mImage_KeySprite.enabled = false;
             if (mGameObject_MobileButtons != null) mGameObject_MobileButtons.SetActive(cUtil.isMobile());

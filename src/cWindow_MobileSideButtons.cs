@@ -64,9 +64,8 @@ public class cWindow_MobileSideButtons : cWindow
 		{
 			return false;
 		}
-		// Input method 2 is compared as the touch case; with no linked player the buttons are
-		// never shown.
-		return this.mLinkedPlayer != null && this.mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 2;
+		// With no linked player the buttons are never shown.
+		return this.mLinkedPlayer != null && this.mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH;
 	}
 
 	private void InteractionButton_AnimationShow(bool valIn)

@@ -215,7 +215,7 @@ public class cWindow_PlayerStats : cWindow
 
     public void syncKeySprites(int inputTypeIn)
     {
-        if (inputTypeIn != 2) // Touch screen input doesn't need to look at buttons
+        if (inputTypeIn != cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH) // Touch screen input doesn't need to look at buttons
         {
             // Sync icons
             if (mImage_KeySprite_Backpack)

@@ -660,8 +660,8 @@ public class cWindow_SmartBoxModular : cWindow
                 }
 
                 // Take All is advertised only in another inventory whose Take All button is
-                // visible, and only when the latest input method is not 1.
-                if(fromInventory && windowIn is cWindow_Inventory_Other && ((cWindow_Inventory_Other)windowIn).mButton_TakeAll != null && ((cWindow_Inventory_Other)windowIn).mButton_TakeAll.mGameObject.activeSelf && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod != 1)
+                // visible, and only when the latest input method is not mouse and keyboard.
+                if(fromInventory && windowIn is cWindow_Inventory_Other && ((cWindow_Inventory_Other)windowIn).mButton_TakeAll != null && ((cWindow_Inventory_Other)windowIn).mButton_TakeAll.mGameObject.activeSelf && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod != cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_MOUSEKB)
                 {
                     if (!BREAKPOINTUSING)
                     {
