@@ -63,20 +63,20 @@ partial class DBMapObjectTQ : DBMapObject
         bool isStoppingRaycast = false;
         switch (baseTypeIn)
         {
-            case 1: isStoppingRaycast = true; break;
-            case 3: isStoppingRaycast = true; break;
-            case 6: isStoppingRaycast = true; break;
-            case 7: isStoppingRaycast = true; break;
-            case 10: isStoppingRaycast = true; break;
-            case 18: isStoppingRaycast = true; break;
-            case 19: isStoppingRaycast = true; break;
-            case 22: isStoppingRaycast = true; break;
-            case 34: isStoppingRaycast = true; break;
-            case 23: isStoppingRaycast = true; break;
-            case 43: isStoppingRaycast = true; break;
-            case 27: isStoppingRaycast = true; break;
-            case 35: isStoppingRaycast = true; break;
-            case 36: isStoppingRaycast = true; break;
+            case BASETYPE_AUTODOOR: isStoppingRaycast = true; break;
+            case BASETYPE_SWITCH: isStoppingRaycast = true; break;
+            case BASETYPE_CHEST: isStoppingRaycast = true; break;
+            case BASETYPE_SPAWN: isStoppingRaycast = true; break;
+            case BASETYPE_GATE: isStoppingRaycast = true; break;
+            case BASETYPE_SHOP: isStoppingRaycast = true; break;
+            case BASETYPE_BED: isStoppingRaycast = true; break;
+            case BASETYPE_PORTAL: isStoppingRaycast = true; break;
+            case BASETYPE_PORTAL_PERSONAL: isStoppingRaycast = true; break;
+            case BASETYPE_ORB: isStoppingRaycast = true; break;
+            case BASETYPE_ABILITYCOIN: isStoppingRaycast = true; break;
+            case BASETYPE_SIGN: isStoppingRaycast = true; break;
+            case BASETYPE_LADDER_FLAG_MAPBASED: isStoppingRaycast = true; break;
+            case BASETYPE_POIDISCOVER_INVISIBLE: isStoppingRaycast = true; break;
 
             case BASETYPE_COOKER: isStoppingRaycast = true; break;
             case BASETYPE_ALCHEMYBENCH: isStoppingRaycast = true; break;
@@ -86,9 +86,9 @@ partial class DBMapObjectTQ : DBMapObject
             case BASETYPE_JEWELCRAFT: isStoppingRaycast = true; break;
             case BASETYPE_MAGICWEAVING: isStoppingRaycast = true; break;
 
-            case 45: isStoppingRaycast = true; break;
-            case 46: isStoppingRaycast = true; break;
-            case 47: isStoppingRaycast = true; break;
+            case BASETYPE_EVENT_TRIGGER: isStoppingRaycast = true; break;
+            case BASETYPE_MINECARTMOUNT: isStoppingRaycast = true; break;
+            case BASETYPE_APPEARANCECHANGE: isStoppingRaycast = true; break;
             default: break;
         }
 
@@ -99,31 +99,31 @@ partial class DBMapObjectTQ : DBMapObject
         bool isForegroundForCaveCollapsing = false;
         switch (baseTypeIn)
         {
-            case 3: isForegroundForCaveCollapsing = true; break;
-            case 6: isForegroundForCaveCollapsing = true; break;
-            case 10: isForegroundForCaveCollapsing = true; break;
-            case 18: isForegroundForCaveCollapsing = true; break;
-            case 19: isForegroundForCaveCollapsing = true; break;
-            case 21: isForegroundForCaveCollapsing = true; break;
-            case 22: isForegroundForCaveCollapsing = true; break;
-            case 23: isForegroundForCaveCollapsing = true; break;
-            case 43: isForegroundForCaveCollapsing = true; break;
-            case 24: isForegroundForCaveCollapsing = true; break;
-            case 25: isForegroundForCaveCollapsing = true; break;
-            case 27: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_SWITCH: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_CHEST: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_GATE: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_SHOP: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_BED: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_SWITCH_PRESSURE: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_PORTAL: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_ORB: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_ABILITYCOIN: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_FASTTRAVEL: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_TRAP: isForegroundForCaveCollapsing = true; break;
+            case BASETYPE_SIGN: isForegroundForCaveCollapsing = true; break;
             default: break;
         }
 
         switch (subTypeIn)
         {
-            case 11: isForegroundForCaveCollapsing = true; break;
-            case 12: isForegroundForCaveCollapsing = true; break;
-            case 13: isForegroundForCaveCollapsing = true; break;
-            case 15: isForegroundForCaveCollapsing = true; break;
-            case 16: isForegroundForCaveCollapsing = true; break;
-            case 17: isForegroundForCaveCollapsing = true; break;
-            case 18: isForegroundForCaveCollapsing = true; break;
-            case 19: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_ROTATINGSPINNERS: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_ROTATINGSWITCH: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_ROTATINGSHOOT: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_SPIKES_SWITCHABLE: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_SHOOTVIACODE_U: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_SHOOTVIACODE_D: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_SHOOTVIACODE_L: isForegroundForCaveCollapsing = true; break;
+            case SUBTYPE_TRAP_SHOOTVIACODE_R: isForegroundForCaveCollapsing = true; break;
             default: break;
         }
 
@@ -131,7 +131,7 @@ partial class DBMapObjectTQ : DBMapObject
 
         // Base types 8 and 9 always use the breakable prefab and override any unique prefab passed
         // in. They are also the types marked breakable in the cr call.
-        if (baseTypeIn == 8 || baseTypeIn == 9)
+        if (baseTypeIn == BASETYPE_BREAKABLE || baseTypeIn == BASETYPE_BREAKABLE_MINECARTONLY)
         {
             uniquePrefabIn = prefab_MapObject_Breakable;
         }
@@ -159,11 +159,11 @@ partial class DBMapObjectTQ : DBMapObject
         }
 
         cr(ref dataIn, null, baseTypeIn, spriteNameIn, uniquePrefabIn, isStoppingRaycast, isForegroundForCaveCollapsing, renderTypeIn == rend_Floor, null, lightIn, spriteOffsetZIn, visibleBlockType, 8.0f, 0.0f, 1.0f, null, null,
-            uniquePrefab_SkinNameIn, userVisibleNameIn, placementOffsetWhenLoadX, placementOffsetWhenLoadY, 0.0f, 0.0f, subTypeIn, spineAnim_OnInit, baseTypeIn == 8 || baseTypeIn == 9, flipTypeIn);
+            uniquePrefab_SkinNameIn, userVisibleNameIn, placementOffsetWhenLoadX, placementOffsetWhenLoadY, 0.0f, 0.0f, subTypeIn, spineAnim_OnInit, baseTypeIn == BASETYPE_BREAKABLE || baseTypeIn == BASETYPE_BREAKABLE_MINECARTONLY, flipTypeIn);
 
         // Only base type 8 gets the breakable audio collection, though 9 also uses the breakable
         // prefab.
-        if (baseTypeIn == 8)
+        if (baseTypeIn == BASETYPE_BREAKABLE)
         {
             dataIn.mAudioCollection = mAudioCollection_Breakable;
         }
@@ -175,7 +175,7 @@ partial class DBMapObjectTQ : DBMapObject
             dataIn.mCollision_NumberOfTilesToSetAsPathFindingCollision_X = (uniquePrefabIn == prefab_MapObject_WideCollisionL) ? 2 : 1;
             // Collision varies with state for base type 10 and for anything on the breakable
             // prefab.
-            dataIn.mCollision_DoesChangeVaryingOnState = baseTypeIn == 10 || uniquePrefabIn == prefab_MapObject_Breakable;
+            dataIn.mCollision_DoesChangeVaryingOnState = baseTypeIn == BASETYPE_GATE || uniquePrefabIn == prefab_MapObject_Breakable;
         }
 
         return dataIn;
