@@ -387,13 +387,13 @@ public class DBProjectileTQ : DBProjectile
         bool convertRotationToVecForSpawn = true;
         // For types 3 and 7, a negative lifespan means the default of 0.15 s. The projectile
         // spawns 0.15 tiles out and its rotation is not converted to a spawn vector.
-        if (baseTypeIn == 3)
+        if (baseTypeIn == BASETYPE_ENEMY_MELEE_INVISIBLE)
         {
             spawnDistance = 0.15f;
             lifespanIn = (lifespanIn < 0) ? 0.15f : lifespanIn;
             convertRotationToVecForSpawn = false;
         }
-        else if (baseTypeIn == 4)
+        else if (baseTypeIn == BASETYPE_ENEMY_RANGED_UNIQUEPREFAB)
         {
             spawnDistance = 0.02f;
             // For types 4 and 6, a negative lifespan means the default of 4 s, and the projectile
@@ -402,26 +402,26 @@ public class DBProjectileTQ : DBProjectile
             convertRotationToVecForSpawn = true;
 
         }
-        else if (baseTypeIn == 5)
+        else if (baseTypeIn == BASETYPE_ENEMY_LEAP)
         {
             spawnDistance = 0.05f;
             // Type 5 always lives 1 s, whatever lifespan was passed.
             lifespanIn = 1f;
             convertRotationToVecForSpawn = false;
         }
-        else if (baseTypeIn == 6)
+        else if (baseTypeIn == BASETYPE_PLAYER_RANGED_UNIQUEPREFAB)
         {
             spawnDistance = 0.02f;
             lifespanIn = (lifespanIn < 0) ? 4f : lifespanIn;
             convertRotationToVecForSpawn = true;
         }
-        else if (baseTypeIn == 7)
+        else if (baseTypeIn == BASETYPE_MINING)
         {
             spawnDistance = 0.15f;
             lifespanIn = (lifespanIn < 0) ? 0.15f : lifespanIn;
             convertRotationToVecForSpawn = false;
         }
-        else if (baseTypeIn == 1)
+        else if (baseTypeIn == BASETYPE_ITEMBASED)
         {
             spawnDistance = 0.08f;
             convertRotationToVecForSpawn = true;
@@ -1090,7 +1090,7 @@ public class DBProjectileTQ : DBProjectile
         cProjectileData pd = null;
         cProjectileData_Container[] pdContainer = null;
 
-        int jobType = 0; //NPC_CONCLUSION___SIMPLE_SINGLE_PROJECTILE
+        int jobType = SCRIPTEDATTACK_NPC_CONCLUSION___SIMPLE_SINGLE_PROJECTILE;
         int numProjectiles = 1;
         // This multiplier is passed in the scale slot of initFromNewData_. Generic spell schools
         // shrink it to 0.6, 0.8 or 0.9.
@@ -1139,7 +1139,7 @@ public class DBProjectileTQ : DBProjectile
 
         // Healing replaces the projectile count with the number of targets actually found. The
         // spell's projectile count acts as the maximum number of heal targets.
-        if (pd.mNPCSpell_ScriptedAttack_Conclusion == 5) //NPC_CONCLUSION___HEAL_FRIENDLY
+        if (pd.mNPCSpell_ScriptedAttack_Conclusion == SCRIPTEDATTACK_NPC_CONCLUSION___HEAL_FRIENDLY)
         {
             int numberOfEntitiesToHeal = pd.mNPCSpell_NumberOfProjectiles;
             int indexNum = 0;
