@@ -190,7 +190,7 @@ public class DBTreasureTQ : DBTreasure {
 				t = (i < DBTreasure.mTotal) ? DBTreasure.mData[i] : DBTreasure.mData[0];
 				t.mLoadedDataType = reader.ReadByte();
 				
-				if (t.mLoadedDataType == 3) {
+				if (t.mLoadedDataType == SAVETYPE_HASFULLDATA) {
 					int d = reader.ReadInt32();
 
 					if (t.mReward_Inventory_CurrentGame == null) {
@@ -214,7 +214,7 @@ public class DBTreasureTQ : DBTreasure {
 			//this is a virtually impossible scenario, would take years of playtime to modify code so dramatically!
 			//but if that occurs, the extra rewards mean it won't work unless I manually reset them).
 			for (int i = l; i < DBTreasure.mTotal; i ++) {
-				DBTreasure.mData[i].mLoadedDataType = 1;
+				DBTreasure.mData[i].mLoadedDataType = SAVETYPE_UNCHANGED;
 			}
 		} catch {
 			return false;
