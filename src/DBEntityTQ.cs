@@ -210,7 +210,7 @@ public class DBEntityTQ : DBEntity{
 
 	// ---------------------------------------------- METHODS ----------------------------------------------
 
-	public static cEntityData crEntityHuman( ref cEntityData eIn, string prefabNameIn, string nameIn, float movementSpeedMultIn, bool includeInHuntingJournal, int levelIn, int test, int spellTypeIn, float spellRateIn, string entityGUISpriteNameIn, cProjectileData_Container combatDataIn=null, float projectileChanceMultIn = 1f, int aiTypeIn = 100, cSpineHelper_TrackAnimContainer spineAnim_OnInit=null, float leapChanceIn = 1f, cSpineHelper_HumanNPCSkin humanSkinIn = null ) {
+	public static cEntityData crEntityHuman( ref cEntityData eIn, string prefabNameIn, string nameIn, float movementSpeedMultIn, bool includeInHuntingJournal, int levelIn, int test, int spellTypeIn, float spellRateIn, string entityGUISpriteNameIn, cProjectileData_Container combatDataIn=null, float projectileChanceMultIn = 1f, int aiTypeIn = cAIManager.AITYPE_ENEMY_GENERIC, cSpineHelper_TrackAnimContainer spineAnim_OnInit=null, float leapChanceIn = 1f, cSpineHelper_HumanNPCSkin humanSkinIn = null ) {
 		// Capture defence is passed as 0, so human entities are never added to the summon
 		// collections.
 		crEntity (ref eIn, prefabNameIn, nameIn, movementSpeedMultIn, includeInHuntingJournal, test, spellTypeIn, spellRateIn, entityGUISpriteNameIn, levelIn, 0f,combatDataIn,projectileChanceMultIn,aiTypeIn,spineAnim_OnInit,leapChanceIn,null,false );
@@ -232,7 +232,7 @@ public class DBEntityTQ : DBEntity{
 		return newEntity;
 	}
 
-	public static cEntityData crEntity ( ref cEntityData eIn, string prefabNameIn, string nameIn, float movementSpeedMultIn, bool includeInHuntingJournal, int test, int spellTypeIn, float spellRateIn, string entityGUISpriteNameIn, int levelIn, float captureDefenceIn = 0.5f,cProjectileData_Container combatDataIn=null,float projectileChanceMultIn = 1f,int aiTypeIn = 100,cSpineHelper_TrackAnimContainer spineAnim_OnInit=null,float leapChanceIn = 1f, cSpineHelper_ManualSkin_Data[] manualSkinDataIn=null,bool autoSetSkinInfo=true,int skinIndexOverrideIn=-1,bool dontDoSkin=false) {		// mEntitySpriteCell_CreatureSize
+	public static cEntityData crEntity ( ref cEntityData eIn, string prefabNameIn, string nameIn, float movementSpeedMultIn, bool includeInHuntingJournal, int test, int spellTypeIn, float spellRateIn, string entityGUISpriteNameIn, int levelIn, float captureDefenceIn = 0.5f,cProjectileData_Container combatDataIn=null,float projectileChanceMultIn = 1f,int aiTypeIn = cAIManager.AITYPE_ENEMY_GENERIC,cSpineHelper_TrackAnimContainer spineAnim_OnInit=null,float leapChanceIn = 1f, cSpineHelper_ManualSkin_Data[] manualSkinDataIn=null,bool autoSetSkinInfo=true,int skinIndexOverrideIn=-1,bool dontDoSkin=false) {		// mEntitySpriteCell_CreatureSize
 
 		/* 
 		 * Note that we store data on the skins.
@@ -328,7 +328,7 @@ public class DBEntityTQ : DBEntity{
 		}
 
 		// Collisions
-		eIn.mCollisionType_Byte = aiTypeIn == 102 ? (byte)1 : (byte)0;
+		eIn.mCollisionType_Byte = aiTypeIn == cAIManager.AITYPE_ENEMY_WATERBASED ? (byte)1 : (byte)0;
 
 		// Sounds
 		eIn.mAudioCollection = mCurrentAudioCollection;
