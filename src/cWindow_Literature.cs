@@ -190,7 +190,7 @@ public class cWindow_Literature : cWindow
 
 		///----when set gui context, we also need to do this, but only if first set context...
 
-		if (this.mLiteratureData.mGUIContext == 0)
+		if (this.mLiteratureData.mGUIContext == DBLiterature.GUI_CONTEXT_SIGN_WOOD)
 		{
 			if (this.mCurrentContext.mText_Title != null)
 			{
@@ -212,7 +212,7 @@ public class cWindow_Literature : cWindow
 			if (this.mCurrentContext.mButton_PageNext != null)
 				this.mCurrentContext.mButton_PageNext.setActive(false);
 		}
-		else if (this.mLiteratureData.mGUIContext == 1)
+		else if (this.mLiteratureData.mGUIContext == DBLiterature.GUI_CONTEXT_BOOK)
         {
 			if (this.mCurrentContext.mText_Title != null)
 			{
@@ -273,11 +273,11 @@ public class cWindow_Literature : cWindow
 
 	private void sync_SetGUIContext(int contextIn)
     {
-		if (contextIn == 0)
+		if (contextIn == DBLiterature.GUI_CONTEXT_SIGN_WOOD)
         {
 			this.mCurrentContext = this.mContext_Sign_Wood;
         }
-		else if (contextIn == 1)
+		else if (contextIn == DBLiterature.GUI_CONTEXT_BOOK)
         {
 			this.mCurrentContext = this.mContext_Book;
         }
