@@ -161,9 +161,9 @@ public class cWindow_Journal_Sub
         // level-120 item needs level 96.
         bool comByStat = !comBase && itemTemp.isEquipment() && Mathf.Min(95f, itemTemp.mDatabase_EquipmentLevel_NOTUSEDFORGAME_JUSTDATABASECALC * 0.9f) < level;    // note: does not check strength requirement and weight
 
-        // An attribute total of at least 200 at index 3 reveals every remaining item. It is only
+        // An intelligence total of at least 200 reveals every remaining item. It is only
         // evaluated when neither earlier rule applied.
-        bool comByQuicmenu = !comBase && !comByStat && playerDataIn != null && playerDataIn.mAttribute_Total[3] >= 200;
+        bool comByQuicmenu = !comBase && !comByStat && playerDataIn != null && playerDataIn.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL] >= 200;
 
         mLastSyncedProgress = itemTemp.mCurrentGame_HasFoundOne ? 1f : 0f;
 
