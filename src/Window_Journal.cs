@@ -234,7 +234,7 @@ public class cWindow_Journal : cWindow
     void Awake()
     {
         mOriginalLocalScale = transform.localScale;
-        mWindowType = 1;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
 
     void Start()

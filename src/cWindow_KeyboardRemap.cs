@@ -91,7 +91,7 @@ public class cWindow_KeyboardRemap : cWindow {
     void Awake() {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     void Start() {

@@ -25,7 +25,7 @@ public class cWindow_LevelComplete : cWindow
 	{
 		this.mOriginalLocalScale = this.transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = 1;
+		mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 		mBundrop_SpineHelper = new cSpineHelper(mBundrop_Spine, anim_HandleEvent);
 	}
 

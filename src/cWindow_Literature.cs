@@ -24,7 +24,7 @@ public class cWindow_Literature : cWindow
 	{
 		this.mOriginalLocalScale = this.transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = 2;
+		mWindowType = cWindow.WINDOWTYPE_CRITICAL;
 	}
 
 	void Start()

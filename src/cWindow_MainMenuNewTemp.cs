@@ -20,7 +20,7 @@ public class cWindow_MainMenuNewTemp : cWindow
 	{
 		this.mOriginalLocalScale = this.transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = 1;
+		mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	void Start()

@@ -80,7 +80,7 @@ public class cWindow_Message : cWindow
 		// The last window to wake becomes the static instance. OnDestroy clears it only if it
 		// still points here.
 		mSpecificClassInstance = this;
-		mWindowType = 2;
+		mWindowType = cWindow.WINDOWTYPE_CRITICAL;
 	}
 
 	private void Start()

@@ -10,7 +10,7 @@ public class cWindow_MobileSideButtons : cWindow
 		// Single static instance; OnDestroy clears it only if it still points to this object, so a
 		// newer instance is not wiped.
 		cWindow_MobileSideButtons.mSpecificClassInstance = this;
-		this.mWindowType = 0;
+		this.mWindowType = cWindow.WINDOWTYPE_PASSIVE;
 	}
 
 	private void Start()

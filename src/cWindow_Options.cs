@@ -106,7 +106,7 @@ public class cWindow_Options : cWindow
         // The last instance to wake becomes the static handle that other windows use to reach this
         // one. OnDestroy clears it only if it still points here.
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     void Start()

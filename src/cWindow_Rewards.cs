@@ -26,7 +26,7 @@ public class cWindow_Rewards : cWindow
     void Awake()
     {   mOriginalLocalScale   = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType            = 2;
+        mWindowType            = cWindow.WINDOWTYPE_CRITICAL;
     }
 
     void Start()

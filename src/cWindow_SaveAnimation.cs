@@ -13,7 +13,7 @@ public class cWindow_SaveAnimation : cWindow
     void Awake()
     {   mOriginalLocalScale   = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType            = 0;
+        mWindowType            = cWindow.WINDOWTYPE_PASSIVE;
     }
 
     void Start()

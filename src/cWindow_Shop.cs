@@ -41,7 +41,7 @@ public class cWindow_Shop : cWindow
 	{
 		this.mOriginalLocalScale = transform.localScale;
 
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 	}
 
 	// Use this for initialization

@@ -84,7 +84,7 @@ public class cWindow_ShopConfirm : cWindow
 		this.mOriginalLocalScale = transform.localScale;
 		mDontAllowButtonClicksPastThis = true;
 
-		this.mWindowType = 1;
+		this.mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
 		this.mAutoPushToTop = true;
 		this.mDontAllowButtonClicksPastThis = true;
 	}

@@ -44,7 +44,7 @@ public class cWindow_Skills:cWindow {
 
     void Awake() {
 		mOriginalLocalScale = transform.localScale;
-        mWindowType = 1;
+        mWindowType = cWindow.WINDOWTYPE_NONCRITICAL;
     }
     void Start() {
         gameObject.SetActive(false);

@@ -42,7 +42,7 @@ public class cWindow_SuperMessage : cWindow
 		// The static request() methods reach the window only through this field. Before Awake has
 		// run they do nothing.
 		mSpecificClassInstance 		= this;
-		mWindowType 				= 2;
+		mWindowType 				= cWindow.WINDOWTYPE_CRITICAL;
 	}
 	private void Start ()
 	{

@@ -18,7 +18,7 @@ public class cWindow_Thumbpads : cWindow
 	{
 		this.mOriginalLocalScale 	= this.transform.localScale;
 		mSpecificClassInstance 		= this;
-		mWindowType 								= 0;
+		mWindowType 								= cWindow.WINDOWTYPE_PASSIVE;
 
 	}
 	private void Start ()
