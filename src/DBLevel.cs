@@ -148,7 +148,7 @@ public class cLevelData
 
     public void resetToEmpty_ForNewGame()
     {
-        mCompleteState = 0;
+        mCompleteState = COMPLETESTATE_INCOMPLETE;
         
         // Only the switches in use are cleared; slots above the total keep stale values until
         // EnsureHasSize clears them.
