@@ -256,7 +256,7 @@ public class cWindow_Journal : cWindow
         
         {
             backdrop_Create(transform.Find("backdrop"));
-            mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, 4);
+            mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
             mPageSystem.initFromWindowFullyInit(this, mCanvasFaderOnPageTurn);
             mPageSystem.setKeySprites(mKeySprite_PageL, mKeySprite_PageR);
             Transform t = transform.Find("imgNamebar/text");
@@ -274,7 +274,7 @@ public class cWindow_Journal : cWindow
                 s = new cWindow_Journal_Sub(i);
                 mJournalData[i] = s;
 
-                s.mButton_Main = button_CreateFromUIImageTransform(t.Find("mainBox"), null, -1, 1);
+                s.mButton_Main = button_CreateFromUIImageTransform(t.Find("mainBox"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
                 s.mMainGameObject = t.gameObject;
                 s.mProgressBar = (t.Find("barMask/bar")).GetComponent<cGUIProgressBar>();
                 s.mSprite = (t.Find("sprite")).GetComponent<Image>();

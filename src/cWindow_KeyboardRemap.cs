@@ -112,8 +112,8 @@ public class cWindow_KeyboardRemap : cWindow {
         backdrop_Create(transform.Find("backdrop"));
 
         //buttons
-        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, 4);
-        mButton_Default = button_CreateFromUIImageTransform(mT_Button_Default, null, -1, 4);
+        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+        mButton_Default = button_CreateFromUIImageTransform(mT_Button_Default, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
         // This order is both the prompt order and the slot order in the save file. Reordering,
         // inserting or removing entries shifts which saved key goes to which action. MapAlternate,

@@ -49,7 +49,7 @@ public class cWindow_Literature : cWindow
 
 		this.backdrop_Create(this.transform.Find("backdrop")); //NOTE: it will just delete another instance of GUIinput backdrop if it already exists
 
-		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, -1, 4);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
 		if (this.mContext_Sign_Wood)
         {

@@ -44,7 +44,7 @@ public class cWindow_MainMenuNewTemp : cWindow
 		this.backdrop_Create(this.transform.Find("backdrop")); //NOTE: it will just delete another instance of GUIinput backdrop if it already exists
 
 		this.m_Button_NewGame = this.button_CreateFromUIImageTransform(this.m_T_Button_NewGame);
-		this.m_Button_Exit = this.button_CreateFromUIImageTransform(this.m_T_Button_Exit, null, 0);
+		this.m_Button_Exit = this.button_CreateFromUIImageTransform(this.m_T_Button_Exit, null, BUTTONTYPE_EXTERNAL);
 
 		this.buttons_RecalcAllPixelSizes();
 

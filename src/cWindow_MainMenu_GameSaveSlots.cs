@@ -149,15 +149,15 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         mButton_Options     = this.button_CreateFromUIImageTransform(this.transform.Find("options"));
         mButton_Back        = this.button_CreateFromUIImageTransform(this.transform.Find("back"), 
                                                                      null,
-                                                                     0,
+                                                                     BUTTONTYPE_EXTERNAL,
                                                                      cWindow.AUDIOTYPE_BACK);
         mButton_EnterGame   = this.button_CreateFromUIImageTransform(this.transform.Find("enterGame"),
                                                                      null,
-                                                                     0,
+                                                                     BUTTONTYPE_EXTERNAL,
                                                                      cWindow.AUDIOTYPE_CONFIRM);
         mButton_DeleteSave  = this.button_CreateFromUIImageTransform(this.transform.Find("deleteSave"),
                                                                      null,
-                                                                     0,
+                                                                     BUTTONTYPE_EXTERNAL,
                                                                      cWindow.AUDIOTYPE_BACK);
         Transform exitTrans = this.transform.Find("exitGame");
         if( exitTrans != null )

@@ -104,9 +104,9 @@ public class cWindow_Message : cWindow
 		mPositionAnchorY = 0.45f;
 		windowPosition_Set();
 		backdrop_Create(base.transform.Find("backdrop"));
-		mButton_No = button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, 0, 4);
-		mButton_Yes = button_CreateFromUIImageTransform(base.transform.Find("buttonSubmit"), null, 0, 3);
-		mButton_OK = button_CreateFromUIImageTransform(base.transform.Find("buttonOK"), null, 0, 3);
+		mButton_No = button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_BACK);
+		mButton_Yes = button_CreateFromUIImageTransform(base.transform.Find("buttonSubmit"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
+		mButton_OK = button_CreateFromUIImageTransform(base.transform.Find("buttonOK"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
 		Transform child = base.transform.Find("imageContext");
 		if (child != null)
 		{
@@ -115,7 +115,7 @@ public class cWindow_Message : cWindow
 		child = base.transform.Find("stringInputField");
 		if (child != null)
 		{
-			mButton_StringInput = button_CreateFromUIImageTransform(child, null, 0, 1);
+			mButton_StringInput = button_CreateFromUIImageTransform(child, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 		}
 		child = base.transform.Find("imgNamebar/text");
 		if (child != null)
@@ -158,7 +158,7 @@ public class cWindow_Message : cWindow
 			mItemReceivedNotification_Items = new cItem[child.childCount];
 			for (int i = 0; i < mButton_InvSlot.Length; i++)
 			{
-				mButton_InvSlot[i] = button_CreateFromUIImageTransform_AsInvSlot(child.GetChild(i), null, 1);
+				mButton_InvSlot[i] = button_CreateFromUIImageTransform_AsInvSlot(child.GetChild(i), null, cWindow.AUDIOTYPE_NORMALCLICK);
 			}
 		}
 		if (mOnScreenKeyboardModule != null)

@@ -37,11 +37,11 @@ public class cWindow_MobileSideButtons : cWindow
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create(base.transform.Find("backdrop"), null);
-		this.m_Button_Interact = this.button_CreateFromUIImageTransform(this.mT_Button_Interact, null, -1, 1);
-		this.m_Button_JumpBoost = this.button_CreateFromUIImageTransform(this.mT_Button_JumpBoost, null, -1, 1);
-		this.m_Button_Pause = this.button_CreateFromUIImageTransform(this.mT_Button_Pause, null, -1, 1);
-		this.m_Button_Beam = this.button_CreateFromUIImageTransform(this.mT_Button_Beam, null, -1, 1);
-		this.m_Button_SpecialAttack = this.button_CreateFromUIImageTransform(this.mT_Button_SpecialAttack, null, -1, 1);
+		this.m_Button_Interact = this.button_CreateFromUIImageTransform(this.mT_Button_Interact, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		this.m_Button_JumpBoost = this.button_CreateFromUIImageTransform(this.mT_Button_JumpBoost, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		this.m_Button_Pause = this.button_CreateFromUIImageTransform(this.mT_Button_Pause, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		this.m_Button_Beam = this.button_CreateFromUIImageTransform(this.mT_Button_Beam, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		this.m_Button_SpecialAttack = this.button_CreateFromUIImageTransform(this.mT_Button_SpecialAttack, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 		this.buttons_RecalcAllPixelSizes();
 		this.initLayout();
 	}

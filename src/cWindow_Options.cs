@@ -138,39 +138,39 @@ public class cWindow_Options : cWindow
 
         backdrop_Create(transform.Find("backdrop"));
 
-        mButton_Submit = button_CreateFromUIImageTransform(mT_Button_Submit, null, -1, 3);
+        mButton_Submit = button_CreateFromUIImageTransform(mT_Button_Submit, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 
-        mButton_Credits = button_CreateFromUIImageTransform(mT_Button_Credits, null, -1, 1);
+        mButton_Credits = button_CreateFromUIImageTransform(mT_Button_Credits, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
-        mButton_CameraShake = button_CreateFromUIImageTransform(mT_Button_CameraShake, null, 0, 1);
-        mButton_Input_ControllerRemap = button_CreateFromUIImageTransform(mT_Button_Input_ControllerRemap, null, -1, 1);
-        mButton_Input_ControllerRemap_P2 = button_CreateFromUIImageTransform(mT_Button_Input_ControllerRemap_P2, null, -1, 1);
-        mButton_Input_KeyboardRemap = button_CreateFromUIImageTransform(mT_Button_Input_KeyboardRemap, null, -1, 1);
-        mButton_Input_ConsoleVibration = button_CreateFromUIImageTransform(mT_Button_Input_ConsoleVibration, null, 0, 1);
-        m_Button_GamepadAssignment = button_CreateFromUIImageTransform(mT_Button_GamepadAssignment, null, -1, 1);
-        mButton_Mobile_BatterySaver = button_CreateFromUIImageTransform(mT_Button_Mobile_BatterySaver, null, 0, 1);
-        mButton_GUI_SCale = button_CreateFromUIImageTransform(mT_Button_GUI_SCale, null, 0, 1);
+        mButton_CameraShake = button_CreateFromUIImageTransform(mT_Button_CameraShake, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Input_ControllerRemap = button_CreateFromUIImageTransform(mT_Button_Input_ControllerRemap, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Input_ControllerRemap_P2 = button_CreateFromUIImageTransform(mT_Button_Input_ControllerRemap_P2, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Input_KeyboardRemap = button_CreateFromUIImageTransform(mT_Button_Input_KeyboardRemap, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Input_ConsoleVibration = button_CreateFromUIImageTransform(mT_Button_Input_ConsoleVibration, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+        m_Button_GamepadAssignment = button_CreateFromUIImageTransform(mT_Button_GamepadAssignment, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Mobile_BatterySaver = button_CreateFromUIImageTransform(mT_Button_Mobile_BatterySaver, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_GUI_SCale = button_CreateFromUIImageTransform(mT_Button_GUI_SCale, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 
-        mCheckboxButton_CameraShake = button_CreateFromUIImageTransform(mT_CheckboxButton_CameraShake, null, -1, 1);
+        mCheckboxButton_CameraShake = button_CreateFromUIImageTransform(mT_CheckboxButton_CameraShake, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
         // Sliders and simple audio buttons are optional in the scene. Only the ones that have a
         // transform assigned get built.
         if (mT_Button_Slider_Music != null)
         {
-            mButton_Slider_Music = button_CreateFromUIImageTransform_AsSlider(mT_Button_Slider_Music, 1, null, mText_Audio_Music, 1);
+            mButton_Slider_Music = button_CreateFromUIImageTransform_AsSlider(mT_Button_Slider_Music, cGUIButton_Slider.LINKEDVALUETPYE_MUSICVOL, null, mText_Audio_Music, cWindow.AUDIOTYPE_NORMALCLICK);
         }
         if (mT_Button_Slider_SFX != null)
         {
-            mButton_Slider_SFX = button_CreateFromUIImageTransform_AsSlider(mT_Button_Slider_SFX, 2, null, mText_Audio_SFX, 1);
+            mButton_Slider_SFX = button_CreateFromUIImageTransform_AsSlider(mT_Button_Slider_SFX, cGUIButton_Slider.LINKEDVALUETPYE_SFXVOL, null, mText_Audio_SFX, cWindow.AUDIOTYPE_NORMALCLICK);
         }
 
         if (mT_Button_MusicSimple != null)
         {
-            m_Button_MusicSimple = button_CreateFromUIImageTransform(mT_Button_MusicSimple, null, 0, 1);
+            m_Button_MusicSimple = button_CreateFromUIImageTransform(mT_Button_MusicSimple, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
         }
         if (mT_Button_SFXSimple != null)
         {
-            m_Button_SFXSimple = button_CreateFromUIImageTransform(mT_Button_SFXSimple, null, 0, 1);
+            m_Button_SFXSimple = button_CreateFromUIImageTransform(mT_Button_SFXSimple, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
         }
 
         // Pixel sizes are recalculated after every button exists. The joypad mapping below expects

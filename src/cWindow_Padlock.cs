@@ -65,15 +65,15 @@ public class cWindow_Padlock : cWindow
 
 		backdrop_Create(transform.Find("backdrop"), null);
 
-		mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, BUTTONTYPE_NONE, 1);
+		mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
-		mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, 1);
+		mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 		
 		for(int i=0;i<mDials.Length;i++)
 		{
 			mDials[i].mSpineHelper = new cSpineHelper(mDials[i].mSpine, new Spine.AnimationState.TrackEntryEventDelegate(anim_HandleEvent));
-			mDials[i].mButton_Left = button_CreateFromUIImageTransform(mDials[i].mT_Button_Left, null, BUTTONTYPE_NONE, 1);
-			mDials[i].mButton_Right = button_CreateFromUIImageTransform(mDials[i].mT_Button_Right, null, BUTTONTYPE_NONE, 1);
+			mDials[i].mButton_Left = button_CreateFromUIImageTransform(mDials[i].mT_Button_Left, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+			mDials[i].mButton_Right = button_CreateFromUIImageTransform(mDials[i].mT_Button_Right, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 		}
 
 		mUnityAnimHelper = new cUnityAnimationHelper(mAnimator);
@@ -92,13 +92,13 @@ public class cWindow_Padlock : cWindow
 			if (child.GetComponent<Image>())
 			{
 				buttons[i] = new cWindow_Battle_ActionButton(i, child.gameObject);
-				buttons[i].mButton = button_CreateFromUIImageTransform(child, null, BUTTONTYPE_EXTERNAL, 1);
+				buttons[i].mButton = button_CreateFromUIImageTransform(child, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 			}
 			else
 			{
 				Transform t2 = child.GetChild(0);
 				buttons[i] = new cWindow_Battle_ActionButton(i, t2.gameObject);
-				buttons[i].mButton = button_CreateFromUIImageTransform(t2, null, BUTTONTYPE_EXTERNAL, 1);
+				buttons[i].mButton = button_CreateFromUIImageTransform(t2, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 				buttons[i].mOriginalPosition = child;
 			}
 		}

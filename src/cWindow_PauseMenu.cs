@@ -57,10 +57,10 @@ public class cWindow_PauseMenu : cWindow
 
 		backdrop_Create(transform.Find("backdrop"), null);
 
-		m_Button_Return = button_CreateFromUIImageTransform(m_T_Button_Return, null, BUTTONTYPE_NONE, 1);
-		m_Button_Options = button_CreateFromUIImageTransform(m_T_Button_Options, null, BUTTONTYPE_NONE, 1);
-		m_Button_2PlayerMode = button_CreateFromUIImageTransform(m_T_Button_2PlayerMode, null, BUTTONTYPE_EXTERNAL, 1);
-		m_Button_Exit = button_CreateFromUIImageTransform(m_T_Button_Exit, null, BUTTONTYPE_EXTERNAL, 1);
+		m_Button_Return = button_CreateFromUIImageTransform(m_T_Button_Return, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		m_Button_Options = button_CreateFromUIImageTransform(m_T_Button_Options, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		m_Button_2PlayerMode = button_CreateFromUIImageTransform(m_T_Button_2PlayerMode, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+		m_Button_Exit = button_CreateFromUIImageTransform(m_T_Button_Exit, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 
 		buttons_RecalcAllPixelSizes();
 

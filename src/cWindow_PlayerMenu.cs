@@ -100,7 +100,7 @@ public class cWindow_PlayerMenu : cWindow
 
         // The close button uses the back sound. Clicking it closes the window, the same as
         // a cancel request.
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
         
 
@@ -127,7 +127,7 @@ public class cWindow_PlayerMenu : cWindow
                 mPlayerMenuButtons[i] = mainButton;
                 // Each button's label must be on its first child.
                 mainButton.mText = T_.GetChild(0).GetComponent<TextMeshProUGUI>();
-                mainButton.mButton = button_CreateFromUIImageTransform(T_, null, -1, cWindow.AUDIOTYPE_NONE);
+                mainButton.mButton = button_CreateFromUIImageTransform(T_, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NONE);
                 // All slots start hidden. sync shows the ones the current page needs.
                 mainButton.setActive(false);
             }

@@ -45,8 +45,8 @@ public class cWindow_Rewards : cWindow
 
         backdrop_Create(transform.Find("backdrop"), null);
 
-        mButton_Close =                    button_CreateFromUIImageTransform(transform.Find("buttonClose"        ), null, -1, 4);
-        mButton_Submit =                   button_CreateFromUIImageTransform(transform.Find("buttonSubmit"       ), null, -1, 3);
+        mButton_Close =                    button_CreateFromUIImageTransform(transform.Find("buttonClose"        ), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+        mButton_Submit =                   button_CreateFromUIImageTransform(transform.Find("buttonSubmit"       ), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 
         Transform tempCheckForText = null;
 
@@ -75,9 +75,9 @@ public class cWindow_Rewards : cWindow
             mRewardOptionArray[i].mGameObjectMain   = tempChoice.gameObject;
             mRewardOptionArray[i].mText_Normal      = tempChoice.Find("text_Normal"         ).GetComponent<TextMeshProUGUI>();
             mRewardOptionArray[i].mText_TalkingAboutItem = tempChoice.Find("text_TalkingAboutItem").GetComponent<TextMeshProUGUI>();
-            mRewardOptionArray[i].mInvSlot          = button_CreateFromUIImageTransform_AsInvSlot(tempChoice.Find("buttonItemSlot"   ), null, 1);
-            mRewardOptionArray[i].mButtonSelect     = button_CreateFromUIImageTransform(tempChoice.Find("buttonConfirm"     ), null, 0, 1);
-            mRewardOptionArray[i].mButtonBackdrop   = button_CreateFromUIImageTransform(tempChoice.Find("bkg"               ), null, -1, 1);
+            mRewardOptionArray[i].mInvSlot          = button_CreateFromUIImageTransform_AsInvSlot(tempChoice.Find("buttonItemSlot"   ), null, cWindow.AUDIOTYPE_NORMALCLICK);
+            mRewardOptionArray[i].mButtonSelect     = button_CreateFromUIImageTransform(tempChoice.Find("buttonConfirm"     ), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+            mRewardOptionArray[i].mButtonBackdrop   = button_CreateFromUIImageTransform(tempChoice.Find("bkg"               ), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         }
 
         setTitle("Rewards");

@@ -61,7 +61,7 @@ public class cWindow_Skills:cWindow {
 		windowPosition_Set();
         
         backdrop_Create(transform.Find("backdrop"));
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, 4);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
         mPageSystem.initFromWindowFullyInit(this, mCanvasFader_Skills, null, sync);
         mPageSystem.setKeySprites(mKeySprite_PageL, mKeySprite_PageR);
@@ -88,7 +88,7 @@ public class cWindow_Skills:cWindow {
             mSkillsData[i] = l_Skill;
             l_Skill.mMainGameObject = l_TempTransform.gameObject;
 
-            l_Skill.mButton_Main = button_CreateFromUIImageTransform(l_TempTransform.Find("mainBox"), null, -1, 1);
+            l_Skill.mButton_Main = button_CreateFromUIImageTransform(l_TempTransform.Find("mainBox"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
             l_Skill.mProgressBarSkill = l_TempTransform.Find("skillBarMask/skillBar").GetComponent<cGUIProgressBar>();
             l_Skill.mText_Label = l_TempTransform.Find("skillName").GetComponent<TextMeshProUGUI>();
             l_Skill.mText_Value = l_TempTransform.Find("skillValue").GetComponent<TextMeshProUGUI>();

@@ -57,7 +57,7 @@ public class cWindow_SmartBoxModular : cWindow
         // and setUseButton returns early.
         if (cGameSettings.INPUT_TOUCH_USETOUCHINSTEADOFMOUSE)
         {
-            mButtonUse = button_CreateFromUIImageTransform(transform.Find("use"), null, -1, 1);
+            mButtonUse = button_CreateFromUIImageTransform(transform.Find("use"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
             t = mButtonUse.mGameObject.transform.Find("arrow");
             if (t) mButtonUse_ContextImage_Arrow = t.GetComponent<Image>();
@@ -225,7 +225,7 @@ public class cWindow_SmartBoxModular : cWindow
         if(t)
         {
             mModule_InputMobileButton = t.GetComponent<Image>();
-            mModule_InputMobileButton_GUIButton = button_CreateFromUIImageTransform(t, null, 0, 1);
+            mModule_InputMobileButton_GUIButton = button_CreateFromUIImageTransform(t, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
         }
 
         // An item sub row has its text at child 0 and its icon at child 1. module_ItemSub relies

@@ -45,8 +45,8 @@ public class cWindow_Thumbpads : cWindow
 
 		// The rings are looked up by child name, so renaming "outerRingL" or "outerRingR" in the
 		// hierarchy breaks this setup.
-		mThumbpad_Movement 	= button_CreateFromUIImageTransform_AsThumbpad(transform.Find("outerRingL"), null, 1);
-		mThumbpad_Combat 	= button_CreateFromUIImageTransform_AsThumbpad(transform.Find("outerRingR"), null, 1);
+		mThumbpad_Movement 	= button_CreateFromUIImageTransform_AsThumbpad(transform.Find("outerRingL"), null, cWindow.AUDIOTYPE_NORMALCLICK);
+		mThumbpad_Combat 	= button_CreateFromUIImageTransform_AsThumbpad(transform.Find("outerRingR"), null, cWindow.AUDIOTYPE_NORMALCLICK);
 		setOuterRingPositions();
 
 		buttons_RecalcAllPixelSizes();
