@@ -345,7 +345,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     public void currentGame_Load()
     {
         state_Set(STATE_CHOSENGAME_WAITINGFORLOAD);
-        cASyncManager.setState(STATE_ENTER_GAME);
+        cASyncManager.setState(cASyncManager.STATE_MAINMENU_CHOSENGAME_LOADING);
     }
 
     /// <summary>
@@ -361,7 +361,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         else
         {
             state_Set(STATE_CHOSENGAME_WAITINGFORCREATENEW);
-            cASyncManager.setState(STATE_DELETE_GAME_WAITING);
+            cASyncManager.setState(cASyncManager.STATE_MAINMENU_CHOSENGAME_CREATINGNEW);
         }
     }
 
@@ -1026,7 +1026,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
                 cLightManager.setColor(cGameSettings.MAINMENU_LIGHTING_COLOR_AFTER, true);
                 // Starts the async header load once. Later frames poll for result 13 (go to slot
                 // choice) or 14 (fall back to press-start).
-                cASyncManager.setState(STATE_CHOOSE_GAME_SAVE);
+                cASyncManager.setState(cASyncManager.STATE_MAINMENU_PRESSSTART_MAIN);
 
                 if(mButton_ExitApplication != null)
                 {
@@ -1036,11 +1036,11 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
                 }
             }
 
-            if(cASyncManager.checkState(13) == true)
+            if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_PRESSSTART_COMPLETE) == true)
             {
                 this.state_Set(STATE_CHOOSE_GAME_SAVE);
             }
-            else if(cASyncManager.checkState(14) == true)
+            else if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_PRESSSTART_FAILURE) == true)
             {
                 cUtil.log("XBOX FAILUYRE");
                 this.state_Set(STATE_PRESS_START);
@@ -1105,7 +1105,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
             // Polls the load started by currentGame_Load. On success it goes to STATE_ENTER_GAME;
             // on a load error (22) it goes back to the slot list. Both outcomes close any open
             // message box first.
-            if(cASyncManager.checkState(STATE_FADINGOUT_TO_ENTER_GAME) == true)
+            if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_CHOSENGAME_LOADING_COMPLETE) == true)
             {
                 cWindow_Message.mSpecificClassInstance.setActive(false, true);
 
@@ -1122,12 +1122,12 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         {
             // Polls the create started by currentGame_CreateAsNew(true). Result 32 returns to the
             // slot list, as the load path does.
-            if(cASyncManager.checkState(STATE_DELETE_GAME_WAITING_CREATENEWAFTER))
+            if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_CHOSENGAME_CREATINGNEW_COMPLETE))
             {
                 cUtil.log("Create game save complete...SUCCESS");
                 this.state_Set(cWindow_MainMenu_GameSaveSlots.STATE_ENTER_GAME);
             }
-            else if(cASyncManager.checkState(32) == true)
+            else if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_CHOSENGAME_CREATINGNEW_ERROR) == true)
             {
                 cUtil.log("Create game save complete...ERROR");
                 this.state_Set(STATE_CHOOSE_GAME_SAVE);
@@ -1247,7 +1247,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         }
         else if(this.mCurrentState == STATE_DELETE_GAME_WAITING)
         {
-            if(cASyncManager.checkState(41) == true)
+            if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_DELETEGAME_COMPLETE) == true)
             {
                 // After a delete, the slot button is refreshed from the now-empty current save
                 // before returning to the slot list.
@@ -1257,7 +1257,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
         }
         else if(this.mCurrentState == STATE_DELETE_GAME_WAITING_CREATENEWAFTER)
         {
-            if(cASyncManager.checkState(41))
+            if(cASyncManager.checkState(cASyncManager.STATE_MAINMENU_DELETEGAME_COMPLETE))
             {
                 sync_GameSaveToGUIButton(mButton_GaveSaveSlot[cGameSaveManager.mCurrentGameSave.mIndexInContainer_], cGameSaveManager.playerEntity_GetSafe(0,true), cGameSaveManager.mCurrentGameSave);
                 // With the create-after variant, the delete is followed straight away by player
