@@ -30,7 +30,7 @@ public class DBRecipeTQ : DBRecipe
             return true;
         }
 
-        itemApplicaitonType = 0;
+        itemApplicaitonType = POWERUPGEM__APPLICATION_NONE;
         return false;
     }
 
