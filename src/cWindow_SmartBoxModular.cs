@@ -838,8 +838,8 @@ public class cWindow_SmartBoxModular : cWindow
             {
                 // Progress is truncated, not rounded. 0.999 shows "99%". Only a value of 1 or more
                 // shows the green 100% header.
-                int val = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
-                module_Header(val.ToString() + "% Complete");
+                int percent = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
+                module_Header(percent.ToString() + "% Complete");
             }
 
             TextMeshProUGUI t = module_AddText();
@@ -960,8 +960,8 @@ public class cWindow_SmartBoxModular : cWindow
                 module_Header("100% Mastered", cColor.mColor_Text_Green);
             else
             {
-                int val = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
-                module_Header(val.ToString() + "% Mastered");
+                int percent = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
+                module_Header(percent.ToString() + "% Mastered");
             }
 
             TextMeshProUGUI t = module_AddText();
@@ -1015,8 +1015,8 @@ public class cWindow_SmartBoxModular : cWindow
                 module_Header("100% Complete", cColor.mColor_Text_Green);
             else
             {
-                int val = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
-                module_Header(val.ToString() + "% Complete");
+                int percent = (int)(huntingJournalWindowSubData.mLastSyncedProgress * 100);
+                module_Header(percent.ToString() + "% Complete");
             }
 
             TextMeshProUGUI t = module_AddText();
@@ -1631,11 +1631,11 @@ public class cWindow_SmartBoxModular : cWindow
         if(itemIn.mUnique_Buffs_MaxSlots > 0)
         {
             // The count comes from calcFreeBuffSlotsLeft and appears only when it is above zero.
-            int totalFilled = itemIn.calcFreeBuffSlotsLeft();
-            if(totalFilled > 0)
+            int freeSlotsLeft = itemIn.calcFreeBuffSlotsLeft();
+            if(freeSlotsLeft > 0)
             {
                 module_AddSpacer();
-                module_AddTextQuick(cLanguage.item_TotalFreeBuffSlotsLeft(totalFilled));
+                module_AddTextQuick(cLanguage.item_TotalFreeBuffSlotsLeft(freeSlotsLeft));
             }
         }
 
