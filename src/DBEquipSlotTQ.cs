@@ -32,8 +32,7 @@ public class DBEquipSlotTQ : DBEquipSlot{
 	/// Always returns 0, whatever slot is passed in.
 	/// </summary>
 	public static int getItemMaxUniqueBuffsDefaultFromEquipSlot(int equipSlotIn) { // Used when crafting.
-		int ret = 0;
-		return ret;
+		return 0;
 	}
 
 	// ---------------------------------------------- DATABASE PROPERTIES  ----------------------------------------------

@@ -1252,8 +1252,7 @@ public class DBProjectileTQ : DBProjectile
                 mWorkingMapPositionTemp.set(e.mMapPosition);
 
                 // A single shot uses directionIn unchanged, from the caster's own position.
-                Vector2 tempVecOut = directionIn;
-                cProjectile.container_SpawnNew(pd).initFromNewData_(null, mWorkingMapPositionTemp, tempVecOut,
+                cProjectile.container_SpawnNew(pd).initFromNewData_(null, mWorkingMapPositionTemp, directionIn,
                     e, null, strengthMult_Spell, 1f, 1f, 1f, null, null, 0f,
                     precisionCenter_Entity, true, strengthMult_SpellOnly);
                 return true;

@@ -197,8 +197,7 @@ public class cWindow_Minimap : cWindow {
 
         if (mTransform_2PlayerPosition)
         {
-            Vector2 tVect = mOnScreenPosition_FromWindowPositionSet;
-            windowPosition_SetAutoMove(tVect);
+            windowPosition_SetAutoMove(mOnScreenPosition_FromWindowPositionSet);
         }
     }
 

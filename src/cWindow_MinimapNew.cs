@@ -177,8 +177,7 @@ public class cWindow_MinimapNew : cWindow {
 
         if (mTransform_2PlayerPosition)
         {
-            Vector2 tVect = mOnScreenPosition_FromWindowPositionSet;
-            windowPosition_SetAutoMove(tVect);
+            windowPosition_SetAutoMove(mOnScreenPosition_FromWindowPositionSet);
         }
     }
 

@@ -81,8 +81,7 @@ public class cWindow_MobileSideButtons : cWindow
 	{
 		for (int i = 0; i < this.mContainer_Buttons.mTotal; i++)
 		{
-			cData cdata = this.mContainer_Buttons.get(i);
-			cGUIButton button = cdata as cGUIButton;
+			cGUIButton button = this.mContainer_Buttons.get(i) as cGUIButton;
 			if (button != null)
 			{
 				button.setClickEnabled(valIn);

@@ -198,8 +198,7 @@ public class cWindow_PauseMenu : cWindow
 		}
 		else if (bIn == m_Button_Exit)
 		{
-			cPlayer playerTemp = mLinkedPlayer;
-			cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(playerTemp, m_ExitRequestMessage[(int)m_ExitType_Current], cAction.crExitFromPauseMenu());
+			cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer, m_ExitRequestMessage[(int)m_ExitType_Current], cAction.crExitFromPauseMenu());
 			return true;
 		}
 		return false;

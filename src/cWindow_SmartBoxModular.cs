@@ -117,16 +117,14 @@ public class cWindow_SmartBoxModular : cWindow
         if (t)
         {
             mModule_ItemMain_RectTransform = t.GetComponent<RectTransform>();
-            Transform x = t.Find("buttonItemSlot");
-            mModule_ItemMain_ButtonInvSlot = button_CreateFromUIImageTransform_AsInvSlot(x);
+            mModule_ItemMain_ButtonInvSlot = button_CreateFromUIImageTransform_AsInvSlot(t.Find("buttonItemSlot"));
         }
 
         t = transform.Find("module_EntitySprite");
         if (t)
         {
             mModule_EntitySprite_RectTransform = t.GetComponent<RectTransform>();
-            Transform c = t.Find("image");
-            mModule_EntitySprite_Image = c.GetComponent<Image>();
+            mModule_EntitySprite_Image = t.Find("image").GetComponent<Image>();
         }
 
         // Each repeatable module is a pool. Slot 0 is the instance placed in the prefab and is
