@@ -56,14 +56,14 @@ public class DBBackground
     /// </summary>
     public static void cr(int indexIn, string fileNameIn, cColor lightingColorIn = null, string nameIn = "", string descriptionIn = "")
     {
-        cBackgroundData tmp = new cBackgroundData();
-        mData[mTotal] = tmp;
+        cBackgroundData background = new cBackgroundData();
+        mData[mTotal] = background;
 
-        tmp.mIndexInDatabase = mTotal;
-        tmp.mFileName = fileNameIn;
-        tmp.mName = nameIn;
-        tmp.mDescription = descriptionIn;
-        tmp.mColorLighting = lightingColorIn != null ? lightingColorIn.mColor : UnityEngine.Color.white;
+        background.mIndexInDatabase = mTotal;
+        background.mFileName = fileNameIn;
+        background.mName = nameIn;
+        background.mDescription = descriptionIn;
+        background.mColorLighting = lightingColorIn != null ? lightingColorIn.mColor : UnityEngine.Color.white;
 
         mTotal++;
     }

@@ -381,9 +381,9 @@ new cSpineHelper_ManualSkin_Data(mPlayerSlotCape, spineSkinNameIn, colIn)
     public cItemData crN(item enumIn, int testVal)
     {
 
-        cItemData tempy = new cItemData();
+        cItemData itemData = new cItemData();
         DBItem.cr(
-           ref tempy,
+           ref itemData,
            1,
            null,
            0.5f,
@@ -396,8 +396,8 @@ new cSpineHelper_ManualSkin_Data(mPlayerSlotCape, spineSkinNameIn, colIn)
            0,
            false
            );
-        tempy.mItemNewData = mDBItemSO.mItemData[(int)enumIn];
-        return tempy;
+        itemData.mItemNewData = mDBItemSO.mItemData[(int)enumIn];
+        return itemData;
     }
 
     public int calcPriceConsumable(int basePriceIn)

@@ -62,20 +62,20 @@ public class DBMap
         cAudioClipGroup mapMusicIn = null, cDifficultySettings difficultySettings = null)
     {
         //Create
-        cMapData dat = new cMapData();
+        cMapData mapData = new cMapData();
         // Requires setArraySize first, and the index argument is ignored: maps are stored in call
         // order.
-        mData[mTotal] = dat;
-        dat.mIndexInDatabase = mTotal;
+        mData[mTotal] = mapData;
+        mapData.mIndexInDatabase = mTotal;
 
         //
-        dat.mBaseType = baseTypeIn;
+        mapData.mBaseType = baseTypeIn;
         // Copies the colour into the map's own instance instead of sharing the caller's.
-        dat.mLightingColor.copy(lightingColor);
-        dat.mCloud_2DRPG_BehaviourType = cloudBehaviourType;
-        dat.mDifficultySettings = difficultySettings;
-        dat.mWeatherVisible = weatherVisible;
-        dat.mMapMusic = mapMusicIn;
+        mapData.mLightingColor.copy(lightingColor);
+        mapData.mCloud_2DRPG_BehaviourType = cloudBehaviourType;
+        mapData.mDifficultySettings = difficultySettings;
+        mapData.mWeatherVisible = weatherVisible;
+        mapData.mMapMusic = mapMusicIn;
 
 
         //Increment total
