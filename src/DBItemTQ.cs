@@ -384,7 +384,7 @@ new cSpineHelper_ManualSkin_Data(mPlayerSlotCape, spineSkinNameIn, colIn)
         cItemData itemData = new cItemData();
         DBItem.cr(
            ref itemData,
-           1,
+           BASETYPE_CONSUMABLE,
            null,
            0.5f,
            1,
