@@ -154,10 +154,10 @@ public class DBRecipe : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the count of recipes for the skill and sets array to them. With zero matches array
-    /// is left unchanged, so callers must use the count and not the array length.
+    /// Returns the count of recipes for the skill and sets recipesOut to them. With zero matches recipesOut
+    /// is left unchanged, so callers must use the count and not its length.
     /// </summary>
-    public static int calcTotalRecipesRelatedToSkill( cSkillData skillIn, ref cRecipeData[] array )
+    public static int calcTotalRecipesRelatedToSkill( cSkillData skillIn, ref cRecipeData[] recipesOut )
     {
         if (skillIn.mRecipeData_SortedBySkillLevel_MarkAsEnabled)
         {
@@ -167,8 +167,8 @@ public class DBRecipe : MonoBehaviour
                 sortBySkill( skillIn );
             }
 
-            array = skillIn.mRecipeData_SortedBySkillLevel_Optional;
-            return array.Length;
+            recipesOut = skillIn.mRecipeData_SortedBySkillLevel_Optional;
+            return recipesOut.Length;
 
         }
         else
@@ -186,14 +186,14 @@ public class DBRecipe : MonoBehaviour
             if ( __total > 0 )
             {
 
-                array = new cRecipeData[ __total ];
+                recipesOut = new cRecipeData[ __total ];
 
                 int __currentCount = 0;
                 for (int i = 0; i < mTotal; i++)
                 {
                     if (mData[i].mRelatedSkill == skillIn )
                     {
-                        array[__currentCount] = mData[i];
+                        recipesOut[__currentCount] = mData[i];
                         __currentCount++;
                     }
                 }
@@ -265,26 +265,26 @@ public class DBRecipe : MonoBehaviour
     /// Inserts r before the first entry with a strictly higher level, so equal levels keep database
     /// order. For example, levels 1, 5 plus a new 3 give 1, 3, 5.
     /// </summary>
-    static void sortByY_AfterInit_Sub(cRecipeData[] array, ref int count, cRecipeData r)
+    static void sortByY_AfterInit_Sub(cRecipeData[] sorted, ref int count, cRecipeData r)
     {
         for (int i = 0; i < count; i++)
         {
-            if (r.mRelatedSkillLevel < array[i].mRelatedSkillLevel)
+            if (r.mRelatedSkillLevel < sorted[i].mRelatedSkillLevel)
             {
                 // Force insert at this location
                 for (int j = count; j > i; j--)
                 {
-                    array[j] = array[j - 1];
+                    sorted[j] = sorted[j - 1];
                 }
 
-                array[i] = r;
+                sorted[i] = r;
                 count += 1;
                 return;
             }
         }
 
         // No existing item has a higher skill level than this one.
-        array[count] = r;
+        sorted[count] = r;
         count += 1;
         return;
     }
