@@ -23,10 +23,10 @@ public class DBPOITQ : DBPOI
 
         // Every slot gets the slow flicker first, then slot 0 is given its own animation. Keep
         // that order, or the override is lost.
-        for (int i = 0; i < 10; i++) mBaseTypeAnimationName[i] = "mapCursor_FlickerSlow";
-        mBaseTypeAnimationName[0] = "mapCursor_UpAndDown";
+        for (int i = 0; i < MAX_BASETYPES; i++) mBaseTypeAnimationName[i] = "mapCursor_FlickerSlow";
+        mBaseTypeAnimationName[BASETYPE_MYLOCATION] = "mapCursor_UpAndDown";
 
-        DBPOI.cr(0, 0);
+        DBPOI.cr(0, BASETYPE_MYLOCATION);
 
         // These passes must run after every POI has been created, because they work on the full
         // list.
@@ -38,7 +38,7 @@ public class DBPOITQ : DBPOI
 
     public static cPOIData crPortalDest(int indexLabelIn_NOTUSED, int mapIndexIn, int xIn, int yIn, string nameIn)
     {
-        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, 7);
+        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, BASETYPE_PORTAL);
 
         // The 0.5 offset centres the point on its tile, so tile (3, 7) becomes (3.5, 7.5).
         ret.mMapPosition_NonDiscovery = new cMapPosition(xIn + 0.5f, (yIn + 0.5f), mapIndexIn);
@@ -51,7 +51,7 @@ public class DBPOITQ : DBPOI
 
     public static cPOIData crWeatherRegion(int indexLabelIn_NOTUSED, int mapIndexIn, int xIn, int yIn, int wIn, int hIn)
     {
-        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, 8);
+        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, BASETYPE_WEATHERREGION);
 
         // Weather regions are discovered silently, with no on-screen message.
         ret.discovery_AddXYWHArea(mapIndexIn, xIn, yIn, wIn, hIn, true);
@@ -62,7 +62,7 @@ public class DBPOITQ : DBPOI
 
     public static cPOIData crFastTravel(int indexLabelIn_NOTUSED, string nameIn, int mapIndexIn, int finalTargetXIn, int finalTargetYIn)
     {
-        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, 4);
+        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, BASETYPE_FASTTRAVEL);
 
         ret.mLanguage = cLanguage.lang(nameIn);
         ret.mLanguage.mNameWithColor = cTextCol.green(nameIn);
@@ -76,7 +76,7 @@ public class DBPOITQ : DBPOI
     }
     public static cPOIData crSpawnPoint(int indexLabelIn_NOTUSED, int mapIndexIn, int finalTargetXIn, int finalTargetYIn)
     {
-        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, 9);
+        cPOIData ret = DBPOI.cr(indexLabelIn_NOTUSED, BASETYPE_BLOODSPAWN);
 
         ret.mLanguage = cLanguage.poi_LanguageDefault_SpawnPoint;
         ret.mMapPosition_NonDiscovery = new cMapPosition(finalTargetXIn + 0.5f, (finalTargetYIn + 0.5f), mapIndexIn);
@@ -90,7 +90,7 @@ public class DBPOITQ : DBPOI
     public static cPOIData crSettlement(int indexLabelIn_NOTUSED, ref cPOIData refIn, string nameIn, bool hasProsperityData = true, cReward rewardOnComplete = null, bool hasBeenDiscoveredByDefault = false)
     {
 
-        refIn = DBPOI.cr(indexLabelIn_NOTUSED, 5, null,
+        refIn = DBPOI.cr(indexLabelIn_NOTUSED, BASETYPE_SETTLEMENT, null,
             hasBeenDiscoveredByDefault, 
             hasProsperityData ? new cProsperityData() : null,
             null,
