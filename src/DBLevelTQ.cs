@@ -98,9 +98,9 @@ public class DBLevelTQ : DBLevel
         crLev(levelSceneEnum.BossArena_00, "Keeper's Lair", "BossArena_00", camSize_Green, camSize_Blue);
         // The selector view is scaled 1.5 times, giving 7.5 normally and 10.5 in the mount view.
         // The returned entry is kept so two flags can be set on it.
-        cLevelData lk = crLev(levelSceneEnum.WorldSelector, "World Selector", "WorldSelector", camSize_Green * 1.5f, camSize_Blue * 1.5f);
-        lk.m_AutoPlaceInMount = true;
-        lk.m_IsWorldSelector = true;
+        cLevelData worldSelector = crLev(levelSceneEnum.WorldSelector, "World Selector", "WorldSelector", camSize_Green * 1.5f, camSize_Blue * 1.5f);
+        worldSelector.m_AutoPlaceInMount = true;
+        worldSelector.m_IsWorldSelector = true;
 
         //BOSSES:
         //World 1
