@@ -34,7 +34,7 @@ public class cCardSlot_GameObject : MonoBehaviour
 	public void fullyInit(int indexIn)
 	{
 		this.mIndexInArray = indexIn;
-		this.mButton = cWindow_CardGame.mSpecificClassInstance.button_CreateFromUIImageTransform(base.transform, null, -1, 0);
+		this.mButton = cWindow_CardGame.mSpecificClassInstance.button_CreateFromUIImageTransform(base.transform, null, cWindow.BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NONE);
 	}
 
 	public void reset_ForAboutToPlayAGame()

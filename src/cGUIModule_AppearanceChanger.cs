@@ -85,9 +85,9 @@ public class cGUIModule_AppearanceChanger : MonoBehaviour
 	{
 		m_PlayerCreationModule = pc;
 
-		m_Button_Prev = w.button_CreateFromUIImageTransform(m_Button_Prev_Transform, null, -1, 1);
-		m_Button_Next = w.button_CreateFromUIImageTransform(m_Button_Next_Transform, null, -1, 1);
-		m_Button_Main = w.button_CreateFromUIImageTransform(m_Button_Main_Transform, null, -1, 1);
+		m_Button_Prev = w.button_CreateFromUIImageTransform(m_Button_Prev_Transform, null, cWindow.BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		m_Button_Next = w.button_CreateFromUIImageTransform(m_Button_Next_Transform, null, cWindow.BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+		m_Button_Main = w.button_CreateFromUIImageTransform(m_Button_Main_Transform, null, cWindow.BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
 		// Registers with the control this one depends on, so that changing that control re-syncs
 		// this one. Calling Init twice adds this control twice.

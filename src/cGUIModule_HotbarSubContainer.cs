@@ -39,7 +39,7 @@ public class cGUIModule_HotbarSubContainer : MonoBehaviour
         mSlotContainer_OriginalOffset = rTm_SlotContainer.localPosition.x;
         for (int i = 0; i < totalSlotsIn; i += 1)
         {
-            mParent.mButton_Slot[buttonSlotStartIndex] = mParent.button_CreateFromUIImageTransform_AsInvSlot(mTransform_SlotContainer.GetChild(i), null, 1);
+            mParent.mButton_Slot[buttonSlotStartIndex] = mParent.button_CreateFromUIImageTransform_AsInvSlot(mTransform_SlotContainer.GetChild(i), null, cWindow.AUDIOTYPE_NORMALCLICK);
             buttonSlotStartIndex += 1;
         }
     }

@@ -26,7 +26,7 @@ public class cGUIModule_MobileInteraction : MonoBehaviour
         mButton = new cGUIButton[mT_Button.Length];
         for (int i = 0; i < mT_Button.Length; i += 1)
         {
-            mButton[i] = parentWindowIn.button_CreateFromUIImageTransform(mT_Button[i], null, 0, 1);
+            mButton[i] = parentWindowIn.button_CreateFromUIImageTransform(mT_Button[i], null, cWindow.BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
             mButton[i].setActive(false);
         }
     }

@@ -24,7 +24,7 @@ public class cGUIModule_ModeButton
             if (cCore.mAppState_QuickBool_IsInMainMenu)
             {
                 // Outside the main menu mButton stays null, so callers must check it.
-                mButton = parentWindowIn.button_CreateFromUIImageTransform(mBackdrop.transform, null, -1, 1);
+                mButton = parentWindowIn.button_CreateFromUIImageTransform(mBackdrop.transform, null, cWindow.BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
             }
         }
     }

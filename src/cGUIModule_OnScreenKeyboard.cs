@@ -98,18 +98,18 @@ public class cGUIModule_OnScreenKeyboard : MonoBehaviour
         mParentWindow_DisplayStringInputText = displayStringInputTextIn;
 
         mButton_Case = mParentWindow.button_CreateFromUIImageTransform(mTransform_Case);
-        mButton_Backspace = mParentWindow.button_CreateFromUIImageTransform(mTransform_Backspace, null, -1);
+        mButton_Backspace = mParentWindow.button_CreateFromUIImageTransform(mTransform_Backspace, null, cWindow.BUTTONTYPE_NONE);
         mButton_Space = mParentWindow.button_CreateFromUIImageTransform(mTransform_Space);
         mButton_Submit = mParentWindow.button_CreateFromUIImageTransform(mTransform_Submit);
-        mButton_ArrowL = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowL, null, -1);
-        mButton_ArrowR = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowR, null, -1);
+        mButton_ArrowL = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowL, null, cWindow.BUTTONTYPE_NONE);
+        mButton_ArrowR = mParentWindow.button_CreateFromUIImageTransform(mTransform_ArrowR, null, cWindow.BUTTONTYPE_NONE);
         
         // Each key label comes from its button's TMP text (its first child), which syncKeyboard
         // rewrites and button_HandleClick reads back as the typed character.
         for (int i = 0; i < mKeyArray.Length; i++)
         {
             mKeyArray[i] = new cOnScreenKeyboard_Key();
-            mKeyArray[i].mButton = mParentWindow.button_CreateFromUIImageTransform(mTransform_KeysParent.GetChild(i), null, 0);
+            mKeyArray[i].mButton = mParentWindow.button_CreateFromUIImageTransform(mTransform_KeysParent.GetChild(i), null, cWindow.BUTTONTYPE_EXTERNAL);
             mKeyArray[i].mText = mKeyArray[i].mButton.mTMP;
         }
 

@@ -81,23 +81,23 @@ public class cGUIModule_PlayerCreation : MonoBehaviour
         const int buttonFlags = (1);
         if (mButton_Name_TRANSFORM != null)
         {
-            mButton_Name = this.mParentWindow.button_CreateFromUIImageTransform( mButton_Name_TRANSFORM, null, -1, buttonFlags);
+            mButton_Name = this.mParentWindow.button_CreateFromUIImageTransform( mButton_Name_TRANSFORM, null, cWindow.BUTTONTYPE_NONE, buttonFlags);
         }
         if (mButton_HairType_TRANSFORM != null)
         {
-            mButton_HairType = this.mParentWindow.button_CreateFromUIImageTransform( mButton_HairType_TRANSFORM, null, 0, buttonFlags);
+            mButton_HairType = this.mParentWindow.button_CreateFromUIImageTransform( mButton_HairType_TRANSFORM, null, cWindow.BUTTONTYPE_EXTERNAL, buttonFlags);
         }
         if (mButton_HairColor_TRANSFORM != null)
         {
-            mButton_HairColor = this.mParentWindow.button_CreateFromUIImageTransform( mButton_HairColor_TRANSFORM, null, 0, buttonFlags);
+            mButton_HairColor = this.mParentWindow.button_CreateFromUIImageTransform( mButton_HairColor_TRANSFORM, null, cWindow.BUTTONTYPE_EXTERNAL, buttonFlags);
         }
         if (mButton_SkinColor_TRANSFORM != null)
         {
-            mButton_SkinColor = this.mParentWindow.button_CreateFromUIImageTransform( mButton_SkinColor_TRANSFORM, null, 0, buttonFlags);
+            mButton_SkinColor = this.mParentWindow.button_CreateFromUIImageTransform( mButton_SkinColor_TRANSFORM, null, cWindow.BUTTONTYPE_EXTERNAL, buttonFlags);
         }
         if (mButton_Voice_TRANSFORM != null)
         {
-            mButton_Voice = this.mParentWindow.button_CreateFromUIImageTransform( mButton_Voice_TRANSFORM, null, 0, buttonFlags);
+            mButton_Voice = this.mParentWindow.button_CreateFromUIImageTransform( mButton_Voice_TRANSFORM, null, cWindow.BUTTONTYPE_EXTERNAL, buttonFlags);
         }
         if (mSpineEntity_TRANSFORM != null)
         {
@@ -106,11 +106,11 @@ public class cGUIModule_PlayerCreation : MonoBehaviour
 
         if (mImage_ColorValue_Hair != null)
         {
-            this.mButton_HairColor_ALT = this.mParentWindow.button_CreateFromUIImageTransform( mImage_ColorValue_Hair.transform, null, -1, buttonFlags);
+            this.mButton_HairColor_ALT = this.mParentWindow.button_CreateFromUIImageTransform( mImage_ColorValue_Hair.transform, null, cWindow.BUTTONTYPE_NONE, buttonFlags);
         }
         if (mImage_ColorValue_Skin != null)
         {
-            this.mButton_SkinColor_ALT = this.mParentWindow.button_CreateFromUIImageTransform( mImage_ColorValue_Skin.transform, null, -1, buttonFlags);
+            this.mButton_SkinColor_ALT = this.mParentWindow.button_CreateFromUIImageTransform( mImage_ColorValue_Skin.transform, null, cWindow.BUTTONTYPE_NONE, buttonFlags);
         }
 
         // The difficulty buttons are null-checked here, but the challenge-mode buttons are not.
@@ -122,7 +122,7 @@ public class cGUIModule_PlayerCreation : MonoBehaviour
         mModeButton_SpeedRun.fullyInit(parentWindowIn);
         mModeButton_RogueLike.fullyInit(parentWindowIn);
 
-        mButton_Info = this.mParentWindow.button_CreateFromUIImageTransform(mT_Button_Info, null, -1, buttonFlags);
+        mButton_Info = this.mParentWindow.button_CreateFromUIImageTransform(mT_Button_Info, null, cWindow.BUTTONTYPE_NONE, buttonFlags);
 
         // The resolved colour tables are static and are built only once, by the first instance to
         // initialise. Later instances reuse them even if their own m_SkinColors or m_HairColors

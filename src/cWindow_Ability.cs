@@ -56,7 +56,7 @@ public class cWindow_Ability : cWindow
 		windowPosition_Set();
 
 		backdrop_Create((RectTransform)this.transform.Find("backdrop"));
-		mButton_Close = button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+		mButton_Close = button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
 		// The page system calls sync when the page turns, so the grid is refilled for the new
 		// page.
@@ -89,7 +89,7 @@ public class cWindow_Ability : cWindow
 			for (int count2 = 0; count2 < rowT.mItems.Length; count2++)
 			{
 				Transform t2 = rowT.mItems[count2].mMainGameObject.transform;
-				rowT.mItems[count2].mButton = button_CreateFromUIImageTransform(t2, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+				rowT.mItems[count2].mButton = button_CreateFromUIImageTransform(t2, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
 				t = t2.Find("icon");
 				if (t != null)

@@ -48,8 +48,8 @@ public class cWindow_AppearanceEdit : cWindow
 
 		backdrop_Create(((RectTransform)transform.Find("backdrop")));
 
-		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
-		mButton_Submit = button_CreateFromUIImageTransform(transform.Find("buttonSubmit"), null, -1, cWindow.AUDIOTYPE_CONFIRM);
+		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+		mButton_Submit = button_CreateFromUIImageTransform(transform.Find("buttonSubmit"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 		// Consoles hide the close button, so leaving goes through the back request instead.
 		if (cUtil.isConsole() == true)
 		{

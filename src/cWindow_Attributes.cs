@@ -45,8 +45,8 @@ public class cWindow_Attributes : cWindow
 		windowPosition_Set();
 
 		backdrop_Create(transform.Find("backdrop"));
-		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
-		mButton_Confirm = button_CreateFromUIImageTransform(transform.Find("buttonConfirm"), null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+		mButton_Confirm = button_CreateFromUIImageTransform(transform.Find("buttonConfirm"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
 
 		l_TempTransform = transform.Find("imgNamebar/text");
 		if (l_TempTransform)
@@ -74,9 +74,9 @@ public class cWindow_Attributes : cWindow
 			cWindow_Attributes_Sub l_Attribute = new cWindow_Attributes_Sub(cGameSettings.ATTRIBUTE_ORDER[i]);
 			mAttributeData[i] = l_Attribute;
 
-			l_Attribute.mButton_Label = button_CreateFromUIImageTransform(l_TempTransform.Find("label"), null, -1, cWindow.AUDIOTYPE_NONE);
-			l_Attribute.mButton_Minus = button_CreateFromUIImageTransform(l_TempTransform.Find("minus"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-			l_Attribute.mButton_Plus = button_CreateFromUIImageTransform(l_TempTransform.Find("plus"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+			l_Attribute.mButton_Label = button_CreateFromUIImageTransform(l_TempTransform.Find("label"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NONE);
+			l_Attribute.mButton_Minus = button_CreateFromUIImageTransform(l_TempTransform.Find("minus"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+			l_Attribute.mButton_Plus = button_CreateFromUIImageTransform(l_TempTransform.Find("plus"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 			l_Attribute.mText_Label = l_TempTransform.Find("label/text").GetComponent<TextMeshProUGUI>();
 			l_Attribute.mText_Value = l_TempTransform.Find("value").GetComponent<TextMeshProUGUI>();
 			l_Attribute.mUnityAnimationHelper_Plus = new cUnityAnimationHelper(l_Attribute.mButton_Plus.mGameObject.GetComponent<Animator>());

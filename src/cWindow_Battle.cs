@@ -104,10 +104,10 @@ public class cWindow_Battle : cWindow
         init_Sub(ref mButtons_Sub, mT_ButtonContainer_Sub);
         init_Sub(ref mButtons_Targetting, mT_ButtonContainer_Targetting);
 
-        mButton_Back_SubMenu = button_CreateFromUIImageTransform(mT_Button_Back_SubMenu, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_Page_SubMenu = button_CreateFromUIImageTransform(mT_Button_Page_SubMenu, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_Back_Targetting = button_CreateFromUIImageTransform(mT_Button_Back_Targetting, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_Namebar = button_CreateFromUIImageTransform(mT_Button_Namebar, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Back_SubMenu = button_CreateFromUIImageTransform(mT_Button_Back_SubMenu, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Page_SubMenu = button_CreateFromUIImageTransform(mT_Button_Page_SubMenu, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Back_Targetting = button_CreateFromUIImageTransform(mT_Button_Back_Targetting, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Namebar = button_CreateFromUIImageTransform(mT_Button_Namebar, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
         mT_Button_Namebar_OriginalPosition = mT_Button_Namebar.parent;
 
         buttons_RecalcAllPixelSizes();
@@ -130,13 +130,13 @@ public class cWindow_Battle : cWindow
             if (c.GetComponent<UnityEngine.UI.Image>())
             {
                 a[i] = new cWindow_Battle_ActionButton(i, c.gameObject);
-                a[i].mButton = button_CreateFromUIImageTransform(c, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+                a[i].mButton = button_CreateFromUIImageTransform(c, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
             }
             else
             { 
                 Transform c2 = c.GetChild(0);
                 a[i] = new cWindow_Battle_ActionButton(i, c2.gameObject);
-                a[i].mButton = button_CreateFromUIImageTransform(c2, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+                a[i].mButton = button_CreateFromUIImageTransform(c2, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
                 // Only this branch sets mOriginalPosition. Main buttons are moved back to it in
                 // the main-action state, so main buttons must use this wrapper layout.
                 a[i].mOriginalPosition = c;

@@ -40,7 +40,7 @@ public class cWindow_BattleWin : cWindow
         //
         backdrop_Create(this.transform.Find("backdrop"), null);
         //
-        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         //
         for (int tmpI = 0; tmpI < mBattleWinCollection.Length; tmpI++)
         {

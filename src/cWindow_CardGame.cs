@@ -150,7 +150,7 @@ public class cWindow_CardGame : cWindow
         backdrop_Create(transform.Find("backdrop"));
 
         // Close button.
-        mButton_Close				= button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, 
+        mButton_Close				= button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, 
                                         cWindow.AUDIOTYPE_BACK);	
 
         // Game message popup.

@@ -112,16 +112,16 @@ public class cWindow_CardSelection : cWindow
         windowPosition_Set();
         backdrop_Create(transform.Find("backdrop"));
 
-		mButton_Close = button_CreateFromUIImageTransform(mMenuPanel_QuitButton, null, 0, cWindow.AUDIOTYPE_BACK);
+		mButton_Close = button_CreateFromUIImageTransform(mMenuPanel_QuitButton, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_BACK);
 
-		mAcceptCards_Button_P1 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P1, null, 0, cWindow.AUDIOTYPE_CONFIRM);
-		mAcceptCards_Button_P2 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P2, null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		mAcceptCards_Button_P1 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P1, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
+		mAcceptCards_Button_P2 = button_CreateFromUIImageTransform(mAcceptCards_ButtonTransform_P2, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
 
         mMenuPanel_Button = new cGUIButton[mMenuPanel_ButtonTransforms.Length];
 		mMenuPanel_ButtonIDs = new int[mMenuPanel_ButtonTransforms.Length];
 		for (int i = 0; i < mMenuPanel_ButtonTransforms.Length; i++)
         {
-            mMenuPanel_Button[i] = button_CreateFromUIImageTransform(mMenuPanel_ButtonTransforms[i], null, 0);
+            mMenuPanel_Button[i] = button_CreateFromUIImageTransform(mMenuPanel_ButtonTransforms[i], null, BUTTONTYPE_EXTERNAL);
         }
 
         // Card Picker.

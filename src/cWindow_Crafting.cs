@@ -93,10 +93,10 @@ public class cWindow_Crafting : cWindow {
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create (this.transform.Find("backdrop"));
-		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
-		this.mButton_Cancel = this.button_CreateFromUIImageTransform(this.transform.Find("buttonCancel"), null, 0, cWindow.AUDIOTYPE_BACK);
-		this.mButton_Confirm = this.button_CreateFromUIImageTransform(this.transform.Find("buttonConfirm"), null, 0, cWindow.AUDIOTYPE_CONFIRM);
-		this.mButton_Recipes = this.button_CreateFromUIImageTransform(this.transform.Find("buttonRecipes"), null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(this.transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Cancel = this.button_CreateFromUIImageTransform(this.transform.Find("buttonCancel"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Confirm = this.button_CreateFromUIImageTransform(this.transform.Find("buttonConfirm"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
+		this.mButton_Recipes = this.button_CreateFromUIImageTransform(this.transform.Find("buttonRecipes"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 		
 		Transform t = this.transform.Find ("imgNamebar/text");
 		if (t) {
@@ -181,7 +181,7 @@ public class cWindow_Crafting : cWindow {
 		}
 		t = tMinigame.Find ("button");
 		if (t) {
-			this.mCrafting_Action = this.button_CreateFromUIImageTransform(t, null, 0, cWindow.AUDIOTYPE_NONE);
+			this.mCrafting_Action = this.button_CreateFromUIImageTransform(t, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NONE);
 		}
 		t = tMinigame.Find ("textLow");
 		if (t) {

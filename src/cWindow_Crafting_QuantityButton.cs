@@ -13,7 +13,7 @@ public class cWindow_Crafting_QuantityButton
 
     public cWindow_Crafting_QuantityButton(cWindow w, Transform t, int quan)
         {
-        mButton = w.button_CreateFromUIImageTransform(t, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton = w.button_CreateFromUIImageTransform(t, null, cWindow.BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
         mQuantityMod = quan;
         }
 

@@ -70,12 +70,12 @@ public class cWindow_CreatureManage : cWindow {
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"), null);
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_RemoveFromParty = button_CreateFromUIImageTransform(transform.Find("buttonRemoveFromParty"), null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_AddToParty = button_CreateFromUIImageTransform(transform.Find("buttonAddToParty"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_RemoveFromParty = button_CreateFromUIImageTransform(transform.Find("buttonRemoveFromParty"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_AddToParty = button_CreateFromUIImageTransform(transform.Find("buttonAddToParty"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         // The edit-name button is optional: it exists only when a transform is assigned in the
         // inspector. Later code null-checks mButton_EditName for this reason.
-        if (mTransform_EditNameButton_Settable) mButton_EditName = button_CreateFromUIImageTransform(mTransform_EditNameButton_Settable, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        if (mTransform_EditNameButton_Settable) mButton_EditName = button_CreateFromUIImageTransform(mTransform_EditNameButton_Settable, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
         //Title
         Transform tfThisTransformTemp = transform.Find("imgNamebar/text"); if (tfThisTransformTemp) mText_Title = tfThisTransformTemp.GetComponent<TextMeshProUGUI>();

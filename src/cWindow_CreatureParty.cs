@@ -123,8 +123,8 @@ public class cWindow_CreatureParty : cWindow {
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"), null);
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-        mButton_MoveAll = button_CreateFromUIImageTransform(mT_Button_MoveAll, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_MoveAll = button_CreateFromUIImageTransform(mT_Button_MoveAll, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
         //Init buttons and the canvas...
         mPageSystem.initFromWindowFullyInit(this, mCanvasFaderOnPageTurn);
@@ -150,8 +150,8 @@ public class cWindow_CreatureParty : cWindow {
             mCreaturePartyData[i] = cpToTest;
 
             cpToTest.mMainGameObject = tfThisTransformTemp.gameObject;
-            cpToTest.mButton_Main = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("mainBox"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
-            cpToTest.mButton_Manage = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("manage"), null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+            cpToTest.mButton_Main = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("mainBox"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
+            cpToTest.mButton_Manage = button_CreateFromUIImageTransform(tfThisTransformTemp.Find("manage"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
 
             cpToTest.mEntitySprite = tfThisTransformTemp.Find("entitySprite").GetComponent<Image>();
             cpToTest.mText_Name = tfThisTransformTemp.Find("name").GetComponent<TextMeshProUGUI>();

@@ -48,8 +48,8 @@ public class cWindow_Customizer : cWindow
 
         backdrop_Create(mT_Backdrop, null);
 
-        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, cWindow.AUDIOTYPE_BACK);
-        mButton_Submit = button_CreateFromUIImageTransform(mT_Button_Submit, null, -1, cWindow.AUDIOTYPE_CONFIRM);
+        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+        mButton_Submit = button_CreateFromUIImageTransform(mT_Button_Submit, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 
         for (int panelIterator = 0; panelIterator < m_CustomizerPanels.Length; panelIterator++)
         {

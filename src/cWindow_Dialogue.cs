@@ -190,7 +190,7 @@ public class cWindow_Dialogue : cWindow {
 				trans2.GetComponent<Image>().enabled = false;
 				cDialogueManager.mChoice[i].init(
 						i,
-						this.button_CreateFromUIImageTransform(trans2, null, -1, cWindow.AUDIOTYPE_NORMALCLICK),
+						this.button_CreateFromUIImageTransform(trans2, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK),
 						trans2.GetChild(0).GetComponent<TextMeshProUGUI>()
 					);
 			}

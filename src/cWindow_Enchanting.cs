@@ -30,9 +30,9 @@ public class cWindow_Enchanting : cWindow
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create(this.mTransform_Backdrop, null);
-		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
-		this.mButton_Cancel = this.button_CreateFromUIImageTransform(base.transform.Find("buttonCancel"), null, 0, cWindow.AUDIOTYPE_BACK);
-		this.mButton_Confirm = this.button_CreateFromUIImageTransform(base.transform.Find("buttonConfirm"), null, 0, cWindow.AUDIOTYPE_CONFIRM);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Cancel = this.button_CreateFromUIImageTransform(base.transform.Find("buttonCancel"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Confirm = this.button_CreateFromUIImageTransform(base.transform.Find("buttonConfirm"), null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_CONFIRM);
 		this.mButton_ItemToEnchant = this.button_CreateFromUIImageTransform_AsInvSlot(this.mButtonTransform_ItemToEnchant_InitOnly, null, cWindow.AUDIOTYPE_NORMALCLICK);
 		// Gem slot transforms and canvas groups are paired by index, so the canvas group array
 		// must be at least as long.

@@ -30,7 +30,7 @@ public class cWindow_Equipment : cWindow
 		this.mPositionAnchorY = 0.5f;
 		this.windowPosition_Set();
 		this.backdrop_Create(base.transform.Find("backdrop"), null);
-		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
+		this.mButton_Close = this.button_CreateFromUIImageTransform(base.transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 		if (this.m_EquipSlotParent)
 		{
 			// Slot count is the smaller of the database total and the child count, so extra

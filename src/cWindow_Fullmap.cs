@@ -110,22 +110,22 @@ public class cWindow_Fullmap : cWindow
         this.mMapWindowSizeYHalf = this.mMapWindowSizeY * 0.5f;
 
 
-        this.mCursor_Me = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_Player, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        this.mCursor_Me = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_Player, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         // The player marker only displays and never takes clicks.
         this.mCursor_Me.setClickEnabled(false);
         // Saved so sync can restore the player cursor scale on every open.
         this.mCursor_Me_OriginalScale = this.mCursor_Me.mRectTransform.localScale;
         if (this.mTransform_Cursor_QuestTarget)
         {
-            this.mCursor_QuestTarget = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_QuestTarget, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+            this.mCursor_QuestTarget = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_QuestTarget, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         }
         if (this.mTransform_Cursor_QuestOrigin)
         {
-            this.mCursor_QuestOrigin = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_QuestOrigin, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+            this.mCursor_QuestOrigin = this.button_CreateFromUIImageTransform_AsMapCursor(this.mTransform_Cursor_QuestOrigin, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         }
-        this.mButton_Close = this.button_CreateFromUIImageTransform(this.mTransform_ButtonClose,null,-1,cWindow.AUDIOTYPE_BACK);
-        this.mButton_Context_Places = this.button_CreateFromUIImageTransform(this.mTransform_ButtonContext_Places,null,-1,cWindow.AUDIOTYPE_NORMALCLICK);
-        this.mButton_Context_Fishing = this.button_CreateFromUIImageTransform(this.mTransform_ButtonContext_Fishing,null,-1,cWindow.AUDIOTYPE_NORMALCLICK);
+        this.mButton_Close = this.button_CreateFromUIImageTransform(this.mTransform_ButtonClose,null,BUTTONTYPE_NONE,cWindow.AUDIOTYPE_BACK);
+        this.mButton_Context_Places = this.button_CreateFromUIImageTransform(this.mTransform_ButtonContext_Places,null,BUTTONTYPE_NONE,cWindow.AUDIOTYPE_NORMALCLICK);
+        this.mButton_Context_Fishing = this.button_CreateFromUIImageTransform(this.mTransform_ButtonContext_Fishing,null,BUTTONTYPE_NONE,cWindow.AUDIOTYPE_NORMALCLICK);
 
         if (this.m_Cursor_Other_Template)
         {

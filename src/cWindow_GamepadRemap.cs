@@ -132,15 +132,15 @@ public class cWindow_GamepadRemap : cWindow
         backdrop_Create(transform.Find("backdrop"), null);
 
 
-        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, -1, cWindow.AUDIOTYPE_BACK);
-        mButton_Skip = button_CreateFromUIImageTransform(mT_Button_Skip, null, -1, cWindow.AUDIOTYPE_BACK);
+        mButton_Close = button_CreateFromUIImageTransform(mT_Button_Close, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+        mButton_Skip = button_CreateFromUIImageTransform(mT_Button_Skip, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
 
 
-        mButton_Preset_PS4 = button_CreateFromUIImageTransform(mT_Button_Preset_PS4, null, -1, cWindow.AUDIOTYPE_CONFIRM);
-        mButton_Preset_XboxOne = button_CreateFromUIImageTransform(mT_Button_Preset_XboxOne, null, -1, cWindow.AUDIOTYPE_CONFIRM);
-        mButton_Preset_SwithController = button_CreateFromUIImageTransform(mT_Button_Preset_SwithController, null, -1, cWindow.AUDIOTYPE_CONFIRM);
+        mButton_Preset_PS4 = button_CreateFromUIImageTransform(mT_Button_Preset_PS4, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
+        mButton_Preset_XboxOne = button_CreateFromUIImageTransform(mT_Button_Preset_XboxOne, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
+        mButton_Preset_SwithController = button_CreateFromUIImageTransform(mT_Button_Preset_SwithController, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 
-        mButton_DoManualRemap = button_CreateFromUIImageTransform(mT_Button_DoManualRemap, null, -1, cWindow.AUDIOTYPE_CONFIRM);
+        mButton_DoManualRemap = button_CreateFromUIImageTransform(mT_Button_DoManualRemap, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_CONFIRM);
 
 
         // The ref arguments let each Sub constructor also fill the matching named field on the

@@ -56,8 +56,8 @@ public class cWindow_Inventory : cWindow
         windowPosition_Set();
 
         backdrop_Create(transform.Find("backdrop"));
-        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, -1, cWindow.AUDIOTYPE_BACK);
-        mButton_AutoSort = button_CreateFromUIImageTransform(mT_Button_Autosort, null, -1, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_Close = button_CreateFromUIImageTransform(transform.Find("buttonClose"), null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_BACK);
+        mButton_AutoSort = button_CreateFromUIImageTransform(mT_Button_Autosort, null, BUTTONTYPE_NONE, cWindow.AUDIOTYPE_NORMALCLICK);
         mButton_TakeAll = button_CreateFromUIImageTransform(transform.Find("buttonTakeAll"));
         if (mButton_TakeAll != null)
         {
@@ -65,7 +65,7 @@ public class cWindow_Inventory : cWindow
             mTransform_TakeAllArrow = mButton_TakeAll.mGameObject.transform.Find("arrow");
         }
 
-        mButton_Coin = button_CreateFromUIImageTransform(transform.Find("coin"), null, 0);
+        mButton_Coin = button_CreateFromUIImageTransform(transform.Find("coin"), null, BUTTONTYPE_EXTERNAL);
 
         Transform namebarText = transform.Find("imgNamebar/text");
         if (namebarText != null)

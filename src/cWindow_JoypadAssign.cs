@@ -53,7 +53,7 @@ public class cWindow_JoypadAssign : cWindow {
 
         //buttons
 
-        mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, 0, cWindow.AUDIOTYPE_NORMALCLICK);
+        mButton_OK = button_CreateFromUIImageTransform(mT_Button_OK, null, BUTTONTYPE_EXTERNAL, cWindow.AUDIOTYPE_NORMALCLICK);
 
         buttons_RecalcAllPixelSizes();
     }

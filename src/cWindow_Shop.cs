@@ -72,7 +72,7 @@ public class cWindow_Shop : cWindow
 
 		mButton_Close = button_CreateFromUIImageTransform(
 							transform.Find("buttonClose"),
-							null, -1, 4);
+							null, BUTTONTYPE_NONE, 4);
 
 
 

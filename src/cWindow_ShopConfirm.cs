@@ -116,30 +116,30 @@ public class cWindow_ShopConfirm : cWindow
 
 		mButton_Close = button_CreateFromUIImageTransform(
 							transform.Find("buttonClose"),
-							null, -1, 4);
+							null, BUTTONTYPE_NONE, 4);
 
 		mButton_Submit = button_CreateFromUIImageTransform(
 							transform.Find("buttonSubmit"),
-							null, -1, 3);
+							null, BUTTONTYPE_NONE, 3);
 
 		mButton_ModMinus1 = button_CreateFromUIImageTransform(
 												transform.Find("modMinus1"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_ModMinus10 = button_CreateFromUIImageTransform(
 												transform.Find("modMinus10"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_ModMinus100 = button_CreateFromUIImageTransform(
 												transform.Find("modMinus100"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_ModPlus1 = button_CreateFromUIImageTransform(
 												transform.Find("modPlus1"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_ModPlus10 = button_CreateFromUIImageTransform(
 												transform.Find("modPlus10"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_ModPlus100 = button_CreateFromUIImageTransform(
 												transform.Find("modPlus100"),
-												null, 0, 1);
+												null, BUTTONTYPE_EXTERNAL, 1);
 		mButton_InvSlot = button_CreateFromUIImageTransform_AsInvSlot(
 												transform.Find("buttonItemSlot"),
 												null, 1);
