@@ -434,7 +434,7 @@ public class cWindow_Journal : cWindow
 
     void joypad_SetupMapping()
     {
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
         for (int i = 0; i < mJournalData.Length; i++)
         {
             // Up from the first slot goes to the close button. Each other slot goes up to the slot

@@ -184,7 +184,7 @@ public class cWindow_LevelComplete : cWindow
 
 	void joypad_SetupMapping()
 	{
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		this.mButton_Close.joypad_CreateExtension(0.8f, 0.6f);
 	}
 

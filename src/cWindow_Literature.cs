@@ -136,7 +136,7 @@ public class cWindow_Literature : cWindow
 
 	void joypad_SetupMapping()
 	{
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		cGUIButton bPrev = this.mContext_Book != null ? this.mContext_Book.mButton_PagePrev : null;
 		cGUIButton bNext = this.mContext_Book != null ? this.mContext_Book.mButton_PageNext : null;

@@ -73,7 +73,7 @@ public class cWindow_MainMenuNewTemp : cWindow
 
 	void joypad_SetupMapping()
     {
-		this.joypad_CreateExtension(0);
+		this.joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		// The Options button is never created here, so each setU/setD lists a second target,
 		// letting navigation still reach New Game and Exit from each other.

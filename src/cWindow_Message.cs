@@ -1189,7 +1189,7 @@ public class cWindow_Message : cWindow
 
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		if (mButton_OK != null)
 		{
 			mButton_OK.joypad_CreateExtension(0.8f, 0.6f);

@@ -294,7 +294,7 @@ public class cWindow_Options : cWindow
         // Each setU or setD call lists candidates in order of preference. The first one that is
         // present and active is presumably chosen, which is how a single map covers console, PC
         // and mobile layouts.
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         // Navigation wraps vertically: up from camera shake goes to Submit, and down from Submit
         // goes back to camera shake.

@@ -162,7 +162,7 @@ public class cWindow_Padlock : cWindow
 	}
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		// Up and down walk a column of right buttons and a column of left buttons, wrapping
 		// through OK or Close at either end. Left and right both toggle between a dial's two

@@ -88,7 +88,7 @@ public class cWindow_PauseMenu : cWindow
 	}
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		// The second argument of setD or setU is given alongside the first target, apparently as
 		// an alternative for when the first button is hidden, such as 2PlayerMode.

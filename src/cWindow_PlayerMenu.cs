@@ -227,7 +227,7 @@ public class cWindow_PlayerMenu : cWindow
     }
     void joypad_SetupMapping()
     {
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         cGUIButton B = null;
         int buttonLastPressedRotationIndexFix;

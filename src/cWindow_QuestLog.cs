@@ -148,7 +148,7 @@ public class cWindow_QuestLog : cWindow
     private void joypad_SetupMapping()
     {
         // joypad linkings
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         // setup linkings
         for (int n = 0; n < mQuestEntry.Length; n++)

@@ -97,7 +97,7 @@ public class cWindow_Respawn_CrystalBean : cWindow
     private void joypad_SetupMapping()
     {
         // joypad linkings
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         if (mButton_Submit != null)
         {

@@ -168,7 +168,7 @@ public class cWindow_Rewards : cWindow
     /// three children.
     /// </summary>
     private void joypad_SetupMapping()
-    {   joypad_CreateExtension(0);
+    {   joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         for (int i = 0; i < mRewardOptionArray.Length; i ++)
         {   mRewardOptionArray[i].mButtonSelect.joypad_CreateExtension(0.8f, 0.6f).setU(mButton_Close);

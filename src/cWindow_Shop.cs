@@ -185,7 +185,7 @@ public class cWindow_Shop : cWindow
 	/// </summary>
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		for (int i = 0; i < mButton_ShopSlot.Length; i++)
 		{
 			mButton_ShopSlot[i].mBuyButton.joypad_CreateExtension(0.8f, 0.6f).

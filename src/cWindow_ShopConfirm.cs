@@ -273,7 +273,7 @@ public class cWindow_ShopConfirm : cWindow
 
 	private void joypad_SetupMapping()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 		mButton_Submit.joypad_CreateExtension(0.8f, 0.6f).
 				setU(mButton_ModPlus1).setD(mButton_ModPlus1).
 				setL(mButton_Close).

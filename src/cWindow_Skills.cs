@@ -136,7 +136,7 @@ public class cWindow_Skills:cWindow {
         int a;
         int b;
 
-        joypad_CreateExtension(0);
+        joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
         for (b=0; b<mSkillsData.Length; b++) {
             // The first row moves up to the close button, and every other row moves up to the row

@@ -97,7 +97,7 @@ public class cWindow_SuperMessage : cWindow
 	//--------------------------------------------------------------
 	private void joypad_SetupMapping ()
 	{
-		joypad_CreateExtension(0);
+		joypad_CreateExtension(cJoypadExtension_Window.NAVIGATIONTYPE_PREBAKED);
 
 		m_Button_OK.joypad_CreateExtension(0.8f, 0.6f);
 	}
