@@ -447,12 +447,12 @@ public class cAIManagerTQ : cAIManager
 				Vector3 targetPosition = e.mAI_Wander_OriginalPosition;
 				targetPosition.x += cUtil.randomFloat(0f, e.mAI_WanderRange) * cUtil.randomFloat1orMinus1();
 				targetPosition.y += cUtil.randomFloat(0f, e.mAI_WanderRange) * cUtil.randomFloat1orMinus1();
-				e.automove_Get(true).set(0, targetPosition, cUtil.randomFloat(0.2f, 0.4f), cUtil.randomFloat(0.5f, 1.5f), null, true, null, true);
+				e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, targetPosition, cUtil.randomFloat(0.2f, 0.4f), cUtil.randomFloat(0.5f, 1.5f), null, true, null, true);
 				return;
 			}
 			Vector3 targetPositionSideScrolling = e.mAI_Wander_OriginalPosition;
 			targetPositionSideScrolling.x += cUtil.randomFloat(0f, e.mAI_WanderRange) * cUtil.randomFloat1orMinus1();
-			e.automove_Get(true).set(0, targetPositionSideScrolling, cUtil.randomFloat(0.2f, 0.4f), cUtil.randomFloat(0.5f, 1.5f), null, true, null, true);
+			e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, targetPositionSideScrolling, cUtil.randomFloat(0.2f, 0.4f), cUtil.randomFloat(0.5f, 1.5f), null, true, null, true);
 		}
 	}
 
@@ -741,7 +741,7 @@ public class cAIManagerTQ : cAIManager
 		float animationDuration = e.mSpineHelper.play(cAIManagerTQ.mWorkingProjectileData.mAppearance_LinkedEntityAnimationName, false, 0, false, false, true, cUtil.randomFloat(0.9f, 1.1f), true, 0.1f, false);
 		// Automove drives the leap for 95% of the animation, and the hit is spawned at 70% so
 		// damage lands mid-leap.
-		e.automove_Get(true).set(1, direction, global::cGameSettings.COMBAT_ENEMYLEAP_MOVEMENTSPEEDMULT, animationDuration * 0.95f, null, true, null, true);
+		e.automove_Get(true).set(cEntityExtension_Automove.TYPE_LEAP, direction, global::cGameSettings.COMBAT_ENEMYLEAP_MOVEMENTSPEEDMULT, animationDuration * 0.95f, null, true, null, true);
 		cAIManagerTQ.processAI_HitFromAnimation(e, animationDuration * 0.7f);
 		return true;
 	}
@@ -919,7 +919,7 @@ public class cAIManagerTQ : cAIManager
 		{
 			if (p.bumpToNextNode(ref cAIManagerTQ.mWorking_ResolvedTargetPos))
 			{
-				e.automove_Get(true).set(0, cAIManagerTQ.mWorking_ResolvedTargetPos, p.mMovementSpeedMult, 1.5f, null, true, null, true);
+				e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, cAIManagerTQ.mWorking_ResolvedTargetPos, p.mMovementSpeedMult, 1.5f, null, true, null, true);
 			}
 			else
 			{
@@ -942,7 +942,7 @@ public class cAIManagerTQ : cAIManager
 				e.pathFinding_Remove();
 				return false;
 			}
-			e.automove_Get(true).set(0, cAIManagerTQ.mWorking_ResolvedTargetPos, p.mMovementSpeedMult, 1.5f, null, true, null, true);
+			e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, cAIManagerTQ.mWorking_ResolvedTargetPos, p.mMovementSpeedMult, 1.5f, null, true, null, true);
 		}
 		return true;
 	}
@@ -1010,7 +1010,7 @@ public class cAIManagerTQ : cAIManager
 			w.setWaypointNode(sub, sub.mWaypointData.getNext(sub.mNode_HeadingTowards.mIndexInArray, w.mHeadingTowardsEnd, w.mFollowShortcut));
 			if (sub.mNode_HeadingTowards != null)
 			{
-				e.automove_Get(true).set(0, sub.mNode_HeadingTowards.getUnityPosition(), w.mMovementSpeedMult, 1.5f, null, true, null, true);
+				e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, sub.mNode_HeadingTowards.getUnityPosition(), w.mMovementSpeedMult, 1.5f, null, true, null, true);
 				return;
 			}
 			w.setAsCompleted(sub, true, character_CanBeNull);
@@ -1025,7 +1025,7 @@ public class cAIManagerTQ : cAIManager
 				cGameChanger.teleport_SendEntityTo(e, sub.mNode_HeadingTowards.mX, sub.mNode_HeadingTowards.mY, -1, true);
 				return;
 			}
-			e.automove_Get(true).set(0, sub.mNode_HeadingTowards.getUnityPosition(), w.mMovementSpeedMult, 1.5f, null, true, null, true);
+			e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, sub.mNode_HeadingTowards.getUnityPosition(), w.mMovementSpeedMult, 1.5f, null, true, null, true);
 			return;
 		}
 	}
@@ -1368,7 +1368,7 @@ public class cAIManagerTQ : cAIManager
 			if (!e.mMapPosition.isInRange(spawnPos, 0.4f, 0.4f))
 			{
 				e.mAI_WanderPosition = null;
-				e.automove_Get(true).set(0, spawnPos.getUnityPosition(), speedMultIn, 8f, null, true, cAction.crPathFinding_ToSpawnPoint(false, 1f, null), true);
+				e.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO, spawnPos.getUnityPosition(), speedMultIn, 8f, null, true, cAction.crPathFinding_ToSpawnPoint(false, 1f, null), true);
 				return;
 			}
 			e.flip_RotateY(0f);

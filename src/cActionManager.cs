@@ -742,7 +742,7 @@ public class cActionManager {
 			if(actionIn.mCustomInt2==1){
 				lChildAction=cAction.crSetInactive(null);
 			}
-			actionIn.mSourceEntity.automove_Get(true).set(0,actionIn.mGameObject.transform.position,actionIn.mCustomFloat1,actionIn.mCustomInt1,lChildAction,true);
+			actionIn.mSourceEntity.automove_Get(true).set(cEntityExtension_Automove.TYPE_WALKTO,actionIn.mGameObject.transform.position,actionIn.mCustomFloat1,actionIn.mCustomInt1,lChildAction,true);
 			return true;
 		}else
 		if(actionIn.mActionIndex==GAME_TELEPORT_ENTITY_TO){
