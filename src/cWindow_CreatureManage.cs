@@ -310,9 +310,9 @@ public class cWindow_CreatureManage : cWindow {
         mModule_Stats_Nature.text = cLanguage.creature_Nature(creatureStorageToUse.mNature);
 
         // Attribute slots 0, 2 and 3 feed STR, END and ITL; slot 1 is not shown here.
-        mModule_Stats_STR.text = creatureStorageToUse.mAttribute_Total[0].ToString();
-        mModule_Stats_END.text = creatureStorageToUse.mAttribute_Total[2].ToString();
-        mModule_Stats_ITL.text = creatureStorageToUse.mAttribute_Total[3].ToString();
+        mModule_Stats_STR.text = creatureStorageToUse.mAttribute_Total[cGameSettings.ATTRIBUTE_STR].ToString();
+        mModule_Stats_END.text = creatureStorageToUse.mAttribute_Total[cGameSettings.ATTRIBUTE_END].ToString();
+        mModule_Stats_ITL.text = creatureStorageToUse.mAttribute_Total[cGameSettings.ATTRIBUTE_ITL].ToString();
 
         // Loyalty is a fraction scaled to a truncated percentage, e.g. 0.756 shows "75%".
         mModule_Stats_Loyalty.text = ((int)(creatureStorageToUse.mLoyalty * 100)).ToString() + "%";
