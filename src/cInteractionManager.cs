@@ -143,7 +143,7 @@ public class cInteractionManager : MonoBehaviour
         // The mobile buttons replace the desktop window only when the player's most recent input
         // method is 2; any other method falls through to the window path and hides the mobile
         // buttons.
-        if (cUtil.isMobile() && cGUIModule_MobileInteraction.mInstance != null && mBelongToEntity.mControlledByPlayer != null && mBelongToEntity.mControlledByPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 2)
+        if (cUtil.isMobile() && cGUIModule_MobileInteraction.mInstance != null && mBelongToEntity.mControlledByPlayer != null && mBelongToEntity.mControlledByPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.MOSTRECENTLYUSEDINPUTMETHOD_TOUCH)
         {
             w.setActive(false);
             if (mCurrentEntry == null)
