@@ -175,7 +175,7 @@ public partial class cGameChanger
         // below 3 is filled up to 7, e.g. 2 cards gets 5 more.
         int cardCountNow = inv.getTotalCards_UpTo(3);
         int minStarter = 7;
-        if (cardCountNow >= 3) return;
+        if (inv.hasEnoughCardsForMatch()) return;
         for (int i = cardCountNow; i < minStarter; i++)
         {
             // Always draws from the first non-shiny level group, the lowest-level cards.
