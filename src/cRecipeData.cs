@@ -174,7 +174,7 @@ public class cRecipeData
 				// If the recipe has no flexible extras, or they are optional, the requirement is
 				// already met. Otherwise at least one placed item must be among the extras.
 				bool flexibleRequirementMet = this.mIngredients_ExtraThatsFlexible == null;
-				bool flexibleExtrasOptional = flexibleRequirementMet || !this.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired;
+				bool flexibleExtrasOptional = !this.mExtraIngredientsThatsFlexible_AtLeastOneIsRequired;
 				for (int j = 0; j < itemDataSlots.mCurrentTotalSlots; j++)
 				{
 					bool itemAccountedFor = false;
