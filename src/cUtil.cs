@@ -350,9 +350,8 @@ public class cUtil {
 		if(valIn < minVal)  return minVal;							if(valIn > maxVal) return maxVal;								return valIn;
 	}
 	public static float getFloatDecimalPointValueOnly(float valIn) {	//here so i don't need to use math/unity stuff in the overworldmap editor classes so we can keep the behaviours pure when no unity stuff is involved
-		// Returns the whole part minus the value, so 2.75 gives -0.75. For positive input this is
-		// the fraction with its sign flipped.
-		return  (int)(valIn) - valIn;
+		// Returns the value minus its whole part, so 2.75 gives 0.75 and -2.75 gives -0.75.
+		return  valIn - (int)(valIn);
 	}
 	public static int getPositiveInt(int valIn) {
 		if(valIn >= 0)  return valIn;									return valIn*-1;
