@@ -425,7 +425,7 @@ public class cGameChangerTQ : cGameChanger
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___BOW, SPINE_ATTACHMENT_BLANK);
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___ARM_F, "clothFlewfie_Vamp_Arm_Front");
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___ARM_B, "clothFlewfie_Vamp_Arm_Back");
-            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___LEG_F, "clothFlewfie_Leg_Front");
+            cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___LEG_F, "clothFlewfie_Vamp_Leg_Front");
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___LEG_B, "clothFlewfie_Vamp_Leg_Back");
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___BODY_ONTOP, SPINE_ATTACHMENT_BLANK);
             cUtil.spine_ChangeAttachment(spine, SPINE_SKIN_SAVEDSLOT___BODY_ONTOP_FULLY, "clothFlewfie_Vamp_Cape");
