@@ -1597,11 +1597,11 @@ public class DBProjectileTQ : DBProjectile
 
         switch (scriptedAttackIn)
         {
-            // The HP loss is a flat value plus a multiple of total HP. Both are negative, so they
-            // reduce HP.
-            case SCRIPTEDATTACK_ITEM_DEPLETEHP_S: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -150; deplete_HP_Percent = -1.2f; break;
-            case SCRIPTEDATTACK_ITEM_DEPLETEHP_M: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -600; deplete_HP_Percent = -2f; break;
-            case SCRIPTEDATTACK_ITEM_DEPLETEHP_L: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -1200; deplete_HP_Percent = -3f; break;
+            // The HP loss is a flat value plus a fraction of total HP (1.2%, 2% or 3%). Both are
+            // negative, so they reduce HP.
+            case SCRIPTEDATTACK_ITEM_DEPLETEHP_S: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -150; deplete_HP_Percent = -0.012f; break;
+            case SCRIPTEDATTACK_ITEM_DEPLETEHP_M: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -600; deplete_HP_Percent = -0.02f; break;
+            case SCRIPTEDATTACK_ITEM_DEPLETEHP_L: jobType = SCRIPTEDATTACK_ITEM_CONCLUSION___DEPLETEHP; deplete_HP_Static = -1200; deplete_HP_Percent = -0.03f; break;
 
             // Arrow bursts reuse the default map object projectile. The L size gets 8 arrows at a
             // 5× spell-only strength.
@@ -1635,8 +1635,8 @@ public class DBProjectileTQ : DBProjectile
             // returns false.
             if (triggeredByEntity_CanBeNull != null)
             {
-                // For example, the S trap on an entity with 1000 total HP gives −150 + 1000·(−1.2)
-                // = −1350.
+                // For example, the S trap on an entity with 1000 total HP gives −150 + 1000·(−0.012)
+                // = −162.
                 float totalDeplete_HP = deplete_HP_Static + (triggeredByEntity_CanBeNull.mStatTHP * deplete_HP_Percent);
                 cGameChanger.modifyHP(triggeredByEntity_CanBeNull, totalDeplete_HP, sourceEntityIn, true, true);
                 return true;

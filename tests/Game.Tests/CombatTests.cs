@@ -203,6 +203,22 @@ public class CombatTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A blob of 1000 HP (as a stage's scene may tune it) sets off the player's small HP-deplete
+    // trap: it loses 150 and 1.2% of its full HP, and lives.
+    [Fact]
+    public void SmallHpDepleteTrap_TakesAPercentOfFullHp_AndTheEnemyLives()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = EnterStage();
+        cEntityType_SideScrollerEnemy blob = Blob(4f);
+        blob.mStatHP_ = blob.mStatTHP = 1000f;
+
+        Assert.True(DBProjectileTQ.scriptedAttack_Process_ItemAsTrap(null, new cMapPosition(0, 0, 0), DBProjectileTQ.SCRIPTEDATTACK_ITEM_DEPLETEHP_S, blob, player));
+        Assert.Equal(1000f - 150f - 12f, blob.mStatHP_, 2);
+        Assert.False(blob.mIsDead);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // A platform under the entry point that waits a second, sinks two units in a second and waits
     // there: the player stands on it and goes down with it.
     [Fact]
