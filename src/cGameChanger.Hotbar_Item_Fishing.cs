@@ -558,6 +558,7 @@ public partial class cGameChanger {
     if (player == null) { player = cPlayer.getMainPlayer(); }
     if (player == null) { return; }
     cGUIManager.closeAllFromMapChange();
+    teleport_SendAllPlayerEntitiesTo(d.mMapPosition_NonDiscovery.mX + cGameSettings.MAPOBJECT_FASTTRAVEL_ARRIVAL_TILEOFFSET_X, d.mMapPosition_NonDiscovery.mY + cGameSettings.MAPOBJECT_FASTTRAVEL_ARRIVAL_TILEOFFSET_Y, d.mMapPosition_NonDiscovery.mMapIndex, null);
     // Fast travel costs a flat 2000 of the currency item. This method does not check the balance
     // before removing it.
     player.mCurrentlyControllingEntity.mInventory.removeQuantity(DBItem.mCurrencyItemData, 2000L, true);

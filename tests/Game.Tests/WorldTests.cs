@@ -178,6 +178,24 @@ public class WorldTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // The prompt's YES takes the party, behind a fade, to the point's spot one tile up, here on a
+    // map whose file is not here (as the ladder below): the party is placed before the map loads.
+    [Fact]
+    public void FastTravel_Confirmed_MovesThePartyToThePoint()
+    {
+        GameStart.ToMainMenu();
+        cEntity player = GameStart.EnterGame();
+        if (sMill == null) sMill = DBPOITQ.crFastTravel(DBPOI.mTotal, "Mill Crossing", 0, 20, 30);
+        int to = sMill.mMapPosition_NonDiscovery.mMapIndex = cMapManager.mCurrentMapIndex + 1;
+
+        cGameChanger.fastTravel_DoubleCheckIfWantToGoToPOI(cPlayer.getMainPlayer(), sMill);
+        cWindow_Message message = cWindow_Message.mSpecificClassInstance;
+        message.button_HandleClick(message.mButton_Yes, new cClickInfo(cPlayer.getMainPlayer()) { mIsMouse = true, mMouse_LeftClick = true });
+        GameStart.Frames(120);
+        Assert.Equal((20.5f, 31.5f, to), (player.mMapPosition.mX, player.mMapPosition.mY, cMapManager.mCurrentMapIndex));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void LadderToMapWithoutData_FadesAndStopsAtMissingMap()
     {
