@@ -74,7 +74,7 @@ public class cAudioClipGroup
     }
     public void music_Add(string fileNameIn, float volumeMultIn = 1)
     {
-
+        mClip[mTotal++] = new cAudioClip(new cAudioSFX_NewData(), fileNameIn, volumeMultIn);
     }
     /// <summary>
     /// The array takes the surplus size when it is given, leaving room for clips added later. The
@@ -98,10 +98,18 @@ public class cAudioClipGroup
         mSFXCanPlayAgain_ProtectionEnabled_NumberSimult_Current = sfx_CanPlayAgain_ProtectionEnabled_NumberSimult;
         mSFXCanPlayAgain_ProtectionEnabled_NumberSimult_Max = sfx_CanPlayAgain_ProtectionEnabled_NumberSimult;
 
+        sfx_AddMore(fileNameIn, volumeMultIn, sizeIn);
         return this;
     }
+    /// <summary>
+    /// Adds sizeIn clips of the file; more than one are its variations, numbered as the SFX table
+    /// numbers them ("name00", "name01"...).
+    /// </summary>
     public void sfx_AddMore(string fileNameIn, float volumeMultIn = 1, int sizeIn = 1)
     {
-
+        for (int n = 0; n < sizeIn; n++)
+        {
+            mClip[mTotal++] = new cAudioClip(new cAudioSFX_NewData(), sizeIn > 1 ? fileNameIn + n.ToString("00") : fileNameIn, volumeMultIn);
+        }
     }
 }

@@ -154,6 +154,22 @@ public class WorldTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A looped rain sound set from its file plays as the rain comes, at the rain's volume.
+    [Fact]
+    public void RainLoopAmbience_SetFromItsFile_PlaysWithTheRain()
+    {
+        GameStart.ToMainMenu();
+        GameStart.EnterGame();
+        cAudioClipGroup rain = new cAudioClipGroup().sfx_Set("RainLoop", 0.5f, 1, -1, true);
+        cAudioAmbienceManager.mContinuousSFX[cAudioAmbienceManager.AMBIENCE_RAINLOOP] = rain;
+        cWeatherManager.mWeatherCurrentlyVisibleOnMapOrLevel = true;   // a map with weather
+        cWeatherManager.state_SetWeather(cWeatherManager.STATE_RAINING, 1f, true, true, false, true);
+        GameStart.Frames(4);
+        cWeatherManager.mWeatherCurrentlyVisibleOnMapOrLevel = false;
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.True(rain.mAudioSource_SFXOnly.loop && rain.mAudioSource_SFXOnly.volume > 0f);
+    }
+
     [Fact]
     public void PointOfInterest_DiscoveredOnArrivalInItsArea_AnnouncedOnce()
     {
