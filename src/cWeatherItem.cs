@@ -82,7 +82,11 @@ public class cWeatherItem
         {
             if (!cGameTimer.mIsPausedOverall)
 	        {
-                cCardGameManager.isActive();
+                if (!cCardGameManager.isActive())
+                {
+                    cAudioClip clip = mAudio_AmbienceToPlayEveryNowAndthen.getClip();
+                    mAudio_AmbienceToPlayEveryNowAndthen.mAudioSource_SFXOnly.PlayOneShot(clip.getUnityAudioClip_Store(), clip.mVolumeMult * cGameSettings.AUDIO_VOLUMEMULT_SFX * 0.7f);
+                }
 	        }
         }
     }

@@ -170,6 +170,24 @@ public class WorldTests
         Assert.True(rain.mAudioSource_SFXOnly.loop && rain.mAudioSource_SFXOnly.volume > 0f);
     }
 
+    // Heavy rain with a thunder sound of two takes plays one of them now and then (a 10% roll on a
+    // five-second tick).
+    [Fact]
+    public void RainAmbience_PlaysNowAndThenInHeavyRain()
+    {
+        GameStart.ToMainMenu();
+        GameStart.EnterGame();
+        cAudioClipGroup thunder = new cAudioClipGroup().sfx_Set("Thunder", 1f, 2);
+        cWeatherItem rain = cWeatherManager.mInstance.mWeather_Rain;
+        rain.setAudioAmbienceToPlayEveryNowAndThen(thunder, 0.5f);
+        rain.setSeverity(1f, true);
+        for (int f = 0; f < 400 && !cUtil.isUniversalTimeActiveThisFrame_5000ms(); f++) GameStart.Frames(1);
+        for (int i = 0; i < 100 && thunder.mLastPlayedVariation < 0; i++) rain.updateManual(true);
+        rain.setAudioAmbienceToPlayEveryNowAndThen(null);
+        Assert.True(thunder.mLastPlayedVariation >= 0);   // a take was picked and played
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void PointOfInterest_DiscoveredOnArrivalInItsArea_AnnouncedOnce()
     {
