@@ -1106,10 +1106,10 @@ public class cWindow_Message : cWindow
 		{
 			return;
 		}
-		// Items are split into pages of one window each. The divisor is the slot count plus one,
-		// so a count that fills pages exactly still gets a page. With 6 slots and 13 items: 13 / 7
-		// + 1 = 2 entries. With 6 slots and 12 items: 12 / 7 + 1 = 2 entries.
-		int entryTotal = mItemReceivedNotification_Total / (mItemReceivedNotification_Items.Length + 1) + 1;
+		// Items are split into pages of one window each, as many items a page as there are slots
+		// (the buffer may have grown past that). With 6 slots and 13 items: 3 entries. With 6
+		// slots and 12 items: 2 entries.
+		int entryTotal = (mItemReceivedNotification_Total + mButton_InvSlot.Length - 1) / mButton_InvSlot.Length;
 		int itemIndex = 0;
 		cWindow_Message_Entry[] entries = new cWindow_Message_Entry[entryTotal];
 		for (int i = 0; i < entryTotal; i++)
@@ -1123,11 +1123,11 @@ public class cWindow_Message : cWindow
 		for (int entryIndex = entryTotal - 1; entryIndex >= 0; entryIndex--)
 		{
 			cWindow_Message_Entry entry = entries[entryIndex];
-			for (int j = 0; j < mItemReceivedNotification_Items.Length; j++)
+			for (int j = 0; j < mButton_InvSlot.Length; j++)
 			{
 				// This is the flat index of the item for this page and slot. With 6 slots, page 1,
 				// slot 2 gives index 8. Slots past the total are left empty.
-				itemIndex = entryIndex * mItemReceivedNotification_Items.Length + j;
+				itemIndex = entryIndex * mButton_InvSlot.Length + j;
 				if (itemIndex < mItemReceivedNotification_Total)
 				{
 					entry.addItem(mItemReceivedNotification_Items[itemIndex], 0L);

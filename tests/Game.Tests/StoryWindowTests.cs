@@ -134,4 +134,46 @@ public class StoryWindowTests
         Assert.False(cGameTimer.mPauseConditions[cGameTimer.PAUSECONDITION_REWARDS_WINDOW]);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    static GameObject Part(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<RectTransform>();
+        go.AddComponent<UnityEngine.UI.Image>();
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    [Fact]
+    public void ItemsReceived_MoreThanTheSlots_AreShownPageByPage()
+    {
+        GameStart.ToMainMenu();
+        cWindow_Message shared = cWindow_Message.mSpecificClassInstance;
+        shared.setActive(false);   // the gate's message, released with the queue
+        // A message window with two item slots, which takes over as the instance when it wakes.
+        GameObject go = new GameObject("Window_Message");
+        go.AddComponent<RectTransform>();
+        Part(go, "buttonClose"); Part(go, "buttonSubmit");
+        GameObject slots = Part(go, "buttonItemContainer");
+        Part(slots, "slot0"); Part(slots, "slot1");
+        cWindow_Message w = go.AddComponent<cWindow_Message>();
+
+        // Five items received at once: three pages, the last shown first.
+        cItem item = new cItem();
+        item.set(DBItem.get(DBItemTQ.item.flewfie_Hat_01), 1);
+        w.itemNotification_Begin();
+        for (int q = 1; q <= 5; q++) w.itemNotification_Add(item, q);
+        w.itemNotification_End(cPlayer.getMainPlayer());
+        var shown = new List<long>();
+        for (int page = 0; page < 5 && w.mIsActive; page++)
+        {
+            foreach (cGUIButton_InvSlot s in w.mButton_InvSlot) if (s.isActive()) shown.Add(s.mLinkedItem.mQuantity);
+            w.button_OKClicked();
+        }
+        Assert.Equal(new long[] { 5, 3, 4, 1, 2 }, shown);
+        Assert.False(w.mIsActive);
+        cWindow_Message.mSpecificClassInstance = shared;
+        UnityEngine.Object.Destroy(go);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
