@@ -147,7 +147,16 @@ public class cWindow_FullStats : cWindow
         cQuest[] questArray;
         DBQuest.getCurrentQuests_ActiveFirst(out questArray);
 
-        mPageSystem.setText();
+        // One quest a page: the page text shows its title and the page count.
+        mPageSystem.setMaxPages((questArray == null) ? 1 : questArray.Length);
+        if (questArray == null)
+        {
+            mPageSystem.setText();
+        }
+        else
+        {
+            mPageSystem.setText(questArray[mPageSystem.getCurrentPage()].getTitle(), true);
+        }
     }
     ///////////////////////////////////////
     public override bool button_HandleClick(cGUIButton bIn, cClickInfo clickInfoIn)
