@@ -543,6 +543,12 @@ public class cWindow_Fullmap : cWindow
     public override void onBackdropClicked(cClickInfo clickInfoIn)
     {
         cUtil.log("Total buttons=" + this.mContainer_Buttons.mTotal);
+        // A touch that lands on the map starts a drag, which movement_Update follows.
+        if (clickInfoIn.mTouch != null)
+        {
+            this.mCurrentTouch_Pan = clickInfoIn.mTouch;
+            this.mCurrenttouch_PreviousPos = clickInfoIn.mTouch.mPosition_UnityScreenPixels;
+        }
     }
     public override void button_HandleCancelOrBackRequest(cClickInfo clickInfoIn)
     {
