@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Game-specific item and ending actions, resolved by numeric action index in
-/// processAction_GameSpecific.
+/// Game-specific item actions, resolved by numeric action index in processAction_GameSpecific.
+/// The two ending indexes are declared here only; no branch runs them.
 /// </summary>
 public class cActionManagerTQ : cActionManager
 {
